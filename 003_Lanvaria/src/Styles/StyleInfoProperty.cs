@@ -1,0 +1,41 @@
+using System;
+
+namespace Lanvaria.Styles
+{
+    /// <summary>
+    /// Identifies one property of a style info store. It is created by
+    /// <see cref="StaticData.CreateStyleInfoProperty"/> and used as the key of the value.
+    /// </summary>
+    public sealed class StyleInfoProperty
+    {
+        internal StyleInfoProperty(StaticData staticData, Type propertyType, string propertyName, int index)
+        {
+            this.StaticData = staticData;
+            this.PropertyType = propertyType;
+            this.PropertyName = propertyName;
+            this.Index = index;
+        }
+
+        /// <summary>
+        /// Gets the name the property was registered under.
+        /// </summary>
+        public string PropertyName { get; }
+
+        /// <summary>
+        /// Gets the type the property was registered with.
+        /// </summary>
+        public Type PropertyType { get; }
+
+        /// <summary>
+        /// Gets the position of the property in the order of registration.
+        /// </summary>
+        public int Index { get; }
+
+        internal StaticData StaticData { get; }
+
+        public override string ToString()
+        {
+            return PropertyName;
+        }
+    }
+}

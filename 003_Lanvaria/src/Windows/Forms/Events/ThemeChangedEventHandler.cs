@@ -1,0 +1,7 @@
+namespace Lanvaria.Windows.Forms.Events
+{
+    /// <summary>
+    /// Handles the ThemeNameChanged event.
+    /// </summary>
+    public delegate void ThemeChangedEventHandler(object sender, ThemeChangedEventArgs e);
+}
