@@ -79,9 +79,8 @@ namespace Lanvaria.Styles
                     // A cloned store shares sub-objects with the original: take a copy of our own.
                     sub = (StyleInfoBase)((StyleInfoSubObjectBase)sub).MakeCopy(this, sip);
                     Store.SetValue(sip, sub);
-                    return sub;
                 }
-                return own;
+                return sub != null ? sub : own;
             }
 
             StyleInfoBase cached;
