@@ -108,6 +108,17 @@ namespace PlcIde
         }
     }
 
+    /// <summary>The IDE's frame windows (the MDI children the editors sit in).</summary>
+    public static class IdeFrames
+    {
+        /// <summary>Whether a frame window is visible; a handle that is no window of this process counts as visible.</summary>
+        public static bool IsVisible(IntPtr hwnd)
+        {
+            var c = hwnd == IntPtr.Zero ? null : Control.FromHandle(hwnd);
+            return c == null || c.Visible;
+        }
+    }
+
     /// <summary>The IDE's message box: text, and OK / OK-Cancel / Yes-No(-Cancel) buttons from the MB_ flags.</summary>
     public class IdeMessageBox : Form
     {

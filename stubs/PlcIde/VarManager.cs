@@ -50,6 +50,25 @@ namespace PlcIde
             lock (Sync) { Units.Clear(); Order.Clear(); }
         }
 
+        static readonly Dictionary<IntPtr, string> Tables = new Dictionary<IntPtr, string>();
+
+        /// <summary>Registers the window handle of a POU's variable table, as the IDE knows which table window shows which POU.</summary>
+        public static void RegisterTable(IntPtr hwnd, string pou)
+        {
+            lock (Sync) Tables[hwnd] = pou;
+        }
+
+        public static void UnregisterTable(IntPtr hwnd)
+        {
+            lock (Sync) Tables.Remove(hwnd);
+        }
+
+        /// <summary>The POU whose variable table has this window handle; null when none.</summary>
+        public static string TablePou(IntPtr hwnd)
+        {
+            lock (Sync) return Tables.TryGetValue(hwnd, out var p) ? p : null;
+        }
+
         /// <summary>Takes a POU's declaration text, as the IDE sends it on opening a project or after an edit.</summary>
         public static PouDecl SetDeclaration(string pou, string text)
         {
@@ -79,12 +98,33 @@ namespace PlcIde
             get { lock (Sync) return Order.Select(n => Units[n]).ToList(); }
         }
 
-        /// <summary>All STRUCT/UNION types and FUNCTION_BLOCKs of the project.</summary>
+        /// <summary>The standard function blocks every project has.</summary>
+        public static List<PouDecl> StdFunctionBlocks
+        {
+            get { return _std ?? (_std = StdLib()); }
+        }
+
+        static List<PouDecl> _std;
+
+        static List<PouDecl> StdLib() => new List<PouDecl>
+        {
+            Parse("TON", "FUNCTION_BLOCK TON VAR_INPUT IN : BOOL; PT : TIME; END_VAR VAR_OUTPUT Q : BOOL; ET : TIME; END_VAR"),
+            Parse("TOF", "FUNCTION_BLOCK TOF VAR_INPUT IN : BOOL; PT : TIME; END_VAR VAR_OUTPUT Q : BOOL; ET : TIME; END_VAR"),
+            Parse("TP", "FUNCTION_BLOCK TP VAR_INPUT IN : BOOL; PT : TIME; END_VAR VAR_OUTPUT Q : BOOL; ET : TIME; END_VAR"),
+            Parse("CTU", "FUNCTION_BLOCK CTU VAR_INPUT CU : BOOL; RESET : BOOL; PV : INT; END_VAR VAR_OUTPUT Q : BOOL; CV : INT; END_VAR"),
+            Parse("CTD", "FUNCTION_BLOCK CTD VAR_INPUT CD : BOOL; LOAD : BOOL; PV : INT; END_VAR VAR_OUTPUT Q : BOOL; CV : INT; END_VAR"),
+            Parse("R_TRIG", "FUNCTION_BLOCK R_TRIG VAR_INPUT CLK : BOOL; END_VAR VAR_OUTPUT Q : BOOL; END_VAR"),
+            Parse("F_TRIG", "FUNCTION_BLOCK F_TRIG VAR_INPUT CLK : BOOL; END_VAR VAR_OUTPUT Q : BOOL; END_VAR"),
+            Parse("SR", "FUNCTION_BLOCK SR VAR_INPUT SET1 : BOOL; RESET : BOOL; END_VAR VAR_OUTPUT Q1 : BOOL; END_VAR"),
+            Parse("RS", "FUNCTION_BLOCK RS VAR_INPUT SET : BOOL; RESET1 : BOOL; END_VAR VAR_OUTPUT Q1 : BOOL; END_VAR"),
+        };
+
+        /// <summary>All STRUCT/UNION types and FUNCTION_BLOCKs of the project, and the standard function blocks.</summary>
         public static List<PouDecl> Types
         {
             get
             {
-                var list = new List<PouDecl>();
+                var list = new List<PouDecl>(StdFunctionBlocks);
                 foreach (var p in Pous)
                 {
                     if (p.Kind == "FUNCTION_BLOCK")
@@ -227,8 +267,6 @@ namespace PlcIde
             for (k++; k < segs.Count; k++)
             {
                 string name = BaseName(segs[k]);
-                if (StTypes.IsPointer(type, out string target) && name.Length == 0)
-                    type = target;
                 var t = FindType(type);
                 VarDecl m = t?.Vars.FirstOrDefault(x => Same(x.Name, name));
                 if (m != null)
@@ -268,12 +306,19 @@ namespace PlcIde
                 type = el;
                 full.Append('[').Append(m.Groups[1].Value.Trim()).Append(']');
             }
+            if (seg.EndsWith("^"))
+            {
+                if (!StTypes.IsPointer(type, out string target))
+                    return false;
+                type = target;
+                full.Append('^');
+            }
             return true;
         }
 
         static string BaseName(string seg)
         {
-            int b = seg.IndexOf('[');
+            int b = seg.IndexOfAny(new[] { '[', '^' });
             return (b < 0 ? seg : seg.Substring(0, b)).Trim();
         }
 
@@ -347,7 +392,7 @@ namespace PlcIde
                         if (kind == "STRUCT" || kind == "UNION")
                         {
                             t.Kind = kind;
-                            i = ParseDecls(text, toks, comments, i, "END_" + kind, kind, false, t.Name, t.Vars, p.Errors);
+                            i = ParseDecls(text, toks, comments, i, "END_" + kind, "", false, t.Name, t.Vars, p.Errors);
                             if (i < toks.Count && toks[i].Text == ";") i++;
                         }
                         else
