@@ -337,17 +337,17 @@ namespace PlcBridge
             }) + "]");
         }
 
-        /// <summary>Adds the variables to the declarations of the POU whose variable table has this window handle (VAR_GLOBAL ones to the global list).</summary>
+        /// <summary>Adds the variables to the declarations of the POU whose variable table has this window handle (VAR_GLOBAL ones to the global list); below 0 when a local one has no such table.</summary>
         public static int autoCreateVarList(List<ManagedVariableInfo> varList, void* tableHwnd)
         {
             string pouName = VarManager.TablePou((IntPtr)tableHwnd);
-            if (pouName == null)
-                return -1;
             int added = 0;
             foreach (ManagedVariableInfo info in varList)
             {
                 string scope = string.IsNullOrEmpty(info.BlockType) ? "VAR" : info.BlockType.Trim();
-                string target = scope == "VAR_GLOBAL" ? VarManager.GlobalPou : pouName;
+                string target = scope.Contains("VAR_GLOBAL") ? VarManager.GlobalPou : pouName;
+                if (target == null)
+                    return -1;
                 PouDecl pou = VarManager.GetPou(target);
                 if (pou != null && pou.Vars.Any(v => VarManager.Same(v.Name, info.Name)))
                     continue;

@@ -25,7 +25,7 @@ namespace PlcIde
             "REAL", "LREAL", "TIME", "LTIME", "DATE", "TIME_OF_DAY", "DATE_AND_TIME", "STRING", "WSTRING",
         };
 
-        static readonly Regex ArrayRx = new Regex(@"^\s*ARRAY\s*\[\s*(-?\d+)\s*\.\.\s*(-?\d+)\s*\]\s*OF\s+(.+?)\s*$", RegexOptions.IgnoreCase);
+        static readonly Regex ArrayRx = new Regex(@"^\s*ARRAY\s*\[\s*(-?\d+)\s*\.\.\s*(-?\d+)\s*(,[^\]]*)?\]\s*OF\s+(.+?)\s*$", RegexOptions.IgnoreCase);
         static readonly Regex PointerRx = new Regex(@"^\s*(POINTER|REFERENCE)\s+TO\s+(.+?)\s*$", RegexOptions.IgnoreCase);
         static readonly Regex StringRx = new Regex(@"^\s*(W?STRING)\s*[\(\[]\s*(\d+)\s*[\)\]]\s*$", RegexOptions.IgnoreCase);
 
@@ -54,7 +54,8 @@ namespace PlcIde
                 return false;
             low = int.Parse(m.Groups[1].Value);
             high = int.Parse(m.Groups[2].Value);
-            element = m.Groups[3].Value;
+            // ARRAY[a..b, c..d] OF T is taken as ARRAY[a..b] OF ARRAY[c..d] OF T
+            element = m.Groups[3].Success ? "ARRAY[" + m.Groups[3].Value.Substring(1).Trim() + "] OF " + m.Groups[4].Value : m.Groups[4].Value;
             return true;
         }
 

@@ -196,16 +196,18 @@ namespace PlcIde
         public static void AddVariable(string pou, VarDecl v)
         {
             string text = GetDeclaration(pou) ?? "";
-            string scope = string.IsNullOrEmpty(v.Scope) ? (Same(pou, GlobalPou) ? "VAR_GLOBAL" : "VAR") : v.Scope;
+            string scope = string.IsNullOrEmpty(v.Scope) ? (Same(pou, GlobalPou) ? "VAR_GLOBAL" : "VAR") : Regex.Replace(v.Scope.Trim(), @"\s+", " ");
+            string block = scope.Split(' ')[0];
+            bool constant = v.Constant || scope.ToUpperInvariant().Contains("CONSTANT");
             string line = "\t" + v.Name + " : " + v.Type + (string.IsNullOrEmpty(v.Init) ? "" : " := " + v.Init) + ";"
                 + (string.IsNullOrEmpty(v.Comment) ? "" : " // " + v.Comment);
-            // the END_VAR closing the last block that opens with this scope (and not CONSTANT)
+            // the END_VAR closing the last block that opens with this keyword and is as CONSTANT as the variable
             int insertAt = -1;
             var toks = StLex.Scan(text).Where(t => t.Kind != TokKind.Comment).ToList();
             for (int i = 0; i < toks.Count; i++)
             {
-                if (toks[i].Kind == TokKind.Ident && Same(toks[i].Text, scope)
-                    && !(i + 1 < toks.Count && Same(toks[i + 1].Text, "CONSTANT")))
+                if (toks[i].Kind == TokKind.Ident && Same(toks[i].Text, block)
+                    && constant == (i + 1 < toks.Count && Same(toks[i + 1].Text, "CONSTANT")))
                 {
                     int j = i + 1;
                     while (j < toks.Count && !Same(toks[j].Text, "END_VAR")) j++;
@@ -226,7 +228,7 @@ namespace PlcIde
             {
                 if (text.Length > 0 && !text.EndsWith("\n"))
                     text += nl;
-                text += scope + nl + line + nl + "END_VAR" + nl;
+                text += block + (constant ? " CONSTANT" : "") + nl + line + nl + "END_VAR" + nl;
             }
             SetDeclaration(pou, text);
         }
@@ -299,12 +301,16 @@ namespace PlcIde
         {
             foreach (Match m in Regex.Matches(seg, @"\[([^\]]*)\]"))
             {
-                if (!StTypes.IsArray(type, out int lo, out int hi, out string el))
-                    return false;
-                if (int.TryParse(m.Groups[1].Value.Trim(), out int ix) && (ix < lo || ix > hi))
-                    return false;
-                type = el;
-                full.Append('[').Append(m.Groups[1].Value.Trim()).Append(']');
+                var ixs = m.Groups[1].Value.Split(',').Select(x => x.Trim()).ToList();
+                foreach (string x in ixs)
+                {
+                    if (!StTypes.IsArray(type, out int lo, out int hi, out string el))
+                        return false;
+                    if (int.TryParse(x, out int ix) && (ix < lo || ix > hi))
+                        return false;
+                    type = el;
+                }
+                full.Append('[').Append(string.Join(",", ixs)).Append(']');
             }
             if (seg.EndsWith("^"))
             {
