@@ -147,7 +147,20 @@ namespace PlcBridge
             string path = StCode.PathAt(line ?? string.Empty, col, lexem);
             ResolvedVar r = path.Length == 0 ? null : VarManager.Resolve(pouName, path);
             if (r == null)
+            {
+                // a device address (%IX0.0, %MW4): a device variable, its comment comes from getDevComment
+                foreach (Match m in Regex.Matches(line ?? string.Empty, @"%[IQM]([XBWDL]?)\d+(\.\d+)?", RegexOptions.IgnoreCase))
+                {
+                    if (col < m.Index || col >= m.Index + m.Length)
+                        continue;
+                    string size = m.Groups[1].Value.ToUpperInvariant();
+                    varInfo = new ManagedVariableInfo(m.Value, size == "B" ? "BYTE" : size == "W" ? "WORD" : size == "D" ? "DWORD" : size == "L" ? "LWORD" : "BOOL",
+                        string.Empty, string.Empty, string.Empty);
+                    varInfo.ReadCount = -1;
+                    return 0;
+                }
                 return -1;
+            }
             varInfo = ToInfo(path, r);
             if (!r.IsBit)
                 varInfo.MemberList = Members(r.Type, path);

@@ -114,7 +114,7 @@ namespace PlcIde
             var taken = new HashSet<int>();
             for (int i = 0; i < t.Count; i++)
             {
-                if (t[i].Kind != TokKind.Ident || taken.Contains(i) || StLex.IsKeyword(t[i].Text) || (i > 0 && t[i - 1].Text == ".")
+                if (t[i].Kind != TokKind.Ident || taken.Contains(i) || StLex.IsKeyword(t[i].Text) || (i > 0 && (t[i - 1].Text == "." || t[i - 1].Text == "%"))
                     || IsNamedArgument(t, i))
                     continue;
                 var chain = new List<int>();
@@ -148,7 +148,7 @@ namespace PlcIde
             for (int i = 0; i < t.Count; i++)
             {
                 var tok = t[i];
-                if (tok.Kind != TokKind.Ident || StLex.IsKeyword(tok.Text) || (i > 0 && t[i - 1].Text == ".") || IsNamedArgument(t, i))
+                if (tok.Kind != TokKind.Ident || StLex.IsKeyword(tok.Text) || (i > 0 && (t[i - 1].Text == "." || t[i - 1].Text == "%")) || IsNamedArgument(t, i))
                     continue;
                 if (i + 1 < t.Count && (t[i + 1].Text == "(" || t[i + 1].Text == ":" || t[i + 1].Text == "#"))
                     continue;
