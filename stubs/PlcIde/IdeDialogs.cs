@@ -18,31 +18,34 @@ namespace PlcIde
 
         public static DialogResult Show(Form dialog)
         {
-            using (dialog)
-                return Answer != null ? Answer(dialog) : dialog.ShowDialog();
+            return Answer != null ? Answer(dialog) : dialog.ShowDialog();
         }
 
         /// <summary>MessageBox with Win32 MB_ flags; returns IDOK 1, IDCANCEL 2, IDYES 6, IDNO 7.</summary>
         public static int MessageBox(string text, uint flags)
         {
-            var dlg = new IdeMessageBox(text, flags);
-            switch (Show(dlg))
+            using (var dlg = new IdeMessageBox(text, flags))
             {
-                case DialogResult.OK: return 1;
-                case DialogResult.Yes: return 6;
-                case DialogResult.No: return 7;
-                default: return 2;
+                switch (Show(dlg))
+                {
+                    case DialogResult.OK: return 1;
+                    case DialogResult.Yes: return 6;
+                    case DialogResult.No: return 7;
+                    default: return 2;
+                }
             }
         }
 
         /// <summary>The variable picker: globals and program variables whose type (or array element type) is allowed.</summary>
         public static int PickVariable(ref string name, List<string> allowedTypes)
         {
-            var dlg = new VarPickerDialog(allowedTypes, name);
-            if (Show(dlg) != DialogResult.OK || string.IsNullOrEmpty(dlg.SelectedName))
-                return -1;
-            name = dlg.SelectedName;
-            return 0;
+            using (var dlg = new VarPickerDialog(allowedTypes, name))
+            {
+                if (Show(dlg) != DialogResult.OK || string.IsNullOrEmpty(dlg.SelectedName))
+                    return -1;
+                name = dlg.SelectedName;
+                return 0;
+            }
         }
 
         /// <summary>Create variable: <paramref name="type"/> is the type, or with <paramref name="typeIsList"/> a comma list to pick from.
@@ -60,24 +63,28 @@ namespace PlcIde
             var types = (typeIsList ? (type ?? "").Split(',') : new[] { type ?? "" }).Select(t => t.Trim()).Where(t => t.Length > 0).ToList();
             if (types.Count == 0)
                 types.AddRange(StTypes.Elementary);
-            var dlg = new CreateVarDialog(VarManager.GlobalPou + "." + simple, types);
-            if (Show(dlg) != DialogResult.OK || string.IsNullOrEmpty(dlg.VarType))
-                return -1;
-            VarManager.AddVariable(VarManager.GlobalPou, new VarDecl
+            using (var dlg = new CreateVarDialog(VarManager.GlobalPou + "." + simple, types))
             {
-                Name = simple, Type = dlg.VarType, Scope = "VAR_GLOBAL", Init = dlg.InitValue, Comment = dlg.Comment,
-            });
-            type = dlg.VarType;
-            return 0;
+                if (Show(dlg) != DialogResult.OK || string.IsNullOrEmpty(dlg.VarType))
+                    return -1;
+                VarManager.AddVariable(VarManager.GlobalPou, new VarDecl
+                {
+                    Name = simple, Type = dlg.VarType, Scope = "VAR_GLOBAL", Init = dlg.InitValue, Comment = dlg.Comment,
+                });
+                type = dlg.VarType;
+                return 0;
+            }
         }
 
         public static int EditInitValue(string name, string type, ref string initValue)
         {
-            var dlg = new InitValueDialog(name, type, initValue);
-            if (Show(dlg) != DialogResult.OK)
-                return -1;
-            initValue = dlg.InitValue;
-            return 0;
+            using (var dlg = new InitValueDialog(name, type, initValue))
+            {
+                if (Show(dlg) != DialogResult.OK)
+                    return -1;
+                initValue = dlg.InitValue;
+                return 0;
+            }
         }
 
         internal static Button AddButtons(Form f, params (string text, DialogResult result)[] buttons)
