@@ -7,10 +7,10 @@ namespace PLCWinForm.STEditor
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        private Syncfusion.Windows.Forms.Tools.TabControlAdv stVarTabControl;
-        private Syncfusion.Reflection.TypeLoader designTimeTabTypeLoader;
-        private Syncfusion.Windows.Forms.Tools.TabPageAdv tabPageAdv1;
-        private Syncfusion.Windows.Forms.Tools.TabPageAdv tabPageAdv2;
+        private Lanvaria.Windows.Forms.Tools.TabControlAdv stVarTabControl;
+        private Lanvaria.Reflection.TypeLoader designTimeTabTypeLoader;
+        private Lanvaria.Windows.Forms.Tools.TabPageAdv tabPageAdv1;
+        private Lanvaria.Windows.Forms.Tools.TabPageAdv tabPageAdv2;
         private System.Windows.Forms.SplitContainer stCodeContainer;
         private System.Windows.Forms.ImageList imageList1;
         private System.Windows.Forms.ImageList imageList2;
@@ -39,13 +39,13 @@ namespace PLCWinForm.STEditor
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(STEditorControl));
             this.stCodeContainer = new System.Windows.Forms.SplitContainer();
-            this.stVarTabControl = new Syncfusion.Windows.Forms.Tools.TabControlAdv();
-            this.tabPageAdv1 = new Syncfusion.Windows.Forms.Tools.TabPageAdv();
-            this.tabPageAdv2 = new Syncfusion.Windows.Forms.Tools.TabPageAdv();
+            this.stVarTabControl = new Lanvaria.Windows.Forms.Tools.TabControlAdv();
+            this.tabPageAdv1 = new Lanvaria.Windows.Forms.Tools.TabPageAdv();
+            this.tabPageAdv2 = new Lanvaria.Windows.Forms.Tools.TabPageAdv();
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.imageList2 = new System.Windows.Forms.ImageList(this.components);
             this.imageList3 = new System.Windows.Forms.ImageList(this.components);
-            this.designTimeTabTypeLoader = new Syncfusion.Reflection.TypeLoader(this.components);
+            this.designTimeTabTypeLoader = new Lanvaria.Reflection.TypeLoader(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.stCodeContainer)).BeginInit();
             this.stCodeContainer.Panel1.SuspendLayout();
             this.stCodeContainer.SuspendLayout();
@@ -85,7 +85,7 @@ namespace PLCWinForm.STEditor
             this.stVarTabControl.Size = new System.Drawing.Size(500, 180);
             this.stVarTabControl.TabIndex = 0;
             this.stVarTabControl.TabPanelBackColor = System.Drawing.SystemColors.ControlLight;
-            this.stVarTabControl.TabStyle = typeof(Syncfusion.Windows.Forms.Tools.TabRendererDockingWhidbey);
+            this.stVarTabControl.TabStyle = typeof(Lanvaria.Windows.Forms.Tools.TabRendererDockingWhidbey);
             this.stVarTabControl.ThemesEnabled = true;
             // 
             // tabPageAdv1

@@ -1649,7 +1649,7 @@ namespace PLCWinForm.STEditor
         }
 
 
-        private void TabControl_Selecting(object sender, Syncfusion.Windows.Forms.Tools.SelectedIndexChangingEventArgs e)
+        private void TabControl_Selecting(object sender, Lanvaria.Windows.Forms.Tools.SelectedIndexChangingEventArgs e)
         {
             if (stVarTabControl.SelectedIndex == e.NewSelectedIndex)
             {
@@ -1762,7 +1762,7 @@ namespace PLCWinForm.STEditor
             stVarTabControl.TabPages.Add(_varTableDeclareArea);
             stVarTabControl.TabPages.Add(_varCodeDeclareArea);
 
-            stVarTabControl.TabStyle = typeof(Syncfusion.Windows.Forms.Tools.TabRendererDockingWhidbey);
+            stVarTabControl.TabStyle = typeof(Lanvaria.Windows.Forms.Tools.TabRendererDockingWhidbey);
             stVarTabControl.SelectedIndexChanging += TabControl_Selecting;
             _varCodeDeclareArea.CodePage.MouseLeave += DeclearEditLeave;
 

@@ -1,4 +1,4 @@
-using Syncfusion.Windows.Forms.Tools;
+using Lanvaria.Windows.Forms.Tools;
 
 namespace PLCWinForm.STEditor
 {

@@ -1,7 +1,7 @@
 using PLCWinForm.Properties;
 using PlcBridge;
-using Syncfusion.Windows.Forms.Tools;
-using Syncfusion.Windows.Forms.Tools.XPMenus;
+using Lanvaria.Windows.Forms.Tools;
+using Lanvaria.Windows.Forms.Tools.XPMenus;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -143,7 +143,7 @@ namespace PLCWinForm.STEditor
             // The indices refer to positions in the item list added just above, so reordering or
             // inserting items moves the separators too.
             ToolStrip.SeparatorIndices.AddRange(new int[] { 1, 3 });
-            ToolStrip.Style = Syncfusion.Windows.Forms.VisualStyle.Metro;
+            ToolStrip.Style = Lanvaria.Windows.Forms.VisualStyle.Metro;
         }
 
         private void AddRow(object sender, EventArgs e)
