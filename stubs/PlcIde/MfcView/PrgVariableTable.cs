@@ -16,6 +16,7 @@ namespace PlcIde
         {
             public string Scope = "VAR";
             public string Name = string.Empty;
+            public string Address = string.Empty;
             public string DataType = string.Empty;
             public string InitValue = string.Empty;
             public string Comment = string.Empty;
@@ -33,6 +34,7 @@ namespace PlcIde
         private readonly int _pouType;
         private bool _loaded;
         private bool _loading;
+        private bool _storing;
 
         public PrgVariableTable(string pouName, IntPtr document, int pouType)
         {
@@ -49,10 +51,37 @@ namespace PlcIde
             RowHeadersWidth = 24;
             AddColumn("Scope", "Scope", 20);
             AddColumn("Name", "Name", 25);
+            AddColumn("Address", "Address", 12);
             AddColumn("DataType", "Data type", 20);
             AddColumn("InitValue", "Initial value", 15);
             AddColumn("Comment", "Comment", 30);
             CellEndEdit += delegate { Store(); };
+            VarManager.DeclarationChanged += OnDeclarationChanged;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                VarManager.DeclarationChanged -= OnDeclarationChanged;
+            base.Dispose(disposing);
+        }
+
+        /// <summary>Declarations changed elsewhere (the text page, auto-declared variables) show in the table.</summary>
+        private void OnDeclarationChanged(string pouName)
+        {
+            if (_storing || !VarManager.Same(pouName, PouName) || IsDisposed)
+                return;
+            if (InvokeRequired)
+            {
+                if (IsHandleCreated)
+                    BeginInvoke(new Action<string>(OnDeclarationChanged), pouName);
+                return;
+            }
+            int current = CurrentLine;
+            bool modified = Modified;
+            Reload();
+            Modified = modified;
+            SelectLine(Math.Min(current, Rows.Count - 1));
         }
 
         private void AddColumn(string name, string header, float weight)
@@ -62,11 +91,6 @@ namespace PlcIde
         }
 
         public string PouName { get; set; }
-
-        public int PouType
-        {
-            get { return _pouType; }
-        }
 
         /// <summary>Whether a line was changed since the table was last loaded.</summary>
         public bool Modified { get; private set; }
@@ -118,6 +142,7 @@ namespace PlcIde
             {
                 Scope = Convert.ToString(cells["Scope"].Value).Trim(),
                 Name = Convert.ToString(cells["Name"].Value).Trim(),
+                Address = Convert.ToString(cells["Address"].Value).Trim(),
                 DataType = Convert.ToString(cells["DataType"].Value).Trim(),
                 InitValue = Convert.ToString(cells["InitValue"].Value).Trim(),
                 Comment = Convert.ToString(cells["Comment"].Value).Trim(),
@@ -126,7 +151,7 @@ namespace PlcIde
 
         private void InsertRow(int index, VarLine line)
         {
-            Rows.Insert(index, line.Scope, line.Name, line.DataType, line.InitValue, line.Comment);
+            Rows.Insert(index, line.Scope, line.Name, line.Address, line.DataType, line.InitValue, line.Comment);
         }
 
         private void SetLine(int index, VarLine line)
@@ -134,6 +159,7 @@ namespace PlcIde
             DataGridViewCellCollection cells = Rows[index].Cells;
             cells["Scope"].Value = line.Scope;
             cells["Name"].Value = line.Name;
+            cells["Address"].Value = line.Address;
             cells["DataType"].Value = line.DataType;
             cells["InitValue"].Value = line.InitValue;
             cells["Comment"].Value = line.Comment;
@@ -179,7 +205,8 @@ namespace PlcIde
             if (!CanInsert)
                 return;
             int current = CurrentLine;
-            VarLine line = new VarLine { Name = FreeName("Var"), DataType = "BOOL" };
+            // In an empty table the first line is a global variable in the global list (POU type 1), a local one elsewhere.
+            VarLine line = new VarLine { Scope = _pouType == 1 ? "VAR_GLOBAL" : "VAR", Name = FreeName("Var"), DataType = "BOOL" };
             if (current >= 0)
                 line.Scope = LineAt(current).Scope;
             else if (Rows.Count > 0)
@@ -255,7 +282,7 @@ namespace PlcIde
             try
             {
                 Rows.Clear();
-                List<VarLine> lines = VarTableData.Load(PouName, _pouType);
+                List<VarLine> lines = VarTableData.Load(PouName);
                 _loaded = lines != null;
                 if (lines != null)
                 {
@@ -276,7 +303,15 @@ namespace PlcIde
             if (_loading || !_loaded)
                 return;
             Modified = true;
-            VarTableData.Store(PouName, _pouType, Lines);
+            _storing = true;
+            try
+            {
+                VarTableData.Store(PouName, Lines);
+            }
+            finally
+            {
+                _storing = false;
+            }
             Invalidate();
         }
     }

@@ -1,0 +1,68 @@
+// Stand-in: how the IDE's variable-table view reads a POU's variables from the variable manager and
+// writes its lines back as the POU's declaration text.
+
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace PlcIde
+{
+    internal static class VarTableData
+    {
+        /// <summary>The POU's variables as lines; null when the variable manager does not know the POU.</summary>
+        public static List<PrgVariableTable.VarLine> Load(string pouName)
+        {
+            PouDecl pou = VarManager.GetPou(pouName);
+            if (pou == null)
+                return null;
+            List<PrgVariableTable.VarLine> lines = new List<PrgVariableTable.VarLine>();
+            foreach (VarDecl v in pou.Vars)
+            {
+                lines.Add(new PrgVariableTable.VarLine
+                {
+                    Scope = v.Scope + (v.Constant ? " CONSTANT" : string.Empty),
+                    Name = v.Name,
+                    Address = v.Address,
+                    DataType = v.Type,
+                    InitValue = v.Init,
+                    Comment = v.Comment,
+                });
+            }
+            return lines;
+        }
+
+        /// <summary>
+        /// Replaces the POU's variable blocks by the lines, one block per run of lines of the same scope;
+        /// what stands before the first block (the POU's header) is kept.
+        /// </summary>
+        public static void Store(string pouName, List<PrgVariableTable.VarLine> lines)
+        {
+            string text = VarManager.GetDeclaration(pouName) ?? string.Empty;
+            Match first = Regex.Match(text, @"^[ \t]*VAR\w*\b", RegexOptions.Multiline);
+            string nl = text.Contains("\r\n") ? "\r\n" : "\n";
+            StringBuilder decl = new StringBuilder(first.Success ? text.Substring(0, first.Index) : text);
+            if (decl.Length > 0 && decl[decl.Length - 1] != '\n')
+                decl.Append(nl);
+            for (int i = 0; i < lines.Count; i++)
+            {
+                PrgVariableTable.VarLine line = lines[i];
+                if (i == 0 || lines[i - 1].Scope != line.Scope)
+                    decl.Append(line.Scope).Append(nl);
+                decl.Append('\t').Append(line.Name);
+                if (line.Address.Length > 0)
+                    decl.Append(" AT ").Append(line.Address);
+                decl.Append(" : ").Append(line.DataType);
+                if (line.InitValue.Length > 0)
+                    decl.Append(" := ").Append(line.InitValue);
+                decl.Append(';');
+                if (line.Comment.Length > 0)
+                    decl.Append(" // ").Append(line.Comment);
+                decl.Append(nl);
+                if (i == lines.Count - 1 || lines[i + 1].Scope != line.Scope)
+                    decl.Append("END_VAR").Append(nl);
+            }
+            VarManager.SetDeclaration(pouName, decl.ToString());
+        }
+    }
+}
