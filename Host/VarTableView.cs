@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms.Tools;
+using PlcBridge;
 using PLCWinForm.STEditor;
 
 namespace PlcHost
@@ -31,7 +32,9 @@ namespace PlcHost
             form.Controls.Add(tabs);
             Application.Run(form);
             // The POU's declarations as the variable manager holds them after the edits.
-            Console.Write(PlcIde.VarManager.GetDeclaration(pou));
+            string declarations = string.Empty;
+            ManageWrapper.getSTDeclarData(pou, pouType, ref declarations);
+            Console.Write(declarations);
             return 0;
         }
     }

@@ -11,6 +11,7 @@ using Xunit;
 
 namespace PLC.Tests
 {
+    [Collection("PlcIde")]
     public class VarTableTests
     {
         private static void Call(object target, string handler)

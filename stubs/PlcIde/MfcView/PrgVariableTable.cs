@@ -90,7 +90,31 @@ namespace PlcIde
             Columns.Add(column);
         }
 
-        public string PouName { get; set; }
+        private string _pouName;
+
+        /// <summary>The POU shown; the variable manager knows the table's window by it.</summary>
+        public string PouName
+        {
+            get { return _pouName; }
+            set
+            {
+                _pouName = value;
+                if (IsHandleCreated)
+                    VarManager.RegisterTable(Handle, value);
+            }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            VarManager.RegisterTable(Handle, _pouName);
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            VarManager.UnregisterTable(Handle);
+            base.OnHandleDestroyed(e);
+        }
 
         /// <summary>Whether a line was changed since the table was last loaded.</summary>
         public bool Modified { get; private set; }
