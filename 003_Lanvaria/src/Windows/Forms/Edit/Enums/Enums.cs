@@ -61,15 +61,16 @@ namespace Lanvaria.Windows.Forms.Edit.Enums
 
 namespace Lanvaria.Windows.Forms.Edit.Implementation.Enums
 {
+}
+
+namespace Lanvaria.Windows.Forms.Edit
+{
     public enum IntellisenseType
     {
         ContextChoice,
         ContextPrompt,
     }
-}
 
-namespace Lanvaria.Windows.Forms.Edit
-{
     /// <summary>How text is selected with the mouse and keys.</summary>
     public enum SelectionMode
     {

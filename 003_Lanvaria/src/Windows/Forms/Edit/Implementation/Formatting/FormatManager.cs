@@ -152,7 +152,14 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Formatting
 
         public IConfigLanguage Language { get; }
 
-        public int SpacesInTab => (Language as ConfigLanguage)?.SpacesInTab ?? 4;
+        private int m_spacesInTab;
+
+        /// <summary>Tab width in spaces: set on the editor, else the language's.</summary>
+        public int SpacesInTab
+        {
+            get => m_spacesInTab > 0 ? m_spacesInTab : (Language as ConfigLanguage)?.SpacesInTab ?? 4;
+            set => m_spacesInTab = value;
+        }
 
         public bool UseTabs => (Language as ConfigLanguage)?.UseTabs ?? true;
 

@@ -102,6 +102,15 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
             }
         }
 
+        /// <summary>Stops following the language's cache resets.</summary>
+        public void Detach()
+        {
+            if (Language != null)
+            {
+                Language.CachesReset -= OnLanguageCachesReset;
+            }
+        }
+
         private void OnLanguageCachesReset(object sender, EventArgs e)
         {
             Invalidate();
@@ -693,6 +702,15 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
             if (index < m_undo.Count)
             {
                 m_undo.RemoveRange(index, m_undo.Count - index);
+            }
+        }
+
+        /// <summary>Forgets the last undone group (an undo that is not to be redone).</summary>
+        public void DropLastRedo()
+        {
+            if (m_redo.Count > 0)
+            {
+                m_redo.Pop();
             }
         }
 
