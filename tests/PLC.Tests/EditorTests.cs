@@ -1,0 +1,186 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Lanvaria.Windows.Forms.Edit;
+using Lanvaria.Windows.Forms.Edit.Enums;
+using Lanvaria.Windows.Forms.Edit.Implementation.Parser;
+using Lanvaria.Windows.Forms.Edit.Interfaces;
+using PlcHost;
+using Xunit;
+
+namespace PLC.Tests
+{
+    /// <summary>The code editor driven as a host drives it: the view's EditControl, keys through its surface.</summary>
+    public class EditorTests
+    {
+        private static EditControl Open(string text, out Form form)
+        {
+            form = new Form { ClientSize = new Size(600, 400) };
+            EditControl editor = LanvariaView.CreateEditor();
+            form.Controls.Add(editor);
+            form.Show();
+            editor.Text = text;
+            editor.ResetUndoInfo();
+            editor.CurrentPosition = new Point(1, 1);
+            return editor;
+        }
+
+        private static void Call(Control c, string method, object args)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { args.GetType() }, null).Invoke(c, new[] { args });
+        }
+
+        private static void Key(EditControl editor, Keys keys)
+        {
+            Call(editor.edtCode, "OnKeyDown", new KeyEventArgs(keys));
+            Call(editor.edtCode, "OnKeyUp", new KeyEventArgs(keys));
+        }
+
+        private static void Type(EditControl editor, string text)
+        {
+            foreach (char c in text)
+            {
+                Call(editor.edtCode, "OnKeyDown", new KeyEventArgs((Keys)char.ToUpperInvariant(c)));
+                Call(editor.edtCode, "OnKeyPress", new KeyPressEventArgs(c));
+                Call(editor.edtCode, "OnKeyUp", new KeyEventArgs((Keys)char.ToUpperInvariant(c)));
+            }
+        }
+
+        [Fact]
+        public void TypingEnterBackspaceAndUndoOfAGroup()
+        {
+            EditControl editor = Open(string.Empty, out Form form);
+            using (form)
+            {
+                List<TextChangedEventArgs> changes = new List<TextChangedEventArgs>();
+                editor.LineChanged += (s, e) => changes.Add(e);
+                Type(editor, "ab");
+                Key(editor, Keys.Enter);
+                Type(editor, "cx");
+                Key(editor, Keys.Back);
+                Assert.Equal("ab\r\nc", editor.Text);
+                Assert.Equal(new Point(2, 2), editor.CurrentPosition);
+                TextChangedEventArgs enter = changes.Find(e => e.Text.StartsWith("\n"));
+                Assert.NotNull(enter);
+                Assert.Equal(1, enter.StartLine);
+
+                editor.UndoGroupOpen();
+                editor.InsertText(1, 1, "X");
+                editor.InsertText(2, 2, "Y");
+                editor.UndoGroupClose();
+                Assert.Equal("Xab\r\ncY", editor.Text);
+                editor.Undo();
+                Assert.Equal("ab\r\nc", editor.Text);
+                editor.Redo();
+                Assert.Equal("Xab\r\ncY", editor.Text);
+            }
+        }
+
+        [Fact]
+        public void KeywordsAndATwoLineCommentGetTheirFormats()
+        {
+            EditControl editor = Open("IF a THEN\r\n(* one\r\ntwo *) b := 1;\r\nEND_IF;", out Form form);
+            using (form)
+            {
+                ILexem If = editor.GetLine(1).FindLexemByColumn(1);
+                Assert.Equal("IF", If.Text);
+                Assert.Equal(FormatType.KeyWord, If.Format);
+                Assert.Equal(FormatType.Text, editor.GetLine(1).FindLexemByColumn(4).Format);
+                Assert.Equal(FormatType.Comment, editor.GetLine(2).FindLexemByColumn(1).Format);
+                ILexem rest = editor.GetLine(3).FindLexemByColumn(1);
+                Assert.Equal("two *)", rest.Text);
+                Assert.Equal(FormatType.Comment, rest.Format);
+                Assert.Equal(FormatType.Text, editor.GetLine(3).FindLexemByColumn(8).Format);
+                Assert.Equal(FormatType.KeyWord, editor.GetLine(4).FindLexemByColumn(1).Format);
+            }
+        }
+
+        [Fact]
+        public void ARegionCollapsesAndExpandsByItsGlyph()
+        {
+            EditControl editor = Open("x := 0;\r\nIF a THEN\r\n  b := 1;\r\nEND_IF;\r\ny := 2;", out Form form);
+            using (form)
+            {
+                RenderedLine line = (RenderedLine)editor.GetLine(2);
+                int x = editor.edtCode.CollapsingAreaOffset + 4;
+                int y = (int)(line.Y + line.Height / 2);
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+                Call(editor.edtCode, "OnMouseDown", click);
+                Call(editor.edtCode, "OnMouseUp", click);
+                Assert.Equal(3, editor.VisibleLineCount);
+                Assert.Equal("y := 2;", editor.GetLineText(3));
+                Assert.Contains(((RenderedLine)editor.GetLine(2)).LineLexems.Cast<RenderedLexem>(), l => l.IsCollapsedMarker);
+
+                Call(editor.edtCode, "OnMouseDown", click);
+                Call(editor.edtCode, "OnMouseUp", click);
+                Assert.Equal(5, editor.VisibleLineCount);
+                Assert.Equal("  b := 1;", editor.GetLineText(3));
+            }
+        }
+
+        [Fact]
+        public void AutocompleteFiltersAndReplacesTheTypedPrefix()
+        {
+            EditControl editor = Open(string.Empty, out Form form);
+            using (form)
+            {
+                DialogResult closed = DialogResult.None;
+                editor.ContextChoiceClose += (c, r) => closed = r;
+                Type(editor, "x := bR");
+                IContextChoiceController choice = editor.ContextChoiceController;
+                Assert.True(choice.IsVisible);
+                Assert.Equal("bRunning", choice.SelectedItem.Text);
+                Type(editor, "x");
+                Assert.False(choice.IsVisible);
+                Key(editor, Keys.Back);
+                Key(editor, Keys.Back);
+                Key(editor, Keys.Back);
+                Type(editor, "bS");
+                Assert.True(choice.IsVisible);
+                Assert.Equal("bStart", choice.SelectedItem.Text);
+                Key(editor, Keys.Enter);
+                Assert.False(choice.IsVisible);
+                Assert.Equal(DialogResult.OK, closed);
+                Assert.Equal("x := bStart", editor.Text);
+            }
+        }
+
+        [Fact]
+        public void FindMarksTheNextMatch()
+        {
+            EditControl editor = Open("a := 1;\r\nb := a + 1;\r\nc := A;", out Form form);
+            using (form)
+            {
+                editor.GoTo(1, 3);
+                editor.FindDialog();
+                var dialog = editor.edtCode.FindReplaceDialog;
+                dialog.FindText = "a";
+                Assert.Equal(FindNextResult.FoundMatch, dialog.FindNext());
+                Assert.Equal("a", editor.SelectedText);
+                Assert.Equal(2, editor.CurrentLine);
+                dialog.MatchCase = true;
+                dialog.FindNext();
+                Assert.Equal(new Point(2, 1), editor.CurrentPosition);
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void ReadOnlyRefusesInput()
+        {
+            EditControl editor = Open("abc", out Form form);
+            using (form)
+            {
+                editor.ReadOnly = true;
+                Type(editor, "x");
+                Key(editor, Keys.Delete);
+                editor.InsertText(1, 1, "y");
+                editor.SelectAll();
+                editor.SelectedText = "z";
+                Assert.Equal("abc", editor.Text);
+            }
+        }
+    }
+}
