@@ -258,6 +258,9 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Formatting
             return x - start;
         }
 
+        /// <summary>Builds the fonts and colours again from the language (after its formats changed).</summary>
+        public void Reload() => Build();
+
         private void Build()
         {
             m_formats.Clear();

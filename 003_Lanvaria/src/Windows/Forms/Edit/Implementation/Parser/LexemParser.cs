@@ -113,6 +113,11 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
 
         private void OnLanguageCachesReset(object sender, EventArgs e)
         {
+            Formats.Reload();
+            foreach (RenderedLine line in m_lines)
+            {
+                line.DropMeasureInfo();
+            }
             Invalidate();
             LexemsChanged?.Invoke(this, EventArgs.Empty);
         }
