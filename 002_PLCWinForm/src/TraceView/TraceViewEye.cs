@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
-using plc_NativeToManaged;
 using ScottPlot.Plottable;
 using ScottPlot;
 

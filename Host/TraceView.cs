@@ -1,0 +1,136 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using PlcIde;
+using PLCWinForm.TraceView;
+
+namespace PlcHost
+{
+    /// <summary>
+    /// The trace window: the trace view with the IDE's trace commands in a menu. Without a file it gives the
+    /// example configuration (Examples/trace.xml) to the PLC and to the view and starts the trace; with a file it
+    /// opens a recording saved before.
+    /// Usage: PlcHost.exe trace [RECORDING]
+    /// </summary>
+    public class TraceView : Form
+    {
+        public const string ExampleFile = "Examples/trace.xml";
+
+        public readonly XtraUserControl1 Trace = new XtraUserControl1();
+        private readonly Panel _panel = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
+        private readonly MenuStrip _menu = new MenuStrip();
+        private bool _single = true;
+
+        /// <summary>Sets the trace up as the IDE does: the configuration to the PLC and to the view, then the title and guid.</summary>
+        public TraceView(string recording)
+        {
+            Text = "Trace";
+            ClientSize = new Size(1000, 640);
+            _panel.Controls.Add(Trace);
+            Controls.Add(_panel);
+            Controls.Add(_menu);
+            MainMenuStrip = _menu;
+            AddCommands();
+
+            string title = "Trace1";
+            string guid = Guid.NewGuid().ToString();
+            if (recording == null)
+            {
+                string config = File.ReadAllText(ExampleFile);
+                TraceRecorder.Configure(title, guid, config);
+                Trace.InitChart(config);
+                Trace.SetGuid(title, guid);
+            }
+            else
+            {
+                Trace.SetGuid(title, guid);
+                Open(recording);
+            }
+            _panel.Resize += delegate { Trace.ChangeSize(_panel.ClientSize.Height, _panel.ClientSize.Width); };
+            Trace.ChangeSize(_panel.ClientSize.Height, _panel.ClientSize.Width);
+            if (recording == null)
+            {
+                Trace.Start();
+            }
+        }
+
+        public static int Run(string[] args)
+        {
+            Application.Run(new TraceView(args.Length > 0 ? Path.GetFullPath(args[0]) : null));
+            return 0;
+        }
+
+        /// <summary>Loads a recording (the trace store saved with Save recording): its configuration, then its samples.</summary>
+        public int Open(string recording)
+        {
+            Trace.Stop();
+            int ret = Trace.LoadDataFromXml(recording);
+            if (ret < 0)
+            {
+                return ret;
+            }
+            Trace.ChangeView();
+            Trace.ChangeSize(_panel.ClientSize.Height, _panel.ClientSize.Width);
+            return Trace.CopyDb(recording);
+        }
+
+        private void AddCommands()
+        {
+            ToolStripMenuItem trace = new ToolStripMenuItem("Trace");
+            trace.DropDownItems.Add("Start", null, delegate { Trace.Start(); });
+            trace.DropDownItems.Add("Stop", null, delegate { Trace.Stop(); });
+            trace.DropDownItems.Add("Clear", null, delegate { Trace.ClearData(); });
+            trace.DropDownItems.Add("Follow newest", null, delegate { Trace.AutoScroll(); });
+            trace.DropDownItems.Add("One panel / panel per channel", null, delegate
+            {
+                _single = !_single;
+                Trace.SwitchChannel(_single);
+            });
+            trace.DropDownItems.Add(new ToolStripSeparator());
+            trace.DropDownItems.Add("Save recording...", null, delegate
+            {
+                string file = AskFile(new SaveFileDialog(), "Trace recording (*.db)|*.db");
+                if (file != null)
+                {
+                    File.Delete(file);
+                    Trace.SaveDataToDb(file);
+                }
+            });
+            trace.DropDownItems.Add("Open recording...", null, delegate
+            {
+                string file = AskFile(new OpenFileDialog(), "Trace recording (*.db)|*.db");
+                if (file != null)
+                {
+                    Open(file);
+                }
+            });
+            trace.DropDownItems.Add("Export XML...", null, delegate
+            {
+                string file = AskFile(new SaveFileDialog(), "XML (*.xml)|*.xml");
+                if (file != null)
+                {
+                    Trace.SaveDataToXml(file);
+                }
+            });
+            trace.DropDownItems.Add("Save picture...", null, delegate
+            {
+                string file = AskFile(new SaveFileDialog(), "PNG (*.png)|*.png");
+                if (file != null)
+                {
+                    Trace.SaveDataToPng(file);
+                }
+            });
+            _menu.Items.Add(trace);
+        }
+
+        private string AskFile(FileDialog dialog, string filter)
+        {
+            using (dialog)
+            {
+                dialog.Filter = filter;
+                return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
+            }
+        }
+    }
+}
