@@ -18,6 +18,7 @@ namespace PlcHost
         {
             { "vartable", VarTableView.Run },
             { "lanvaria", LanvariaView.Run },
+            { "trace", TraceView.Run },
         };
 
         [STAThread]
