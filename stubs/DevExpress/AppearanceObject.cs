@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace DevExpress.Utils
 {
-    public class AppearanceObject
+    public partial class AppearanceObject
     {
         private Font _font;
 
@@ -31,7 +31,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>Which parts of an AppearanceObject are used.</summary>
-    public class AppearanceOptions
+    public partial class AppearanceOptions
     {
         private readonly AppearanceObject _owner;
         private bool _useFont;

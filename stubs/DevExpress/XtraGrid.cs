@@ -1,0 +1,509 @@
+// Stands in for DevExpress.XtraGrid: a grid control that shows the rows of a bound DataTable through its grid view, whose
+// columns give captions, visibility and edit permissions, and whose cells are edited in place with repository items.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Internal;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid
+{
+    public class GridControl : CellTable, ISupportInitialize
+    {
+        private BaseView _mainView;
+        private object _dataSource;
+        private DataView _rows;
+
+        public GridControl()
+        {
+            RepositoryItems = new List<RepositoryItem>();
+            ViewCollection = new List<BaseView>();
+        }
+
+        public List<RepositoryItem> RepositoryItems { get; }
+
+        public List<BaseView> ViewCollection { get; }
+
+        public BaseView MainView
+        {
+            get { return _mainView; }
+            set
+            {
+                _mainView = value;
+                if (value != null && value.GridControl != this)
+                {
+                    value.GridControl = this;
+                }
+                RowsChanged();
+            }
+        }
+
+        private GridView View => _mainView as GridView;
+
+        /// <summary>A DataTable or DataView whose rows the grid shows.</summary>
+        public object DataSource
+        {
+            get { return _dataSource; }
+            set
+            {
+                CloseEditor(false);
+                if (_rows != null)
+                {
+                    _rows.ListChanged -= Rows_ListChanged;
+                }
+                _dataSource = value;
+                _rows = value is DataTable table ? table.DefaultView : value as DataView;
+                if (_rows != null)
+                {
+                    _rows.ListChanged += Rows_ListChanged;
+                }
+                RefreshDataSource();
+            }
+        }
+
+        /// <summary>Reads the bound rows again.</summary>
+        public void RefreshDataSource()
+        {
+            int count = RowCount;
+            if (FocusedRowIndex >= count || (FocusedRowIndex < 0 && count > 0))
+            {
+                SetFocusedCell(count > 0 ? 0 : -1, FocusedColumnIndex);
+            }
+            RowsChanged();
+        }
+
+        private void Rows_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (!IsEditorShown)
+            {
+                RefreshDataSource();
+            }
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+            RowsChanged();
+        }
+
+        internal DataRowView Row(int rowHandle)
+        {
+            return _rows != null && rowHandle >= 0 && rowHandle < _rows.Count ? _rows[rowHandle] : null;
+        }
+
+        internal int FocusedRow => FocusedRowIndex;
+
+        internal GridColumn FocusedGridColumn
+        {
+            get
+            {
+                List<GridColumn> columns = VisibleColumns;
+                int index = FocusedColumnIndex;
+                return index >= 0 && index < columns.Count ? columns[index] : null;
+            }
+        }
+
+        internal void ViewChanged()
+        {
+            RowsChanged();
+        }
+
+        private List<GridColumn> VisibleColumns => View?.Columns.VisibleColumns() ?? new List<GridColumn>();
+
+        // The table's content, through the main view.
+
+        protected override int RowCount => _rows?.Count ?? 0;
+
+        protected override int ColumnCount => VisibleColumns.Count;
+
+        protected override string ColumnCaption(int column)
+        {
+            return VisibleColumns[column].Caption;
+        }
+
+        protected override int ColumnWidth(int column)
+        {
+            return VisibleColumns[column].Width;
+        }
+
+        protected override object CellValue(int row, int column)
+        {
+            return View.GetRowCellValue(row, VisibleColumns[column]);
+        }
+
+        protected override AppearanceObject CellAppearance(int column)
+        {
+            return VisibleColumns[column].AppearanceCell;
+        }
+
+        protected override AppearanceObject RowAppearance(int row)
+        {
+            return row == FocusedRowIndex && View != null ? View.Appearance.FocusedRow : null;
+        }
+
+        protected override bool CanFocusColumn(int column)
+        {
+            return VisibleColumns[column].OptionsColumn.AllowFocus;
+        }
+
+        protected override bool CanEditCell(int row, int column)
+        {
+            return VisibleColumns[column].OptionsColumn.AllowEdit;
+        }
+
+        protected override bool RaiseShowingEditor()
+        {
+            return View.RaiseShowingEditor();
+        }
+
+        protected override RepositoryItem EditorItem(int row, int column)
+        {
+            return View.EditorItem(row, VisibleColumns[column]);
+        }
+
+        protected override void PostEditorValue(int row, int column, object value)
+        {
+            View.PostEditorValue(row, VisibleColumns[column], value);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _rows != null)
+            {
+                _rows.ListChanged -= Rows_ListChanged;
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+    public class GridColumn
+    {
+        private bool _visible;
+        private int _visibleIndex = -1;
+        private string _caption;
+
+        public GridColumn()
+        {
+            AppearanceCell = new AppearanceObject();
+            AppearanceCell.Changed += (s, e) => Changed();
+            OptionsColumn = new OptionsColumn();
+            OptionsFilter = new OptionsColumnFilter();
+        }
+
+        internal GridView View { get; set; }
+
+        public AppearanceObject AppearanceCell { get; }
+
+        public string Caption
+        {
+            get { return _caption; }
+            set { _caption = value; Changed(); }
+        }
+
+        /// <summary>The repository item the column's cells are edited with; null for a text editor.</summary>
+        public RepositoryItem ColumnEdit { get; set; }
+
+        /// <summary>The bound table's column the cells show.</summary>
+        public string FieldName { get; set; }
+
+        public string Name { get; set; }
+
+        public int Width { get; set; } = 75;
+
+        public bool Visible
+        {
+            get { return _visible; }
+            set
+            {
+                _visible = value;
+                if (!value)
+                {
+                    _visibleIndex = -1;
+                }
+                else if (_visibleIndex < 0)
+                {
+                    _visibleIndex = int.MaxValue;
+                }
+                Changed();
+            }
+        }
+
+        public int VisibleIndex
+        {
+            get { return _visibleIndex; }
+            set
+            {
+                _visibleIndex = value;
+                _visible = value >= 0;
+                Changed();
+            }
+        }
+
+        public OptionsColumn OptionsColumn { get; }
+
+        public OptionsColumnFilter OptionsFilter { get; }
+
+        private void Changed()
+        {
+            View?.GridControl?.ViewChanged();
+        }
+    }
+
+    public class OptionsColumn
+    {
+        public bool AllowEdit { get; set; } = true;
+
+        public bool AllowFocus { get; set; } = true;
+
+        public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
+    }
+
+    public class OptionsColumnFilter
+    {
+        public bool AllowFilter { get; set; } = true;
+
+        public bool AllowAutoFilter { get; set; } = true;
+    }
+
+    public class GridColumnCollection : List<GridColumn>
+    {
+        private readonly GridView _view;
+
+        internal GridColumnCollection(GridView view)
+        {
+            _view = view;
+        }
+
+        public new void Add(GridColumn column)
+        {
+            column.View = _view;
+            base.Add(column);
+            _view.GridControl?.ViewChanged();
+        }
+
+        public new void AddRange(IEnumerable<GridColumn> columns)
+        {
+            foreach (GridColumn column in columns)
+            {
+                Add(column);
+            }
+        }
+
+        /// <summary>The shown columns in their order.</summary>
+        internal List<GridColumn> VisibleColumns()
+        {
+            return this.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    /// <summary>A way of showing a grid control's data.</summary>
+    public class BaseView : Component, ISupportInitialize
+    {
+        private GridControl _gridControl;
+
+        public GridControl GridControl
+        {
+            get { return _gridControl; }
+            set
+            {
+                _gridControl = value;
+                if (value != null && value.MainView != this)
+                {
+                    value.MainView = this;
+                }
+            }
+        }
+
+        public string Name { get; set; }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    /// <summary>Shows the grid control's rows as a table of its columns.</summary>
+    public class GridView : BaseView
+    {
+        public GridView()
+        {
+            Columns = new GridColumnCollection(this);
+        }
+
+        public GridColumnCollection Columns { get; }
+
+        public GridViewAppearances Appearance { get; } = new GridViewAppearances();
+
+        public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
+
+        public GridOptionsView OptionsView { get; } = new GridOptionsView();
+
+        public event CancelEventHandler ShowingEditor;
+
+        public event CustomRowCellEditEventHandler CustomRowCellEdit;
+
+        public bool IsEditing => GridControl != null && GridControl.IsEditorShown;
+
+        /// <summary>The value in the open editor.</summary>
+        public object EditingValue
+        {
+            get { return GridControl?.EditingValue; }
+            set
+            {
+                if (GridControl != null)
+                {
+                    GridControl.EditingValue = value;
+                }
+            }
+        }
+
+        /// <summary>The focused row's index among the bound rows; -1 when there are none.</summary>
+        public int FocusedRowHandle => GridControl?.FocusedRow ?? -1;
+
+        public GridColumn FocusedColumn => GridControl?.FocusedGridColumn;
+
+        public object GetRowCellValue(int rowHandle, string fieldName)
+        {
+            DataRowView row = GridControl?.Row(rowHandle);
+            return row == null || fieldName == null || !row.Row.Table.Columns.Contains(fieldName) ? null : row[fieldName];
+        }
+
+        internal object GetRowCellValue(int rowHandle, GridColumn column)
+        {
+            return GetRowCellValue(rowHandle, column?.FieldName);
+        }
+
+        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
+        {
+            SetRowCellValue(rowHandle, column?.FieldName, value);
+        }
+
+        internal void SetRowCellValue(int rowHandle, string fieldName, object value)
+        {
+            DataRowView row = GridControl?.Row(rowHandle);
+            if (row == null || fieldName == null || !row.Row.Table.Columns.Contains(fieldName))
+            {
+                return;
+            }
+            row[fieldName] = value ?? DBNull.Value;
+            row.EndEdit();
+            GridControl.Invalidate();
+        }
+
+        public object GetFocusedRowCellValue(string fieldName)
+        {
+            return GetRowCellValue(FocusedRowHandle, fieldName);
+        }
+
+        public void SetFocusedRowCellValue(string fieldName, object value)
+        {
+            SetRowCellValue(FocusedRowHandle, fieldName, value);
+        }
+
+        /// <summary>The value of the focused cell.</summary>
+        public object GetFocusedValue()
+        {
+            return GetRowCellValue(FocusedRowHandle, FocusedColumn);
+        }
+
+        /// <summary>Turns the value an editor holds into the value stored in the cell.</summary>
+        protected virtual object ExtractEditingValue(GridColumn column, object editingValue)
+        {
+            return editingValue;
+        }
+
+        internal bool RaiseShowingEditor()
+        {
+            CancelEventArgs args = new CancelEventArgs();
+            ShowingEditor?.Invoke(this, args);
+            return !args.Cancel;
+        }
+
+        internal RepositoryItem EditorItem(int rowHandle, GridColumn column)
+        {
+            CustomRowCellEditEventArgs args = new CustomRowCellEditEventArgs(rowHandle, column, GetRowCellValue(rowHandle, column), column.ColumnEdit);
+            CustomRowCellEdit?.Invoke(this, args);
+            return args.RepositoryItem;
+        }
+
+        internal void PostEditorValue(int rowHandle, GridColumn column, object value)
+        {
+            value = ExtractEditingValue(column, value);
+            object old = GetRowCellValue(rowHandle, column);
+            if (!Equals(old is DBNull ? null : old, value))
+            {
+                SetRowCellValue(rowHandle, column, value);
+            }
+        }
+    }
+
+    public class GridViewAppearances
+    {
+        public AppearanceObject FocusedRow { get; } = new AppearanceObject();
+
+        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
+    }
+
+    /// <summary>What the user may rearrange; the grid offers none of it, so these are kept only.</summary>
+    public class GridOptionsCustomization
+    {
+        public bool AllowColumnMoving { get; set; } = true;
+
+        public bool AllowColumnResizing { get; set; } = true;
+
+        public bool AllowFilter { get; set; } = true;
+
+        public bool AllowGroup { get; set; } = true;
+
+        public bool AllowQuickHideColumns { get; set; } = true;
+    }
+
+    public class GridOptionsView
+    {
+        public bool ShowGroupPanel { get; set; } = true;
+    }
+
+    /// <summary>Lets a handler give the repository item a cell is edited with.</summary>
+    public class CustomRowCellEditEventArgs : EventArgs
+    {
+        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, object cellValue, RepositoryItem repositoryItem)
+        {
+            RowHandle = rowHandle;
+            Column = column;
+            CellValue = cellValue;
+            RepositoryItem = repositoryItem;
+        }
+
+        public int RowHandle { get; }
+
+        public GridColumn Column { get; }
+
+        public object CellValue { get; }
+
+        public RepositoryItem RepositoryItem { get; set; }
+    }
+
+    public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
+}
