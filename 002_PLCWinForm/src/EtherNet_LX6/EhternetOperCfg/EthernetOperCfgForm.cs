@@ -1529,9 +1529,10 @@ namespace PLCWinForm.EtherNet_LX6.EhternetOperCfg
                 {
                     this._isDataChangeInMonitoring = true;
                     ////确认点击，窗口关闭
-                    this.DialogResult = DialogResult.OK;
-                    // _isBtuClick is set before Close so FormClosing does not ask again.
+                    // _isBtuClick is set before DialogResult and Close (a modal form may close as
+                    // soon as DialogResult is set) so FormClosing does not ask again.
                     this._isBtuClick = true;
+                    this.DialogResult = DialogResult.OK;
                     this.Close();
                 }
                 else
@@ -1542,8 +1543,8 @@ namespace PLCWinForm.EtherNet_LX6.EhternetOperCfg
             else
             {
                 //确认点击，窗口关闭
-                DialogResult = DialogResult.OK;
                 this._isBtuClick = true;
+                DialogResult = DialogResult.OK;
                 this.Close();
             }
 
@@ -1677,8 +1678,8 @@ namespace PLCWinForm.EtherNet_LX6.EhternetOperCfg
 			{
 				if(MessageBox.Show(Languange.GetString("MSG_36006", "PLCWinForm", "MSG"), "Lanvaria PLC Editor2", MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.OK)
 				{
-					this.DialogResult = DialogResult.Cancel;
-                    this._isBtuClick = true;
+					this._isBtuClick = true;
+                    this.DialogResult = DialogResult.Cancel;
                     this.Close();
 				}
 				else
@@ -1687,8 +1688,8 @@ namespace PLCWinForm.EtherNet_LX6.EhternetOperCfg
 				}
 			}
 
-			this.DialogResult = DialogResult.Cancel;
-            this._isBtuClick = true;
+			this._isBtuClick = true;
+            this.DialogResult = DialogResult.Cancel;
             this.Close();
 		}
 

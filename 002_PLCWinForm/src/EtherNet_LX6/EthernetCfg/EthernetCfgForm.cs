@@ -491,10 +491,11 @@ namespace PLCWinForm.EtherNet_LX6.EthernetCfg
 									MessageBoxIcon.Information, MessageBoxDefaultButton.Button1) == DialogResult.OK)
 					{
 						_dataIsChangedInMonitoring = true;
-						DialogResult = DialogResult.OK;
-                        // Set before Close so EthernetCfgForm_FormClosing skips its own
+                        // Set before DialogResult and Close (a modal form may close as soon as
+                        // DialogResult is set) so EthernetCfgForm_FormClosing skips its own
                         // unsaved-changes prompt.
-                        _isBtuClick = true;
+						_isBtuClick = true;
+                        DialogResult = DialogResult.OK;
 						Close();
 					}
 					else
@@ -502,8 +503,8 @@ namespace PLCWinForm.EtherNet_LX6.EthernetCfg
 				}
 		 		else
 				{
-					DialogResult = DialogResult.OK;
-                    _isBtuClick = true;
+					_isBtuClick = true;
+                    DialogResult = DialogResult.OK;
 					Close();
 				}
 			}
@@ -522,15 +523,15 @@ namespace PLCWinForm.EtherNet_LX6.EthernetCfg
 								MessageBoxButtons.OKCancel,
 								MessageBoxIcon.Information, MessageBoxDefaultButton.Button1) == DialogResult.OK)
 				{
-					DialogResult = DialogResult.Cancel;
-                    _isBtuClick = true;
+					_isBtuClick = true;
+                    DialogResult = DialogResult.Cancel;
 					Close();
 				}
 				// Declining the discard prompt keeps the dialog open with its edits.
 				return;
 			}
-			DialogResult = DialogResult.Cancel;
-            _isBtuClick = true;
+			_isBtuClick = true;
+            DialogResult = DialogResult.Cancel;
 			Close();
 		}
         /// <summary>
