@@ -455,7 +455,7 @@ namespace PLCWinForm.STEditor
         }
 
 
-        public async Task<Int32> AddVariableAsync(string name, string type, int nElementNum, bool refFlag)
+        public async Task<Int32> AddVariableAsync(string name, string type, int nElementNum, bool refFlag = false)
         {
             return await Task.Run(() =>
             {
@@ -1335,7 +1335,7 @@ namespace PLCWinForm.STEditor
             // While the frame is hidden, the variables registered under ParentViewTitle are
             // cleared and reading stops. _clearReadVar makes sure the clear is sent only once per
             // hidden period.
-            if (!(ManageWrapper.isVisibleOfFrame(FrameWnd.ToPointer())))
+            if (!(ManageWrapper.isVisibleOfFrame(((IntPtr)FrameWnd).ToPointer())))
             {
                 if (!_clearReadVar)
                 {
@@ -1644,8 +1644,26 @@ namespace PLCWinForm.STEditor
             }
             // Scaled by system DPI: at 144 DPI the scale is 1.5, and INT's 55 becomes 82 after
             // truncation.
-            double scale = GetDpiForSystem() / 96.0;
+            double scale = SystemDpi() / 96.0;
             return (int)(width * scale);
+        }
+
+        /// <summary>
+        /// The system DPI from user32 where it exists, otherwise that of the screen's graphics.
+        /// </summary>
+        private static uint SystemDpi()
+        {
+            try
+            {
+                return GetDpiForSystem();
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
+                {
+                    return (uint)g.DpiX;
+                }
+            }
         }
 
 

@@ -198,6 +198,15 @@ namespace PLCWinForm.STEditor
         {
         }
 
+        private void TypeCombox_EditValueChanged(object sender, EventArgs e)
+        {
+            // An initial value given for the old type may not fit the new one, so it is cleared.
+            if (varDefineView.FocusedRowHandle >= 0)
+            {
+                varDefineView.SetFocusedRowCellValue("InitCol", string.Empty);
+            }
+        }
+
         private void VarDefineView_ShowingEditor(object sender, CancelEventArgs e)
         {
             // The in-grid editor is cancelled and an external dialog edits the value instead. The

@@ -434,6 +434,8 @@ namespace PLCWinForm.STEditor
             Text = string.Empty;
             MenuFill += ContextFillMenu;
             KeyUp += KeyAccesstor;
+            edtCode.MouseClick += StEditor_Click;
+            edtCode.MouseDoubleClick += StEditor_DoubleClick;
 
             _currentPoint = CurrentPosition;
             _oldCursorPosition = CurrentPosition;
