@@ -19,6 +19,7 @@ namespace PlcHost
             { "vartable", VarTableView.Run },
             { "lanvaria", LanvariaView.Run },
             { "trace", TraceView.Run },
+            { "st", StView.Run },
         };
 
         [STAThread]

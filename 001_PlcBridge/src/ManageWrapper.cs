@@ -114,7 +114,8 @@ namespace PlcBridge
 
         /// <summary>
         /// Each use of a declared variable in implementation code: Name is the access path as written, lines are
-        /// 1-based, StartColNumber is the 1-based first column and EndColNumber the 1-based last column.
+        /// 1-based, StartColNumber is the 1-based first column and EndColNumber the column just after the last (the
+        /// editor's lexem Column + length, the key the ST editor's monitor binds values by).
         /// </summary>
         public static int getSTImplementVarinfo(string pouName, string instanceName, string code, List<ManagedVariableInfo> varList)
         {
@@ -475,7 +476,7 @@ namespace PlcBridge
             info.StartLineNumber = first.Line;
             info.StartColNumber = first.Col;
             info.EndLineNumber = last.Line;
-            info.EndColNumber = last.Col - 1 + last.Text.Length;
+            info.EndColNumber = last.Col + last.Text.Length;
         }
 
         static ManagedAutoCompeleteInfo Item(string text, string tip, string image, ClassType type)

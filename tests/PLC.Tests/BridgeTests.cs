@@ -41,7 +41,7 @@ namespace PLC.Tests
             var refs = new List<ManagedVariableInfo>();
             ManageWrapper.getSTImplementVarinfo("MAIN", string.Empty, "Step := 1;\nDone := Motor1.Running;\nBuffer[i] := 0;", refs);
             var running = refs.Single(r => r.Name == "Motor1.Running");
-            Assert.Equal((2, 9, 2, 22, "BOOL"), (running.StartLineNumber, running.StartColNumber, running.EndLineNumber, running.EndColNumber, running.DataType));
+            Assert.Equal((2, 9, 2, 23, "BOOL"), (running.StartLineNumber, running.StartColNumber, running.EndLineNumber, running.EndColNumber, running.DataType));
             Assert.Equal("VAR_GLOBAL", refs.Single(r => r.Name == "Done").BlockType);
             Assert.Equal(new[] { "Step", "Done", "Motor1.Running", "Buffer[i]", "i" }, refs.Select(r => r.Name));
         }

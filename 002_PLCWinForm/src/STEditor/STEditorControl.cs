@@ -1436,7 +1436,7 @@ namespace PLCWinForm.STEditor
                     foreach (ILexem lexem in temp.LineLexems)
                     {
                         IRenderedLexem rendLexem = lexem as IRenderedLexem;
-                        if (rendLexem != null && rendLexem.Collapser != null && rendLexem.Collapser.Start != null && rendLexem.Collapser.End != null &&
+                        if (rendLexem != null && rendLexem.Collapser != null && rendLexem.Collapser.Collapsed && rendLexem.Collapser.Start != null && rendLexem.Collapser.End != null &&
                                 rendLexem.Collapser.End.Line - rendLexem.Collapser.Start.Line > 1)
                         {
                             nLineNumber += rendLexem.Collapser.End.Line - rendLexem.Collapser.Start.Line; // 实际代码原本的行数
@@ -1466,7 +1466,7 @@ namespace PLCWinForm.STEditor
                                 continue;
                             }
 
-                            if (rendLexem.Collapser != null && rendLexem.Collapser.Start != null && rendLexem.Collapser.End != null &&
+                            if (rendLexem.Collapser != null && rendLexem.Collapser.Collapsed && rendLexem.Collapser.Start != null && rendLexem.Collapser.End != null &&
                                     rendLexem.Collapser.End.Line - rendLexem.Collapser.Start.Line > 1)
                             {
                                 nLineNumber += rendLexem.Collapser.End.Line - rendLexem.Collapser.Start.Line; // 实际代码原本的行数

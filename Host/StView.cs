@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using PlcBridge;
+using PlcIde;
+using PLCWinForm.STEditor;
+
+namespace PlcHost
+{
+    /// <summary>
+    /// The ST editor window: an STEditorControl for a POU of the example project (MAIN unless named), set up
+    /// as the IDE sets up its ST views once the frame is shown (frame, POU type, names, declaration and
+    /// implementation code, the jump and modify delegates). The title shows the caret's row and column; what
+    /// the editor asks of the IDE (jumps, modify a value, table or text view) is written to standard output
+    /// and the status line. With "monitor" the IDE is online: the editor monitors, and below it the IDE's
+    /// watch list (the variables added to the monitor) is shown in a monitor tree whose prepared values
+    /// "Write values" writes to the PLC.
+    /// Usage: PlcHost.exe st [POU] [monitor]
+    /// </summary>
+    public class StView : Form
+    {
+        public readonly STEditorControl Editor = new STEditorControl { Dock = DockStyle.Fill };
+        public readonly StMonitor Monitor;
+        public readonly string Pou;
+        /// <summary>The requests the editor made of the IDE, in order.</summary>
+        public readonly List<string> Requests = new List<string>();
+
+        private readonly bool _online;
+        private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel();
+        private readonly Timer _caret = new Timer { Interval = 200 };
+        private int _watched = -1;
+
+        public StView(string pou, bool monitor)
+        {
+            Pou = pou;
+            _online = monitor;
+            ClientSize = new Size(900, 640);
+            Controls.Add(Editor);
+            if (monitor)
+            {
+                Monitor = new StMonitor { Dock = DockStyle.Bottom, Height = 180 };
+                ToolStrip commands = new ToolStrip { Dock = DockStyle.Bottom };
+                commands.Items.Add("Write values", null, delegate { WriteValues(); });
+                Controls.Add(commands);
+                Controls.Add(Monitor);
+            }
+            StatusStrip statusStrip = new StatusStrip();
+            statusStrip.Items.Add(_status);
+            Controls.Add(statusStrip);
+            Shown += delegate { Open(); };
+            _caret.Tick += delegate { UpdateTitle(); };
+        }
+
+        public static int Run(string[] args)
+        {
+            ExampleProject.Load();
+            bool monitor = args.Contains("monitor");
+            string pou = args.FirstOrDefault(a => a != "monitor") ?? "MAIN";
+            if (!ExampleProject.Declarations.ContainsKey(pou))
+            {
+                Console.Error.WriteLine("No POU " + pou + " in " + ExampleProject.FileName);
+                return 2;
+            }
+            Application.Run(new StView(pou, monitor));
+            return 0;
+        }
+
+        /// <summary>Sets the editor up for the POU; the editor sits in the shown frame, so it finds its control.</summary>
+        private void Open()
+        {
+            Editor.FrameWnd = Handle;
+            Editor.PouType = ExampleProject.PouTypes[Pou];
+            Editor.ParentViewTitle = Pou;
+            Editor.ParentViewNameAlias = Pou;
+            Editor.ParentViewName = Pou;
+            Editor.OnJumpFBInstanceView = (doc, text) => Report("Jump to FB instance: " + text);
+            Editor.OnJumpToVarLocation = (doc, text) => Report("Jump to variable: " + text);
+            Editor.OnJumpToDataTypeLocation = (doc, text) => Report("Jump to data type: " + text);
+            Editor.OnModifyVarValue = (doc, name, type, create) => Report((create ? "Force value: " : "Write value: ") + name + " : " + type);
+            Editor.OnSetShowTableView = (doc, table) => Report(table ? "Declarations as table" : "Declarations as text");
+            Editor.VarCode = ExampleProject.Declarations[Pou];
+            Editor.PreDeclarText = Editor.VarCode;
+            string code;
+            Editor.TextCode = ExampleProject.Implementations.TryGetValue(Pou, out code) ? code : string.Empty;
+            Editor.FocusedDeclarTable = false;
+            if (_online)
+            {
+                SimulatedPlc.GoOnline(true);
+                Editor.MonitorMode(true);
+            }
+            _caret.Start();
+        }
+
+        private void Report(string request)
+        {
+            Requests.Add(request);
+            _status.Text = request;
+            Console.WriteLine(request);
+        }
+
+        /// <summary>The caret in the title; in monitor mode also the watch list, given to the monitor tree when it grew.</summary>
+        private void UpdateTitle()
+        {
+            int row = Editor.STEditorRowIndex();
+            int col = Editor.STEditorColIndex();
+            Text = Pou + (_online ? " (online)" : string.Empty) + (row > 0 ? "   Ln " + row + ", Col " + col : string.Empty);
+            if (Monitor != null && MonitorForm.Variables.Count != _watched)
+            {
+                _watched = MonitorForm.Variables.Count;
+                Monitor.InitData(Watched());
+            }
+        }
+
+        /// <summary>The watch list as the monitor tree takes it, each with its current value.</summary>
+        public List<ManagedVariableInfo> Watched()
+        {
+            List<ManagedVariableInfo> list = new List<ManagedVariableInfo>();
+            foreach (MonitorForm.Entry entry in MonitorForm.Variables)
+            {
+                string value = Editor.ReadVariableValueAsync(entry.Name, entry.DataType, 10, entry.RefFlag);
+                ManagedVariableInfo info = new ManagedVariableInfo(entry.Name, entry.DataType, string.Empty, value, string.Empty);
+                List<ManagedVariableInfo> found = new List<ManagedVariableInfo>();
+                info.HasMember = ManageWrapper.getVarListByType(entry.Name, entry.DataType, found) > 0;
+                info.FullName = info.FullNameAlias = entry.Name;
+                info.ReadCount = entry.ReadCount;
+                info.JinZhi = 10;
+                info.RefFlag = entry.RefFlag;
+                list.Add(info);
+            }
+            return list;
+        }
+
+        /// <summary>The IDE's write command: each prepared value of the monitor tree goes to the PLC.</summary>
+        public async void WriteValues()
+        {
+            await WriteValues(Monitor.MonitorTree.Nodes);
+        }
+
+        private async System.Threading.Tasks.Task WriteValues(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)
+        {
+            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in nodes)
+            {
+                await WriteValues(node.Nodes);
+                string ready = node.GetValue(Monitor.readyCol)?.ToString();
+                if (string.IsNullOrEmpty(ready))
+                    continue;
+                string name = node.GetValue(Monitor.fullNameAliasCol).ToString();
+                int result = await Editor.WriteVariableAsync(name, node.GetValue(Monitor.typeCol).ToString(), ready);
+                Report("Write " + name + " := " + ready + (result < 0 ? " refused" : string.Empty));
+            }
+        }
+    }
+}
