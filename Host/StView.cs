@@ -119,11 +119,13 @@ namespace PlcHost
             List<ManagedVariableInfo> list = new List<ManagedVariableInfo>();
             foreach (MonitorForm.Entry entry in MonitorForm.Variables)
             {
-                string value = Editor.ReadVariableValueAsync(entry.Name, entry.DataType, 10, entry.RefFlag);
-                ManagedVariableInfo info = new ManagedVariableInfo(entry.Name, entry.DataType, string.Empty, value, string.Empty);
+                // the editor names a variable as written in the POU; the watch list shows it by its full name
+                string name = VarManager.Resolve(Pou, entry.Name)?.FullName ?? entry.Name;
+                string value = Editor.ReadVariableValueAsync(name, entry.DataType, 10, entry.RefFlag);
+                ManagedVariableInfo info = new ManagedVariableInfo(name, entry.DataType, string.Empty, value, string.Empty);
                 List<ManagedVariableInfo> found = new List<ManagedVariableInfo>();
-                info.HasMember = ManageWrapper.getVarListByType(entry.Name, entry.DataType, found) > 0;
-                info.FullName = info.FullNameAlias = entry.Name;
+                info.HasMember = ManageWrapper.getVarListByType(name, entry.DataType, found) > 0;
+                info.FullName = info.FullNameAlias = name;
                 info.ReadCount = entry.ReadCount;
                 info.JinZhi = 10;
                 info.RefFlag = entry.RefFlag;

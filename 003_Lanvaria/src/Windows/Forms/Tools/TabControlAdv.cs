@@ -39,13 +39,40 @@ namespace Lanvaria.Windows.Forms.Tools
         /// <summary>The renderer type of the tabs, e.g. typeof(TabRendererDockingWhidbey).</summary>
         public Type TabStyle { get; set; }
 
+        private int m_deselected = -1;
+        private bool m_changing;
+
+        /// <summary>
+        /// While SelectedIndexChanging runs this is still the page being left, on every runtime
+        /// (some already move the index before Selecting).
+        /// </summary>
+        public new int SelectedIndex
+        {
+            get { return m_changing ? m_deselected : base.SelectedIndex; }
+            set { base.SelectedIndex = value; }
+        }
+
+        protected override void OnDeselecting(TabControlCancelEventArgs e)
+        {
+            m_deselected = base.SelectedIndex;
+            base.OnDeselecting(e);
+        }
+
         protected override void OnSelecting(TabControlCancelEventArgs e)
         {
             base.OnSelecting(e);
             if (e.Cancel || e.Action != TabControlAction.Selecting)
                 return;
             SelectedIndexChangingEventArgs args = new SelectedIndexChangingEventArgs(e.TabPageIndex);
-            SelectedIndexChanging?.Invoke(this, args);
+            m_changing = true;
+            try
+            {
+                SelectedIndexChanging?.Invoke(this, args);
+            }
+            finally
+            {
+                m_changing = false;
+            }
             e.Cancel = args.Cancel;
         }
 

@@ -1,0 +1,446 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Lanvaria.Windows.Forms.Edit;
+using Lanvaria.Windows.Forms.Edit.Enums;
+using Lanvaria.Windows.Forms.Edit.Implementation.Parser;
+using Lanvaria.Windows.Forms.Edit.Interfaces;
+using PlcBridge;
+using PlcHost;
+using PlcIde;
+using PLCWinForm.Base;
+using PLCWinForm.STEditor;
+using Xunit;
+
+namespace PLC.Tests
+{
+    /// <summary>The ST editor as the IDE drives it: the st view's STEditorControl on a POU of the example project.</summary>
+    [Collection("PlcIde")]
+    public class StEditorTests
+    {
+        static StEditorTests()
+        {
+            Languange.SwitchLanguange(AppDomain.CurrentDomain.BaseDirectory + "/Language/LANVARIA/English.xml");
+        }
+
+        private static StView Open(bool monitor = false)
+        {
+            ExampleProject.Load();
+            StView view = new StView("MAIN", monitor);
+            view.Show();
+            Wait(() => Impl(view).Text.StartsWith("IF Start"));
+            // the project's names reach the highlighting from a worker task
+            Wait(() => Format(Decl(view), 3, 11) == FormatType.STRUCT);
+            return view;
+        }
+
+        private static void Wait(Func<bool> done, int ms = 4000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        private static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control d in All(child))
+                    yield return d;
+            }
+        }
+
+        private static StEditor Impl(StView view) => All(view.Editor).OfType<StEditor>().First(e => !(e.Parent is StVarCodeDeclarePage));
+
+        private static StEditor Decl(StView view) => All(view.Editor).OfType<StEditor>().First(e => e.Parent is StVarCodeDeclarePage);
+
+        private static FormatType? Format(StEditor editor, int line, int column) => editor.GetLine(line)?.FindLexemByColumn(column)?.Format;
+
+        private static RenderedLexem Lexem(StEditor editor, int line, string text) =>
+            ((RenderedLine)editor.GetLine(line)).LineLexems.Cast<RenderedLexem>().First(l => l.Text == text);
+
+        private static void Call(object target, Type type, string method, params object[] args)
+        {
+            type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
+        }
+
+        private static void Key(StEditor editor, Keys keys)
+        {
+            Call(editor.edtCode, typeof(Control), "OnKeyDown", new KeyEventArgs(keys));
+            Call(editor.edtCode, typeof(Control), "OnKeyUp", new KeyEventArgs(keys));
+        }
+
+        private static void Type(StEditor editor, string text)
+        {
+            foreach (char c in text)
+            {
+                Keys key = c == '.' ? Keys.OemPeriod : (Keys)char.ToUpperInvariant(c);
+                Call(editor.edtCode, typeof(Control), "OnKeyDown", new KeyEventArgs(key));
+                Call(editor.edtCode, typeof(Control), "OnKeyPress", new KeyPressEventArgs(c));
+                Call(editor.edtCode, typeof(Control), "OnKeyUp", new KeyEventArgs(key));
+            }
+        }
+
+        /// <summary>Answers the next modal dialog of the given type from a timer of the dialog's own loop.</summary>
+        private static System.Windows.Forms.Timer AnswerDialog<T>(Action<T> answer) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !(f is StView));
+                if (dialog != null)
+                {
+                    timer.Stop();
+                    answer(dialog);
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void EditingColoursKeywordsAndProjectNames()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                Assert.Equal(FormatType.KeyWord, Format(impl, 1, 1));
+                Assert.Equal(FormatType.INSTANCET, Format(Decl(view), 1, 9));
+                impl.CurrentPosition = new Point(1, 13);
+                Type(impl, "WHILE FB_Motor");
+                Assert.Equal("WHILE FB_Motor", impl.GetLineText(13));
+                Assert.Equal(FormatType.KeyWord, Format(impl, 13, 1));
+                Assert.Equal(FormatType.STRUCT, Format(impl, 13, 7));
+            }
+        }
+
+        [Fact]
+        public void AutocompleteOffersADeclaredVariableThenItsMembers()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                impl.CurrentPosition = new Point(1, 13);
+                Type(impl, "Moto");
+                IContextChoiceController choice = impl.ContextChoiceController;
+                Assert.True(choice.IsVisible);
+                Assert.Equal("Motor1", choice.SelectedItem.Text);
+                Key(impl, Keys.Enter);
+                Type(impl, ".");
+                Assert.True(choice.IsVisible);
+                Type(impl, "Runn");
+                Assert.Equal("Running", choice.SelectedItem.Text);
+                Key(impl, Keys.Enter);
+                Assert.Equal("Motor1.Running", impl.GetLineText(13));
+            }
+        }
+
+        [Fact]
+        public void HoverShowsTheTypeAndCommentOfAVariable()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                RenderedLine line = (RenderedLine)impl.GetLine(3);
+                RenderedLexem step = Lexem(impl, 3, "Step");
+                UpdateTooltipEventArgs args = new UpdateTooltipEventArgs(impl.edtCode.TextDrawOffset + (int)step.XOffset + 3, (int)line.Y + 3);
+                var raise = (MulticastDelegate)typeof(StreamEditControl).GetField("UpdateContextToolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(impl.edtCode);
+                raise.DynamicInvoke(impl.edtCode, args);
+                Assert.StartsWith("VAR Step : INT", args.Text);
+                Assert.Contains("sequence step", args.Text);
+            }
+        }
+
+        [Fact]
+        public void CtrlKCommentsAndCtrlUUncommentsTheSelectedLines()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                impl.SetSelection(1, 2, 3, 3);
+                Key(impl, Keys.Control | Keys.K);
+                Assert.Equal("//\tMotor1(Run := TRUE, SetSpeed := Axis1.Speed);", impl.GetLineText(2));
+                Assert.Equal("//\tStep := Step + 1;", impl.GetLineText(3));
+                impl.SetSelection(1, 2, 3, 3);
+                Key(impl, Keys.Control | Keys.U);
+                Assert.Equal("\tStep := Step + 1;", impl.GetLineText(3));
+                Assert.Equal(ExampleProject.Implementations["MAIN"].TrimEnd('\r', '\n').Replace("\r", ""), view.Editor.TextCode.Replace("\r", ""));
+            }
+        }
+
+        [Fact]
+        public void FindAllThenReplaceAll()
+        {
+            using (StView view = Open())
+            {
+                List<SRResult> results = new List<SRResult>();
+                Assert.Equal(0, view.Editor.ReplaceSTText("step", null, false, -1, -1, false, false, true, false, true, results));
+                Assert.Equal(new[] { (2, 3, 2), (2, 3, 10), (2, 6, 15) }, results.Select(r => (r.Area, r.LineNumber, r.ColNumber)));
+
+                results.Clear();
+                Assert.Equal(0, view.Editor.ReplaceSTText("Step", "Stage", false, -1, -1, true, true, true, false, true, results));
+                Assert.Equal(3, results.Count);
+                Assert.DoesNotContain("Step", view.Editor.TextCode);
+                Assert.Contains("\tStage := Stage + 1;", view.Editor.TextCode);
+                Assert.Equal(-1, view.Editor.ReplaceSTText(string.Empty, "x", false, -1, -1, true, true, true, false, true, results));
+            }
+        }
+
+        [Fact]
+        public void UndoRedoCutCopyPasteThroughTheControl()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                impl.Focus();
+                Wait(() => view.Editor.HasFoucsControl());
+                impl.SetSelection(1, 12, 10, 12);
+                view.Editor.Cut();
+                Assert.Equal("[0] := StatusWord;", impl.GetLineText(12));
+                Assert.True(view.Editor.CanUndo());
+                view.Editor.Undo();
+                Assert.Equal("Registers[0] := StatusWord;", impl.GetLineText(12));
+                view.Editor.Redo();
+                Assert.Equal("[0] := StatusWord;", impl.GetLineText(12));
+                impl.CurrentPosition = new Point(1, 11);
+                Assert.True(view.Editor.CanPaste());
+                view.Editor.Paste();
+                Assert.Equal("RegistersDone := Motor1.Running;", impl.GetLineText(11));
+                impl.SetSelection(1, 11, 10, 11);
+                view.Editor.Copy();
+                impl.CurrentPosition = new Point(1, 12);
+                view.Editor.Paste();
+                Assert.Equal("Registers[0] := StatusWord;", impl.GetLineText(12));
+            }
+        }
+
+        [Fact]
+        public void ReplaceGlobalVarAddsAndRemovesTheGvlPrefix()
+        {
+            using (StView view = Open())
+            {
+                string line = "IF Start AND NOT Stop AND NOT %IX0.0 THEN";
+                view.Editor.ReplaceGlobalVar(new List<string> { "Start", "Stop" }, 1, ref line, false);
+                Assert.Equal("IF GVL.Start AND NOT GVL.Stop AND NOT %IX0.0 THEN", line);
+                Assert.Equal(line, Impl(view).GetLineText(1));
+                view.Editor.ReplaceGlobalVar(new List<string> { "Stop" }, 1, ref line, true);
+                Assert.Equal("IF GVL.Start AND NOT Stop AND NOT %IX0.0 THEN", Impl(view).GetLineText(1));
+                Assert.Equal(-1, view.Editor.ReplaceGlobalVar(new List<string>(), 1, ref line, false));
+            }
+        }
+
+        [Fact]
+        public void JumpLocatePutsTheCaretAtALineAndColumn()
+        {
+            using (StView view = Open())
+            {
+                view.Editor.JumpLocate(false, true, 6, 5);
+                Assert.Equal(new Point(5, 6), Impl(view).CurrentPosition);
+                Assert.Equal((6, 5), (view.Editor.STEditorRowIndex(), view.Editor.STEditorColIndex()));
+                // a row past the end goes to the end of the last line
+                view.Editor.JumpLocate(true, true, 99, 1);
+                StEditor decl = Decl(view);
+                Assert.Equal(new Point(decl.GetLineText(decl.PhysicalLineCount).Length + 1, decl.PhysicalLineCount), decl.CurrentPosition);
+            }
+        }
+
+        [Fact]
+        public void DropIsAcceptedInTheImplementationAndInsertsThere()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                RenderedLine line = (RenderedLine)impl.GetLine(11);
+                Cursor.Position = impl.edtCode.PointToScreen(new Point(impl.edtCode.TextDrawOffset + 1, (int)line.Y + 3));
+                Wait(() => impl.edtCode.RectangleToScreen(impl.edtCode.ClientRectangle).Contains(Cursor.Position), 500);
+                Assert.True(view.Editor.isValidInsertDragPos(0, 0));
+                view.Editor.InsertTextToImplementCurPos("Stop := ");
+                Assert.Equal("Stop := Done := Motor1.Running;", impl.GetLineText(11));
+
+                Cursor.Position = Decl(view).PointToScreen(new Point(40, 10));
+                Assert.False(view.Editor.isValidInsertDragPos(0, 0));
+                Assert.False(view.Editor.isValidDragPos(0, 0));
+            }
+        }
+
+        [Fact]
+        public void SetScaleRatioZoomsBothEditors()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                float height = ((RenderedLine)impl.GetLine(2)).Y - ((RenderedLine)impl.GetLine(1)).Y;
+                view.Editor.SetScaleRatio(1.5f);
+                Assert.Equal(1.5f, impl.ZoomFactor);
+                Assert.Equal(1.5f, Decl(view).ZoomFactor);
+                Wait(() => ((RenderedLine)impl.GetLine(2)).Y - ((RenderedLine)impl.GetLine(1)).Y > height * 1.3f, 500);
+                Assert.True(((RenderedLine)impl.GetLine(2)).Y - ((RenderedLine)impl.GetLine(1)).Y > height * 1.3f);
+            }
+        }
+
+        [Fact]
+        public void ContextMenuFoldsAndJumpsAndDisablesMonitorItems()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                impl.CurrentPosition = new Point(3, 3);
+                ToolStrip menu = impl.edtCode.BuildContextMenu();
+                List<ToolStripItem> items = menu.Items.Cast<ToolStripItem>().Where(i => !(i is ToolStripSeparator)).ToList();
+                Assert.Equal(new[] { "Undo", "Redo", "Cut", "Copy", "Paste", "Select All", "Comment Lines", "Uncomment Lines", "Expand All", "Collapse All",
+                    "Write Value", "Add to Monitor", "Instance Monitor", "Go to Definition", "Go to Data Type" }, items.Select(i => i.Text));
+                Assert.All(items, i => Assert.NotNull(i.Image));
+                Assert.False(items.Single(i => i.Text == "Write Value").Enabled);
+                Assert.False(items.Single(i => i.Text == "Undo").Enabled);
+
+                items.Single(i => i.Text == "Go to Definition").PerformClick();
+                Assert.Equal("Jump to variable: Step", view.Requests.Last());
+                impl.SetSelection(2, 2, 8, 2);
+                impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Go to Data Type").PerformClick();
+                Assert.Equal("Jump to data type: Motor1", view.Requests.Last());
+
+                impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Collapse All").PerformClick();
+                Assert.Equal(6, impl.VisibleLineCount);
+                Assert.Equal("Done := Motor1.Running;", impl.GetLineText(4));
+            }
+        }
+
+        [Fact]
+        public void MonitorShowsValuesAfterVariablesAndFollowsThePlc()
+        {
+            using (StView view = Open(true))
+            {
+                try
+                {
+                    StEditor impl = Impl(view);
+                    Assert.True(view.Editor.ReadOnly);
+                    Wait(() => Lexem(impl, 1, "Stop").MTText == "TRUE" && Lexem(impl, 2, "Speed").MTText == "100");
+                    Assert.Equal("FALSE", Lexem(impl, 1, "Start").MTText);
+                    Assert.Equal("TRUE", Lexem(impl, 1, "Stop").MTText);
+                    Assert.Equal("100", Lexem(impl, 2, "Speed").MTText);
+                    Assert.True(Lexem(impl, 1, "Start").MTWidth > 0);
+
+                    SimulatedPlc.SetValue("GVL.Start", "TRUE");
+                    Wait(() => Lexem(impl, 1, "Start").MTText == "TRUE");
+                    Assert.Equal("TRUE", Lexem(impl, 1, "Start").MTText);
+
+                    // a click on the value asks the IDE to modify the variable
+                    RenderedLexem step = Lexem(impl, 3, "Step");
+                    RenderedLine line = (RenderedLine)impl.GetLine(3);
+                    Call(impl.edtCode, typeof(Control), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1,
+                        impl.edtCode.TextDrawOffset + (int)(step.XOffset + step.Width + 5), (int)line.Y + 3, 0));
+                    Assert.Equal("Write value: MAIN.Step : INT", view.Requests.Last());
+                }
+                finally
+                {
+                    view.Editor.MonitorMode(false);
+                    SimulatedPlc.GoOnline(false);
+                }
+            }
+        }
+
+        [Fact]
+        public void MonitorTreeRefusesAnOutOfRangeIntAndWritesAValidOne()
+        {
+            using (StView view = Open(true))
+            {
+                try
+                {
+                    StEditor impl = Impl(view);
+                    impl.CurrentPosition = new Point(3, 3);
+                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Add to Monitor").PerformClick();
+                    Wait(() => view.Monitor.MonitorTree.Nodes.Count > 0);
+                    var node = view.Monitor.MonitorTree.Nodes.Single(n => (string)n.GetValue(view.Monitor.varCol) == "MAIN.Step");
+
+                    string shown = null;
+                    using (AnswerDialog<Form>(f => { shown = f.GetType().Name; f.Close(); }))
+                    {
+                        var refused = new DevExpress.XtraTreeList.CellValueChangedEventArgs(view.Monitor.readyCol, node, "40000", "7");
+                        Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, refused);
+                        Assert.Equal("7", refused.Value);
+                    }
+                    Assert.NotNull(shown);
+
+                    var accepted = new DevExpress.XtraTreeList.CellValueChangedEventArgs(view.Monitor.readyCol, node, "0042", string.Empty);
+                    Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, accepted);
+                    Assert.Equal("42", accepted.Value);
+                    node.SetValue(view.Monitor.readyCol, accepted.Value);
+                    view.WriteValues();
+                    Wait(() => SimulatedPlc.GetValue("MAIN.Step") == "42");
+                    Assert.Equal("42", SimulatedPlc.GetValue("MAIN.Step"));
+                }
+                finally
+                {
+                    view.Editor.MonitorMode(false);
+                    SimulatedPlc.GoOnline(false);
+                }
+            }
+        }
+
+        [Fact]
+        public void EnterAfterAnUndeclaredNameDeclaresItWithTheChosenType()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                impl.CurrentPosition = new Point(1, 13);
+                Type(impl, "Level := 3");
+                List<string> scopes = null;
+                using (AnswerDialog<StAutoVarCreatorcs>(dialog =>
+                {
+                    DataTable rows = (DataTable)dialog.varDefineGrid.DataSource;
+                    scopes = ((DevExpress.XtraEditors.Repository.RepositoryItemComboBox)dialog.varDefineGrid.RepositoryItems[0]).Items.Cast<object>().Select(o => o.ToString()).ToList();
+                    Assert.Equal("Level", rows.Rows[0]["VarNameCol"]);
+                    rows.Rows[0]["TypeCol"] = "DINT";
+                    typeof(StAutoVarCreatorcs).GetMethod("btnOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+                }))
+                {
+                    Key(impl, Keys.Enter);
+                }
+                Assert.Contains("VAR_TEMP", scopes);
+                Assert.Contains("\tLevel:DINT;", view.Editor.VarCode);
+                Wait(() => VarManager.FindVar("MAIN", "Level") != null);
+                Assert.Equal("DINT", VarManager.FindVar("MAIN", "Level").Type);
+            }
+        }
+
+        [Fact]
+        public void AWrongDeclarationCancelsTheSwitchToTheTable()
+        {
+            using (StView view = Open())
+            {
+                string message = null;
+                IdeDialogs.Answer = dialog => { message = ((IdeMessageBox)dialog).Message; return DialogResult.OK; };
+                try
+                {
+                    view.Editor.VarCode = "VAR\n\tx : INT\nEND_VAR";
+                    view.Editor.FocusedDeclarTable = true;
+                    Assert.False(view.Editor.FocusedDeclarTable);
+                    Assert.Equal(Languange.GetString("STR_36005"), message);
+
+                    message = null;
+                    view.Editor.VarCode = "VAR\n\tx : INT;\nEND_VAR";
+                    view.Editor.FocusedDeclarTable = true;
+                    Assert.True(view.Editor.FocusedDeclarTable);
+                    Assert.Null(message);
+                    Assert.Equal("Declarations as table", view.Requests.Last());
+                    Assert.NotNull(VarManager.FindVar("MAIN", "x"));
+                }
+                finally
+                {
+                    IdeDialogs.Answer = null;
+                }
+            }
+        }
+    }
+}
