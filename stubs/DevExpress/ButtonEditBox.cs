@@ -1,5 +1,5 @@
 // Stands in for the DevExpress button editors' in-place control: a text box with buttons beside it and a drop-down
-// that shows a given control.
+// window that shows a given control.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -10,7 +10,7 @@ namespace DevExpress.XtraEditors.Repository
 {
     internal class ButtonEditBox : UserControl
     {
-        private ToolStripDropDown _dropDown;
+        private Form _popup;
 
         public ButtonEditBox(IEnumerable<EditorButton> buttons, bool textEditable)
         {
@@ -34,6 +34,11 @@ namespace DevExpress.XtraEditors.Repository
                     TabStop = false
                 };
                 button.FlatAppearance.BorderSize = 0;
+                if (editorButton.Kind == ButtonPredefines.Combo)
+                {
+                    button.Text = string.Empty;
+                    button.Paint += (s, e) => ControlPaint.DrawComboButton(e.Graphics, button.ClientRectangle, ButtonState.Flat);
+                }
                 button.Click += (s, e) => ButtonClick?.Invoke(this, EventArgs.Empty);
                 Controls.Add(button);
             }
@@ -57,47 +62,77 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>Raised when a button is pressed, or the text is clicked when it cannot be typed.</summary>
         public event EventHandler ButtonClick;
 
-        public bool PopupOpen => _dropDown != null;
+        public bool PopupOpen => _popup != null;
 
-        /// <summary>Shows the content below the editor, at least as wide as the editor; closed tells why it closed.</summary>
-        public void ShowPopup(Control content, Action<ToolStripDropDownCloseReason> closed = null)
+        /// <summary>
+        /// Shows the content in a drop-down window below the editor, at least as wide as the editor. Escape closes it as
+        /// cancelled; hiding its window, or a click outside it, closes it normally. closed is told whether it was cancelled.
+        /// </summary>
+        public void ShowPopup(Control content, Action<bool> closed = null)
         {
-            if (_dropDown != null)
+            if (_popup != null)
             {
                 return;
             }
-            ToolStripControlHost host = new ToolStripControlHost(content)
+            Form popup = new Form
             {
-                AutoSize = false,
-                Margin = Padding.Empty,
-                Padding = Padding.Empty,
-                Size = new Size(Math.Max(content.Width, Width), content.Height)
+                FormBorderStyle = FormBorderStyle.None,
+                ShowInTaskbar = false,
+                StartPosition = FormStartPosition.Manual,
+                KeyPreview = true,
+                Owner = FindForm(),
+                ClientSize = new Size(Math.Max(content.Width, Width), content.Height),
+                Location = PointToScreen(new Point(0, Height))
             };
-            ToolStripDropDown dropDown = new ToolStripDropDown { Padding = Padding.Empty };
-            dropDown.Items.Add(host);
-            dropDown.Closed += (s, e) =>
+            content.Dock = DockStyle.Fill;
+            popup.Controls.Add(content);
+            bool done = false;
+            Action<bool> close = cancelled =>
             {
-                if (_dropDown != dropDown)
+                if (done)
                 {
                     return;
                 }
-                _dropDown = null;
-                // The content outlives the drop-down: it is shown again next time.
-                dropDown.Items.Remove(host);
-                closed?.Invoke(e.CloseReason);
-                if (!IsDisposed)
+                done = true;
+                _popup = null;
+                // The content outlives the window: it is shown again next time.
+                popup.Controls.Remove(content);
+                popup.BeginInvoke((Action)popup.Dispose);
+                closed?.Invoke(cancelled);
+                if (!IsDisposed && !Disposing)
                 {
+                    FindForm()?.Activate();
                     Box.Focus();
                 }
             };
-            _dropDown = dropDown;
-            dropDown.Show(this, new Point(0, Height));
-            content.Focus();
+            popup.KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Escape)
+                {
+                    e.Handled = true;
+                    close(true);
+                }
+            };
+            popup.VisibleChanged += (s, e) =>
+            {
+                if (!popup.Visible)
+                {
+                    close(false);
+                }
+            };
+            popup.Deactivate += (s, e) => close(false);
+            _popup = popup;
+            popup.Show();
+            // The focus goes to the content's first control that takes it, else to the content.
+            if (!content.SelectNextControl(null, true, true, true, false))
+            {
+                content.Focus();
+            }
         }
 
         public void ClosePopup()
         {
-            _dropDown?.Close(ToolStripDropDownCloseReason.CloseCalled);
+            _popup?.Hide();
         }
 
         protected override void Dispose(bool disposing)

@@ -49,6 +49,8 @@ namespace DevExpress.XtraEditors.Repository
             try
             {
                 SetEditValueCore(editor, value is DBNull ? null : value);
+                // The whole text is selected, so typing replaces it.
+                (editor as TextBoxBase ?? (editor as ButtonEditBox)?.Box)?.SelectAll();
             }
             finally
             {
@@ -270,13 +272,15 @@ namespace DevExpress.XtraEditors.Repository
             {
                 CheckOnClick = true,
                 BorderStyle = System.Windows.Forms.BorderStyle.None,
-                IntegralHeight = false
+                IntegralHeight = false,
+                Font = editor.Font
             };
             foreach (CheckedListBoxItem item in Items)
             {
                 list.Items.Add(item, checkedValues.Contains(item.ToString()));
             }
-            list.Height = Math.Max(1, Items.Count) * list.ItemHeight + 4;
+            int itemHeight = list.Items.Count > 0 ? list.GetItemRectangle(0).Height : list.ItemHeight;
+            list.Height = Math.Max(1, list.Items.Count) * itemHeight + 4;
             list.ItemCheck += (s, e) =>
             {
                 List<string> values = new List<string>();
@@ -316,11 +320,8 @@ namespace DevExpress.XtraEditors.Repository
             {
                 return;
             }
-            editor.ShowPopup(PopupControl, reason =>
-            {
-                PopupCloseMode mode = reason == ToolStripDropDownCloseReason.Keyboard ? PopupCloseMode.Cancel : PopupCloseMode.Normal;
-                Closed?.Invoke(editor, new ClosedEventArgs(mode));
-            });
+            editor.ShowPopup(PopupControl, cancelled =>
+                Closed?.Invoke(editor, new ClosedEventArgs(cancelled ? PopupCloseMode.Cancel : PopupCloseMode.Normal)));
         }
     }
 }

@@ -467,6 +467,9 @@ namespace DevExpress.XtraTreeList
             }
         }
 
+        /// <summary>A double-click is left to DoubleClick handlers.</summary>
+        protected override bool SecondClickOpensEditor => false;
+
         protected override void OnTopRowChanged()
         {
             TopVisibleNodeIndexChanged?.Invoke(this, EventArgs.Empty);
