@@ -3,6 +3,7 @@
 extern alias SP5;
 
 using System;
+using System.Linq;
 using ScottPlot.Drawing;
 using ScottPlot.Plottable;
 using P5 = SP5::ScottPlot;
@@ -218,12 +219,15 @@ namespace ScottPlot
             }
         }
 
-        /// <summary>Fits the vertical axis to the data of the visible plottables.</summary>
+        /// <summary>Fits the vertical axis to the data of the visible plottables, with a tenth of the span spare on each side.</summary>
         public void AxisAutoY()
         {
             lock (Sync)
             {
-                Inner.Axes.AutoScaleY();
+                Inner.Axes.AutoScaleY(Inner.GetPlottables().Where(p => p.IsVisible).ToList());
+                P5.AxisLimits limits = Inner.Axes.GetLimits();
+                double spare = (limits.Top - limits.Bottom) / 10;
+                Inner.Axes.SetLimitsY(limits.Bottom - spare, limits.Top + spare);
             }
         }
 
