@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml;
 
 namespace PlcIde
@@ -10,8 +11,9 @@ namespace PlcIde
     /// <summary>
     /// Trace sessions of the simulated PLC. The IDE gives each trace its configuration (the XML the trace view gets in
     /// InitChart) under the trace's title (the one the view gets in SetGuid) and the session's guid. While the
-    /// session's heartbeats keep coming, the PLC samples the variables every cycle; getTraceData takes the rows
-    /// recorded since the last call.
+    /// session's heartbeats keep coming, the PLC samples the variables every cycle: the value it holds for each
+    /// (SimulatedPlc: written by the online calls, else the initial value), or its own changing signal for a variable
+    /// the project does not declare. getTraceData takes the rows recorded since the last call.
     /// Row format: row[0] = time in µs since the trace started (x10 gives TimeSpan ticks), row[j] = the raw 64-bit word
     /// of variable j-1 by its data type code: 0 BOOL (0/1), 4 unsigned, 12 REAL (float bits in the low 32 bits),
     /// 13 LREAL (double bits), any other code a signed integer.
@@ -120,21 +122,27 @@ namespace PlcIde
                     return 0;
                 }
                 long first = Math.Max(s.LastSample < 0 ? 0 : s.LastSample + CycleMicroseconds, cycle - (long)(MaxPendingRows - 1) * CycleMicroseconds);
+                // What the PLC holds now, read once for the rows of this call.
+                string[] held = new string[s.Channels.Count];
+                for (int i = 0; i < held.Length; i++)
+                    held[i] = SimulatedPlc.GetValue(s.Channels[i].Name);
+                string triggerHeld = s.TriggerEnabled && !string.IsNullOrEmpty(s.TriggerVar) ? SimulatedPlc.GetValue(s.TriggerVar) : null;
                 int count = 0;
                 for (long t = first; t <= now; t += CycleMicroseconds)
                 {
                     List<long> row = new List<long>(s.Channels.Count + 1);
                     row.Add(t);
-                    foreach (Channel c in s.Channels)
+                    for (int i = 0; i < held.Length; i++)
                     {
-                        row.Add(RawWord(c.DataType, Value(c.Name, c.DataType, t)));
+                        int type = s.Channels[i].DataType;
+                        row.Add(held[i].Length > 0 ? RawWord(type, held[i]) : RawWord(type, Signal(type, t)));
                     }
                     rows.Add(row);
                     s.LastSample = t;
                     count++;
-                    if (s.TriggerEnabled && !string.IsNullOrEmpty(s.TriggerVar))
+                    if (triggerHeld != null)
                     {
-                        double v = Value(s.TriggerVar, TriggerType(s), t);
+                        double v = triggerHeld.Length > 0 ? ToDouble(triggerHeld) : Signal(TriggerType(s), t);
                         double prev = s.LastTriggerValue;
                         bool met = s.TriggerType == 0 ? prev < s.TriggerValue && v >= s.TriggerValue : prev > s.TriggerValue && v <= s.TriggerValue;
                         if (met)
@@ -148,14 +156,12 @@ namespace PlcIde
         }
 
         /// <summary>The raw word the PLC sends for a value of the given data type code.</summary>
-        public static long RawWord(int dataType, double value)
+        private static long RawWord(int dataType, double value)
         {
             switch (dataType)
             {
                 case 0:
                     return value != 0 ? 1 : 0;
-                case 4:
-                    return unchecked((long)(ulong)Math.Max(0, value));
                 case 12:
                     return (long)(uint)BitConverter.ToInt32(BitConverter.GetBytes((float)value), 0);
                 case 13:
@@ -163,6 +169,28 @@ namespace PlcIde
                 default:
                     return (long)value;
             }
+        }
+
+        /// <summary>The raw word for a held value (in the PLC's notation: TRUE/FALSE, decimal integers, reals).</summary>
+        private static long RawWord(int dataType, string held)
+        {
+            long l;
+            ulong u;
+            if (dataType == 0 || dataType == 12 || dataType == 13)
+                return RawWord(dataType, ToDouble(held));
+            if (long.TryParse(held, NumberStyles.Integer, CultureInfo.InvariantCulture, out l))
+                return l;
+            if (ulong.TryParse(held, NumberStyles.Integer, CultureInfo.InvariantCulture, out u))
+                return unchecked((long)u);
+            return RawWord(dataType, ToDouble(held));
+        }
+
+        private static double ToDouble(string held)
+        {
+            double d;
+            if (string.Equals(held, "TRUE", StringComparison.OrdinalIgnoreCase))
+                return 1;
+            return double.TryParse(held, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
         }
 
         private static int TriggerType(Session s)
@@ -176,15 +204,12 @@ namespace PlcIde
         }
 
         /// <summary>
-        /// The value of a variable at time t (µs): the value the PLC holds for it, or else a signal of the PLC's own
-        /// that changes with time: BOOL a 1 s on / 1 s off square, unsigned a 0..999 ramp over 10 s, REAL/LREAL a sine
-        /// of amplitude 100 over 5 s, signed a -500..500 triangle over 4 s.
+        /// The PLC's own signal, followed by a variable the PLC holds no value for (one the project does not declare),
+        /// at time t (µs): BOOL a 1 s on / 1 s off square, unsigned a 0..999 ramp over 10 s, REAL/LREAL a sine of
+        /// amplitude 100 over 5 s, signed a -500..500 triangle over 4 s.
         /// </summary>
-        private static double Value(string name, int dataType, long t)
+        private static double Signal(int dataType, long t)
         {
-            double held;
-            if (HeldValue(name, out held))
-                return held;
             double s = t / 1000000.0;
             switch (dataType)
             {
@@ -199,12 +224,6 @@ namespace PlcIde
                     double phase = s % 4 / 4;
                     return Math.Round(phase < 0.5 ? -500 + 2000 * phase : 1500 - 2000 * phase);
             }
-        }
-
-        private static bool HeldValue(string name, out double value)
-        {
-            value = 0;
-            return false;
         }
 
         private static string VarName(XmlNode node, string realName, string name)
