@@ -26,7 +26,7 @@ namespace PlcIde
         public const long CycleMicroseconds = 10000;
 
         /// <summary>The heartbeat is lost (and recording pauses) after this many µs without one.</summary>
-        public const long HeartbeatTimeoutMicroseconds = 1000000;
+        public const long HeartbeatTimeoutMicroseconds = 3000000;
 
         /// <summary>At most this many rows wait for the IDE; older ones are dropped.</summary>
         public const int MaxPendingRows = 100000;

@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using PlcBridge;
+using PlcHost;
+using PlcIde;
+using PLCWinForm.TraceView;
+using Xunit;
+
+namespace PLC.Tests
+{
+    /// <summary>
+    /// The trace view on the simulated PLC, set up as the IDE does it: the configuration to the PLC and to the view,
+    /// then the title and guid. Its job (record, plot, export, reload) and the rules it rests on: decoding of the raw
+    /// words, the trigger mark and the zoom limits.
+    /// </summary>
+    [Collection("PlcIde")]
+    public class TraceTests : IDisposable
+    {
+        private readonly List<XtraUserControl1> _views = new List<XtraUserControl1>();
+        private readonly List<string> _files = new List<string>();
+        private readonly Dictionary<string, string> _written = new Dictionary<string, string>();
+        private string _guid;
+
+        public TraceTests()
+        {
+            ExampleProject.Load();
+        }
+
+        public void Dispose()
+        {
+            foreach (XtraUserControl1 view in _views)
+            {
+                view.Stop0();
+                view.Stop();
+                view.Dispose();
+            }
+            foreach (var w in _written)
+                SimulatedPlc.SetValue(w.Key, w.Value);
+            foreach (string file in _files)
+                File.Delete(file);
+        }
+
+        [Fact]
+        public void Trace_PlotsDecodedSamplesInTimeOrder_ExportsThem_AndTheRecordingReloads()
+        {
+            Write("GVL.Counter", "-1234");
+            XtraUserControl1 view = Open(Config(null, ("GVL.Counter", 3), ("Sine", 13)));
+            view.ChangeSize(400, 800);
+            view.Start();
+            Stopwatch sw = Stopwatch.StartNew();
+            while (sw.ElapsedMilliseconds < 800)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            view.Stop();
+
+            List<string> series = new List<string>();
+            view.GetStatistics(ref series);
+            double[] times = Numbers(series[0]);
+            Assert.True(times.Length >= 10, "samples plotted: " + times.Length);
+            // One sample per PLC cycle of 10 ms, in order: 100,000 ticks apart.
+            for (int i = 1; i < times.Length; i++)
+                Assert.Equal(times[i - 1] + 100000, times[i]);
+            Assert.All(Numbers(series[1]), v => Assert.Equal(-1234, v));
+            double[] sine = Numbers(series[2]);
+            Assert.All(sine, v => Assert.InRange(v, -100, 100));
+            Assert.True(sine.Distinct().Count() > times.Length / 2);
+
+            string xml = TempFile(".xml");
+            Assert.Equal(0, view.SaveDataToXml(xml));
+            XmlDocument doc = new XmlDocument();
+            doc.Load(xml);
+            XmlNodeList variables = doc.GetElementsByTagName("Variables");
+            Assert.Equal(series[0], variables[0]["TimeStamps"].InnerText);
+            Assert.Equal(series[1], variables[0]["Values"].InnerText);
+            Assert.Equal(series[2], variables[1]["Values"].InnerText);
+
+            // The recording (the view's store) opened in another view: configuration, then the samples of its window.
+            string recording = TempFile(".db");
+            File.Delete(recording);
+            Assert.Equal(0, view.SaveDataToDb(recording));
+            XtraUserControl1 reopened = new XtraUserControl1();
+            _views.Add(reopened);
+            reopened.SetGuid("Reopened", NewGuid());
+            Assert.Equal(0, reopened.LoadDataFromXml(recording));
+            reopened.ChangeView();
+            Assert.Equal(0, reopened.CopyDb(recording));
+            List<string> back = new List<string>();
+            reopened.GetStatistics(ref back);
+            double[] backTimes = Numbers(back[0]);
+            double[] backCounter = Numbers(back[1]);
+            double[] backSine = Numbers(back[2]);
+            // The reload reads after the window's left edge (time 0), in 32-bit floats.
+            for (int i = 1; i < times.Length; i++)
+            {
+                Assert.Equal(times[i], backTimes[i - 1], 0);
+                Assert.Equal(-1234, backCounter[i - 1]);
+                Assert.Equal(sine[i], backSine[i - 1], 3);
+            }
+        }
+
+        [Theory]
+        [InlineData(0, "GVL.Start", "TRUE", 1.0)]
+        [InlineData(4, "GVL.StatusWord", "65535", 65535.0)]
+        [InlineData(4, "GVL.Counter", "-1", 18446744073709551615.0)]
+        [InlineData(12, "GVL.Setpoints[1]", "2.5", 2.5)]
+        [InlineData(13, "GVL.Setpoints[1]", "0.1", 0.1)]
+        [InlineData(3, "GVL.Counter", "-1234", -1234.0)]
+        public void RawWords_DecodedByDataType(int dataType, string variable, string value, double expected)
+        {
+            Write(variable, value);
+            XtraUserControl1 view = Open(Config(null, (variable, dataType)));
+            ManageWrapper.heartBeat(_guid);
+            view.GetValueData();
+            Assert.Equal(expected, Field<List<SimpleDataPoint>>(view, "_buffer").Single().ListValues.Single());
+        }
+
+        [Fact]
+        public void TriggerMark_AtTheFirstSampleMeetingTheCondition_DrawnOnce()
+        {
+            Write("GVL.Start", "FALSE");
+            XtraUserControl1 view = Open(Config("GVL.Start", ("GVL.Start", 0)));
+            ManageWrapper.heartBeat(_guid);
+            view.GetValueData();
+            List<List<ScottPlot.Plottable.VLine>> marks = Field<List<List<ScottPlot.Plottable.VLine>>>(view, "_listVlines");
+            Assert.Empty(marks[0]);
+
+            Thread.Sleep(30);
+            Write("GVL.Start", "TRUE");
+            ManageWrapper.heartBeat(_guid);
+            view.GetValueData();
+            view.GetValueData();
+
+            SimpleDataPoint first = Field<List<SimpleDataPoint>>(view, "_buffer").First(p => p.ListValues[0] == 1);
+            Assert.Single(marks[0]);
+            Assert.Equal(first.Time * 10, MarkX(marks[0][0]));
+        }
+
+        [Fact]
+        public void WheelZoom_KeepsTheSpanBetween2_5msAnd100s_AndAutoScrollKeepsIt()
+        {
+            XtraUserControl1 view = Open(Config(null, ("Sine", 12)));
+            view.ChangeSize(400, 800);
+            ScottPlot.FormsPlot plot = Field<ScottPlot.FormsPlot>(view, "formsPlot1");
+            plot.Refresh();
+            MethodInfo wheel = typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            for (int i = 0; i < 100; i++)
+                wheel.Invoke(plot, new object[] { new MouseEventArgs(MouseButtons.None, 0, 300, 150, 120) });
+            ScottPlot.AxisLimits limits = plot.Plot.GetAxisLimits();
+            Assert.Equal(25000, limits.XMax - limits.XMin, 3);
+            Assert.Equal(25000, Field<double>(view, "_dShowLength"), 3);
+
+            for (int i = 0; i < 100; i++)
+                wheel.Invoke(plot, new object[] { new MouseEventArgs(MouseButtons.None, 0, 300, 150, -120) });
+            limits = plot.Plot.GetAxisLimits();
+            Assert.Equal(TimeSpan.FromSeconds(100).Ticks, limits.XMax - limits.XMin, 3);
+            Assert.Equal(TimeSpan.FromSeconds(100).Ticks, Field<double>(view, "_dShowLength"), 3);
+        }
+
+        private XtraUserControl1 Open(string config)
+        {
+            _guid = NewGuid();
+            string title = "Trace " + _guid;
+            TraceRecorder.Configure(title, _guid, config);
+            XtraUserControl1 view = new XtraUserControl1();
+            _views.Add(view);
+            view.InitChart(config);
+            view.SetGuid(title, _guid);
+            return view;
+        }
+
+        private string NewGuid()
+        {
+            string guid = Guid.NewGuid().ToString();
+            _files.Add(Path.GetTempPath() + "\\lanvariaTemp\\" + guid + ".sqlite");
+            return guid;
+        }
+
+        private void Write(string variable, string value)
+        {
+            if (!_written.ContainsKey(variable))
+                _written[variable] = SimulatedPlc.GetValue(variable);
+            Assert.Equal(0, ManageWrapper.writeVariablesValue(variable, string.Empty, value));
+        }
+
+        private string TempFile(string extension)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
+            _files.Add(file);
+            return file;
+        }
+
+        /// <summary>A trace configuration as the IDE gives it, with a rising-edge trigger at 1 when a trigger variable is named.</summary>
+        private static string Config(string trigger, params (string name, int dataType)[] channels)
+        {
+            string variables = string.Concat(channels.Select(c =>
+                "<Variables><VariableName>" + c.name + "</VariableName><VariableRealName>" + c.name + "</VariableRealName>"
+                + "<DataType>" + c.dataType + "</DataType><drawColor>1</drawColor><Show>True</Show><Gain>1</Gain><Offset>0</Offset></Variables>"));
+            return "<root><id>1</id><taskID>0</taskID><conditionEnable>" + (trigger != null) + "</conditionEnable>"
+                + "<ConditionMode>0</ConditionMode><ConditionValue>1</ConditionValue><ConditionType>0</ConditionType>"
+                + "<TraceCount>1000</TraceCount><ConditionVarName>" + trigger + "</ConditionVarName><ConditionRealVarName>" + trigger
+                + "</ConditionRealVarName>" + variables + "</root>";
+        }
+
+        private static double[] Numbers(string list)
+        {
+            return list.Length == 0 ? new double[0] : list.Split(',').Select(double.Parse).ToArray();
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Where a trigger mark is drawn, read from the line that draws it.</summary>
+        private static double MarkX(ScottPlot.Plottable.VLine mark)
+        {
+            object line = typeof(ScottPlot.Plottable.VLine).GetField("Inner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mark);
+            return (double)line.GetType().GetProperty("X").GetValue(line);
+        }
+    }
+}
