@@ -137,7 +137,7 @@ namespace ScottPlot
                 _panning = true;
                 _panStart = e.Location;
                 _panLimits = Plot.GetAxisLimits();
-                ScottPlotDataRect(out double dataWidth, out double dataHeight);
+                DataSize(out double dataWidth, out double dataHeight);
                 _panUnitsPerPxX = (_panLimits.XMax - _panLimits.XMin) / dataWidth;
                 _panUnitsPerPxY = (_panLimits.YMax - _panLimits.YMin) / dataHeight;
             }
@@ -210,7 +210,8 @@ namespace ScottPlot
             base.OnMouseDoubleClick(e);
         }
 
-        private void ScottPlotDataRect(out double width, out double height)
+        /// <summary>Size in pixels of the data area, as last drawn.</summary>
+        private void DataSize(out double width, out double height)
         {
             var rect = Plot.Inner.LastRender.DataRect;
             width = rect.Width > 0 ? rect.Width : Math.Max(1, ClientSize.Width);
