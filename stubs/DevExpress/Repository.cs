@@ -69,6 +69,11 @@ namespace DevExpress.XtraEditors.Repository
             return editor is ButtonEditBox box && box.PopupOpen;
         }
 
+        internal virtual void ClosePopup(Control editor)
+        {
+            (editor as ButtonEditBox)?.ClosePopup();
+        }
+
         protected virtual Control CreateEditorCore()
         {
             return new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.None };
@@ -222,6 +227,11 @@ namespace DevExpress.XtraEditors.Repository
         internal override bool IsPopupOpen(Control editor)
         {
             return ((ComboBox)editor).DroppedDown;
+        }
+
+        internal override void ClosePopup(Control editor)
+        {
+            ((ComboBox)editor).DroppedDown = false;
         }
 
         protected override void HookValueChanged(Control editor, Action changed)
