@@ -17,7 +17,7 @@ namespace DevExpress.LookAndFeel
             Skin.Changed += (s, e) => OnStyleChanged();
         }
 
-        public event EventHandler StyleChanged;
+        internal event EventHandler StyleChanged;
 
         public string SkinName
         {

@@ -161,9 +161,8 @@ namespace DevExpress.XtraTreeList
             SetFocusedCell(row, FocusedColumnIndex);
             if (row < 0 && _focusedNode != null)
             {
-                TreeListNode old = _focusedNode;
                 _focusedNode = null;
-                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, null));
+                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(null));
             }
         }
 
@@ -181,10 +180,6 @@ namespace DevExpress.XtraTreeList
         {
             HitTest(point, out int row, out int column);
             TreeListHitInfo info = new TreeListHitInfo();
-            if (column >= 0)
-            {
-                info.Column = _visibleColumns[column];
-            }
             if (row < 0)
             {
                 info.HitInfoType = column >= 0 ? HitInfoType.Column : HitInfoType.Empty;
@@ -282,12 +277,7 @@ namespace DevExpress.XtraTreeList
             {
                 return;
             }
-            BeforeCollapseEventArgs args = new BeforeCollapseEventArgs(node);
-            BeforeCollapse?.Invoke(this, args);
-            if (!args.CanCollapse)
-            {
-                return;
-            }
+            BeforeCollapse?.Invoke(this, new BeforeCollapseEventArgs(node));
             node.SetExpanded(false);
             // A focused node inside the collapsed one gives the focus to it.
             for (TreeListNode parent = _focusedNode?.ParentNode; parent != null; parent = parent.ParentNode)
@@ -426,9 +416,8 @@ namespace DevExpress.XtraTreeList
             {
                 return;
             }
-            TreeListNode old = _focusedNode;
             _focusedNode = node;
-            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, node));
+            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(node));
         }
 
         protected override void OnRowMouseDown(int row, Keys modifiers)
@@ -581,7 +570,7 @@ namespace DevExpress.XtraTreeList
     }
 
     /// <summary>The tree's selected nodes.</summary>
-    public class TreeListSelection : IEnumerable<TreeListNode>
+    public class TreeListSelection
     {
         private readonly TreeList _treeList;
         private readonly List<TreeListNode> _nodes = new List<TreeListNode>();
@@ -592,8 +581,6 @@ namespace DevExpress.XtraTreeList
         }
 
         public int Count => _nodes.Count;
-
-        public TreeListNode this[int index] => _nodes[index];
 
         internal bool Contains(TreeListNode node)
         {
@@ -627,16 +614,6 @@ namespace DevExpress.XtraTreeList
         {
             _nodes.Clear();
             _nodes.AddRange(nodes.Distinct());
-        }
-
-        public IEnumerator<TreeListNode> GetEnumerator()
-        {
-            return _nodes.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }

@@ -101,8 +101,6 @@ namespace DevExpress.XtraTreeList.Nodes
 
         public int Count => ListForRead.Count;
 
-        public TreeListNode this[int index] => ListForRead[index];
-
         /// <summary>The top nodes of a tree whose data source is not read yet are read first.</summary>
         private List<TreeListNode> ListForRead
         {

@@ -66,8 +66,6 @@ namespace DevExpress.XtraTreeList
         public HitInfoType HitInfoType { get; internal set; }
 
         public TreeListNode Node { get; internal set; }
-
-        public TreeListColumn Column { get; internal set; }
     }
 
     /// <summary>Asks for the child objects of a node's object (the data source's for the top nodes).</summary>
@@ -120,8 +118,6 @@ namespace DevExpress.XtraTreeList
         public BeforeCollapseEventArgs(TreeListNode node) : base(node)
         {
         }
-
-        public bool CanCollapse { get; set; } = true;
     }
 
     public delegate void BeforeCollapseEventHandler(object sender, BeforeCollapseEventArgs e);
@@ -135,12 +131,9 @@ namespace DevExpress.XtraTreeList
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node)
+        public FocusedNodeChangedEventArgs(TreeListNode node) : base(node)
         {
-            OldNode = oldNode;
         }
-
-        public TreeListNode OldNode { get; }
     }
 
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);

@@ -92,7 +92,7 @@ namespace DevExpress.XtraBars
         internal ToolStripMenuItem CreateMenuItem(AppearanceObject disabledAppearance)
         {
             ToolStripMenuItem menuItem = new ToolStripMenuItem(Caption) { Enabled = Enabled, Tag = disabledAppearance };
-            menuItem.Click += (s, e) => ItemClick?.Invoke(this, new ItemClickEventArgs(this));
+            menuItem.Click += (s, e) => ItemClick?.Invoke(this, new ItemClickEventArgs());
             _shownAs.Add(menuItem);
             ApplyTo(menuItem);
             return menuItem;
@@ -131,12 +131,6 @@ namespace DevExpress.XtraBars
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item)
-        {
-            Item = item;
-        }
-
-        public BarItem Item { get; }
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);

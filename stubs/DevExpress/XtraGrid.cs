@@ -221,7 +221,8 @@ namespace DevExpress.XtraGrid.Columns
 
         public string Name { get; set; }
 
-        public int Width { get; set; } = 75;
+        /// <summary>The column's share of the grid's width.</summary>
+        internal int Width { get; set; } = 75;
 
         public bool Visible
         {
@@ -443,7 +444,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal RepositoryItem EditorItem(int rowHandle, GridColumn column)
         {
-            CustomRowCellEditEventArgs args = new CustomRowCellEditEventArgs(rowHandle, column, GetRowCellValue(rowHandle, column), column.ColumnEdit);
+            CustomRowCellEditEventArgs args = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit);
             CustomRowCellEdit?.Invoke(this, args);
             return args.RepositoryItem;
         }
@@ -488,19 +489,16 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>Lets a handler give the repository item a cell is edited with.</summary>
     public class CustomRowCellEditEventArgs : EventArgs
     {
-        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, object cellValue, RepositoryItem repositoryItem)
+        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem)
         {
             RowHandle = rowHandle;
             Column = column;
-            CellValue = cellValue;
             RepositoryItem = repositoryItem;
         }
 
         public int RowHandle { get; }
 
         public GridColumn Column { get; }
-
-        public object CellValue { get; }
 
         public RepositoryItem RepositoryItem { get; set; }
     }
