@@ -28,6 +28,7 @@ namespace DevExpress.XtraTreeList
         private object _dataSource;
         private bool _needLoad;
         private TreeListNode _focusedNode;
+        private TreeListViewStyle _viewStyle = TreeListViewStyle.Default;
 
         public TreeList()
         {
@@ -64,8 +65,6 @@ namespace DevExpress.XtraTreeList
             get { return _viewStyle; }
             set { _viewStyle = value; Invalidate(); }
         }
-
-        private TreeListViewStyle _viewStyle = TreeListViewStyle.Default;
 
         /// <summary>The object whose children, asked through VirtualTreeGetChildNodes, are the top nodes.</summary>
         public object DataSource
