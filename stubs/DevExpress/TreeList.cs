@@ -28,6 +28,7 @@ namespace DevExpress.XtraTreeList
         private object _dataSource;
         private bool _needLoad;
         private TreeListNode _focusedNode;
+        private TreeListViewStyle _viewStyle = TreeListViewStyle.Default;
 
         public TreeList()
         {
@@ -64,8 +65,6 @@ namespace DevExpress.XtraTreeList
             get { return _viewStyle; }
             set { _viewStyle = value; Invalidate(); }
         }
-
-        private TreeListViewStyle _viewStyle = TreeListViewStyle.Default;
 
         /// <summary>The object whose children, asked through VirtualTreeGetChildNodes, are the top nodes.</summary>
         public object DataSource
@@ -161,9 +160,8 @@ namespace DevExpress.XtraTreeList
             SetFocusedCell(row, FocusedColumnIndex);
             if (row < 0 && _focusedNode != null)
             {
-                TreeListNode old = _focusedNode;
                 _focusedNode = null;
-                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, null));
+                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(null));
             }
         }
 
@@ -181,10 +179,6 @@ namespace DevExpress.XtraTreeList
         {
             HitTest(point, out int row, out int column);
             TreeListHitInfo info = new TreeListHitInfo();
-            if (column >= 0)
-            {
-                info.Column = _visibleColumns[column];
-            }
             if (row < 0)
             {
                 info.HitInfoType = column >= 0 ? HitInfoType.Column : HitInfoType.Empty;
@@ -282,12 +276,7 @@ namespace DevExpress.XtraTreeList
             {
                 return;
             }
-            BeforeCollapseEventArgs args = new BeforeCollapseEventArgs(node);
-            BeforeCollapse?.Invoke(this, args);
-            if (!args.CanCollapse)
-            {
-                return;
-            }
+            BeforeCollapse?.Invoke(this, new BeforeCollapseEventArgs(node));
             node.SetExpanded(false);
             // A focused node inside the collapsed one gives the focus to it.
             for (TreeListNode parent = _focusedNode?.ParentNode; parent != null; parent = parent.ParentNode)
@@ -426,9 +415,8 @@ namespace DevExpress.XtraTreeList
             {
                 return;
             }
-            TreeListNode old = _focusedNode;
             _focusedNode = node;
-            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, node));
+            FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(node));
         }
 
         protected override void OnRowMouseDown(int row, Keys modifiers)
@@ -466,6 +454,9 @@ namespace DevExpress.XtraTreeList
                 Selection.SetOnly(_focusedNode);
             }
         }
+
+        /// <summary>A double-click is left to DoubleClick handlers.</summary>
+        protected override bool SecondClickOpensEditor => false;
 
         protected override void OnTopRowChanged()
         {
@@ -578,7 +569,7 @@ namespace DevExpress.XtraTreeList
     }
 
     /// <summary>The tree's selected nodes.</summary>
-    public class TreeListSelection : IEnumerable<TreeListNode>
+    public class TreeListSelection
     {
         private readonly TreeList _treeList;
         private readonly List<TreeListNode> _nodes = new List<TreeListNode>();
@@ -589,8 +580,6 @@ namespace DevExpress.XtraTreeList
         }
 
         public int Count => _nodes.Count;
-
-        public TreeListNode this[int index] => _nodes[index];
 
         internal bool Contains(TreeListNode node)
         {
@@ -624,16 +613,6 @@ namespace DevExpress.XtraTreeList
         {
             _nodes.Clear();
             _nodes.AddRange(nodes.Distinct());
-        }
-
-        public IEnumerator<TreeListNode> GetEnumerator()
-        {
-            return _nodes.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }
