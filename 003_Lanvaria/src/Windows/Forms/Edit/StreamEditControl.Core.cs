@@ -66,7 +66,7 @@ namespace Lanvaria.Windows.Forms.Edit
         protected StreamWrapper m_wrapper;
         protected FormatManager m_formatManager => m_parser?.Formats;
         protected Config m_Configuration = new Config();
-        protected CursorManager m_CursorManager;
+        public CursorManager m_CursorManager;
         protected KeyProcessor m_keyBinder;
         protected ComplexTextRange m_selection = new ComplexTextRange();
         protected LastOperation m_lastOperation = new LastOperation();

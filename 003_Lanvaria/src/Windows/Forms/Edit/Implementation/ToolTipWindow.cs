@@ -32,8 +32,8 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.ToolTipping
         public void ShowTip(string text, Point screenLocation, Control owner)
         {
             m_text = text ?? string.Empty;
-            Size size = TextRenderer.MeasureText(m_text, TipFont);
-            Bounds = new Rectangle(screenLocation, new Size(size.Width + 10, size.Height + 8));
+            Size size = TextRenderer.MeasureText(m_text, TipFont, Size.Empty, TextFormatFlags.NoPrefix);
+            Bounds = new Rectangle(screenLocation, new Size(size.Width + 12, size.Height + 10));
             if (!Visible)
             {
                 Show();
@@ -46,7 +46,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.ToolTipping
         {
             e.Graphics.Clear(BackColor);
             Color fore = Style == EditControlStyle.BLACK ? Color.Black : SystemColors.InfoText;
-            TextRenderer.DrawText(e.Graphics, m_text, TipFont, new Point(5, 4), fore);
+            TextRenderer.DrawText(e.Graphics, m_text, TipFont, new Point(5, 4), fore, TextFormatFlags.NoPrefix);
             using (Pen pen = new Pen(BorderColor))
             {
                 e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
