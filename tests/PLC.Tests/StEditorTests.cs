@@ -31,6 +31,15 @@ namespace PLC.Tests
 
         private static StView Open(bool monitor = false)
         {
+            // The editors post to the UI thread's forms context. Mono's delivers through one control made on the
+            // thread that first needed it, maybe an earlier test's; this thread gets it, as the program's UI thread has.
+            FieldInfo marshal = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+            if (marshal != null)
+            {
+                Control here = new Control();
+                here.CreateControl();
+                marshal.SetValue(null, here);
+            }
             ExampleProject.Load();
             StView view = new StView("MAIN", monitor);
             view.Show();
@@ -97,7 +106,7 @@ namespace PLC.Tests
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += delegate
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !(f is StView));
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
                 if (dialog != null)
                 {
                     timer.Stop();
