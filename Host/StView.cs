@@ -14,9 +14,9 @@ namespace PlcHost
     /// as the IDE sets up its ST views once the frame is shown (frame, POU type, names, declaration and
     /// implementation code, the jump and modify delegates). The title shows the caret's row and column; what
     /// the editor asks of the IDE (jumps, modify a value, table or text view) is written to standard output
-    /// and the status line. With "monitor" the IDE is online: the editor monitors, and below it the IDE's
-    /// watch list (the variables added to the monitor) is shown in a monitor tree whose prepared values
-    /// "Write values" writes to the PLC.
+    /// and the status line. With "monitor" the IDE is online: the editor monitors, and below the implementation
+    /// the IDE's watch list (the variables added to the monitor) is shown in a monitor tree whose prepared
+    /// values "Write values" writes to the PLC.
     /// Usage: PlcHost.exe st [POU] [monitor]
     /// </summary>
     public class StView : Form
@@ -40,11 +40,15 @@ namespace PlcHost
             Controls.Add(Editor);
             if (monitor)
             {
+                // below the implementation, inside the editor, where the monitor registers the members it expands
                 Monitor = new StMonitor { Dock = DockStyle.Bottom, Height = 180 };
+                Editor.Controls.OfType<SplitContainer>().First().Panel2.Controls.Add(Monitor);
+                // online the IDE shows the column of prepared values
+                Monitor.readyCol.Visible = true;
+                Monitor.readyCol.VisibleIndex = 3;
                 ToolStrip commands = new ToolStrip { Dock = DockStyle.Bottom };
                 commands.Items.Add("Write values", null, delegate { WriteValues(); });
                 Controls.Add(commands);
-                Controls.Add(Monitor);
             }
             StatusStrip statusStrip = new StatusStrip();
             statusStrip.Items.Add(_status);
@@ -87,6 +91,7 @@ namespace PlcHost
             Editor.FocusedDeclarTable = false;
             if (_online)
             {
+                Monitor.SendToBack();
                 SimulatedPlc.GoOnline(true);
                 Editor.MonitorMode(true);
             }

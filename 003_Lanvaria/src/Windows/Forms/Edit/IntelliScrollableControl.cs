@@ -269,6 +269,7 @@ namespace Lanvaria.Windows.Forms
             base.OnSizeChanged(e);
             UpdateScrollBarsVisibility();
             UpdateScrollBarsSize();
+            PerformLayout();
         }
 
         protected override void Dispose(bool disposing)
