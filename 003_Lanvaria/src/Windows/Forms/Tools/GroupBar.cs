@@ -459,7 +459,7 @@ namespace Lanvaria.Windows.Forms.Tools
                 {
                     // Without a style override, a tagged theme image still switches to the glyph;
                     // otherwise the control's own _CollapseImage is drawn.
-                    if ((ThemeStyle.StackedViewStyle.CollapseButtonStyle.CollapseImage.Tag) != null && ThemeStyle.StackedViewStyle.CollapseButtonStyle.CollapseImage.Tag.ToString() == "ImageFromXml")
+                    if (ThemeStyle.StackedViewStyle.CollapseButtonStyle.CollapseImage != null && (ThemeStyle.StackedViewStyle.CollapseButtonStyle.CollapseImage.Tag) != null && ThemeStyle.StackedViewStyle.CollapseButtonStyle.CollapseImage.Tag.ToString() == "ImageFromXml")
                     {
                         Font ChevronFont = new Font(IconFontHelper.FontFamilies[0], iChevronFontSize,
                             FontStyle.Regular);
@@ -492,7 +492,7 @@ namespace Lanvaria.Windows.Forms.Tools
                         }
                     }
                 }
-                else if ((ThemeStyle.StackedViewStyle.CollapseButtonStyle.ExpandImage.Tag) != null && ThemeStyle.StackedViewStyle.CollapseButtonStyle.ExpandImage.Tag.ToString() == "ImageFromXml")
+                else if (ThemeStyle.StackedViewStyle.CollapseButtonStyle.ExpandImage != null && (ThemeStyle.StackedViewStyle.CollapseButtonStyle.ExpandImage.Tag) != null && ThemeStyle.StackedViewStyle.CollapseButtonStyle.ExpandImage.Tag.ToString() == "ImageFromXml")
                 {
                     Font ChevronFont = new Font(IconFontHelper.FontFamilies[0], iChevronFontSize,
                         FontStyle.Regular);
