@@ -1,28 +1,27 @@
+using System.Windows.Forms;
 using Lanvaria.Styles;
-using Lanvaria.Windows.Forms.Tools;
 
 namespace Lanvaria.Windows.Forms
 {
     /// <summary>
-    /// Represents the style info identity of the GroupBar.
+    /// Represents the style info identity of the group bar: a change of the style repaints it.
     /// </summary>
     public class GroupBarStyleInfoIdentity : StyleInfoSubObjectIdentity
     {
-        // Member variables.
-        private GroupBar groupBar;
+        private Control control;
 
         /// <summary>
         /// Constructor.
         /// </summary>
-        /// <param name="groupBar">The GroupBar control that the identity applies to.</param>
-        public GroupBarStyleInfoIdentity(GroupBar groupBar)
+        /// <param name="control">The control the identity applies to; may be null.</param>
+        public GroupBarStyleInfoIdentity(Control control)
             : base(null, null)
         {
-            this.groupBar = groupBar;
+            this.control = control;
         }
 
         /// <summary>
-        /// Gets the inherited style objects.
+        /// Gets the inherited style objects; null means none.
         /// </summary>
         public override IStyleInfo[] GetBaseStyles(IStyleInfo thisStyleInfo)
         {
@@ -30,12 +29,14 @@ namespace Lanvaria.Windows.Forms
         }
 
         /// <summary>
-        /// Called when style changed; repaints the GroupBar.
+        /// Called when the style changed.
         /// </summary>
         public override void OnStyleChanged(StyleInfoBase style, StyleInfoProperty sip)
         {
-            if (this.groupBar != null)
-                this.groupBar.Refresh();
+            if (this.control != null)
+            {
+                this.control.Refresh();
+            }
 
             base.OnStyleChanged(style, sip);
         }
