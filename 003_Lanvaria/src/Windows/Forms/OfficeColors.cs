@@ -3,28 +3,6 @@ using System.Drawing;
 namespace Lanvaria.Windows.Forms
 {
     /// <summary>
-    /// The colour schemes of the Office 2007 look.
-    /// </summary>
-    public enum Office2007Theme
-    {
-        Blue,
-        Silver,
-        Black,
-        Managed
-    }
-
-    /// <summary>
-    /// The colour schemes of the Office 2010 look.
-    /// </summary>
-    public enum Office2010Theme
-    {
-        Blue,
-        Silver,
-        Black,
-        Managed
-    }
-
-    /// <summary>
     /// Colours the controls read from an Office 2007 or 2010 colour scheme.
     /// </summary>
     public class OfficeColorTable
@@ -47,20 +25,11 @@ namespace Lanvaria.Windows.Forms
     public static class Office2007Colors
     {
         private static readonly OfficeColorTable s_blue = new OfficeColorTable(Color.FromArgb(21, 66, 139), Color.FromArgb(21, 66, 139), Color.FromArgb(101, 147, 207));
-        private static readonly OfficeColorTable s_silver = new OfficeColorTable(Color.FromArgb(76, 83, 92), Color.FromArgb(76, 83, 92), Color.FromArgb(111, 112, 116));
         private static readonly OfficeColorTable s_black = new OfficeColorTable(Color.White, Color.White, Color.FromArgb(76, 83, 92));
 
         public static OfficeColorTable GetColorTable(Office2007Theme theme)
         {
-            switch (theme)
-            {
-                case Office2007Theme.Silver:
-                    return s_silver;
-                case Office2007Theme.Black:
-                    return s_black;
-                default:
-                    return s_blue;
-            }
+            return theme == Office2007Theme.Black ? s_black : s_blue;
         }
     }
 
@@ -70,20 +39,11 @@ namespace Lanvaria.Windows.Forms
     public static class Office2010Colors
     {
         private static readonly OfficeColorTable s_blue = new OfficeColorTable(Color.FromArgb(30, 57, 91), Color.FromArgb(30, 57, 91), Color.FromArgb(160, 187, 222));
-        private static readonly OfficeColorTable s_silver = new OfficeColorTable(Color.FromArgb(59, 59, 59), Color.FromArgb(59, 59, 59), Color.FromArgb(165, 172, 181));
         private static readonly OfficeColorTable s_black = new OfficeColorTable(Color.White, Color.White, Color.FromArgb(50, 50, 50));
 
         public static OfficeColorTable GetColorTable(Office2010Theme theme)
         {
-            switch (theme)
-            {
-                case Office2010Theme.Silver:
-                    return s_silver;
-                case Office2010Theme.Black:
-                    return s_black;
-                default:
-                    return s_blue;
-            }
+            return theme == Office2010Theme.Black ? s_black : s_blue;
         }
     }
 
