@@ -343,8 +343,15 @@ namespace Lanvaria.Windows.Forms.Tools
     {
       if (ItemPopupOpened && m_popupItem == item)
         HidePopup(item);
-      if (activeItemsList.Contains(item))
-        NotifyGroupBarOfItemRemoval(item);
+      int nIndex = activeItemsList.IndexOf(item);
+      if (nIndex < 0)
+        return;
+      bool bWasSelected = nIndex == nSelectedItem;
+      NotifyGroupBarOfItemRemoval(item);
+      // A selection moved to the group after the removed one slides up with it once the item
+      // leaves the list.
+      if (bWasSelected && nSelectedItem > nIndex)
+        nSelectedItem--;
     }
 
     internal void OnItemRemoved(GroupBarItem item)
