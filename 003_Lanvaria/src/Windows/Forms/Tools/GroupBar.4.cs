@@ -116,10 +116,10 @@ namespace Lanvaria.Windows.Forms.Tools
 
     #region Properties
     /// <summary>
-    /// Gets / sets the visual style of the control used by the visual-style based themes.
+    /// Gets the visual style of the control used by the visual-style based themes.
     /// </summary>
     [Category("Appearance")]
-    [Description("Gets / sets the visual style of the control.")]
+    [Description("Gets the visual style of the control.")]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
     public GroupBarVisualStyle ThemeStyle
     {
