@@ -1,40 +1,42 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Lanvaria.Windows.Forms;
 using Lanvaria.Windows.Forms.Tools;
 
 namespace PlcHost
 {
     /// <summary>
-    /// The library's short example: one tab page per Lanvaria control or group of controls.
+    /// The library's example: a window with one page per Lanvaria control. The GroupBar page
+    /// shows a GroupBar of three groups.
     /// </summary>
-    public class LanvariaView : Form
+    public static class LanvariaView
     {
-        private readonly TabControl tabs = new TabControl();
-
-        public LanvariaView()
-        {
-            Text = "Lanvaria";
-            ClientSize = new Size(640, 420);
-            tabs.Dock = DockStyle.Fill;
-            Controls.Add(tabs);
-            AddGroupBarPage(tabs);
-        }
-
         public static int Run(string[] args)
         {
-            Application.Run(new LanvariaView());
+            using (Form form = CreateForm())
+            {
+                Application.Run(form);
+            }
             return 0;
         }
 
-        /// <summary>
-        /// A GroupBar of three groups, each with its own client control; the selected group is
-        /// printed. "Stacked" switches to the stacked view, which can collapse to a strip.
-        /// </summary>
-        private static void AddGroupBarPage(TabControl tabs)
+        public static Form CreateForm()
         {
-            TabPage page = new TabPage("GroupBar");
+            Form form = new Form { Text = "Lanvaria", ClientSize = new Size(820, 560), StartPosition = FormStartPosition.CenterScreen };
+            TabControl tabs = new TabControl { Dock = DockStyle.Fill, Name = "tabs" };
+            tabs.TabPages.Add(CreateGroupBarPage());
+            form.Controls.Add(tabs);
+            return form;
+        }
+
+        /// <summary>
+        /// The GroupBar page: three groups, each with its own client control; the selected group
+        /// is shown and printed. "Stacked" switches to the stacked view, which can collapse to a
+        /// strip.
+        /// </summary>
+        public static TabPage CreateGroupBarPage()
+        {
+            TabPage page = new TabPage("GroupBar") { Name = "groupBarPage" };
             GroupBar groupBar = new GroupBar { Name = "groupBar", Dock = DockStyle.Left, Width = 220 };
 
             ListBox programs = new ListBox();
@@ -60,7 +62,7 @@ namespace PlcHost
             page.Controls.Add(stacked);
             page.Controls.Add(selected);
             page.Controls.Add(groupBar);
-            tabs.TabPages.Add(page);
+            return page;
         }
     }
 }

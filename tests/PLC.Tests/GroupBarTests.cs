@@ -15,7 +15,7 @@ namespace PLC.Tests
     [Collection("UI")]
     public class GroupBarTests
     {
-        private static GroupBar ShowGroupBar(LanvariaView view)
+        private static GroupBar ShowGroupBar(Form view)
         {
             view.Show();
             Application.DoEvents();
@@ -35,7 +35,7 @@ namespace PLC.Tests
         [Fact]
         public void ClickOnHeaderShowsItsClientAndRaisesTheEventsInOrder()
         {
-            using (LanvariaView view = new LanvariaView())
+            using (Form view = LanvariaView.CreateForm())
             {
                 GroupBar groupBar = ShowGroupBar(view);
                 Assert.Equal(3, groupBar.GroupBarItems.Count);
@@ -60,7 +60,7 @@ namespace PLC.Tests
         [Fact]
         public void CancelledSelectionKeepsTheOldGroup()
         {
-            using (LanvariaView view = new LanvariaView())
+            using (Form view = LanvariaView.CreateForm())
             {
                 GroupBar groupBar = ShowGroupBar(view);
                 bool selected = false;
@@ -79,7 +79,7 @@ namespace PLC.Tests
         [Fact]
         public void CollapsingAndExpandingKeepsTheSelectedGroup()
         {
-            using (LanvariaView view = new LanvariaView())
+            using (Form view = LanvariaView.CreateForm())
             {
                 GroupBar groupBar = ShowGroupBar(view);
                 ((CheckBox)view.Controls.Find("stacked", true)[0]).Checked = true;
