@@ -644,9 +644,13 @@ namespace Lanvaria.Windows.Forms.Tools
       }
     }
 
-    protected override void OnLayout(LayoutEventArgs levent)
+    /// <summary>
+    /// The layout follows the bar's size only: a client moved, resized or shown (as the selection
+    /// animation does frame by frame) keeps where it was put.
+    /// </summary>
+    protected override void OnResize(EventArgs e)
     {
-      base.OnLayout(levent);
+      base.OnResize(e);
       if (bInitializing)
         return;
       RecalculateGroupBarLayout();
