@@ -1,13 +1,16 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
+using Lanvaria.Windows.Forms.Edit;
 using Lanvaria.Windows.Forms.Tools;
 
 namespace PlcHost
 {
     /// <summary>
-    /// The library's example: a window with one page per Lanvaria control. The GroupBar page
-    /// shows a GroupBar of three groups.
+    /// The library's example: a window with one page per Lanvaria control. The code editor page
+    /// shows an EditControl with the ST language of config.xml on Examples/example.st; the GroupBar
+    /// page shows a GroupBar of three groups.
     /// </summary>
     public static class LanvariaView
     {
@@ -24,9 +27,50 @@ namespace PlcHost
         {
             Form form = new Form { Text = "Lanvaria", ClientSize = new Size(820, 560), StartPosition = FormStartPosition.CenterScreen };
             TabControl tabs = new TabControl { Dock = DockStyle.Fill, Name = "tabs" };
+            tabs.TabPages.Add(CreateEditorPage());
             tabs.TabPages.Add(CreateGroupBarPage());
             form.Controls.Add(tabs);
             return form;
+        }
+
+        /// <summary>The editor page: an EditControl with the ST language on the example file.</summary>
+        public static TabPage CreateEditorPage()
+        {
+            TabPage page = new TabPage("EditControl") { Name = "editorPage" };
+            EditControl editor = CreateEditor();
+            page.Controls.Add(editor);
+            return page;
+        }
+
+        public static EditControl CreateEditor()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            EditControl editor = new EditControl { Dock = DockStyle.Fill, Name = "editor" };
+            editor.Configurator.Open(Path.Combine(dir, "config.xml"));
+            editor.ApplyConfiguration("ST");
+            editor.HighlightCurrentLine = true;
+            editor.ShowIndentationGuidelines = true;
+            editor.ContextChoiceController.SelectedMode = ContextChoiceSelectionMode.STRICT;
+            string example = Path.Combine(dir, "Examples", "example.st");
+            editor.Text = File.Exists(example) ? File.ReadAllText(example) : string.Empty;
+            editor.ResetUndoInfo();
+            editor.ContextChoiceOpen += controller =>
+            {
+                controller.Items.Clear();
+                foreach (object lexem in editor.Language.Lexems)
+                {
+                    string word = lexem.ToString();
+                    if (word.Length > 0)
+                    {
+                        controller.Items.Add(word, "keyword", null);
+                    }
+                }
+                foreach (string name in new[] { "bStart", "bRunning", "nCount", "rSpeed", "sState" })
+                {
+                    controller.Items.Add(name, "variable", null);
+                }
+            };
+            return editor;
         }
 
         /// <summary>

@@ -18,6 +18,8 @@ namespace PLC.Tests
         private static GroupBar ShowGroupBar(Form view)
         {
             view.Show();
+            TabControl tabs = (TabControl)view.Controls.Find("tabs", true)[0];
+            tabs.SelectedTab = (TabPage)view.Controls.Find("groupBarPage", true)[0];
             Application.DoEvents();
             return (GroupBar)view.Controls.Find("groupBar", true)[0];
         }

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms.Core;
+using Lanvaria.Windows.Forms.Edit.Interfaces;
 
 namespace Lanvaria.Windows.Forms
 {
@@ -50,30 +51,16 @@ namespace Lanvaria.Windows.Forms
     }
 
     /// <summary>
-    /// Shows a context menu for a control.
-    /// </summary>
-    public interface IContextMenuProvider
-    {
-        void ShowContextMenu(Control owner, System.Drawing.Point location);
-    }
-
-    /// <summary>
     /// Creates the context menu provider the controls use.
     /// </summary>
     public static class MenuProviderFactory
     {
+        /// <summary>
+        /// A context menu the control's owner fills with items through the provider's methods.
+        /// </summary>
         public static IContextMenuProvider CreateContextMenuProvider()
         {
-            return new ContextMenuStripProvider();
-        }
-
-        private class ContextMenuStripProvider : IContextMenuProvider
-        {
-            public void ShowContextMenu(Control owner, System.Drawing.Point location)
-            {
-                if (owner.ContextMenuStrip != null)
-                    owner.ContextMenuStrip.Show(owner, location);
-            }
+            return new Lanvaria.Windows.Forms.Edit.Implementation.Controller.ContextMenuStrip();
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Lanvaria.Drawing;
+using Lanvaria.Windows.Forms.Edit.Interfaces;
 using Lanvaria.WinForms.Theme;
 
 namespace Lanvaria.Windows.Forms.Tools
@@ -1200,8 +1201,10 @@ namespace Lanvaria.Windows.Forms.Tools
       {
         nContextMenuItem = nItem;
         OnShowContextMenu(EventArgs.Empty);
-        if (menuProvider != null)
-          menuProvider.ShowContextMenu(this, pt);
+        // The provider is a menu that handlers of ShowContextMenu fill; an empty one stays hidden.
+        ContextMenuStrip menu = menuProvider as ContextMenuStrip;
+        if (menu != null && menu.Items.Count > 0)
+          menu.Show(this, pt);
         return;
       }
       if (e.Button != MouseButtons.Left)
