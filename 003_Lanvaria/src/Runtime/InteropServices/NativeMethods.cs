@@ -25,6 +25,20 @@ namespace Lanvaria.Runtime.InteropServices
             public float eDy;
         }
 
+        public const int WM_KEYDOWN = 0x0100;
+        public const int VK_ESCAPE = 0x1B;
+
+        [DllImport("user32", EntryPoint = "IsChild")]
+        private static extern bool IsChildNative(IntPtr hWndParent, IntPtr hWnd);
+
+        [DllImport("user32", EntryPoint = "MB_GetString", CharSet = CharSet.Unicode)]
+        private static extern IntPtr MB_GetStringNative(int id);
+
+        [DllImport("user32", EntryPoint = "LockWindowUpdate")]
+        private static extern bool LockWindowUpdateNative(IntPtr hWnd);
+
+        private static IntPtr s_lockedWindow;
+
         [DllImport("gdi32", EntryPoint = "SetGraphicsMode")]
         private static extern int SetGraphicsModeNative(HandleRef hdc, int mode);
 
@@ -144,6 +158,88 @@ namespace Lanvaria.Runtime.InteropServices
                 control.SetBounds(x, y, cx, cy);
                 control.Visible = true;
                 control.BringToFront();
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Whether hWnd is a child or further descendant of hWndParent; without user32 the
+        /// parents of the handle's control are followed.
+        /// </summary>
+        public static bool IsChild(IntPtr hWndParent, IntPtr hWnd)
+        {
+            try
+            {
+                return IsChildNative(hWndParent, hWnd);
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                Control parent = Control.FromHandle(hWndParent);
+                Control child = Control.FromChildHandle(hWnd);
+                if (parent == null || child == null || child == parent)
+                {
+                    return false;
+                }
+                for (Control c = child.Parent; c != null; c = c.Parent)
+                {
+                    if (c == parent)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The system's caption of a message box button (0 OK, 1 Cancel, 2 Abort, 3 Retry,
+        /// 4 Ignore, 5 Yes, 6 No, 7 Close, 8 Help, 9 Try Again, 10 Continue); without user32 the
+        /// English caption, and null for another id.
+        /// </summary>
+        public static string MB_GetString(int id)
+        {
+            try
+            {
+                return Marshal.PtrToStringUni(MB_GetStringNative(id));
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                string[] captions = { "OK", "Cancel", "&Abort", "&Retry", "&Ignore", "&Yes", "&No", "Close", "Help", "&Try Again", "Continue" };
+                return id >= 0 && id < captions.Length ? captions[id] : null;
+            }
+        }
+
+        /// <summary>
+        /// Locks drawing in one window, or unlocks it with IntPtr.Zero; fails while another window
+        /// is locked. Without user32 the unlock repaints the window that was locked.
+        /// </summary>
+        public static bool LockWindowUpdate(IntPtr hWnd)
+        {
+            try
+            {
+                return LockWindowUpdateNative(hWnd);
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                if (hWnd != IntPtr.Zero)
+                {
+                    if (s_lockedWindow != IntPtr.Zero)
+                    {
+                        return false;
+                    }
+                    s_lockedWindow = hWnd;
+                    return true;
+                }
+                if (s_lockedWindow == IntPtr.Zero)
+                {
+                    return false;
+                }
+                Control locked = Control.FromHandle(s_lockedWindow);
+                s_lockedWindow = IntPtr.Zero;
+                if (locked != null)
+                {
+                    locked.Invalidate(true);
+                }
                 return true;
             }
         }

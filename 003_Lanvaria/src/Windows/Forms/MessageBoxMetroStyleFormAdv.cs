@@ -83,8 +83,7 @@ namespace Lanvaria.Windows.Forms
 
         private bool canInitializeCustomButtons = true;
 
-        [DllImport("user32.dll")]
-        private static extern long LockWindowUpdate(IntPtr Handle);
+        private static long LockWindowUpdate(IntPtr Handle) { return NativeMethods.LockWindowUpdate(Handle) ? 1 : 0; }
         static MessageBoxMetroStyleFormAdv()
         {
             Initialize();

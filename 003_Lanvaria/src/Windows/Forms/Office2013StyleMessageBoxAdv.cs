@@ -52,8 +52,7 @@ namespace Lanvaria.Windows.Forms
         /// <summary>
         /// Only one window can be locked at a time. Passing IntPtr.Zero unlocks it.
         /// </summary>
-        [DllImport("user32.dll")]
-        private static extern long LockWindowUpdate(IntPtr Handle);
+        private static long LockWindowUpdate(IntPtr Handle) { return NativeMethods.LockWindowUpdate(Handle) ? 1 : 0; }
 
         #endregion       
 

@@ -1356,8 +1356,7 @@ namespace Lanvaria.Windows.Forms
 
         internal string details;
 
-        [DllImport("user32.dll")]
-        private static extern long LockWindowUpdate(IntPtr Handle);
+        private static long LockWindowUpdate(IntPtr Handle) { return NativeMethods.LockWindowUpdate(Handle) ? 1 : 0; }
 
         internal ButtonAdv m_ok;
         public ButtonAdv m_cancel;
