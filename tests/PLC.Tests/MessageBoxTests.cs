@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Lanvaria.Windows.Forms;
+using Xunit;
+
+namespace PLC.Tests
+{
+    public class MessageBoxTests
+    {
+        private const string Caption = "MessageBoxTests";
+
+        /// <summary>
+        /// Shows a box through MessageBoxAdv.Show on its own STA thread and runs one step per timer
+        /// tick while it is open. A box still open after the last step is closed with No.
+        /// </summary>
+        private static DialogResult ShowAndDrive(MessageBoxAdv.Style style, MessageBoxButtons buttons, string details, params Action<Form>[] steps)
+        {
+            DialogResult result = DialogResult.None;
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                Queue<Action<Form>> pending = new Queue<Action<Form>>(steps);
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == Caption && f.Visible);
+                    if (box == null)
+                        return;
+                    try
+                    {
+                        if (pending.Count > 0)
+                        {
+                            pending.Dequeue()(box);
+                            return;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex;
+                    }
+                    timer.Stop();
+                    box.DialogResult = DialogResult.No;
+                };
+                timer.Start();
+                try
+                {
+                    MessageBoxAdv.MessageBoxStyle = style;
+                    result = MessageBoxAdv.Show(null, "Message text", Caption, buttons, MessageBoxIcon.Question,
+                        MessageBoxDefaultButton.Button2, 0, false, null, details);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                timer.Dispose();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(30000), "the box did not close");
+            if (error != null)
+                throw new Exception("while the box was shown", error);
+            return result;
+        }
+
+        private static T Find<T>(Control parent, Func<T, bool> match) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                T found = c as T;
+                if (found != null && match(found))
+                    return found;
+                found = Find(c, match);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        [Theory]
+        [InlineData(MessageBoxAdv.Style.Metro)]
+        [InlineData(MessageBoxAdv.Style.Office2013)]
+        [InlineData(MessageBoxAdv.Style.Office2016)]
+        public void BoxReturnsPressedButtonAndTogglesDetails(MessageBoxAdv.Style style)
+        {
+            DialogResult defaultResult = DialogResult.None;
+            List<bool> paneShown = new List<bool>();
+            DialogResult result = ShowAndDrive(style, MessageBoxButtons.YesNo, "Details text",
+                box =>
+                {
+                    defaultResult = ((IButtonControl)box.AcceptButton).DialogResult;
+                    MessageBoxAdvDetailsContainer pane = Find<MessageBoxAdvDetailsContainer>(box, c => true);
+                    Button details = Find<Button>(box, b => b.Name == "m_default");
+                    paneShown.Add(pane.IsVisible);
+                    details.PerformClick();
+                    paneShown.Add(pane.IsVisible);
+                    Assert.Equal("Details text", pane.RichTextBox.Text);
+                    details.PerformClick();
+                    paneShown.Add(pane.IsVisible);
+                },
+                box => Find<Button>(box, b => b.Name == "m_yes").PerformClick());
+
+            Assert.Equal(DialogResult.No, defaultResult);
+            Assert.Equal(new[] { false, true, false }, paneShown);
+            Assert.Equal(DialogResult.Yes, result);
+        }
+
+        [Theory]
+        [InlineData(MessageBoxAdv.Style.Metro, MessageBoxButtons.YesNoCancel, DialogResult.Cancel)]
+        [InlineData(MessageBoxAdv.Style.Metro, MessageBoxButtons.YesNo, DialogResult.No)]
+        [InlineData(MessageBoxAdv.Style.Office2013, MessageBoxButtons.YesNoCancel, DialogResult.Cancel)]
+        [InlineData(MessageBoxAdv.Style.Office2016, MessageBoxButtons.YesNo, DialogResult.No)]
+        public void EscapeClosesOnlyABoxWithCancel(MessageBoxAdv.Style style, MessageBoxButtons buttons, DialogResult expected)
+        {
+            // The key goes through the application's message filters as a key press would. A box
+            // without Cancel stays open on Escape and is then closed with No.
+            DialogResult result = ShowAndDrive(style, buttons, null,
+                box =>
+                {
+                    Message escape = Message.Create(box.Handle, 0x0100, (IntPtr)(int)Keys.Escape, IntPtr.Zero);
+                    Application.FilterMessage(ref escape);
+                },
+                box => { });
+
+            Assert.Equal(expected, result);
+        }
+    }
+}
