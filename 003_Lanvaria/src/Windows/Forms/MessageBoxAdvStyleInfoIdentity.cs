@@ -1,26 +1,27 @@
+using System.Windows.Forms;
 using Lanvaria.Styles;
 
 namespace Lanvaria.Windows.Forms
 {
     /// <summary>
-    /// Represents the style info identity of a message box.
+    /// Represents the style info identity of the message box: a change of the style repaints it.
     /// </summary>
     public class MessageBoxAdvStyleInfoIdentity : StyleInfoSubObjectIdentity
     {
-        private MetroForm messageBox;
+        private Control control;
 
         /// <summary>
         /// Constructor.
         /// </summary>
-        /// <param name="messageBox">The message box form that the identity applies to; may be null.</param>
-        public MessageBoxAdvStyleInfoIdentity(MetroForm messageBox)
+        /// <param name="control">The control the identity applies to; may be null.</param>
+        public MessageBoxAdvStyleInfoIdentity(Control control)
             : base(null, null)
         {
-            this.messageBox = messageBox;
+            this.control = control;
         }
 
         /// <summary>
-        /// Gets the inherited style objects; a message box style inherits from none.
+        /// Gets the inherited style objects; null means none.
         /// </summary>
         public override IStyleInfo[] GetBaseStyles(IStyleInfo thisStyleInfo)
         {
@@ -28,13 +29,13 @@ namespace Lanvaria.Windows.Forms
         }
 
         /// <summary>
-        /// Repaints the message box when its style changes.
+        /// Called when the style changed.
         /// </summary>
         public override void OnStyleChanged(StyleInfoBase style, StyleInfoProperty sip)
         {
-            if (this.messageBox != null)
+            if (this.control != null)
             {
-                this.messageBox.Refresh();
+                this.control.Refresh();
             }
 
             base.OnStyleChanged(style, sip);
