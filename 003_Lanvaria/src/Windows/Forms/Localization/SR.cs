@@ -20,6 +20,10 @@ namespace Lanvaria.Windows.Forms.Localization
             { "Yes", "&Yes" },
             { "No", "&No" },
             { "Info", "&Details" },
+            { "GroupBarDropDownToolTip", "Configure buttons" },
+            { "GroupBarExpandButtonToolTip", "Expand the Navigation Pane" },
+            { "GroupBarMinimizeButtonToolTip", "Minimize the Navigation Pane" },
+            { "GroupBarNavigationPaneTooltip", "Click to expand Navigation Pane" },
         };
 
         private static readonly Dictionary<string, string> s_chineseSimplified = new Dictionary<string, string>
