@@ -1,0 +1,39 @@
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Lanvaria.Windows.Forms.Tools;
+using Xunit;
+
+namespace PLC.Tests
+{
+    public class LanvariaControlTests
+    {
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        [Fact]
+        public void ProgressBarAt40PercentFillsThatShareAndShowsThePercentage()
+        {
+            using (ProgressBarAdv bar = new ProgressBarAdv { Size = new Size(200, 24), Minimum = 0, Maximum = 200, Value = 80 })
+            using (Bitmap bitmap = new Bitmap(200, 24))
+            {
+                bar.BorderStyle = BorderStyle.None;
+                bar.ForeSegments = false;
+                bar.ProgressStyle = ProgressBarStyles.Constant;
+                bar.BackgroundStyle = ProgressBarBackgroundStyles.None;
+                bar.ForeColor = Color.Blue;
+                bar.BackColor = Color.White;
+                bar.TextStyle = ProgressBarTextStyles.Percentage;
+                bar.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 24));
+
+                Assert.Equal("40%", Field(bar, "lastText"));
+                Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(5, 2).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(78, 2).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(82, 2).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(195, 2).ToArgb());
+            }
+        }
+    }
+}
