@@ -35,5 +35,19 @@ namespace PLC.Tests
                 Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(195, 2).ToArgb());
             }
         }
+
+        [Theory]
+        [InlineData(TextBoxExt.theme.Office2016Colorful, "#444444", "#ffffff")]
+        [InlineData(TextBoxExt.theme.Office2016Black, "#ffffff", "#363636")]
+        public void TextBoxExtColorsFollowItsTheme(TextBoxExt.theme theme, string text, string fill)
+        {
+            using (TextBoxExt box = new TextBoxExt())
+            {
+                box.Theme = TextBoxExt.theme.Office2016DarkGray;
+                box.Theme = theme;
+                Assert.Equal(ColorTranslator.FromHtml(text).ToArgb(), box.ForeColor.ToArgb());
+                Assert.Equal(ColorTranslator.FromHtml(fill).ToArgb(), box.BackColor.ToArgb());
+            }
+        }
     }
 }
