@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms;
 using Lanvaria.Windows.Forms.Tools;
+using Lanvaria.WinForms.Controls;
 
 namespace PlcHost
 {
@@ -19,8 +20,9 @@ namespace PlcHost
             ClientSize = new Size(640, 420);
             tabs.Dock = DockStyle.Fill;
             Controls.Add(tabs);
-            AddMessageBoxPage(tabs);
             AddGroupBarPage(tabs);
+            AddMessageBoxPage(tabs);
+            AddProgressPage(tabs);
         }
 
         public static int Run(string[] args)
@@ -89,6 +91,43 @@ namespace PlcHost
             page.Controls.Add(stacked);
             page.Controls.Add(selected);
             page.Controls.Add(groupBar);
+            tabs.TabPages.Add(page);
+        }
+
+        /// <summary>
+        /// A ProgressBarAdv that a timer moves from 0 to 200 and over again, a TextBoxExt whose theme
+        /// can be chosen, and a button that opens an SfForm.
+        /// </summary>
+        private static void AddProgressPage(TabControl tabs)
+        {
+            TabPage page = new TabPage("Progress, text box, form");
+            ProgressBarAdv progress = new ProgressBarAdv
+            {
+                Name = "progress", Location = new Point(12, 16), Size = new Size(400, 26), Maximum = 200,
+                ProgressStyle = ProgressBarStyles.Gradient, BackgroundStyle = ProgressBarBackgroundStyles.VerticalGradient,
+            };
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate { progress.Value = progress.Value >= progress.Maximum ? 0 : progress.Value + 2; };
+            page.HandleCreated += delegate { timer.Start(); };
+            page.Disposed += delegate { timer.Dispose(); };
+
+            TextBoxExt text = new TextBoxExt { Name = "text", Location = new Point(12, 60), Width = 250, Text = "Program Main, network 3" };
+            ComboBox theme = new ComboBox { Location = new Point(275, 60), Width = 140, DropDownStyle = ComboBoxStyle.DropDownList };
+            theme.Items.AddRange(Array.ConvertAll(Enum.GetNames(typeof(TextBoxExt.theme)), n => (object)n));
+            theme.SelectedIndex = 0;
+            theme.SelectedIndexChanged += delegate { text.Theme = (TextBoxExt.theme)Enum.Parse(typeof(TextBoxExt.theme), (string)theme.SelectedItem); };
+
+            Button open = new Button { Name = "openForm", Text = "Open an SfForm", AutoSize = true, Location = new Point(12, 100) };
+            open.Click += delegate
+            {
+                SfForm form = new SfForm { Text = "SfForm", Size = new Size(420, 260), StartPosition = FormStartPosition.CenterParent, HelpButton = true };
+                form.Controls.Add(new Label { Text = "A form with its own title bar.", Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
+                form.HelpButtonClicked += delegate { Console.WriteLine("SfForm: help"); };
+                form.FormClosed += delegate { Console.WriteLine("SfForm: closed"); };
+                form.Show(page.FindForm());
+            };
+
+            page.Controls.AddRange(new Control[] { progress, text, theme, open });
             tabs.TabPages.Add(page);
         }
     }
