@@ -2,10 +2,12 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms.Tools;
+using Lanvaria.WinForms.Controls;
 using Xunit;
 
 namespace PLC.Tests
 {
+    [Collection("UI")]
     public class LanvariaControlTests
     {
         private static object Field(object target, string name)
@@ -47,6 +49,32 @@ namespace PLC.Tests
                 box.Theme = theme;
                 Assert.Equal(ColorTranslator.FromHtml(text).ToArgb(), box.ForeColor.ToArgb());
                 Assert.Equal(ColorTranslator.FromHtml(fill).ToArgb(), box.BackColor.ToArgb());
+            }
+        }
+
+        [Fact]
+        public void SfFormClosesOnAClickInItsCloseButtonRectangle()
+        {
+            using (SfForm form = new SfForm { Text = "SfForm", Size = new Size(400, 240), ShowInTaskbar = false })
+            {
+                bool closed = false;
+                form.FormClosed += delegate { closed = true; };
+                form.Show();
+                form.Refresh();
+                Application.DoEvents();
+
+                object titleBar = Field(form, "titleBar");
+                Rectangle close = (Rectangle)titleBar.GetType().GetProperty("CloseRect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(titleBar);
+                Assert.False(close.IsEmpty);
+                Assert.True(close.Right > form.ClientSize.Width - 60 && close.Top < 20);
+
+                Point centre = new Point(close.X + close.Width / 2, close.Y + close.Height / 2);
+                MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                MethodInfo up = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
+                down.Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 1, centre.X, centre.Y, 0) });
+                Assert.False(closed);
+                up.Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 1, centre.X, centre.Y, 0) });
+                Assert.True(closed);
             }
         }
     }

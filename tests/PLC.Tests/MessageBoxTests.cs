@@ -8,6 +8,7 @@ using Xunit;
 
 namespace PLC.Tests
 {
+    [Collection("UI")]
     public class MessageBoxTests
     {
         private const string Caption = "MessageBoxTests";
