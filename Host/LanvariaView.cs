@@ -2,15 +2,18 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using Lanvaria.Windows.Forms;
 using Lanvaria.Windows.Forms.Edit;
 using Lanvaria.Windows.Forms.Tools;
+using Lanvaria.WinForms.Controls;
 
 namespace PlcHost
 {
     /// <summary>
     /// The library's example: a window with one page per Lanvaria control. The code editor page
     /// shows an EditControl with the ST language of config.xml on Examples/example.st; the GroupBar
-    /// page shows a GroupBar of three groups.
+    /// page shows a GroupBar of three groups; the message-box page shows each box through
+    /// MessageBoxAdv.Show; the last page holds a ProgressBarAdv, a TextBoxExt and an SfForm.
     /// </summary>
     public static class LanvariaView
     {
@@ -29,6 +32,8 @@ namespace PlcHost
             TabControl tabs = new TabControl { Dock = DockStyle.Fill, Name = "tabs" };
             tabs.TabPages.Add(CreateEditorPage());
             tabs.TabPages.Add(CreateGroupBarPage());
+            tabs.TabPages.Add(CreateMessageBoxPage());
+            tabs.TabPages.Add(CreateProgressPage());
             form.Controls.Add(tabs);
             return form;
         }
@@ -106,6 +111,71 @@ namespace PlcHost
             page.Controls.Add(stacked);
             page.Controls.Add(selected);
             page.Controls.Add(groupBar);
+            return page;
+        }
+
+        /// <summary>
+        /// Buttons that show a box of each style through MessageBoxAdv.Show and print the result.
+        /// </summary>
+        public static TabPage CreateMessageBoxPage()
+        {
+            TabPage page = new TabPage("Message boxes");
+            FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, Padding = new Padding(10) };
+            CheckBox details = new CheckBox { Text = "With details", AutoSize = true, Checked = true };
+            panel.Controls.Add(details);
+            foreach (MessageBoxAdv.Style style in Enum.GetValues(typeof(MessageBoxAdv.Style)))
+            {
+                MessageBoxAdv.Style boxStyle = style;
+                Button show = new Button { Text = boxStyle.ToString(), AutoSize = true, Name = "show" + boxStyle };
+                show.Click += delegate
+                {
+                    MessageBoxAdv.MessageBoxStyle = boxStyle;
+                    DialogResult result = MessageBoxAdv.Show(page.FindForm(), "Save the changes to the program before closing?",
+                        boxStyle + " message box", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question,
+                        MessageBoxDefaultButton.Button2, 0, false, null,
+                        details.Checked ? "Program: Main\nChanged networks: 3\nLast saved: never" : null);
+                    Console.WriteLine(boxStyle + ": " + result);
+                };
+                panel.Controls.Add(show);
+            }
+            page.Controls.Add(panel);
+            return page;
+        }
+
+        /// <summary>
+        /// A ProgressBarAdv that a timer moves from 0 to 200 and over again, a TextBoxExt whose theme
+        /// can be chosen, and a button that opens an SfForm.
+        /// </summary>
+        public static TabPage CreateProgressPage()
+        {
+            TabPage page = new TabPage("Progress, text box, form");
+            ProgressBarAdv progress = new ProgressBarAdv
+            {
+                Name = "progress", Location = new Point(12, 16), Size = new Size(400, 26), Maximum = 200,
+                ProgressStyle = ProgressBarStyles.Gradient, BackgroundStyle = ProgressBarBackgroundStyles.VerticalGradient,
+            };
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate { progress.Value = progress.Value >= progress.Maximum ? 0 : progress.Value + 2; };
+            page.HandleCreated += delegate { timer.Start(); };
+            page.Disposed += delegate { timer.Dispose(); };
+
+            TextBoxExt text = new TextBoxExt { Name = "text", Location = new Point(12, 60), Width = 250, Text = "Program Main, network 3" };
+            ComboBox theme = new ComboBox { Location = new Point(275, 60), Width = 140, DropDownStyle = ComboBoxStyle.DropDownList };
+            theme.Items.AddRange(Array.ConvertAll(Enum.GetNames(typeof(TextBoxExt.theme)), n => (object)n));
+            theme.SelectedIndex = 0;
+            theme.SelectedIndexChanged += delegate { text.Theme = (TextBoxExt.theme)Enum.Parse(typeof(TextBoxExt.theme), (string)theme.SelectedItem); };
+
+            Button open = new Button { Name = "openForm", Text = "Open an SfForm", AutoSize = true, Location = new Point(12, 100) };
+            open.Click += delegate
+            {
+                SfForm form = new SfForm { Text = "SfForm", Size = new Size(420, 260), StartPosition = FormStartPosition.CenterParent, HelpButton = true };
+                form.Controls.Add(new Label { Text = "A form with its own title bar.", Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
+                form.HelpButtonClicked += delegate { Console.WriteLine("SfForm: help"); };
+                form.FormClosed += delegate { Console.WriteLine("SfForm: closed"); };
+                form.Show(page.FindForm());
+            };
+
+            page.Controls.AddRange(new Control[] { progress, text, theme, open });
             return page;
         }
     }
