@@ -16,6 +16,7 @@ namespace PlcHost
         /// <summary>The views, each opening one part in a window with the rest of the arguments.</summary>
         public static readonly Dictionary<string, Func<string[], int>> Views = new Dictionary<string, Func<string[], int>>
         {
+            { "ethernet", EthernetView.Run },
         };
 
         [STAThread]

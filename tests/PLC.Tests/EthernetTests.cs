@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using CsP6_EthernetStructDefine;
+using PLCWinForm.Base;
+using PLCWinForm.EtherNet_LX6.EthernetCfg;
+using PlcHost;
+using PlcIde;
+using Xunit;
+
+namespace PLC.Tests
+{
+    /// <summary>
+    /// The Modbus-TCP link dialog: its job through the Host's view, the checks its OK button
+    /// rests on, and the link XML.
+    /// </summary>
+    public class EthernetTests : IDisposable
+    {
+        public EthernetTests()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Languange.LoadLanguang((int)LanguageName.English);
+            ExampleProject.Load();
+            EthernetLinks.Clear();
+        }
+
+        public void Dispose()
+        {
+            EthernetLinks.Clear();
+        }
+
+        [Fact]
+        public void EthernetViewSavesTheEditedLinkAsXml()
+        {
+            string output;
+            int ret;
+            var console = Console.Out;
+            var writer = new StringWriter();
+            Console.SetOut(writer);
+            try
+            {
+                using (var ui = new ModalDriver(form =>
+                {
+                    if (!(form is EthernetCfgForm))
+                        return false;
+                    Control<TextBox>(form, "_edtTimeOut").Text = "800";
+                    Control<Button>(form, "_butOK").PerformClick();
+                    return true;
+                }))
+                {
+                    ret = EthernetView.Run(new[] { "Examples/ethernet-link.xml" });
+                    Assert.Empty(ui.Messages);
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            output = writer.ToString();
+
+            Assert.Equal(0, ret);
+            Ethernet_LINK_T link = Read(output.Substring(output.IndexOf("<EthernetLink", StringComparison.Ordinal)));
+            Assert.Equal(800u, link.Timeout);
+            Assert.Equal(1u, link.Id);
+            Assert.Equal(PTOTOCOL_TYPE.MODBUSTCP_MASTER, link.Protocol);
+            Assert.Equal("192.168.1.10", link.Ip);
+            Assert.Equal(502u, link.Port);
+            Assert.True(link.EnCtrl);
+            Assert.Equal("GVL.Start", link.CtrlVar);
+            Assert.Equal("MB_TCP_MST_0", link.VarName);
+            // The saved link is the project's link 1, edited in place.
+            Assert.Equal(1u, EthernetLinks.All.Single().Id);
+        }
+
+        /// <summary>
+        /// Each bad value keeps the dialog open with its message. The other links of the project
+        /// are in the IDE's link store.
+        /// </summary>
+        [Theory]
+        [InlineData("master port 0", "MSG_36011")]
+        [InlineData("timeout 50", "MSG_36012")]
+        [InlineData("incomplete IP", "MSG_36013")]
+        [InlineData("slave port 9000", "MSG_36015")]
+        [InlineData("IP and port in use", "MSG_36003")]
+        [InlineData("slave connections over 32", "MSG_36016")]
+        [InlineData("33rd master link", "MSG_36004")]
+        public void OkRefusesABadValue(string setting, string messageId)
+        {
+            string expected = Languange.GetString(messageId, "PLCWinForm", "MSG");
+            using (var form = new EthernetCfgForm())
+            {
+                form.Show();
+                var protocol = Control<ComboBox>(form, "_cmbProtocolType");
+                var port = Control<TextBox>(form, "_edtPort");
+                form.SetIpText("192.168.1.10");
+                switch (setting)
+                {
+                    case "master port 0":
+                        port.Text = "0";
+                        break;
+                    case "timeout 50":
+                        Control<TextBox>(form, "_edtTimeOut").Text = "50";
+                        break;
+                    case "incomplete IP":
+                        form.SetIpText("192.168..1");
+                        break;
+                    case "slave port 9000":
+                        protocol.SelectedIndex = 1;
+                        port.Text = "9000";
+                        break;
+                    case "IP and port in use":
+                        EthernetLinks.Save(new EthernetLink { Id = 3, Protocol = 0, Ip = "192.168.1.10", Port = 502, Name = "MB_TCP_MST_3" });
+                        break;
+                    case "slave connections over 32":
+                        EthernetLinks.Save(new EthernetLink { Id = 3, Protocol = 1, Ip = "", Port = 502, ConnNum = 30, Name = "MB_TCP_SLV_0" });
+                        protocol.SelectedIndex = 1;
+                        port.Text = "10000";
+                        Control<TextBox>(form, "_edtMaxNet").Text = "3";
+                        expected = string.Format(expected, 30);
+                        break;
+                    case "33rd master link":
+                        for (uint i = 0; i < 32; i++)
+                            EthernetLinks.Save(new EthernetLink { Id = i, Protocol = 0, Ip = "10.0.0." + (i + 1), Port = 502, Name = "MB_TCP_MST_" + i });
+                        break;
+                }
+
+                using (var ui = new ModalDriver(null))
+                {
+                    Control<Button>(form, "_butOK").PerformClick();
+                    Assert.Equal(new[] { expected }, ui.Messages);
+                }
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Assert.True(form.Visible);
+            }
+        }
+
+        /// <summary>
+        /// Every field survives GetXML and XMLToStruct in the parts the form type writes; the
+        /// operations come back keyed 1..N in their order.
+        /// </summary>
+        [Theory]
+        [InlineData(FORM_TYPE.ALL_CFG)]
+        [InlineData(FORM_TYPE.LINK_CFG_FORM)]
+        [InlineData(FORM_TYPE.OPER_CFG_FORM)]
+        public void LinkXmlRoundTrips(FORM_TYPE formType)
+        {
+            var link = new Ethernet_LINK_T
+            {
+                Id = 7, Port = 10502, ConnNum = 4, Timeout = 1500, Protocol = PTOTOCOL_TYPE.MODBUSTCP_SLAVE,
+                EnCtrl = true, Ip = "10.1.2.3", CtrlVar = "GVL.Start", VarName = "MB_TCP_SLV_2"
+            };
+            link.EthernetOperCfg.ScaleType = SCALE_TYPE.HEXADECIMAL;
+            link.EthernetOperCfg.DicOpet = new Dictionary<uint, Ethernet_OPER_T>
+            {
+                { 1, new Ethernet_OPER_T { ID = 1, Name = "a", SlaveID = 3, TriggerMode = TRIGGER_MODE.EDGE_TAIGGER, TriggerTime = 0, TriggerElem = "GVL.Start",
+                    FunctionCode = FUNCTION_CODE.WRITE_MULTIPLE_COILS, SlaveAddress = 65535, Count = 16, MapAddress = "GVL.Coils", ResendSum = 15, FinishFlag = "GVL.Done" } },
+                { 2, new Ethernet_OPER_T { ID = 2, Name = "b", SlaveID = 0, TriggerMode = TRIGGER_MODE.CIRCULATION, TriggerTime = 32767, TriggerElem = "",
+                    FunctionCode = FUNCTION_CODE.READ_INPUT_REGISTERS, SlaveAddress = 9, Count = 125, MapAddress = "GVL.Registers", ResendSum = 0, FinishFlag = "" } },
+            };
+            var doc = new XmlDocument();
+            XmlStructConverter.GetXML(ref doc, ref link, formType);
+
+            var back = Read(doc.OuterXml);
+
+            bool linkPart = formType != FORM_TYPE.OPER_CFG_FORM;
+            bool operPart = formType != FORM_TYPE.LINK_CFG_FORM;
+            var linkFields = new object[] { link.Id, link.Port, link.ConnNum, link.Timeout, link.Protocol, link.EnCtrl, link.Ip, link.CtrlVar, link.VarName };
+            var backFields = new object[] { back.Id, back.Port, back.ConnNum, back.Timeout, back.Protocol, back.EnCtrl, back.Ip, back.CtrlVar, back.VarName };
+            if (linkPart)
+                Assert.Equal(linkFields, backFields);
+            else
+                Assert.Equal(new Ethernet_LINK_T().VarName, back.VarName);
+            if (operPart)
+            {
+                Assert.Equal(SCALE_TYPE.HEXADECIMAL, back.EthernetOperCfg.ScaleType);
+                Assert.Equal(new uint[] { 1, 2 }, back.EthernetOperCfg.DicOpet.Keys.ToArray());
+                Assert.Equal(link.EthernetOperCfg.DicOpet.Values, back.EthernetOperCfg.DicOpet.Values);
+            }
+            else
+            {
+                Assert.Null(back.EthernetOperCfg.DicOpet);
+            }
+        }
+
+        private static Ethernet_LINK_T Read(string xml)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(xml);
+            var link = new Ethernet_LINK_T();
+            XmlStructConverter.XMLToStruct(doc, ref link);
+            return link;
+        }
+
+        internal static T Control<T>(Form form, string field) where T : class
+        {
+            return (T)form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        /// <summary>
+        /// Drives the modal windows on the test's thread from a WinForms timer: each message box
+        /// is recorded and answered with OK, and the action runs once on the first shown form it
+        /// accepts (returns true for).
+        /// </summary>
+        internal sealed class ModalDriver : IDisposable
+        {
+            private readonly Timer _timer = new Timer { Interval = 50 };
+            private Func<Form, bool> _action;
+            private bool _busy;
+            public readonly List<string> Messages = new List<string>();
+
+            public ModalDriver(Func<Form, bool> action)
+            {
+                _action = action;
+                _timer.Tick += Tick;
+                _timer.Start();
+            }
+
+            private void Tick(object sender, EventArgs e)
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        if (form.Visible && form.DialogResult == DialogResult.None)
+                        {
+                            Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
+                            form.DialogResult = DialogResult.OK;
+                        }
+                    }
+                    else if (_action != null && !_busy && form.Visible)
+                    {
+                        _busy = true;
+                        if (_action(form))
+                            _action = null;
+                        _busy = false;
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
+        }
+    }
+}
