@@ -17,6 +17,7 @@ namespace PlcHost
         public static readonly Dictionary<string, Func<string[], int>> Views = new Dictionary<string, Func<string[], int>>
         {
             { "ethernet", EthernetView.Run },
+            { "ethernet-oper", EthernetOperView.Run },
         };
 
         [STAThread]

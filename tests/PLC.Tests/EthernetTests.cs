@@ -18,6 +18,9 @@ namespace PLC.Tests
     /// The Modbus-TCP link dialog: its job through the Host's view, the checks its OK button
     /// rests on, and the link XML.
     /// </summary>
+    // One collection for both Ethernet dialog classes: message boxes of test threads running side by
+    // side disturb each other under Mono.
+    [Collection("Ethernet dialogs")]
     public class EthernetTests : IDisposable
     {
         public EthernetTests()
@@ -128,7 +131,7 @@ namespace PLC.Tests
                         break;
                 }
 
-                using (var ui = new ModalDriver(null))
+                using (var ui = new ModalDriver())
                 {
                     Control<Button>(form, "_butOK").PerformClick();
                     Assert.Equal(new[] { expected }, ui.Messages);
@@ -202,19 +205,19 @@ namespace PLC.Tests
 
         /// <summary>
         /// Drives the modal windows on the test's thread from a WinForms timer: each message box
-        /// is recorded and answered with OK, and the action runs once on the first shown form it
-        /// accepts (returns true for).
+        /// is recorded and answered with OK, and the steps run one per tick, each on the first
+        /// shown form it accepts (returns true for), so the form paints between them.
         /// </summary>
         internal sealed class ModalDriver : IDisposable
         {
             private readonly Timer _timer = new Timer { Interval = 50 };
-            private Func<Form, bool> _action;
+            private readonly Queue<Func<Form, bool>> _steps;
             private bool _busy;
             public readonly List<string> Messages = new List<string>();
 
-            public ModalDriver(Func<Form, bool> action)
+            public ModalDriver(params Func<Form, bool>[] steps)
             {
-                _action = action;
+                _steps = new Queue<Func<Form, bool>>(steps);
                 _timer.Tick += Tick;
                 _timer.Start();
             }
@@ -223,6 +226,9 @@ namespace PLC.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 {
+                    // Only this thread's windows; tests of other classes may run beside.
+                    if (form.InvokeRequired)
+                        continue;
                     if (form.GetType().Name == "MessageBoxForm")
                     {
                         if (form.Visible && form.DialogResult == DialogResult.None)
@@ -231,12 +237,13 @@ namespace PLC.Tests
                             form.DialogResult = DialogResult.OK;
                         }
                     }
-                    else if (_action != null && !_busy && form.Visible)
+                    else if (_steps.Count > 0 && !_busy && form.Visible)
                     {
                         _busy = true;
-                        if (_action(form))
-                            _action = null;
+                        if (_steps.Peek()(form))
+                            _steps.Dequeue();
                         _busy = false;
+                        return;
                     }
                 }
             }

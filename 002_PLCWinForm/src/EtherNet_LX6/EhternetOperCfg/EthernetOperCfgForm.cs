@@ -809,10 +809,12 @@ namespace PLCWinForm.EtherNet_LX6.EhternetOperCfg
 			{
 				// Column 0 is derived, not edited. Every row paint renumbers all rows to their
 				// position, so reordering, inserting and deleting need no renumbering of their
-				// own.
+				// own. Only a changed number is written: each write repaints the cell, which would
+				// run this handler again without end.
 				for (int i = 0; i<this._dataGridView1.Rows.Count; i++)
 				{
-					this._dataGridView1.Rows[i].Cells[0].Value = (i + 1).ToString(); //序号
+					if (!object.Equals(this._dataGridView1.Rows[i].Cells[0].Value, (i + 1).ToString()))
+						this._dataGridView1.Rows[i].Cells[0].Value = (i + 1).ToString(); //序号
 				}
 			}
 
