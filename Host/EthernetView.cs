@@ -23,8 +23,11 @@ namespace PlcHost
                 if (args.Length > 0)
                 {
                     string xml = File.ReadAllText(args[0]);
-                    // The link being edited is one of the project's links.
-                    SaveLink(xml);
+                    // A link with an Id is one of the project's links; one without is still new.
+                    if (ToLink(xml).Id != EthernetLinks.NewLinkId)
+                    {
+                        SaveLink(xml);
+                    }
                     form.LoadFormData(xml);
                 }
                 form.SetMonitoring(PlcBridge.ManageWrapper.PLCDataControl_IsPrgMonitoring());
@@ -46,11 +49,7 @@ namespace PlcHost
         /// </summary>
         public static uint SaveLink(string xml)
         {
-            var doc = new XmlDocument();
-            doc.LoadXml(xml);
-            var link = new Ethernet_LINK_T();
-            link.Id = EthernetLinks.NewLinkId;
-            XmlStructConverter.XMLToStruct(doc, ref link);
+            Ethernet_LINK_T link = ToLink(xml);
             return EthernetLinks.Save(new EthernetLink
             {
                 Id = link.Id,
@@ -60,6 +59,16 @@ namespace PlcHost
                 ConnNum = link.ConnNum,
                 Name = link.VarName
             });
+        }
+
+        private static Ethernet_LINK_T ToLink(string xml)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(xml);
+            var link = new Ethernet_LINK_T();
+            link.Id = EthernetLinks.NewLinkId;
+            XmlStructConverter.XMLToStruct(doc, ref link);
+            return link;
         }
     }
 }
