@@ -147,7 +147,20 @@ namespace PlcBridge
             string path = StCode.PathAt(line ?? string.Empty, col, lexem);
             ResolvedVar r = path.Length == 0 ? null : VarManager.Resolve(pouName, path);
             if (r == null)
+            {
+                // a device address (%IX0.0, %MW4): a device variable, its comment comes from getDevComment
+                foreach (Match m in Regex.Matches(line ?? string.Empty, @"%[IQM]([XBWDL]?)\d+(\.\d+)?", RegexOptions.IgnoreCase))
+                {
+                    if (col < m.Index || col >= m.Index + m.Length)
+                        continue;
+                    string size = m.Groups[1].Value.ToUpperInvariant();
+                    varInfo = new ManagedVariableInfo(m.Value, size == "B" ? "BYTE" : size == "W" ? "WORD" : size == "D" ? "DWORD" : size == "L" ? "LWORD" : "BOOL",
+                        string.Empty, string.Empty, string.Empty);
+                    varInfo.ReadCount = -1;
+                    return 0;
+                }
                 return -1;
+            }
             varInfo = ToInfo(path, r);
             if (!r.IsBit)
                 varInfo.MemberList = Members(r.Type, path);
@@ -337,17 +350,17 @@ namespace PlcBridge
             }) + "]");
         }
 
-        /// <summary>Adds the variables to the declarations of the POU whose variable table has this window handle (VAR_GLOBAL ones to the global list).</summary>
+        /// <summary>Adds the variables to the declarations of the POU whose variable table has this window handle (VAR_GLOBAL ones to the global list); below 0 when a local one has no such table.</summary>
         public static int autoCreateVarList(List<ManagedVariableInfo> varList, void* tableHwnd)
         {
             string pouName = VarManager.TablePou((IntPtr)tableHwnd);
-            if (pouName == null)
-                return -1;
             int added = 0;
             foreach (ManagedVariableInfo info in varList)
             {
                 string scope = string.IsNullOrEmpty(info.BlockType) ? "VAR" : info.BlockType.Trim();
-                string target = scope == "VAR_GLOBAL" ? VarManager.GlobalPou : pouName;
+                string target = scope.Contains("VAR_GLOBAL") ? VarManager.GlobalPou : pouName;
+                if (target == null)
+                    return -1;
                 PouDecl pou = VarManager.GetPou(target);
                 if (pou != null && pou.Vars.Any(v => VarManager.Same(v.Name, info.Name)))
                     continue;
