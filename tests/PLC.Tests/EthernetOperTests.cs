@@ -17,7 +17,7 @@ namespace PLC.Tests
     /// The Modbus-TCP operation table: its job through the Host's view and the cell checks its OK
     /// button rests on.
     /// </summary>
-    [Collection("Ethernet dialogs")]
+    [Collection("PlcIde")]
     public class EthernetOperTests
     {
         private const string LinkFile = "Examples/ethernet-link.xml";
@@ -48,7 +48,12 @@ namespace PLC.Tests
                         Grid(form).Rows[2].Cells["mapAddrColunm"].Value = "GVL.Registers";
                         return Click(form, "_btuUp");
                     },
-                    form => Click(form, "_buttonOk")))
+                    form =>
+                    {
+                        // Painted as a user sees it before clicking: the paint numbers the rows.
+                        form.Refresh();
+                        return Click(form, "_buttonOk");
+                    }))
                 {
                     ret = EthernetOperView.Run(new[] { LinkFile });
                     Assert.Empty(ui.Messages);

@@ -18,9 +18,9 @@ namespace PLC.Tests
     /// The Modbus-TCP link dialog: its job through the Host's view, the checks its OK button
     /// rests on, and the link XML.
     /// </summary>
-    // One collection for both Ethernet dialog classes: message boxes of test threads running side by
-    // side disturb each other under Mono.
-    [Collection("Ethernet dialogs")]
+    // In the collection of the tests on the IDE stand-in: they share its project, and message boxes of
+    // test threads running side by side disturb each other under Mono.
+    [Collection("PlcIde")]
     public class EthernetTests : IDisposable
     {
         public EthernetTests()
