@@ -20,6 +20,7 @@ namespace PlcHost
             { "lanvaria", LanvariaView.Run },
             { "trace", TraceView.Run },
             { "ethernet", EthernetView.Run },
+            { "ethernet-oper", EthernetOperView.Run },
         };
 
         [STAThread]
