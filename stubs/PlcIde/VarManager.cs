@@ -233,6 +233,24 @@ namespace PlcIde
             SetDeclaration(pou, text);
         }
 
+        /// <summary>Elements in each of the PLC's device areas: D registers (WORD) and M relays (BOOL).</summary>
+        public const int DeviceCount = 8000;
+
+        /// <summary>
+        /// A device element that no declaration names, such as D200 or M0: an M relay is one BOOL, a D
+        /// register starts the registers from it to the end of the area, so a mapping may span several.
+        /// </summary>
+        static ResolvedVar ResolveDevice(string path)
+        {
+            Match m = Regex.Match(path, @"^([DM])(\d+)$", RegexOptions.IgnoreCase);
+            if (!m.Success || !int.TryParse(m.Groups[2].Value, out int n) || n >= DeviceCount)
+                return null;
+            string name = m.Groups[1].Value.ToUpperInvariant() + n;
+            string type = name[0] == 'D' ? "ARRAY[" + n + ".." + (DeviceCount - 1) + "] OF WORD" : "BOOL";
+            var device = new VarDecl { Name = name, Type = type, Scope = "VAR_GLOBAL", Pou = GlobalPou };
+            return new ResolvedVar { Root = device, Last = device, Type = type, FullName = name };
+        }
+
         /// <summary>Resolves a variable path in the scope of a POU (null: globals and programs only).</summary>
         public static ResolvedVar Resolve(string pou, string path)
         {
@@ -260,7 +278,7 @@ namespace PlcIde
                 prefix = own != null ? pou : GlobalPou;
             }
             if (root == null)
-                return null;
+                return segs.Count == 1 ? ResolveDevice(segs[0]) : null;
             var r = new ResolvedVar { Root = root, Last = root };
             string type = root.Type;
             var full = new StringBuilder(prefix + "." + root.Name);

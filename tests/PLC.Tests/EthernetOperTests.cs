@@ -42,11 +42,8 @@ namespace PLC.Tests
                     form => Click(form, "_btuNew"),
                     form =>
                     {
-                        if (!(form is EthernetOperCfgForm))
-                            return false;
-                        // The new row's mapped variable, the third row's, is one of the project's.
-                        Grid(form).Rows[2].Cells["mapAddrColunm"].Value = "GVL.Registers";
-                        return Click(form, "_btuUp");
+                        // The new row keeps its defaults: one register read into the device register D200.
+                        return form is EthernetOperCfgForm && Click(form, "_btuUp");
                     },
                     form =>
                     {
@@ -74,7 +71,7 @@ namespace PLC.Tests
             Assert.Equal(new uint[] { 1, 2, 3 }, operations.Keys.ToArray());
             Assert.Equal(new[] { "ReadRegs", "slave", "WriteCoils" }, operations.Values.Select(o => o.Name).ToArray());
             Assert.Equal(new uint[] { 1, 2, 3 }, operations.Values.Select(o => o.ID).ToArray());
-            Assert.Equal("GVL.Registers", operations[2].MapAddress);
+            Assert.Equal("D200", operations[2].MapAddress);
             Assert.Equal(FUNCTION_CODE.READ_HOLDING_REGISTERS, operations[2].FunctionCode);
             Assert.Equal(FUNCTION_CODE.WRITE_MULTIPLE_COILS, operations[3].FunctionCode);
             Assert.Equal("GVL.Start", operations[3].TriggerElem);
