@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Lanvaria.Windows.Forms;
 using Lanvaria.Windows.Forms.Edit;
 using Lanvaria.Windows.Forms.Tools;
+using Lanvaria.Windows.Forms.Tools.XPMenus;
 using Lanvaria.WinForms.Controls;
 
 namespace PlcHost
@@ -13,7 +14,8 @@ namespace PlcHost
     /// The library's example: a window with one page per Lanvaria control. The code editor page
     /// shows an EditControl with the ST language of config.xml on Examples/example.st; the GroupBar
     /// page shows a GroupBar of three groups; the message-box page shows each box through
-    /// MessageBoxAdv.Show; the last page holds a ProgressBarAdv, a TextBoxExt and an SfForm.
+    /// MessageBoxAdv.Show; the progress page holds a ProgressBarAdv, a TextBoxExt and an SfForm; the
+    /// last page holds the other controls.
     /// </summary>
     public static class LanvariaView
     {
@@ -34,6 +36,7 @@ namespace PlcHost
             tabs.TabPages.Add(CreateGroupBarPage());
             tabs.TabPages.Add(CreateMessageBoxPage());
             tabs.TabPages.Add(CreateProgressPage());
+            tabs.TabPages.Add(CreateMorePage());
             form.Controls.Add(tabs);
             return form;
         }
@@ -176,6 +179,59 @@ namespace PlcHost
             };
 
             page.Controls.AddRange(new Control[] { progress, text, theme, open });
+            return page;
+        }
+
+        /// <summary>
+        /// An XPToolBar over a TabControlAdv of two TabPageAdv pages: a GroupView, and a PercentTextBox,
+        /// a text box with a banner text and ButtonAdv buttons that open a MetroForm and an Office2010Form.
+        /// </summary>
+        public static TabPage CreateMorePage()
+        {
+            TabPage page = new TabPage("More controls") { Name = "morePage" };
+            string[] names = { "Information", "Warning", "Error" };
+            ImageList images = new ImageList();
+            images.Images.AddRange(new Image[] { SystemIcons.Information.ToBitmap(), SystemIcons.Warning.ToBitmap(), SystemIcons.Error.ToBitmap() });
+            XPToolBar toolBar = new XPToolBar { Name = "toolBar", Dock = DockStyle.Top };
+            GroupView groupView = new GroupView { Name = "groupView", Dock = DockStyle.Fill, SmallImageList = images };
+            for (int i = 0; i < names.Length; i++)
+            {
+                string name = names[i];
+                BarItem item = new BarItem { BarName = name, ImageList = images, ImageIndex = i };
+                item.Click += delegate { Console.WriteLine("XPToolBar: " + name); };
+                toolBar.Bar.Items.Add(item);
+                groupView.GroupViewItems.Add(new GroupViewItem(name, i));
+            }
+            toolBar.SeparatorIndices.Add(2);
+            groupView.GroupViewItemSelected += delegate { Console.WriteLine("GroupView: " + groupView.GroupViewItems[groupView.SelectedItem].Text); };
+
+            TabControlAdv tabs = new TabControlAdv { Name = "tabsAdv", Dock = DockStyle.Fill };
+            TabPageAdv groupPage = new TabPageAdv { Text = "GroupView" };
+            TabPageAdv boxPage = new TabPageAdv { Text = "Text boxes, buttons" };
+            groupPage.Controls.Add(groupView);
+            PercentTextBox percent = new PercentTextBox { Name = "percent", Location = new Point(12, 16), Width = 120, PercentValue = -12.5 };
+            TextBox hinted = new TextBox { Name = "hinted", Location = new Point(150, 16), Width = 200 };
+            new BannerTextProvider().SetBannerText(hinted, "Type a variable name");
+            boxPage.Controls.AddRange(new Control[] { percent, hinted });
+            Type[] formTypes = { typeof(MetroForm), typeof(Office2010Form) };
+            for (int i = 0; i < formTypes.Length; i++)
+            {
+                Type formType = formTypes[i];
+                ButtonAdv open = new ButtonAdv { Name = "open" + formType.Name, Text = "Open " + formType.Name, AutoSize = true, Location = new Point(12 + 180 * i, 56), Appearance = ButtonAppearance.Metro, MetroColor = Color.SteelBlue, ForeColor = Color.White };
+                open.Click += delegate
+                {
+                    Form form = (Form)Activator.CreateInstance(formType);
+                    form.Text = formType.Name;
+                    form.Size = new Size(360, 220);
+                    form.Controls.Add(new Label { Text = formType.Name, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
+                    form.Show(page.FindForm());
+                };
+                boxPage.Controls.Add(open);
+            }
+            tabs.TabPages.AddRange(new TabPage[] { groupPage, boxPage });
+
+            page.Controls.Add(tabs);
+            page.Controls.Add(toolBar);
             return page;
         }
     }
