@@ -19,6 +19,8 @@ namespace PlcHost
             { "vartable", VarTableView.Run },
             { "lanvaria", LanvariaView.Run },
             { "trace", TraceView.Run },
+            { "ethernet", EthernetView.Run },
+            { "ethernet-oper", EthernetOperView.Run },
             { "st", StView.Run },
         };
 

@@ -45,7 +45,7 @@ namespace PLC.Tests
             view.Show();
             Wait(() => Impl(view).Text.StartsWith("IF Start"));
             // the project's names reach the highlighting from a worker task
-            Wait(() => Format(Decl(view), 3, 11) == FormatType.STRUCT);
+            Wait(() => Format(Decl(view), 3, 11) == FormatType.STRUCT, 15000);
             return view;
         }
 

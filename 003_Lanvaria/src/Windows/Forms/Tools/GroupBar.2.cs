@@ -16,6 +16,7 @@ using Lanvaria.Windows.Forms.Tools.Drawing.Themes;
 using Lanvaria.WinForms.Theme;
 using Lanvaria.Windows.Forms;
 using Lanvaria.Windows.Forms.Design;
+using Lanvaria.Windows.Forms.Edit.Interfaces;
 
 namespace Lanvaria.Windows.Forms.Tools
 {
