@@ -20,7 +20,7 @@ namespace PlcHost
         /// <summary>Implementation code per POU that has some.</summary>
         public static readonly Dictionary<string, string> Implementations = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
-        /// <summary>POU type per POU, as the editor takes it (8 PROGRAM, 9 FUNCTION_BLOCK, 1 the global list, 34 a data type).</summary>
+        /// <summary>POU type per POU, as the editor takes it (StEditor.PouTypeFrame: 1 PROGRAM, 8 FUNCTION_BLOCK, 9 FUNCTION, 10 STRUCT, 11 UNION; 34 the global list).</summary>
         public static readonly Dictionary<string, int> PouTypes = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
 
         public static void Load()
@@ -42,7 +42,7 @@ namespace PlcHost
                 if (m.Groups[2].Success)
                 {
                     Declarations[m.Groups[2].Value] = body + Environment.NewLine;
-                    PouTypes[m.Groups[2].Value] = 34;
+                    PouTypes[m.Groups[2].Value] = Regex.IsMatch(body, @"\bUNION\b") ? 11 : 10;
                 }
                 else if (!m.Groups[3].Success)
                 {
@@ -57,13 +57,13 @@ namespace PlcHost
                     int end = body.LastIndexOf("END_" + m.Groups[3].Value, StringComparison.Ordinal);
                     Declarations[name] = body.Substring(0, split).TrimEnd() + Environment.NewLine;
                     Implementations[name] = body.Substring(split, end - split).Trim('\r', '\n') + Environment.NewLine;
-                    PouTypes[name] = m.Groups[3].Value == "PROGRAM" ? 8 : 9;
+                    PouTypes[name] = m.Groups[3].Value == "PROGRAM" ? 1 : m.Groups[3].Value == "FUNCTION_BLOCK" ? 8 : 9;
                 }
             }
             if (gvl.Length > 0)
             {
                 Declarations["GVL"] = gvl;
-                PouTypes["GVL"] = 1;
+                PouTypes["GVL"] = 34;
             }
             foreach (var pou in Declarations)
                 ManageWrapper.sendSTDeclarToVarMgr(pou.Key, pou.Value);

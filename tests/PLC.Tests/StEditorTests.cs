@@ -416,7 +416,7 @@ namespace PLC.Tests
                 {
                     Key(impl, Keys.Enter);
                 }
-                Assert.Contains("VAR_TEMP", scopes);
+                Assert.Equal(new[] { "VAR", "VAR_GLOBAL" }, scopes);
                 Assert.Contains("\tLevel:DINT;", view.Editor.VarCode);
                 Wait(() => VarManager.FindVar("MAIN", "Level") != null);
                 Assert.Equal("DINT", VarManager.FindVar("MAIN", "Level").Type);

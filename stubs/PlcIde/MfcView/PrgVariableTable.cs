@@ -230,7 +230,7 @@ namespace PlcIde
                 return;
             int current = CurrentLine;
             // In an empty table the first line is a global variable in the global list (POU type 1), a local one elsewhere.
-            VarLine line = new VarLine { Scope = _pouType == 1 ? "VAR_GLOBAL" : "VAR", Name = FreeName("Var"), DataType = "BOOL" };
+            VarLine line = new VarLine { Scope = _pouType == 34 ? "VAR_GLOBAL" : "VAR", Name = FreeName("Var"), DataType = "BOOL" };
             if (current >= 0)
                 line.Scope = LineAt(current).Scope;
             else if (Rows.Count > 0)
