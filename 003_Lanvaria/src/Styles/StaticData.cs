@@ -11,23 +11,14 @@ namespace Lanvaria.Styles
         private readonly List<StyleInfoProperty> properties = new List<StyleInfoProperty>();
 
         /// <summary>
-        /// Constructor. The arguments only describe the store; nothing is checked against them.
+        /// Constructor. The arguments only describe the store; nothing reads them.
         /// </summary>
         /// <param name="storeType">The store type the properties belong to.</param>
         /// <param name="styleType">The style type whose accessors read the properties.</param>
-        /// <param name="sortProperties">Kept as given.</param>
+        /// <param name="sortProperties">Whether the properties are listed sorted.</param>
         public StaticData(Type storeType, Type styleType, bool sortProperties)
         {
-            this.StoreType = storeType;
-            this.StyleType = styleType;
-            this.SortProperties = sortProperties;
         }
-
-        public Type StoreType { get; }
-
-        public Type StyleType { get; }
-
-        public bool SortProperties { get; }
 
         /// <summary>
         /// Gets the registered properties in the order they were created.
@@ -44,7 +35,7 @@ namespace Lanvaria.Styles
         /// <param name="name">The name of the property.</param>
         public StyleInfoProperty CreateStyleInfoProperty(Type type, string name)
         {
-            StyleInfoProperty sip = new StyleInfoProperty(this, type, name, properties.Count);
+            StyleInfoProperty sip = new StyleInfoProperty(type, name);
             properties.Add(sip);
             return sip;
         }

@@ -8,12 +8,10 @@ namespace Lanvaria.Styles
     /// </summary>
     public sealed class StyleInfoProperty
     {
-        internal StyleInfoProperty(StaticData staticData, Type propertyType, string propertyName, int index)
+        internal StyleInfoProperty(Type propertyType, string propertyName)
         {
-            this.StaticData = staticData;
             this.PropertyType = propertyType;
             this.PropertyName = propertyName;
-            this.Index = index;
         }
 
         /// <summary>
@@ -25,13 +23,6 @@ namespace Lanvaria.Styles
         /// Gets the type the property was registered with.
         /// </summary>
         public Type PropertyType { get; }
-
-        /// <summary>
-        /// Gets the position of the property in the order of registration.
-        /// </summary>
-        public int Index { get; }
-
-        internal StaticData StaticData { get; }
 
         public override string ToString()
         {

@@ -38,11 +38,6 @@ namespace Lanvaria.Styles
         /// </summary>
         protected abstract StaticData StaticDataStore { get; }
 
-        internal StaticData StaticDataInternal
-        {
-            get { return StaticDataStore; }
-        }
-
         /// <summary>
         /// Returns true when the value was set on this store.
         /// </summary>
