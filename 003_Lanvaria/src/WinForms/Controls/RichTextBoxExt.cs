@@ -33,8 +33,7 @@ namespace Lanvaria.WinForms.Controls
         }
 
         /// <summary>True where the rich edit window can render itself (not under Mono).</summary>
-        private static readonly bool s_bNative = Type.GetType("Mono.Runtime") == null
-            && Environment.OSVersion.Platform == PlatformID.Win32NT;
+        private static readonly bool s_bNative = NativeMethods.IsNativeWindows;
 
         /// <summary>
         /// Draws the whole text, formatted, into rect of the device context hdc. Where the rich edit

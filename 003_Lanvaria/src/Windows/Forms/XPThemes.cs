@@ -12,8 +12,7 @@ namespace Lanvaria.Windows.Forms
     /// </summary>
     public static class XPThemes
     {
-        private static readonly bool s_bHasUxTheme = Type.GetType("Mono.Runtime") == null
-            && Environment.OSVersion.Platform == PlatformID.Win32NT
+        private static readonly bool s_bHasUxTheme = Lanvaria.WinForms.Core.NativePaint.NativeMethods.IsNativeWindows
             && Environment.OSVersion.Version.Major >= 5;
 
         [DllImport("uxtheme.dll", EntryPoint = "IsAppThemed")]

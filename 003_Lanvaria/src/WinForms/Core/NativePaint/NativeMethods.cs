@@ -38,6 +38,12 @@ namespace Lanvaria.WinForms.Core.NativePaint
         public const int HTBOTTOMRIGHT = 17;
         public const int DWMWA_WINDOW_CORNER_PREFERENCE = 33;
 
+        /// <summary>
+        /// True on Windows outside Mono, where the user32 calls reach the system's windows.
+        /// </summary>
+        internal static readonly bool IsNativeWindows = Type.GetType("Mono.Runtime") == null
+            && Environment.OSVersion.Platform == PlatformID.Win32NT;
+
         [DllImport("user32", EntryPoint = "GetWindowRect")]
         private static extern bool GetWindowRectNative(IntPtr hWnd, ref RECT rect);
 

@@ -30,8 +30,7 @@ namespace Lanvaria.Windows.Forms.Tools
         private const int RDW_UPDATENOW = 0x0100;
 
         /// <summary>True where the non-client area can be drawn through user32 (not under Mono).</summary>
-        private static readonly bool s_bNativeFrame = Type.GetType("Mono.Runtime") == null
-            && Environment.OSVersion.Platform == PlatformID.Win32NT;
+        private static readonly bool s_bNativeFrame = Lanvaria.WinForms.Core.NativePaint.NativeMethods.IsNativeWindows;
 
         [DllImport("user32")]
         private static extern IntPtr GetWindowDC(IntPtr hWnd);
