@@ -857,9 +857,8 @@ namespace Lanvaria.Windows.Forms.Tools
       else
         clrFore = style.ForeColor;
 
+      // ItemStyle.Font already takes the FontHelper family when one is set.
       Font font = style.Font ?? Font;
-      if (FontHelper.CanOverrideFontFamily && FontHelper.FontFamily != null)
-        font = new Font(FontHelper.FontFamily, font.Size, font.Style);
 
       using (StringFormat sf = GetItemTextFormat())
       using (SolidBrush br = new SolidBrush(clrFore))
