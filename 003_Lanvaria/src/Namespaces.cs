@@ -6,3 +6,6 @@ namespace Lanvaria.Styles.Design { }
 namespace Lanvaria.Windows.Forms.Win32 { }
 namespace Lanvaria.Windows.Forms.ComponentModel { }
 namespace Lanvaria.WinForms.Controls.Design { }
+namespace Lanvaria.Animations { }
+namespace Lanvaria.Utility.Logging { }
+namespace Lanvaria.Windows.Forms.Tools.Properties { }
