@@ -191,13 +191,6 @@ namespace PlcBridge
             return 0;
         }
 
-        /// <summary>The length of the variable name that starts at a 1-based column of a line.</summary>
-        public static int getVarLengthOfCurPos(string line, int col, ref int length)
-        {
-            length = StCode.PathLength(line ?? string.Empty, col - 1);
-            return length > 0 ? 0 : -1;
-        }
-
         /// <summary>
         /// Completion list. nestedType "x." lists the members of x (GVL., a program, a struct or function-block
         /// variable); otherwise the data types (declaration part) or the variables, POUs and types of the project.

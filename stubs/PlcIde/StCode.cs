@@ -230,16 +230,5 @@ namespace PlcIde
             }
             return "";
         }
-
-        /// <summary>The length of the access path that starts at a 0-based column of a line; 0 when none starts there.</summary>
-        public static int PathLength(string line, int col)
-        {
-            var t = Code(line);
-            int i = t.FindIndex(x => x.Pos <= col && col < x.End);
-            if (i < 0 || t[i].Kind != TokKind.Ident)
-                return 0;
-            int j = PathEnd(t, i, null);
-            return t[j].End - col;
-        }
     }
 }
