@@ -367,18 +367,16 @@ namespace PlcBridge
             return added;
         }
 
-        /// <summary>Registers a variable for cyclic reading by a view (its title); below 0 when the PLC has no such variable.</summary>
+        /// <summary>Registers a variable for cyclic reading by a view (its title); below 0 when the PLC has no such variable.
+        /// The simulated PLC answers every read when it comes, so it keeps no list of registered variables.</summary>
         public static int addReadVariables(string name, string type, int elementNum, string viewTitle, bool refFlag)
         {
-            if (VarManager.Resolve(null, SimulatedPlc.Canonical(name)) == null)
-                return -1;
-            SimulatedPlc.AddRead(viewTitle, name, elementNum);
-            return 0;
+            return VarManager.Resolve(null, SimulatedPlc.Canonical(name)) == null ? -1 : 0;
         }
 
+        /// <summary>Ends the cyclic reading for a view; the simulated PLC has no list of registered variables to clear.</summary>
         public static void clearReadVariables(string viewTitle)
         {
-            SimulatedPlc.ClearReads(viewTitle);
         }
 
         /// <summary>The variable's current value in the radix (2, 8, 10, 16); below 0 when the PLC has no such variable.</summary>

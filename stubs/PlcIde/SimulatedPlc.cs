@@ -13,7 +13,6 @@ namespace PlcIde
     {
         static readonly object Sync = new object();
         static readonly Dictionary<string, string> Values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        static readonly Dictionary<string, Dictionary<string, int>> Reads = new Dictionary<string, Dictionary<string, int>>();
         static readonly HashSet<string> CreatedOnline = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         static SimulatedPlc()
@@ -62,28 +61,6 @@ namespace PlcIde
             });
             var r = VarManager.Resolve(null, name);
             return r != null ? r.FullName : name;
-        }
-
-        /// <summary>Registers a variable read cyclically for a view.</summary>
-        public static void AddRead(string view, string name, int count)
-        {
-            lock (Sync)
-            {
-                if (!Reads.TryGetValue(view ?? "", out var set))
-                    Reads[view ?? ""] = set = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
-                set[name] = count;
-            }
-        }
-
-        public static void ClearReads(string view)
-        {
-            lock (Sync) Reads.Remove(view ?? "");
-        }
-
-        /// <summary>The variables registered for a view with their element counts.</summary>
-        public static Dictionary<string, int> ReadList(string view)
-        {
-            lock (Sync) return Reads.TryGetValue(view ?? "", out var set) ? new Dictionary<string, int>(set) : new Dictionary<string, int>();
         }
 
         /// <summary>The held value: written before, else the declared initial value, else the type's default.</summary>
