@@ -371,7 +371,7 @@ namespace PlcBridge
         /// The simulated PLC answers every read when it comes, so it keeps no list of registered variables.</summary>
         public static int addReadVariables(string name, string type, int elementNum, string viewTitle, bool refFlag)
         {
-            return VarManager.Resolve(null, SimulatedPlc.Canonical(name)) == null ? -1 : 0;
+            return SimulatedPlc.Resolve(name) == null ? -1 : 0;
         }
 
         /// <summary>Ends the cyclic reading for a view; the simulated PLC has no list of registered variables to clear.</summary>
@@ -382,7 +382,7 @@ namespace PlcBridge
         /// <summary>The variable's current value in the radix (2, 8, 10, 16); below 0 when the PLC has no such variable.</summary>
         public static int readVariablesValue(string name, string type, ref string value, int radix, bool refFlag)
         {
-            if (VarManager.Resolve(null, SimulatedPlc.Canonical(name)) == null)
+            if (SimulatedPlc.Resolve(name) == null)
                 return -1;
             value = SimulatedPlc.Read(name, type, radix);
             return 0;

@@ -50,8 +50,11 @@ namespace PlcIde
             Online = online;
         }
 
-        /// <summary>The variable's name as the PLC knows it (GVL.x, MAIN.x.y[2]); indices that name variables are replaced by their values.</summary>
-        public static string Canonical(string name)
+        /// <summary>
+        /// What the name names (null: nothing), and its key: the variable's name as the PLC knows it (GVL.x, MAIN.x.y[2]),
+        /// indices that name variables replaced by their values; a name that names nothing keys itself.
+        /// </summary>
+        public static ResolvedVar Resolve(string name, out string key)
         {
             name = Regex.Replace(name ?? "", @"\s+", "");
             name = Regex.Replace(name, @"\[([^\]\d-][^\]]*)\]", m =>
@@ -60,17 +63,23 @@ namespace PlcIde
                 return "[" + (ix.Length > 0 ? ix : m.Groups[1].Value) + "]";
             });
             var r = VarManager.Resolve(null, name);
-            return r != null ? r.FullName : name;
+            key = r != null ? r.FullName : name;
+            return r;
+        }
+
+        /// <summary>What the name names on the PLC; null when nothing.</summary>
+        public static ResolvedVar Resolve(string name)
+        {
+            return Resolve(name, out _);
         }
 
         /// <summary>The held value: written before, else the declared initial value, else the type's default.</summary>
         public static string GetValue(string name)
         {
-            string key = Canonical(name);
+            var r = Resolve(name, out string key);
             lock (Sync)
                 if (Values.TryGetValue(key, out string v))
                     return v;
-            var r = VarManager.Resolve(null, key);
             if (r == null)
                 return "";
             string init = r.IsBit || key.EndsWith("]") ? "" : r.Last.Init;
@@ -88,8 +97,7 @@ namespace PlcIde
         /// <summary>Stores a value (as given, no checks); the trace and tests set values with it.</summary>
         public static void SetValue(string name, string value)
         {
-            string key = Canonical(name);
-            var r = VarManager.Resolve(null, key);
+            var r = Resolve(name, out string key);
             if (r != null && r.IsBit)
             {
                 string wordName = key.Substring(0, key.LastIndexOf('.'));
@@ -107,7 +115,7 @@ namespace PlcIde
         public static string Read(string name, string type, int radix)
         {
             string v = GetValue(name);
-            type = string.IsNullOrEmpty(type) ? VarManager.Resolve(null, Canonical(name))?.Type : type;
+            type = string.IsNullOrEmpty(type) ? Resolve(name)?.Type : type;
             if (!StTypes.IsInteger(type) || radix == 10 || radix <= 0)
                 return v;
             var n = Parse(v, type);
@@ -129,7 +137,7 @@ namespace PlcIde
         /// <summary>Writes a value checked against the type; 0 on success, below 0 when the value does not fit or the variable is unknown.</summary>
         public static int Write(string name, string type, string value)
         {
-            var r = VarManager.Resolve(null, Canonical(name));
+            var r = Resolve(name);
             if (r == null)
                 return -1;
             if (r.Root.Constant)
