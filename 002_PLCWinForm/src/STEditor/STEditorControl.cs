@@ -1649,7 +1649,7 @@ namespace PLCWinForm.STEditor
         }
 
         /// <summary>
-        /// The system DPI from user32 where it exists, otherwise that of the screen's graphics.
+        /// The system DPI from user32 where it exists, otherwise that of the screen (DpiAware).
         /// </summary>
         private static uint SystemDpi()
         {
@@ -1659,10 +1659,7 @@ namespace PLCWinForm.STEditor
             }
             catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
             {
-                using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
-                {
-                    return (uint)g.DpiX;
-                }
+                return (uint)Lanvaria.Windows.Forms.DpiAware.GetCurrentDpi();
             }
         }
 
