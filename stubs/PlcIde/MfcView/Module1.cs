@@ -69,7 +69,7 @@ namespace PlcBridge
             Control parent = WindowOf(frame);
             if (parent == null)
                 return null;
-            PrgVariableTable table = new PrgVariableTable(pouName, (IntPtr)document, pouType);
+            PrgVariableTable table = new PrgVariableTable(pouName, pouType);
             table.Bounds = new Rectangle(Point.Empty, parent.ClientSize);
             parent.Controls.Add(table);
             table.Reload();

@@ -30,16 +30,14 @@ namespace PlcIde
         /// <summary>The IDE's clipboard of copied lines, shared by every table.</summary>
         private static readonly List<VarLine> RowClipboard = new List<VarLine>();
 
-        private readonly IntPtr _document;
         private readonly int _pouType;
         private bool _loaded;
         private bool _loading;
         private bool _storing;
 
-        public PrgVariableTable(string pouName, IntPtr document, int pouType)
+        public PrgVariableTable(string pouName, int pouType)
         {
             PouName = pouName;
-            _document = document;
             _pouType = pouType;
             AllowUserToAddRows = false;
             AllowUserToDeleteRows = false;
@@ -229,7 +227,7 @@ namespace PlcIde
             if (!CanInsert)
                 return;
             int current = CurrentLine;
-            // In an empty table the first line is a global variable in the global list (POU type 1), a local one elsewhere.
+            // In an empty table the first line is a global variable in the global list (POU type 34), a local one elsewhere.
             VarLine line = new VarLine { Scope = _pouType == 34 ? "VAR_GLOBAL" : "VAR", Name = FreeName("Var"), DataType = "BOOL" };
             if (current >= 0)
                 line.Scope = LineAt(current).Scope;
