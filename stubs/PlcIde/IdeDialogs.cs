@@ -156,8 +156,7 @@ namespace PlcIde
         public VarPickerDialog(List<string> allowedTypes, string current)
         {
             IdeDialogs.Setup(this, "Input Help", 360, 320);
-            Candidates = Candidates_(allowedTypes);
-            foreach (var c in Candidates)
+            foreach (var c in Candidates(allowedTypes))
                 _list.Items.Add(c);
             Controls.Add(_list);
             Controls.Add(_name);
@@ -167,16 +166,14 @@ namespace PlcIde
             _name.Text = current ?? "";
         }
 
-        /// <summary>The offered lines, "full name : type".</summary>
-        public List<string> Candidates { get; }
-
         public string SelectedName
         {
             get { return _name.Text.Trim(); }
             set { _name.Text = value; }
         }
 
-        static List<string> Candidates_(List<string> allowed)
+        /// <summary>The offered lines, "full name : type".</summary>
+        static List<string> Candidates(List<string> allowed)
         {
             var list = new List<string>();
             bool Fits(string t)
@@ -206,7 +203,6 @@ namespace PlcIde
         public CreateVarDialog(string name, List<string> types)
         {
             IdeDialogs.Setup(this, "Auto Declare", 340, 170);
-            VarName = name;
             var grid = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
             grid.Controls.Add(new Label { Text = "Name", AutoSize = true });
             grid.Controls.Add(new TextBox { Text = name, ReadOnly = true, Width = 220 });
@@ -224,8 +220,6 @@ namespace PlcIde
                 _type.SelectedIndex = 0;
         }
 
-        public string VarName { get; }
-        public List<string> Types { get { return _type.Items.Cast<object>().Select(o => o.ToString()).ToList(); } }
         public string VarType { get { return _type.SelectedItem as string; } set { _type.SelectedItem = value; } }
         public string InitValue { get { return _init.Text.Trim(); } set { _init.Text = value; } }
         public string Comment { get { return _comment.Text.Trim(); } set { _comment.Text = value; } }
