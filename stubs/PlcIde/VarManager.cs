@@ -199,8 +199,7 @@ namespace PlcIde
             string scope = string.IsNullOrEmpty(v.Scope) ? (Same(pou, GlobalPou) ? "VAR_GLOBAL" : "VAR") : Regex.Replace(v.Scope.Trim(), @"\s+", " ");
             string block = scope.Split(' ')[0];
             bool constant = v.Constant || scope.ToUpperInvariant().Contains("CONSTANT");
-            string line = "\t" + v.Name + " : " + v.Type + (string.IsNullOrEmpty(v.Init) ? "" : " := " + v.Init) + ";"
-                + (string.IsNullOrEmpty(v.Comment) ? "" : " // " + v.Comment);
+            string line = DeclarationLine(v.Name, v.Address, v.Type, v.Init, v.Comment);
             // the END_VAR closing the last block that opens with this keyword and is as CONSTANT as the variable
             int insertAt = -1;
             var toks = StLex.Scan(text).Where(t => t.Kind != TokKind.Comment).ToList();
@@ -231,6 +230,13 @@ namespace PlcIde
                 text += block + (constant ? " CONSTANT" : "") + nl + line + nl + "END_VAR" + nl;
             }
             SetDeclaration(pou, text);
+        }
+
+        /// <summary>One line of a VAR block: <c>\tname AT address : type := init; // comment</c>, the empty parts left out.</summary>
+        public static string DeclarationLine(string name, string address, string type, string init, string comment)
+        {
+            return "\t" + name + (string.IsNullOrEmpty(address) ? "" : " AT " + address) + " : " + type + (string.IsNullOrEmpty(init) ? "" : " := " + init) + ";"
+                + (string.IsNullOrEmpty(comment) ? "" : " // " + comment);
         }
 
         /// <summary>Elements in each of the PLC's device areas: D registers (WORD) and M relays (BOOL).</summary>

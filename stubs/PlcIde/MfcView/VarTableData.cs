@@ -49,16 +49,7 @@ namespace PlcIde
                 PrgVariableTable.VarLine line = lines[i];
                 if (i == 0 || lines[i - 1].Scope != line.Scope)
                     decl.Append(line.Scope).Append(nl);
-                decl.Append('\t').Append(line.Name);
-                if (line.Address.Length > 0)
-                    decl.Append(" AT ").Append(line.Address);
-                decl.Append(" : ").Append(line.DataType);
-                if (line.InitValue.Length > 0)
-                    decl.Append(" := ").Append(line.InitValue);
-                decl.Append(';');
-                if (line.Comment.Length > 0)
-                    decl.Append(" // ").Append(line.Comment);
-                decl.Append(nl);
+                decl.Append(VarManager.DeclarationLine(line.Name, line.Address, line.DataType, line.InitValue, line.Comment)).Append(nl);
                 if (i == lines.Count - 1 || lines[i + 1].Scope != line.Scope)
                     decl.Append("END_VAR").Append(nl);
             }
