@@ -127,6 +127,7 @@ namespace PlcIde
                 for (int i = 0; i < held.Length; i++)
                     held[i] = SimulatedPlc.GetValue(s.Channels[i].Name);
                 string triggerHeld = s.TriggerEnabled && !string.IsNullOrEmpty(s.TriggerVar) ? SimulatedPlc.GetValue(s.TriggerVar) : null;
+                int triggerType = TriggerType(s);
                 int count = 0;
                 for (long t = first; t <= now; t += CycleMicroseconds)
                 {
@@ -142,7 +143,7 @@ namespace PlcIde
                     count++;
                     if (triggerHeld != null)
                     {
-                        double v = triggerHeld.Length > 0 ? ToDouble(triggerHeld) : Signal(TriggerType(s), t);
+                        double v = triggerHeld.Length > 0 ? ToDouble(triggerHeld) : Signal(triggerType, t);
                         double prev = s.LastTriggerValue;
                         bool met = s.TriggerType == 0 ? prev < s.TriggerValue && v >= s.TriggerValue : prev > s.TriggerValue && v <= s.TriggerValue;
                         if (met)
