@@ -239,7 +239,7 @@ namespace PlcBridge
             AddPous(list);
             foreach (PouDecl pou in VarManager.Pous)
                 foreach (PouDecl t in pou.Types)
-                    list.Add(Item(t.Name, t.Kind + " " + t.Name, t.Kind == "UNION" ? "Union" : "Struct", t.Kind == "UNION" ? ClassType.UNION : ClassType.STRUCT));
+                    list.Add(TypeItem(t));
             return list.Count - count;
         }
 
@@ -475,6 +475,13 @@ namespace PlcBridge
             return new ManagedAutoCompeleteInfo { Text = text, Tip = tip, InsertData = text, DataType = image, Type = type };
         }
 
+        /// <summary>The completion entry of a data type: a union, else a structure.</summary>
+        static ManagedAutoCompeleteInfo TypeItem(PouDecl t)
+        {
+            bool union = t.Kind == "UNION";
+            return Item(t.Name, t.Kind + " " + t.Name, union ? "Union" : "Struct", union ? ClassType.UNION : ClassType.STRUCT);
+        }
+
         static void AddVars(List<ManagedAutoCompeleteInfo> list, IEnumerable<VarDecl> vars, string image)
         {
             foreach (VarDecl v in vars)
@@ -505,7 +512,7 @@ namespace PlcBridge
                 if (t.Kind == "FUNCTION_BLOCK")
                     list.Add(Item(t.Name, "FUNCTION_BLOCK " + t.Name, "FB", ClassType.FUN_BLOCK));
                 else if (t.Kind == "STRUCT" || t.Kind == "UNION")
-                    list.Add(Item(t.Name, t.Kind + " " + t.Name, t.Kind == "UNION" ? "Union" : "Struct", t.Kind == "UNION" ? ClassType.UNION : ClassType.STRUCT));
+                    list.Add(TypeItem(t));
             }
         }
     }
