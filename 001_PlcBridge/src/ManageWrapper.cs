@@ -427,12 +427,13 @@ namespace PlcBridge
         static ManagedVariableInfo ToInfo(string name, VarDecl d, string type)
         {
             ManagedVariableInfo info = new ManagedVariableInfo(name, type, d.Scope, d.Init, d.Comment);
-            info.AddrMap = d.Address;
-            info.HasMember = StTypes.IsArray(type, out _, out _, out _) || (VarManager.FindType(type)?.Vars.Count ?? 0) > 0;
-            info.RefFlag = type.TrimStart().StartsWith("REFERENCE", StringComparison.OrdinalIgnoreCase);
             int low, high;
             string element;
-            if (StTypes.IsArray(type, out low, out high, out element))
+            bool array = StTypes.IsArray(type, out low, out high, out element);
+            info.AddrMap = d.Address;
+            info.HasMember = array || (VarManager.FindType(type)?.Vars.Count ?? 0) > 0;
+            info.RefFlag = type.TrimStart().StartsWith("REFERENCE", StringComparison.OrdinalIgnoreCase);
+            if (array)
                 info.ReadCount = StTypes.IsElementary(element) ? high - low + 1 : 0;
             else
                 info.ReadCount = StTypes.IsElementary(type) || type == "BIT" || StTypes.IsPointer(type, out _) ? 1 : 0;
