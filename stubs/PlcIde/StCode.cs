@@ -106,6 +106,13 @@ namespace PlcIde
             return false;
         }
 
+        /// <summary>True for an identifier that may start a name in code: no keyword, member (after '.'), device (after '%') or named argument.</summary>
+        static bool IsNameStart(List<StToken> t, int i)
+        {
+            return t[i].Kind == TokKind.Ident && !StLex.IsKeyword(t[i].Text) && !(i > 0 && (t[i - 1].Text == "." || t[i - 1].Text == "%"))
+                && !IsNamedArgument(t, i);
+        }
+
         /// <summary>Each use of a declared variable in the code: the whole access path (GVL.x, fb.q, arr[i].m), and the variables used inside its indices.</summary>
         public static List<VarRef> References(string pou, string code)
         {
@@ -114,8 +121,7 @@ namespace PlcIde
             var taken = new HashSet<int>();
             for (int i = 0; i < t.Count; i++)
             {
-                if (t[i].Kind != TokKind.Ident || taken.Contains(i) || StLex.IsKeyword(t[i].Text) || (i > 0 && (t[i - 1].Text == "." || t[i - 1].Text == "%"))
-                    || IsNamedArgument(t, i))
+                if (taken.Contains(i) || !IsNameStart(t, i))
                     continue;
                 var chain = new List<int>();
                 int j = PathEnd(t, i, chain);
@@ -148,7 +154,7 @@ namespace PlcIde
             for (int i = 0; i < t.Count; i++)
             {
                 var tok = t[i];
-                if (tok.Kind != TokKind.Ident || StLex.IsKeyword(tok.Text) || (i > 0 && (t[i - 1].Text == "." || t[i - 1].Text == "%")) || IsNamedArgument(t, i))
+                if (!IsNameStart(t, i))
                     continue;
                 if (i + 1 < t.Count && (t[i + 1].Text == "(" || t[i + 1].Text == ":" || t[i + 1].Text == "#"))
                     continue;
