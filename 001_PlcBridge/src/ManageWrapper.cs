@@ -191,13 +191,6 @@ namespace PlcBridge
             return 0;
         }
 
-        /// <summary>The length of the variable name that starts at a 1-based column of a line.</summary>
-        public static int getVarLengthOfCurPos(string line, int col, ref int length)
-        {
-            length = StCode.PathLength(line ?? string.Empty, col - 1);
-            return length > 0 ? 0 : -1;
-        }
-
         /// <summary>
         /// Completion list. nestedType "x." lists the members of x (GVL., a program, a struct or function-block
         /// variable); otherwise the data types (declaration part) or the variables, POUs and types of the project.
@@ -246,7 +239,7 @@ namespace PlcBridge
             AddPous(list);
             foreach (PouDecl pou in VarManager.Pous)
                 foreach (PouDecl t in pou.Types)
-                    list.Add(Item(t.Name, t.Kind + " " + t.Name, t.Kind == "UNION" ? "Union" : "Struct", t.Kind == "UNION" ? ClassType.UNION : ClassType.STRUCT));
+                    list.Add(TypeItem(t));
             return list.Count - count;
         }
 
@@ -374,24 +367,22 @@ namespace PlcBridge
             return added;
         }
 
-        /// <summary>Registers a variable for cyclic reading by a view (its title); below 0 when the PLC has no such variable.</summary>
+        /// <summary>Registers a variable for cyclic reading by a view (its title); below 0 when the PLC has no such variable.
+        /// The simulated PLC answers every read when it comes, so it keeps no list of registered variables.</summary>
         public static int addReadVariables(string name, string type, int elementNum, string viewTitle, bool refFlag)
         {
-            if (VarManager.Resolve(null, SimulatedPlc.Canonical(name)) == null)
-                return -1;
-            SimulatedPlc.AddRead(viewTitle, name, elementNum);
-            return 0;
+            return SimulatedPlc.Resolve(name) == null ? -1 : 0;
         }
 
+        /// <summary>Ends the cyclic reading for a view; the simulated PLC has no list of registered variables to clear.</summary>
         public static void clearReadVariables(string viewTitle)
         {
-            SimulatedPlc.ClearReads(viewTitle);
         }
 
         /// <summary>The variable's current value in the radix (2, 8, 10, 16); below 0 when the PLC has no such variable.</summary>
         public static int readVariablesValue(string name, string type, ref string value, int radix, bool refFlag)
         {
-            if (VarManager.Resolve(null, SimulatedPlc.Canonical(name)) == null)
+            if (SimulatedPlc.Resolve(name) == null)
                 return -1;
             value = SimulatedPlc.Read(name, type, radix);
             return 0;
@@ -436,12 +427,13 @@ namespace PlcBridge
         static ManagedVariableInfo ToInfo(string name, VarDecl d, string type)
         {
             ManagedVariableInfo info = new ManagedVariableInfo(name, type, d.Scope, d.Init, d.Comment);
-            info.AddrMap = d.Address;
-            info.HasMember = StTypes.IsArray(type, out _, out _, out _) || (VarManager.FindType(type)?.Vars.Count ?? 0) > 0;
-            info.RefFlag = type.TrimStart().StartsWith("REFERENCE", StringComparison.OrdinalIgnoreCase);
             int low, high;
             string element;
-            if (StTypes.IsArray(type, out low, out high, out element))
+            bool array = StTypes.IsArray(type, out low, out high, out element);
+            info.AddrMap = d.Address;
+            info.HasMember = array || (VarManager.FindType(type)?.Vars.Count ?? 0) > 0;
+            info.RefFlag = type.TrimStart().StartsWith("REFERENCE", StringComparison.OrdinalIgnoreCase);
+            if (array)
                 info.ReadCount = StTypes.IsElementary(element) ? high - low + 1 : 0;
             else
                 info.ReadCount = StTypes.IsElementary(type) || type == "BIT" || StTypes.IsPointer(type, out _) ? 1 : 0;
@@ -484,6 +476,13 @@ namespace PlcBridge
             return new ManagedAutoCompeleteInfo { Text = text, Tip = tip, InsertData = text, DataType = image, Type = type };
         }
 
+        /// <summary>The completion entry of a data type: a union, else a structure.</summary>
+        static ManagedAutoCompeleteInfo TypeItem(PouDecl t)
+        {
+            bool union = t.Kind == "UNION";
+            return Item(t.Name, t.Kind + " " + t.Name, union ? "Union" : "Struct", union ? ClassType.UNION : ClassType.STRUCT);
+        }
+
         static void AddVars(List<ManagedAutoCompeleteInfo> list, IEnumerable<VarDecl> vars, string image)
         {
             foreach (VarDecl v in vars)
@@ -514,7 +513,7 @@ namespace PlcBridge
                 if (t.Kind == "FUNCTION_BLOCK")
                     list.Add(Item(t.Name, "FUNCTION_BLOCK " + t.Name, "FB", ClassType.FUN_BLOCK));
                 else if (t.Kind == "STRUCT" || t.Kind == "UNION")
-                    list.Add(Item(t.Name, t.Kind + " " + t.Name, t.Kind == "UNION" ? "Union" : "Struct", t.Kind == "UNION" ? ClassType.UNION : ClassType.STRUCT));
+                    list.Add(TypeItem(t));
             }
         }
     }
