@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace CsPublicWinForms.EtherNet_LX6.EthernetOperCfg
+namespace PLCWinForm.EtherNet_LX6.EhternetOperCfg
 {
 	/// <summary>
 	/// IPv4 address editor: four number boxes of 0..255 joined by dots, placed into a host panel.

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using CsPublicWinForms.EtherNet_LX6.EthernetOperCfg;
+using PLCWinForm.EtherNet_LX6.EhternetOperCfg;
 using CsP6_EthernetStructDefine;
 
 using System.Xml;
