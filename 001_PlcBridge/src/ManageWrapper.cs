@@ -367,16 +367,18 @@ namespace PlcBridge
             return added;
         }
 
-        /// <summary>Registers a variable for cyclic reading by a view (its title); below 0 when the PLC has no such variable.
-        /// The simulated PLC answers every read when it comes, so it keeps no list of registered variables.</summary>
+        /// <summary>Registers a variable for cyclic reading by a view (its title); below 0 when the PLC has no such variable.</summary>
         public static int addReadVariables(string name, string type, int elementNum, string viewTitle, bool refFlag)
         {
-            return SimulatedPlc.Resolve(name) == null ? -1 : 0;
+            if (SimulatedPlc.Resolve(name) == null)
+                return -1;
+            SimulatedPlc.AddRead(viewTitle, name, elementNum);
+            return 0;
         }
 
-        /// <summary>Ends the cyclic reading for a view; the simulated PLC has no list of registered variables to clear.</summary>
         public static void clearReadVariables(string viewTitle)
         {
+            SimulatedPlc.ClearReads(viewTitle);
         }
 
         /// <summary>The variable's current value in the radix (2, 8, 10, 16); below 0 when the PLC has no such variable.</summary>

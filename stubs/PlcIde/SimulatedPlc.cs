@@ -13,6 +13,7 @@ namespace PlcIde
     {
         static readonly object Sync = new object();
         static readonly Dictionary<string, string> Values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        static readonly Dictionary<string, Dictionary<string, int>> Reads = new Dictionary<string, Dictionary<string, int>>();
         static readonly HashSet<string> CreatedOnline = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         static SimulatedPlc()
@@ -71,6 +72,28 @@ namespace PlcIde
         public static ResolvedVar Resolve(string name)
         {
             return Resolve(name, out _);
+        }
+
+        /// <summary>Registers a variable read cyclically for a view.</summary>
+        public static void AddRead(string view, string name, int count)
+        {
+            lock (Sync)
+            {
+                if (!Reads.TryGetValue(view ?? "", out var set))
+                    Reads[view ?? ""] = set = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+                set[name] = count;
+            }
+        }
+
+        public static void ClearReads(string view)
+        {
+            lock (Sync) Reads.Remove(view ?? "");
+        }
+
+        /// <summary>The variables registered for a view with their element counts.</summary>
+        public static Dictionary<string, int> ReadList(string view)
+        {
+            lock (Sync) return Reads.TryGetValue(view ?? "", out var set) ? new Dictionary<string, int>(set) : new Dictionary<string, int>();
         }
 
         /// <summary>The held value: written before, else the declared initial value, else the type's default.</summary>
