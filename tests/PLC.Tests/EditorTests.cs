@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms.Edit;
 using Lanvaria.Windows.Forms.Edit.Enums;
@@ -27,27 +26,6 @@ namespace PLC.Tests
             return editor;
         }
 
-        private static void Call(Control c, string method, object args)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { args.GetType() }, null).Invoke(c, new[] { args });
-        }
-
-        private static void Key(EditControl editor, Keys keys)
-        {
-            Call(editor.edtCode, "OnKeyDown", new KeyEventArgs(keys));
-            Call(editor.edtCode, "OnKeyUp", new KeyEventArgs(keys));
-        }
-
-        private static void Type(EditControl editor, string text)
-        {
-            foreach (char c in text)
-            {
-                Call(editor.edtCode, "OnKeyDown", new KeyEventArgs((Keys)char.ToUpperInvariant(c)));
-                Call(editor.edtCode, "OnKeyPress", new KeyPressEventArgs(c));
-                Call(editor.edtCode, "OnKeyUp", new KeyEventArgs((Keys)char.ToUpperInvariant(c)));
-            }
-        }
-
         [Fact]
         public void TypingEnterBackspaceAndUndoOfAGroup()
         {
@@ -56,10 +34,10 @@ namespace PLC.Tests
             {
                 List<TextChangedEventArgs> changes = new List<TextChangedEventArgs>();
                 editor.LineChanged += (s, e) => changes.Add(e);
-                Type(editor, "ab");
-                Key(editor, Keys.Enter);
-                Type(editor, "cx");
-                Key(editor, Keys.Back);
+                Ui.Type(editor.edtCode, "ab");
+                Ui.Key(editor.edtCode, Keys.Enter);
+                Ui.Type(editor.edtCode, "cx");
+                Ui.Key(editor.edtCode, Keys.Back);
                 Assert.Equal("ab\r\nc", editor.Text);
                 Assert.Equal(new Point(2, 2), editor.CurrentPosition);
                 TextChangedEventArgs enter = changes.Find(e => e.Text.StartsWith("\n"));
@@ -107,14 +85,14 @@ namespace PLC.Tests
                 int x = editor.edtCode.CollapsingAreaOffset + 4;
                 int y = (int)(line.Y + line.Height / 2);
                 MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
-                Call(editor.edtCode, "OnMouseDown", click);
-                Call(editor.edtCode, "OnMouseUp", click);
+                Ui.Call(editor.edtCode, typeof(Control), "OnMouseDown", click);
+                Ui.Call(editor.edtCode, typeof(Control), "OnMouseUp", click);
                 Assert.Equal(3, editor.VisibleLineCount);
                 Assert.Equal("y := 2;", editor.GetLineText(3));
                 Assert.Contains(((RenderedLine)editor.GetLine(2)).LineLexems.Cast<RenderedLexem>(), l => l.IsCollapsedMarker);
 
-                Call(editor.edtCode, "OnMouseDown", click);
-                Call(editor.edtCode, "OnMouseUp", click);
+                Ui.Call(editor.edtCode, typeof(Control), "OnMouseDown", click);
+                Ui.Call(editor.edtCode, typeof(Control), "OnMouseUp", click);
                 Assert.Equal(5, editor.VisibleLineCount);
                 Assert.Equal("  b := 1;", editor.GetLineText(3));
             }
@@ -128,19 +106,19 @@ namespace PLC.Tests
             {
                 DialogResult closed = DialogResult.None;
                 editor.ContextChoiceClose += (c, r) => closed = r;
-                Type(editor, "x := bR");
+                Ui.Type(editor.edtCode, "x := bR");
                 IContextChoiceController choice = editor.ContextChoiceController;
                 Assert.True(choice.IsVisible);
                 Assert.Equal("bRunning", choice.SelectedItem.Text);
-                Type(editor, "x");
+                Ui.Type(editor.edtCode, "x");
                 Assert.False(choice.IsVisible);
-                Key(editor, Keys.Back);
-                Key(editor, Keys.Back);
-                Key(editor, Keys.Back);
-                Type(editor, "bS");
+                Ui.Key(editor.edtCode, Keys.Back);
+                Ui.Key(editor.edtCode, Keys.Back);
+                Ui.Key(editor.edtCode, Keys.Back);
+                Ui.Type(editor.edtCode, "bS");
                 Assert.True(choice.IsVisible);
                 Assert.Equal("bStart", choice.SelectedItem.Text);
-                Key(editor, Keys.Enter);
+                Ui.Key(editor.edtCode, Keys.Enter);
                 Assert.False(choice.IsVisible);
                 Assert.Equal(DialogResult.OK, closed);
                 Assert.Equal("x := bStart", editor.Text);
@@ -174,8 +152,8 @@ namespace PLC.Tests
             using (form)
             {
                 editor.ReadOnly = true;
-                Type(editor, "x");
-                Key(editor, Keys.Delete);
+                Ui.Type(editor.edtCode, "x");
+                Ui.Key(editor.edtCode, Keys.Delete);
                 editor.InsertText(1, 1, "y");
                 editor.SelectAll();
                 editor.SelectedText = "z";

@@ -9,7 +9,6 @@ using PLCWinForm.Base;
 using PLCWinForm.EtherNet_LX6.EhternetOperCfg;
 using PlcHost;
 using Xunit;
-using static PLC.Tests.EthernetTests;
 
 namespace PLC.Tests
 {
@@ -123,14 +122,14 @@ namespace PLC.Tests
 
         private static DataGridView Grid(Form form)
         {
-            return Control<DataGridView>(form, "_dataGridView1");
+            return Ui.Field<DataGridView>(form, "_dataGridView1");
         }
 
         private static bool Click(Form form, string field)
         {
             if (!(form is EthernetOperCfgForm))
                 return false;
-            object item = form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            object item = Ui.Field<object>(form, field);
             if (item is ToolStripItem toolItem)
                 toolItem.PerformClick();
             else

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using CsP6_EthernetStructDefine;
@@ -50,8 +49,8 @@ namespace PLC.Tests
                 {
                     if (!(form is EthernetCfgForm))
                         return false;
-                    Control<TextBox>(form, "_edtTimeOut").Text = "800";
-                    Control<Button>(form, "_butOK").PerformClick();
+                    Ui.Field<TextBox>(form, "_edtTimeOut").Text = "800";
+                    Ui.Field<Button>(form, "_butOK").PerformClick();
                     return true;
                 }))
                 {
@@ -97,8 +96,8 @@ namespace PLC.Tests
             using (var form = new EthernetCfgForm())
             {
                 form.Show();
-                var protocol = Control<ComboBox>(form, "_cmbProtocolType");
-                var port = Control<TextBox>(form, "_edtPort");
+                var protocol = Ui.Field<ComboBox>(form, "_cmbProtocolType");
+                var port = Ui.Field<TextBox>(form, "_edtPort");
                 form.SetIpText("192.168.1.10");
                 switch (setting)
                 {
@@ -106,7 +105,7 @@ namespace PLC.Tests
                         port.Text = "0";
                         break;
                     case "timeout 50":
-                        Control<TextBox>(form, "_edtTimeOut").Text = "50";
+                        Ui.Field<TextBox>(form, "_edtTimeOut").Text = "50";
                         break;
                     case "incomplete IP":
                         form.SetIpText("192.168..1");
@@ -122,7 +121,7 @@ namespace PLC.Tests
                         EthernetLinks.Save(new EthernetLink { Id = 3, Protocol = 1, Ip = "", Port = 502, ConnNum = 30, Name = "MB_TCP_SLV_0" });
                         protocol.SelectedIndex = 1;
                         port.Text = "10000";
-                        Control<TextBox>(form, "_edtMaxNet").Text = "3";
+                        Ui.Field<TextBox>(form, "_edtMaxNet").Text = "3";
                         expected = string.Format(expected, 30);
                         break;
                     case "33rd master link":
@@ -133,7 +132,7 @@ namespace PLC.Tests
 
                 using (var ui = new ModalDriver())
                 {
-                    Control<Button>(form, "_butOK").PerformClick();
+                    Ui.Field<Button>(form, "_butOK").PerformClick();
                     Assert.Equal(new[] { expected }, ui.Messages);
                 }
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
@@ -196,63 +195,6 @@ namespace PLC.Tests
             var link = new Ethernet_LINK_T();
             XmlStructConverter.XMLToStruct(doc, ref link);
             return link;
-        }
-
-        internal static T Control<T>(Form form, string field) where T : class
-        {
-            return (T)form.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
-        /// <summary>
-        /// Drives the modal windows on the test's thread from a WinForms timer: each message box
-        /// is recorded and answered with OK, and the steps run one per tick, each on the first
-        /// shown form it accepts (returns true for), so the form paints between them.
-        /// </summary>
-        internal sealed class ModalDriver : IDisposable
-        {
-            private readonly Timer _timer = new Timer { Interval = 50 };
-            private readonly Queue<Func<Form, bool>> _steps;
-            private bool _busy;
-            public readonly List<string> Messages = new List<string>();
-
-            public ModalDriver(params Func<Form, bool>[] steps)
-            {
-                _steps = new Queue<Func<Form, bool>>(steps);
-                _timer.Tick += Tick;
-                _timer.Start();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    // Only this thread's windows; tests of other classes may run beside.
-                    if (form.InvokeRequired)
-                        continue;
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        if (form.Visible && form.DialogResult == DialogResult.None)
-                        {
-                            Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
-                            form.DialogResult = DialogResult.OK;
-                        }
-                    }
-                    else if (_steps.Count > 0 && !_busy && form.Visible)
-                    {
-                        _busy = true;
-                        if (_steps.Peek()(form))
-                            _steps.Dequeue();
-                        _busy = false;
-                        return;
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                _timer.Stop();
-                _timer.Dispose();
-            }
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms.Tools;
 using PlcHost;
@@ -30,7 +29,7 @@ namespace PLC.Tests
             Rectangle rc = groupBar.GetGroupBarItemBounds(index);
             MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, rc.Left + rc.Width / 2, rc.Top + rc.Height / 2, 0);
             foreach (string name in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
-                typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(groupBar, new object[] { e });
+                Ui.Call(groupBar, typeof(Control), name, e);
             Application.DoEvents();
         }
 

@@ -10,11 +10,6 @@ namespace PLC.Tests
     [Collection("UI")]
     public class LanvariaControlTests
     {
-        private static object Field(object target, string name)
-        {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         [Fact]
         public void ProgressBarAt40PercentFillsThatShareAndShowsThePercentage()
         {
@@ -30,7 +25,7 @@ namespace PLC.Tests
                 bar.TextStyle = ProgressBarTextStyles.Percentage;
                 bar.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 24));
 
-                Assert.Equal("40%", Field(bar, "lastText"));
+                Assert.Equal("40%", Ui.Field<object>(bar, "lastText"));
                 Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(5, 2).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(78, 2).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(82, 2).ToArgb());
@@ -63,17 +58,15 @@ namespace PLC.Tests
                 form.Refresh();
                 Application.DoEvents();
 
-                object titleBar = Field(form, "titleBar");
+                object titleBar = Ui.Field<object>(form, "titleBar");
                 Rectangle close = (Rectangle)titleBar.GetType().GetProperty("CloseRect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(titleBar);
                 Assert.False(close.IsEmpty);
                 Assert.True(close.Right > form.ClientSize.Width - 60 && close.Top < 20);
 
                 Point centre = new Point(close.X + close.Width / 2, close.Y + close.Height / 2);
-                MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
-                MethodInfo up = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
-                down.Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 1, centre.X, centre.Y, 0) });
+                Ui.Call(form, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, centre.X, centre.Y, 0));
                 Assert.False(closed);
-                up.Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 1, centre.X, centre.Y, 0) });
+                Ui.Call(form, typeof(Control), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, centre.X, centre.Y, 0));
                 Assert.True(closed);
             }
         }

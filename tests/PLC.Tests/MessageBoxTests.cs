@@ -66,20 +66,6 @@ namespace PLC.Tests
             return result;
         }
 
-        private static T Find<T>(Control parent, Func<T, bool> match) where T : Control
-        {
-            foreach (Control c in parent.Controls)
-            {
-                T found = c as T;
-                if (found != null && match(found))
-                    return found;
-                found = Find(c, match);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         [Theory]
         [InlineData(MessageBoxAdv.Style.Metro)]
         [InlineData(MessageBoxAdv.Style.Office2013)]
@@ -92,8 +78,8 @@ namespace PLC.Tests
                 box =>
                 {
                     defaultResult = ((IButtonControl)box.AcceptButton).DialogResult;
-                    MessageBoxAdvDetailsContainer pane = Find<MessageBoxAdvDetailsContainer>(box, c => true);
-                    Button details = Find<Button>(box, b => b.Name == "m_default");
+                    MessageBoxAdvDetailsContainer pane = Ui.All(box).OfType<MessageBoxAdvDetailsContainer>().FirstOrDefault();
+                    Button details = Ui.All(box).OfType<Button>().FirstOrDefault(b => b.Name == "m_default");
                     paneShown.Add(pane.IsVisible);
                     details.PerformClick();
                     paneShown.Add(pane.IsVisible);
@@ -101,7 +87,7 @@ namespace PLC.Tests
                     details.PerformClick();
                     paneShown.Add(pane.IsVisible);
                 },
-                box => Find<Button>(box, b => b.Name == "m_yes").PerformClick());
+                box => Ui.All(box).OfType<Button>().FirstOrDefault(b => b.Name == "m_yes").PerformClick());
 
             Assert.Equal(DialogResult.No, defaultResult);
             Assert.Equal(new[] { false, true, false }, paneShown);

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms.Edit;
 using Lanvaria.Windows.Forms.Edit.Enums;
@@ -43,79 +41,20 @@ namespace PLC.Tests
             ExampleProject.Load();
             StView view = new StView("MAIN", monitor);
             view.Show();
-            Wait(() => Impl(view).Text.StartsWith("IF Start"));
+            Ui.Wait(() => Impl(view).Text.StartsWith("IF Start"));
             // the project's names reach the highlighting from a worker task
-            Wait(() => Format(Decl(view), 3, 11) == FormatType.STRUCT, 15000);
+            Ui.Wait(() => Format(Decl(view), 3, 11) == FormatType.STRUCT, 15000);
             return view;
         }
 
-        private static void Wait(Func<bool> done, int ms = 4000)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
+        private static StEditor Impl(StView view) => Ui.All(view.Editor).OfType<StEditor>().First(e => !(e.Parent is StVarCodeDeclarePage));
 
-        private static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control d in All(child))
-                    yield return d;
-            }
-        }
-
-        private static StEditor Impl(StView view) => All(view.Editor).OfType<StEditor>().First(e => !(e.Parent is StVarCodeDeclarePage));
-
-        private static StEditor Decl(StView view) => All(view.Editor).OfType<StEditor>().First(e => e.Parent is StVarCodeDeclarePage);
+        private static StEditor Decl(StView view) => Ui.All(view.Editor).OfType<StEditor>().First(e => e.Parent is StVarCodeDeclarePage);
 
         private static FormatType? Format(StEditor editor, int line, int column) => editor.GetLine(line)?.FindLexemByColumn(column)?.Format;
 
         private static RenderedLexem Lexem(StEditor editor, int line, string text) =>
             ((RenderedLine)editor.GetLine(line)).LineLexems.Cast<RenderedLexem>().First(l => l.Text == text);
-
-        private static void Call(object target, Type type, string method, params object[] args)
-        {
-            type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
-        }
-
-        private static void Key(StEditor editor, Keys keys)
-        {
-            Call(editor.edtCode, typeof(Control), "OnKeyDown", new KeyEventArgs(keys));
-            Call(editor.edtCode, typeof(Control), "OnKeyUp", new KeyEventArgs(keys));
-        }
-
-        private static void Type(StEditor editor, string text)
-        {
-            foreach (char c in text)
-            {
-                Keys key = c == '.' ? Keys.OemPeriod : (Keys)char.ToUpperInvariant(c);
-                Call(editor.edtCode, typeof(Control), "OnKeyDown", new KeyEventArgs(key));
-                Call(editor.edtCode, typeof(Control), "OnKeyPress", new KeyPressEventArgs(c));
-                Call(editor.edtCode, typeof(Control), "OnKeyUp", new KeyEventArgs(key));
-            }
-        }
-
-        /// <summary>Answers the next modal dialog of the given type from a timer of the dialog's own loop.</summary>
-        private static System.Windows.Forms.Timer AnswerDialog<T>(Action<T> answer) where T : Form
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
-                if (dialog != null)
-                {
-                    timer.Stop();
-                    answer(dialog);
-                }
-            };
-            timer.Start();
-            return timer;
-        }
 
         [Fact]
         public void EditingColoursKeywordsAndProjectNames()
@@ -126,7 +65,7 @@ namespace PLC.Tests
                 Assert.Equal(FormatType.KeyWord, Format(impl, 1, 1));
                 Assert.Equal(FormatType.INSTANCET, Format(Decl(view), 1, 9));
                 impl.CurrentPosition = new Point(1, 13);
-                Type(impl, "WHILE FB_Motor");
+                Ui.Type(impl.edtCode, "WHILE FB_Motor");
                 Assert.Equal("WHILE FB_Motor", impl.GetLineText(13));
                 Assert.Equal(FormatType.KeyWord, Format(impl, 13, 1));
                 Assert.Equal(FormatType.STRUCT, Format(impl, 13, 7));
@@ -140,16 +79,16 @@ namespace PLC.Tests
             {
                 StEditor impl = Impl(view);
                 impl.CurrentPosition = new Point(1, 13);
-                Type(impl, "Moto");
+                Ui.Type(impl.edtCode, "Moto");
                 IContextChoiceController choice = impl.ContextChoiceController;
                 Assert.True(choice.IsVisible);
                 Assert.Equal("Motor1", choice.SelectedItem.Text);
-                Key(impl, Keys.Enter);
-                Type(impl, ".");
+                Ui.Key(impl.edtCode, Keys.Enter);
+                Ui.Type(impl.edtCode, ".");
                 Assert.True(choice.IsVisible);
-                Type(impl, "Runn");
+                Ui.Type(impl.edtCode, "Runn");
                 Assert.Equal("Running", choice.SelectedItem.Text);
-                Key(impl, Keys.Enter);
+                Ui.Key(impl.edtCode, Keys.Enter);
                 Assert.Equal("Motor1.Running", impl.GetLineText(13));
             }
         }
@@ -177,11 +116,11 @@ namespace PLC.Tests
             {
                 StEditor impl = Impl(view);
                 impl.SetSelection(1, 2, 3, 3);
-                Key(impl, Keys.Control | Keys.K);
+                Ui.Key(impl.edtCode, Keys.Control | Keys.K);
                 Assert.Equal("//\tMotor1(Run := TRUE, SetSpeed := Axis1.Speed);", impl.GetLineText(2));
                 Assert.Equal("//\tStep := Step + 1;", impl.GetLineText(3));
                 impl.SetSelection(1, 2, 3, 3);
-                Key(impl, Keys.Control | Keys.U);
+                Ui.Key(impl.edtCode, Keys.Control | Keys.U);
                 Assert.Equal("\tStep := Step + 1;", impl.GetLineText(3));
                 Assert.Equal(ExampleProject.Implementations["MAIN"].TrimEnd('\r', '\n').Replace("\r", ""), view.Editor.TextCode.Replace("\r", ""));
             }
@@ -212,7 +151,7 @@ namespace PLC.Tests
             {
                 StEditor impl = Impl(view);
                 impl.Focus();
-                Wait(() => view.Editor.HasFoucsControl());
+                Ui.Wait(() => view.Editor.HasFoucsControl());
                 impl.SetSelection(1, 12, 10, 12);
                 view.Editor.Cut();
                 Assert.Equal("[0] := StatusWord;", impl.GetLineText(12));
@@ -271,7 +210,7 @@ namespace PLC.Tests
                 StEditor impl = Impl(view);
                 RenderedLine line = (RenderedLine)impl.GetLine(11);
                 Cursor.Position = impl.edtCode.PointToScreen(new Point(impl.edtCode.TextDrawOffset + 1, (int)line.Y + 3));
-                Wait(() => impl.edtCode.RectangleToScreen(impl.edtCode.ClientRectangle).Contains(Cursor.Position), 500);
+                Ui.Wait(() => impl.edtCode.RectangleToScreen(impl.edtCode.ClientRectangle).Contains(Cursor.Position), 500);
                 Assert.True(view.Editor.isValidInsertDragPos(0, 0));
                 view.Editor.InsertTextToImplementCurPos("Stop := ");
                 Assert.Equal("Stop := Done := Motor1.Running;", impl.GetLineText(11));
@@ -292,7 +231,7 @@ namespace PLC.Tests
                 view.Editor.SetScaleRatio(1.5f);
                 Assert.Equal(1.5f, impl.ZoomFactor);
                 Assert.Equal(1.5f, Decl(view).ZoomFactor);
-                Wait(() => ((RenderedLine)impl.GetLine(2)).Y - ((RenderedLine)impl.GetLine(1)).Y > height * 1.3f, 500);
+                Ui.Wait(() => ((RenderedLine)impl.GetLine(2)).Y - ((RenderedLine)impl.GetLine(1)).Y > height * 1.3f, 500);
                 Assert.True(((RenderedLine)impl.GetLine(2)).Y - ((RenderedLine)impl.GetLine(1)).Y > height * 1.3f);
             }
         }
@@ -333,20 +272,20 @@ namespace PLC.Tests
                 {
                     StEditor impl = Impl(view);
                     Assert.True(view.Editor.ReadOnly);
-                    Wait(() => Lexem(impl, 1, "Stop").MTText == "TRUE" && Lexem(impl, 2, "Speed").MTText == "100");
+                    Ui.Wait(() => Lexem(impl, 1, "Stop").MTText == "TRUE" && Lexem(impl, 2, "Speed").MTText == "100");
                     Assert.Equal("FALSE", Lexem(impl, 1, "Start").MTText);
                     Assert.Equal("TRUE", Lexem(impl, 1, "Stop").MTText);
                     Assert.Equal("100", Lexem(impl, 2, "Speed").MTText);
                     Assert.True(Lexem(impl, 1, "Start").MTWidth > 0);
 
                     SimulatedPlc.SetValue("GVL.Start", "TRUE");
-                    Wait(() => Lexem(impl, 1, "Start").MTText == "TRUE");
+                    Ui.Wait(() => Lexem(impl, 1, "Start").MTText == "TRUE");
                     Assert.Equal("TRUE", Lexem(impl, 1, "Start").MTText);
 
                     // a click on the value asks the IDE to modify the variable
                     RenderedLexem step = Lexem(impl, 3, "Step");
                     RenderedLine line = (RenderedLine)impl.GetLine(3);
-                    Call(impl.edtCode, typeof(Control), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1,
+                    Ui.Call(impl.edtCode, typeof(Control), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1,
                         impl.edtCode.TextDrawOffset + (int)(step.XOffset + step.Width + 5), (int)line.Y + 3, 0));
                     Assert.Equal("Write value: MAIN.Step : INT", view.Requests.Last());
                 }
@@ -368,24 +307,25 @@ namespace PLC.Tests
                     StEditor impl = Impl(view);
                     impl.CurrentPosition = new Point(3, 3);
                     impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Add to Monitor").PerformClick();
-                    Wait(() => view.Monitor.MonitorTree.Nodes.Count > 0);
+                    Ui.Wait(() => view.Monitor.MonitorTree.Nodes.Count > 0);
                     var node = view.Monitor.MonitorTree.Nodes.Single(n => (string)n.GetValue(view.Monitor.varCol) == "MAIN.Step");
 
                     string shown = null;
-                    using (AnswerDialog<Form>(f => { shown = f.GetType().Name; f.Close(); }))
+                    using (ModalDriver ui = new ModalDriver())
                     {
                         var refused = new DevExpress.XtraTreeList.CellValueChangedEventArgs(view.Monitor.readyCol, node, "40000", "7");
-                        Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, refused);
+                        Ui.Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, refused);
                         Assert.Equal("7", refused.Value);
+                        shown = ui.Messages.SingleOrDefault();
                     }
                     Assert.NotNull(shown);
 
                     var accepted = new DevExpress.XtraTreeList.CellValueChangedEventArgs(view.Monitor.readyCol, node, "0042", string.Empty);
-                    Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, accepted);
+                    Ui.Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, accepted);
                     Assert.Equal("42", accepted.Value);
                     node.SetValue(view.Monitor.readyCol, accepted.Value);
                     view.WriteValues();
-                    Wait(() => SimulatedPlc.GetValue("MAIN.Step") == "42");
+                    Ui.Wait(() => SimulatedPlc.GetValue("MAIN.Step") == "42");
                     Assert.Equal("42", SimulatedPlc.GetValue("MAIN.Step"));
                 }
                 finally
@@ -403,22 +343,25 @@ namespace PLC.Tests
             {
                 StEditor impl = Impl(view);
                 impl.CurrentPosition = new Point(1, 13);
-                Type(impl, "Level := 3");
+                Ui.Type(impl.edtCode, "Level := 3");
                 List<string> scopes = null;
-                using (AnswerDialog<StAutoVarCreatorcs>(dialog =>
+                using (new ModalDriver(form =>
                 {
+                    if (!(form is StAutoVarCreatorcs dialog && dialog.Modal))
+                        return false;
                     DataTable rows = (DataTable)dialog.varDefineGrid.DataSource;
                     scopes = ((DevExpress.XtraEditors.Repository.RepositoryItemComboBox)dialog.varDefineGrid.RepositoryItems[0]).Items.Cast<object>().Select(o => o.ToString()).ToList();
                     Assert.Equal("Level", rows.Rows[0]["VarNameCol"]);
                     rows.Rows[0]["TypeCol"] = "DINT";
-                    typeof(StAutoVarCreatorcs).GetMethod("btnOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+                    Ui.Call(dialog, typeof(StAutoVarCreatorcs), "btnOk_Click", dialog, EventArgs.Empty);
+                    return true;
                 }))
                 {
-                    Key(impl, Keys.Enter);
+                    Ui.Key(impl.edtCode, Keys.Enter);
                 }
                 Assert.Equal(new[] { "VAR", "VAR_GLOBAL" }, scopes);
                 Assert.Contains("\tLevel:DINT;", view.Editor.VarCode);
-                Wait(() => VarManager.FindVar("MAIN", "Level") != null);
+                Ui.Wait(() => VarManager.FindVar("MAIN", "Level") != null);
                 Assert.Equal("DINT", VarManager.FindVar("MAIN", "Level").Type);
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -54,12 +53,7 @@ namespace PLC.Tests
             XtraUserControl1 view = Open(Config(null, ("GVL.Counter", 3), ("Sine", 13)));
             view.ChangeSize(400, 800);
             view.Start();
-            Stopwatch sw = Stopwatch.StartNew();
-            while (sw.ElapsedMilliseconds < 800)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
+            Ui.Wait(() => false, 800);
             view.Stop();
 
             List<string> series = new List<string>();
@@ -120,7 +114,7 @@ namespace PLC.Tests
             XtraUserControl1 view = Open(Config(null, (variable, dataType)));
             ManageWrapper.heartBeat(_guid);
             view.GetValueData();
-            Assert.Equal(expected, Field<List<SimpleDataPoint>>(view, "_buffer").Single().ListValues.Single());
+            Assert.Equal(expected, Ui.Field<List<SimpleDataPoint>>(view, "_buffer").Single().ListValues.Single());
         }
 
         [Fact]
@@ -130,7 +124,7 @@ namespace PLC.Tests
             XtraUserControl1 view = Open(Config("GVL.Start", ("GVL.Start", 0)));
             ManageWrapper.heartBeat(_guid);
             view.GetValueData();
-            List<List<ScottPlot.Plottable.VLine>> marks = Field<List<List<ScottPlot.Plottable.VLine>>>(view, "_listVlines");
+            List<List<ScottPlot.Plottable.VLine>> marks = Ui.Field<List<List<ScottPlot.Plottable.VLine>>>(view, "_listVlines");
             Assert.Empty(marks[0]);
 
             Thread.Sleep(30);
@@ -139,7 +133,7 @@ namespace PLC.Tests
             view.GetValueData();
             view.GetValueData();
 
-            SimpleDataPoint first = Field<List<SimpleDataPoint>>(view, "_buffer").First(p => p.ListValues[0] == 1);
+            SimpleDataPoint first = Ui.Field<List<SimpleDataPoint>>(view, "_buffer").First(p => p.ListValues[0] == 1);
             Assert.Single(marks[0]);
             Assert.Equal(first.Time * 10, MarkX(marks[0][0]));
         }
@@ -149,21 +143,20 @@ namespace PLC.Tests
         {
             XtraUserControl1 view = Open(Config(null, ("Sine", 12)));
             view.ChangeSize(400, 800);
-            ScottPlot.FormsPlot plot = Field<ScottPlot.FormsPlot>(view, "formsPlot1");
+            ScottPlot.FormsPlot plot = Ui.Field<ScottPlot.FormsPlot>(view, "formsPlot1");
             plot.Refresh();
-            MethodInfo wheel = typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance);
 
             for (int i = 0; i < 100; i++)
-                wheel.Invoke(plot, new object[] { new MouseEventArgs(MouseButtons.None, 0, 300, 150, 120) });
+                Ui.Call(plot, typeof(Control), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 300, 150, 120));
             ScottPlot.AxisLimits limits = plot.Plot.GetAxisLimits();
             Assert.Equal(25000, limits.XMax - limits.XMin, 3);
-            Assert.Equal(25000, Field<double>(view, "_dShowLength"), 3);
+            Assert.Equal(25000, Ui.Field<double>(view, "_dShowLength"), 3);
 
             for (int i = 0; i < 100; i++)
-                wheel.Invoke(plot, new object[] { new MouseEventArgs(MouseButtons.None, 0, 300, 150, -120) });
+                Ui.Call(plot, typeof(Control), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 300, 150, -120));
             limits = plot.Plot.GetAxisLimits();
             Assert.Equal(TimeSpan.FromSeconds(100).Ticks, limits.XMax - limits.XMin, 3);
-            Assert.Equal(TimeSpan.FromSeconds(100).Ticks, Field<double>(view, "_dShowLength"), 3);
+            Assert.Equal(TimeSpan.FromSeconds(100).Ticks, Ui.Field<double>(view, "_dShowLength"), 3);
         }
 
         private XtraUserControl1 Open(string config)
@@ -214,11 +207,6 @@ namespace PLC.Tests
         private static double[] Numbers(string list)
         {
             return list.Length == 0 ? new double[0] : list.Split(',').Select(double.Parse).ToArray();
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         /// <summary>Where a trigger mark is drawn, read from the line that draws it.</summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms.Tools;
 using PlcHost;
@@ -16,8 +15,7 @@ namespace PLC.Tests
     {
         private static void Call(object target, string handler)
         {
-            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(target, new object[] { target, EventArgs.Empty });
+            Ui.Call(target, target.GetType(), handler, target, EventArgs.Empty);
         }
 
         private static List<string> Names(string pou)
