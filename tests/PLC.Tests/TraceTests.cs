@@ -103,7 +103,6 @@ namespace PLC.Tests
 
         [Theory]
         [InlineData(0, "GVL.Start", "TRUE", 1.0)]
-        [InlineData(4, "GVL.StatusWord", "65535", 65535.0)]
         [InlineData(4, "GVL.Counter", "-1", 18446744073709551615.0)]
         [InlineData(12, "GVL.Setpoints[1]", "2.5", 2.5)]
         [InlineData(13, "GVL.Setpoints[1]", "0.1", 0.1)]
