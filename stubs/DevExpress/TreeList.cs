@@ -32,7 +32,7 @@ namespace DevExpress.XtraTreeList
 
         public TreeList()
         {
-            Columns = new TreeListColumnCollection(this);
+            Columns = new ColumnCollection<TreeListColumn>(OnColumnsChanged);
             _nodes = new TreeListNodes(this, null);
             Selection = new TreeListSelection(this);
             LookAndFeel = new UserLookAndFeel();
@@ -42,7 +42,7 @@ namespace DevExpress.XtraTreeList
             OptionsSelection = new TreeListOptionsSelection();
         }
 
-        public TreeListColumnCollection Columns { get; }
+        public ColumnCollection<TreeListColumn> Columns { get; }
 
         public TreeListNodes Nodes => _nodes;
 

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Internal;
@@ -189,125 +188,19 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public class GridColumn
+    public class GridColumn : CellTableColumn
     {
-        private bool _visible;
-        private int _visibleIndex = -1;
-        private string _caption;
-
-        public GridColumn()
-        {
-            AppearanceCell = new AppearanceObject();
-            AppearanceCell.Changed += (s, e) => Changed();
-            OptionsColumn = new OptionsColumn();
-            OptionsFilter = new OptionsColumnFilter();
-        }
-
-        internal GridView View { get; set; }
-
-        public AppearanceObject AppearanceCell { get; }
-
-        public string Caption
-        {
-            get { return _caption; }
-            set { _caption = value; Changed(); }
-        }
-
         /// <summary>The repository item the column's cells are edited with; null for a text editor.</summary>
         public RepositoryItem ColumnEdit { get; set; }
 
-        /// <summary>The bound table's column the cells show.</summary>
-        public string FieldName { get; set; }
+        public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 
-        public string Name { get; set; }
-
-        /// <summary>The column's share of the grid's width.</summary>
-        internal int Width { get; set; } = 75;
-
-        public bool Visible
-        {
-            get { return _visible; }
-            set
-            {
-                _visible = value;
-                if (!value)
-                {
-                    _visibleIndex = -1;
-                }
-                else if (_visibleIndex < 0)
-                {
-                    _visibleIndex = int.MaxValue;
-                }
-                Changed();
-            }
-        }
-
-        public int VisibleIndex
-        {
-            get { return _visibleIndex; }
-            set
-            {
-                _visibleIndex = value;
-                _visible = value >= 0;
-                Changed();
-            }
-        }
-
-        public OptionsColumn OptionsColumn { get; }
-
-        public OptionsColumnFilter OptionsFilter { get; }
-
-        private void Changed()
-        {
-            View?.GridControl?.ViewChanged();
-        }
+        public ColumnFilterOptions OptionsFilter { get; } = new ColumnFilterOptions();
     }
 
-    public class OptionsColumn
+    public class OptionsColumn : ColumnOptions
     {
-        public bool AllowEdit { get; set; } = true;
-
-        public bool AllowFocus { get; set; } = true;
-
         public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
-    }
-
-    public class OptionsColumnFilter
-    {
-        public bool AllowFilter { get; set; } = true;
-
-        public bool AllowAutoFilter { get; set; } = true;
-    }
-
-    public class GridColumnCollection : List<GridColumn>
-    {
-        private readonly GridView _view;
-
-        internal GridColumnCollection(GridView view)
-        {
-            _view = view;
-        }
-
-        public new void Add(GridColumn column)
-        {
-            column.View = _view;
-            base.Add(column);
-            _view.GridControl?.ViewChanged();
-        }
-
-        public new void AddRange(IEnumerable<GridColumn> columns)
-        {
-            foreach (GridColumn column in columns)
-            {
-                Add(column);
-            }
-        }
-
-        /// <summary>The shown columns in their order.</summary>
-        internal List<GridColumn> VisibleColumns()
-        {
-            return this.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
-        }
     }
 }
 
@@ -350,10 +243,10 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public GridView()
         {
-            Columns = new GridColumnCollection(this);
+            Columns = new ColumnCollection<GridColumn>(() => GridControl?.ViewChanged());
         }
 
-        public GridColumnCollection Columns { get; }
+        public ColumnCollection<GridColumn> Columns { get; }
 
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
 
