@@ -7,7 +7,6 @@ namespace DevExpress.Utils
 {
     public enum DefaultBoolean
     {
-        True,
         False,
         Default
     }

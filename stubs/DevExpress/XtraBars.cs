@@ -12,11 +12,7 @@ namespace DevExpress.XtraBars
     public enum BarDockStyle
     {
         None,
-        Left,
-        Top,
-        Right,
-        Bottom,
-        Standalone
+        Top
     }
 
     /// <summary>Owns the bar items of a form.</summary>

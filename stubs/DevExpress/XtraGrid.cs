@@ -167,7 +167,7 @@ namespace DevExpress.XtraGrid
 
         protected override RepositoryItem EditorItem(int row, int column)
         {
-            return View.EditorItem(row, VisibleColumns[column]);
+            return View.EditorItem(VisibleColumns[column]);
         }
 
         protected override void PostEditorValue(int row, int column, object value)
@@ -335,9 +335,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             return !args.Cancel;
         }
 
-        internal RepositoryItem EditorItem(int rowHandle, GridColumn column)
+        internal RepositoryItem EditorItem(GridColumn column)
         {
-            CustomRowCellEditEventArgs args = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit);
+            CustomRowCellEditEventArgs args = new CustomRowCellEditEventArgs(column.ColumnEdit);
             CustomRowCellEdit?.Invoke(this, args);
             return args.RepositoryItem;
         }
@@ -382,16 +382,10 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>Lets a handler give the repository item a cell is edited with.</summary>
     public class CustomRowCellEditEventArgs : EventArgs
     {
-        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem)
+        public CustomRowCellEditEventArgs(RepositoryItem repositoryItem)
         {
-            RowHandle = rowHandle;
-            Column = column;
             RepositoryItem = repositoryItem;
         }
-
-        public int RowHandle { get; }
-
-        public GridColumn Column { get; }
 
         public RepositoryItem RepositoryItem { get; set; }
     }
