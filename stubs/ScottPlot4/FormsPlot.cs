@@ -11,7 +11,7 @@ namespace ScottPlot
     /// <summary>How the control answers the mouse.</summary>
     public class Configuration
     {
-        /// <summary>A double click shows or hides the time the last drawing took.</summary>
+        /// <summary>Whether a double click shows the drawing time; the control shows none, so this is kept only.</summary>
         public bool DoubleClickBenchmark = true;
 
         /// <summary>Panning and zooming leave the vertical axis alone.</summary>
@@ -30,8 +30,6 @@ namespace ScottPlot
         private AxisLimits _panLimits;
         private double _panUnitsPerPxX;
         private double _panUnitsPerPxY;
-        private TimeSpan _lastRenderTime;
-        private bool _showBenchmark;
 
         public FormsPlot()
         {
@@ -79,7 +77,6 @@ namespace ScottPlot
                 _image?.Dispose();
                 _image = new Bitmap(width, height, PixelFormat.Format32bppArgb);
             }
-            DateTime start = DateTime.Now;
             BitmapData data = _image.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
             try
             {
@@ -94,7 +91,6 @@ namespace ScottPlot
             {
                 _image.UnlockBits(data);
             }
-            _lastRenderTime = DateTime.Now - start;
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -104,10 +100,6 @@ namespace ScottPlot
                 Render();
             }
             e.Graphics.DrawImageUnscaled(_image, 0, 0);
-            if (_showBenchmark)
-            {
-                e.Graphics.DrawString("Drawn in " + _lastRenderTime.TotalMilliseconds.ToString("0.0") + " ms", Font, Brushes.Black, 2, 2);
-            }
             base.OnPaint(e);
         }
 
@@ -198,16 +190,6 @@ namespace ScottPlot
             Render();
             Invalidate();
             base.OnMouseWheel(e);
-        }
-
-        protected override void OnMouseDoubleClick(MouseEventArgs e)
-        {
-            if (Configuration.DoubleClickBenchmark)
-            {
-                _showBenchmark = !_showBenchmark;
-                Invalidate();
-            }
-            base.OnMouseDoubleClick(e);
         }
 
         /// <summary>Size in pixels of the data area, as last drawn.</summary>

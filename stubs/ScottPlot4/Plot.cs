@@ -175,7 +175,7 @@ namespace ScottPlot
         }
 
         /// <summary>Sets the given limits; those left null stay as they are.</summary>
-        public void SetAxisLimits(double? xMin = null, double? xMax = null, double? yMin = null, double? yMax = null, int xAxisIndex = 0, int yAxisIndex = 0)
+        public void SetAxisLimits(double? xMin = null, double? xMax = null, double? yMin = null, double? yMax = null)
         {
             lock (Sync)
             {
