@@ -1,5 +1,4 @@
-// Stands in for DevExpress.XtraEditors.XtraUserControl: a UserControl whose Appearance gives it its font.
-using System;
+// Stands in for DevExpress.XtraEditors.XtraUserControl: a UserControl whose Appearance gives it its font and colours.
 using System.Windows.Forms;
 using DevExpress.Utils;
 
@@ -10,17 +9,9 @@ namespace DevExpress.XtraEditors
         public XtraUserControl()
         {
             Appearance = new AppearanceObject();
-            Appearance.Changed += (s, e) => ApplyAppearance();
+            Appearance.Changed += (s, e) => Appearance.ApplyTo(this);
         }
 
         public AppearanceObject Appearance { get; }
-
-        private void ApplyAppearance()
-        {
-            if (Appearance.Options.UseFont && Appearance.Font != null)
-            {
-                Font = Appearance.Font;
-            }
-        }
     }
 }
