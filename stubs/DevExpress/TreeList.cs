@@ -330,26 +330,11 @@ namespace DevExpress.XtraTreeList
             }
         }
 
-        protected override int ColumnCount => _visibleColumns.Count;
-
-        protected override string ColumnCaption(int column)
-        {
-            return _visibleColumns[column].Caption;
-        }
-
-        protected override int ColumnWidth(int column)
-        {
-            return _visibleColumns[column].Width;
-        }
+        protected override IReadOnlyList<CellTableColumn> ShownColumns => _visibleColumns;
 
         protected override object CellValue(int row, int column)
         {
             return _rows[row].GetValue(_visibleColumns[column]);
-        }
-
-        protected override AppearanceObject CellAppearance(int column)
-        {
-            return _visibleColumns[column].AppearanceCell;
         }
 
         protected override bool IsRowSelected(int row)

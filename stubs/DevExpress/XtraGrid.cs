@@ -19,6 +19,7 @@ namespace DevExpress.XtraGrid
         private BaseView _mainView;
         private object _dataSource;
         private DataView _rows;
+        private List<GridColumn> _visibleColumns = new List<GridColumn>();
 
         public GridControl()
         {
@@ -40,7 +41,7 @@ namespace DevExpress.XtraGrid
                 {
                     value.GridControl = this;
                 }
-                RowsChanged();
+                ViewChanged();
             }
         }
 
@@ -106,43 +107,28 @@ namespace DevExpress.XtraGrid
         {
             get
             {
-                List<GridColumn> columns = VisibleColumns;
                 int index = FocusedColumnIndex;
-                return index >= 0 && index < columns.Count ? columns[index] : null;
+                return index >= 0 && index < _visibleColumns.Count ? _visibleColumns[index] : null;
             }
         }
 
+        /// <summary>Tells the grid its view or the view's columns changed.</summary>
         internal void ViewChanged()
         {
+            _visibleColumns = View?.Columns.VisibleColumns() ?? new List<GridColumn>();
             RowsChanged();
         }
 
-        private List<GridColumn> VisibleColumns => View?.Columns.VisibleColumns() ?? new List<GridColumn>();
 
         // The table's content, through the main view.
 
         protected override int RowCount => _rows?.Count ?? 0;
 
-        protected override int ColumnCount => VisibleColumns.Count;
-
-        protected override string ColumnCaption(int column)
-        {
-            return VisibleColumns[column].Caption;
-        }
-
-        protected override int ColumnWidth(int column)
-        {
-            return VisibleColumns[column].Width;
-        }
+        protected override IReadOnlyList<CellTableColumn> ShownColumns => _visibleColumns;
 
         protected override object CellValue(int row, int column)
         {
-            return View.GetRowCellValue(row, VisibleColumns[column]);
-        }
-
-        protected override AppearanceObject CellAppearance(int column)
-        {
-            return VisibleColumns[column].AppearanceCell;
+            return View.GetRowCellValue(row, _visibleColumns[column]);
         }
 
         protected override AppearanceObject RowAppearance(int row)
@@ -152,12 +138,12 @@ namespace DevExpress.XtraGrid
 
         protected override bool CanFocusColumn(int column)
         {
-            return VisibleColumns[column].OptionsColumn.AllowFocus;
+            return _visibleColumns[column].OptionsColumn.AllowFocus;
         }
 
         protected override bool CanEditCell(int row, int column)
         {
-            return VisibleColumns[column].OptionsColumn.AllowEdit;
+            return _visibleColumns[column].OptionsColumn.AllowEdit;
         }
 
         protected override bool RaiseShowingEditor()
@@ -167,12 +153,12 @@ namespace DevExpress.XtraGrid
 
         protected override RepositoryItem EditorItem(int row, int column)
         {
-            return View.EditorItem(VisibleColumns[column]);
+            return View.EditorItem(_visibleColumns[column]);
         }
 
         protected override void PostEditorValue(int row, int column, object value)
         {
-            View.PostEditorValue(row, VisibleColumns[column], value);
+            View.PostEditorValue(row, _visibleColumns[column], value);
         }
 
         protected override void Dispose(bool disposing)
