@@ -15,48 +15,43 @@ namespace PLC.Tests
 
         /// <summary>
         /// Shows a box through MessageBoxAdv.Show on its own STA thread and runs one step per timer
-        /// tick while it is open. A box still open after the last step is closed with No.
+        /// tick while it is open. A box still open after the last step is closed with No, as is a
+        /// box whose step failed.
         /// </summary>
         private static DialogResult ShowAndDrive(MessageBoxAdv.Style style, MessageBoxButtons buttons, string details, params Action<Form>[] steps)
         {
             DialogResult result = DialogResult.None;
             Exception error = null;
-            Thread thread = new Thread(() =>
+            Func<Action<Form>, Func<Form, bool>> onBox = step => form =>
             {
-                Queue<Action<Form>> pending = new Queue<Action<Form>>(steps);
-                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
-                timer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == Caption && f.Visible);
-                    if (box == null)
-                        return;
-                    try
-                    {
-                        if (pending.Count > 0)
-                        {
-                            pending.Dequeue()(box);
-                            return;
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        error = ex;
-                    }
-                    timer.Stop();
-                    box.DialogResult = DialogResult.No;
-                };
-                timer.Start();
+                if (form.Text != Caption)
+                    return false;
                 try
                 {
-                    MessageBoxAdv.MessageBoxStyle = style;
-                    result = MessageBoxAdv.Show(null, "Message text", Caption, buttons, MessageBoxIcon.Question,
-                        MessageBoxDefaultButton.Button2, 0, false, null, details);
+                    step(form);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                    form.DialogResult = DialogResult.No;
+                }
+                return true;
+            };
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    using (new ModalDriver(steps.Concat(new Action<Form>[] { box => box.DialogResult = DialogResult.No }).Select(onBox).ToArray()))
+                    {
+                        MessageBoxAdv.MessageBoxStyle = style;
+                        result = MessageBoxAdv.Show(null, "Message text", Caption, buttons, MessageBoxIcon.Question,
+                            MessageBoxDefaultButton.Button2, 0, false, null, details);
+                    }
                 }
                 catch (Exception ex)
                 {
                     error = ex;
                 }
-                timer.Dispose();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
