@@ -28,7 +28,6 @@ namespace DevExpress.XtraTreeList
         private object _dataSource;
         private bool _needLoad;
         private TreeListNode _focusedNode;
-        private TreeListViewStyle _viewStyle = TreeListViewStyle.Default;
 
         public TreeList()
         {
@@ -59,12 +58,8 @@ namespace DevExpress.XtraTreeList
 
         public TreeListOptionsSelection OptionsSelection { get; }
 
-        /// <summary>TableView draws lines between cells; TreeView does not.</summary>
-        public TreeListViewStyle ViewStyle
-        {
-            get { return _viewStyle; }
-            set { _viewStyle = value; Invalidate(); }
-        }
+        /// <summary>The tree draws lines between cells in every style, so this is kept only.</summary>
+        public TreeListViewStyle ViewStyle { get; set; }
 
         /// <summary>The object whose children, asked through VirtualTreeGetChildNodes, are the top nodes.</summary>
         public object DataSource
@@ -341,8 +336,6 @@ namespace DevExpress.XtraTreeList
         {
             return Selection.Contains(_rows[row]);
         }
-
-        protected override bool DrawCellLines => ViewStyle != TreeListViewStyle.TreeView;
 
         protected override bool CanFocusColumn(int column)
         {

@@ -12,7 +12,6 @@ namespace DevExpress.XtraTreeList
     public enum TreeListViewStyle
     {
         Default,
-        TreeView,
         TableView
     }
 
