@@ -28,11 +28,10 @@ namespace DevExpress.XtraTreeList
         private object _dataSource;
         private bool _needLoad;
         private TreeListNode _focusedNode;
-        private TreeListViewStyle _viewStyle = TreeListViewStyle.Default;
 
         public TreeList()
         {
-            Columns = new TreeListColumnCollection(this);
+            Columns = new ColumnCollection<TreeListColumn>(OnColumnsChanged);
             _nodes = new TreeListNodes(this, null);
             Selection = new TreeListSelection(this);
             LookAndFeel = new UserLookAndFeel();
@@ -42,7 +41,7 @@ namespace DevExpress.XtraTreeList
             OptionsSelection = new TreeListOptionsSelection();
         }
 
-        public TreeListColumnCollection Columns { get; }
+        public ColumnCollection<TreeListColumn> Columns { get; }
 
         public TreeListNodes Nodes => _nodes;
 
@@ -59,12 +58,8 @@ namespace DevExpress.XtraTreeList
 
         public TreeListOptionsSelection OptionsSelection { get; }
 
-        /// <summary>TableView draws lines between cells; TreeView does not.</summary>
-        public TreeListViewStyle ViewStyle
-        {
-            get { return _viewStyle; }
-            set { _viewStyle = value; Invalidate(); }
-        }
+        /// <summary>The tree draws lines between cells in every style, so this is kept only.</summary>
+        public TreeListViewStyle ViewStyle { get; set; }
 
         /// <summary>The object whose children, asked through VirtualTreeGetChildNodes, are the top nodes.</summary>
         public object DataSource
@@ -330,34 +325,17 @@ namespace DevExpress.XtraTreeList
             }
         }
 
-        protected override int ColumnCount => _visibleColumns.Count;
-
-        protected override string ColumnCaption(int column)
-        {
-            return _visibleColumns[column].Caption;
-        }
-
-        protected override int ColumnWidth(int column)
-        {
-            return _visibleColumns[column].Width;
-        }
+        protected override IReadOnlyList<CellTableColumn> ShownColumns => _visibleColumns;
 
         protected override object CellValue(int row, int column)
         {
             return _rows[row].GetValue(_visibleColumns[column]);
         }
 
-        protected override AppearanceObject CellAppearance(int column)
-        {
-            return _visibleColumns[column].AppearanceCell;
-        }
-
         protected override bool IsRowSelected(int row)
         {
             return Selection.Contains(_rows[row]);
         }
-
-        protected override bool DrawCellLines => ViewStyle != TreeListViewStyle.TreeView;
 
         protected override bool CanFocusColumn(int column)
         {

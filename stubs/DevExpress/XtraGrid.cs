@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Internal;
@@ -20,6 +19,7 @@ namespace DevExpress.XtraGrid
         private BaseView _mainView;
         private object _dataSource;
         private DataView _rows;
+        private List<GridColumn> _visibleColumns = new List<GridColumn>();
 
         public GridControl()
         {
@@ -41,7 +41,7 @@ namespace DevExpress.XtraGrid
                 {
                     value.GridControl = this;
                 }
-                RowsChanged();
+                ViewChanged();
             }
         }
 
@@ -107,43 +107,28 @@ namespace DevExpress.XtraGrid
         {
             get
             {
-                List<GridColumn> columns = VisibleColumns;
                 int index = FocusedColumnIndex;
-                return index >= 0 && index < columns.Count ? columns[index] : null;
+                return index >= 0 && index < _visibleColumns.Count ? _visibleColumns[index] : null;
             }
         }
 
+        /// <summary>Tells the grid its view or the view's columns changed.</summary>
         internal void ViewChanged()
         {
+            _visibleColumns = View?.Columns.VisibleColumns() ?? new List<GridColumn>();
             RowsChanged();
         }
 
-        private List<GridColumn> VisibleColumns => View?.Columns.VisibleColumns() ?? new List<GridColumn>();
 
         // The table's content, through the main view.
 
         protected override int RowCount => _rows?.Count ?? 0;
 
-        protected override int ColumnCount => VisibleColumns.Count;
-
-        protected override string ColumnCaption(int column)
-        {
-            return VisibleColumns[column].Caption;
-        }
-
-        protected override int ColumnWidth(int column)
-        {
-            return VisibleColumns[column].Width;
-        }
+        protected override IReadOnlyList<CellTableColumn> ShownColumns => _visibleColumns;
 
         protected override object CellValue(int row, int column)
         {
-            return View.GetRowCellValue(row, VisibleColumns[column]);
-        }
-
-        protected override AppearanceObject CellAppearance(int column)
-        {
-            return VisibleColumns[column].AppearanceCell;
+            return View.GetRowCellValue(row, _visibleColumns[column]);
         }
 
         protected override AppearanceObject RowAppearance(int row)
@@ -153,12 +138,12 @@ namespace DevExpress.XtraGrid
 
         protected override bool CanFocusColumn(int column)
         {
-            return VisibleColumns[column].OptionsColumn.AllowFocus;
+            return _visibleColumns[column].OptionsColumn.AllowFocus;
         }
 
         protected override bool CanEditCell(int row, int column)
         {
-            return VisibleColumns[column].OptionsColumn.AllowEdit;
+            return _visibleColumns[column].OptionsColumn.AllowEdit;
         }
 
         protected override bool RaiseShowingEditor()
@@ -168,12 +153,12 @@ namespace DevExpress.XtraGrid
 
         protected override RepositoryItem EditorItem(int row, int column)
         {
-            return View.EditorItem(row, VisibleColumns[column]);
+            return View.EditorItem(_visibleColumns[column]);
         }
 
         protected override void PostEditorValue(int row, int column, object value)
         {
-            View.PostEditorValue(row, VisibleColumns[column], value);
+            View.PostEditorValue(row, _visibleColumns[column], value);
         }
 
         protected override void Dispose(bool disposing)
@@ -189,125 +174,19 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public class GridColumn
+    public class GridColumn : CellTableColumn
     {
-        private bool _visible;
-        private int _visibleIndex = -1;
-        private string _caption;
-
-        public GridColumn()
-        {
-            AppearanceCell = new AppearanceObject();
-            AppearanceCell.Changed += (s, e) => Changed();
-            OptionsColumn = new OptionsColumn();
-            OptionsFilter = new OptionsColumnFilter();
-        }
-
-        internal GridView View { get; set; }
-
-        public AppearanceObject AppearanceCell { get; }
-
-        public string Caption
-        {
-            get { return _caption; }
-            set { _caption = value; Changed(); }
-        }
-
         /// <summary>The repository item the column's cells are edited with; null for a text editor.</summary>
         public RepositoryItem ColumnEdit { get; set; }
 
-        /// <summary>The bound table's column the cells show.</summary>
-        public string FieldName { get; set; }
+        public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 
-        public string Name { get; set; }
-
-        /// <summary>The column's share of the grid's width.</summary>
-        internal int Width { get; set; } = 75;
-
-        public bool Visible
-        {
-            get { return _visible; }
-            set
-            {
-                _visible = value;
-                if (!value)
-                {
-                    _visibleIndex = -1;
-                }
-                else if (_visibleIndex < 0)
-                {
-                    _visibleIndex = int.MaxValue;
-                }
-                Changed();
-            }
-        }
-
-        public int VisibleIndex
-        {
-            get { return _visibleIndex; }
-            set
-            {
-                _visibleIndex = value;
-                _visible = value >= 0;
-                Changed();
-            }
-        }
-
-        public OptionsColumn OptionsColumn { get; }
-
-        public OptionsColumnFilter OptionsFilter { get; }
-
-        private void Changed()
-        {
-            View?.GridControl?.ViewChanged();
-        }
+        public ColumnFilterOptions OptionsFilter { get; } = new ColumnFilterOptions();
     }
 
-    public class OptionsColumn
+    public class OptionsColumn : ColumnOptions
     {
-        public bool AllowEdit { get; set; } = true;
-
-        public bool AllowFocus { get; set; } = true;
-
         public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
-    }
-
-    public class OptionsColumnFilter
-    {
-        public bool AllowFilter { get; set; } = true;
-
-        public bool AllowAutoFilter { get; set; } = true;
-    }
-
-    public class GridColumnCollection : List<GridColumn>
-    {
-        private readonly GridView _view;
-
-        internal GridColumnCollection(GridView view)
-        {
-            _view = view;
-        }
-
-        public new void Add(GridColumn column)
-        {
-            column.View = _view;
-            base.Add(column);
-            _view.GridControl?.ViewChanged();
-        }
-
-        public new void AddRange(IEnumerable<GridColumn> columns)
-        {
-            foreach (GridColumn column in columns)
-            {
-                Add(column);
-            }
-        }
-
-        /// <summary>The shown columns in their order.</summary>
-        internal List<GridColumn> VisibleColumns()
-        {
-            return this.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
-        }
     }
 }
 
@@ -350,10 +229,10 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public GridView()
         {
-            Columns = new GridColumnCollection(this);
+            Columns = new ColumnCollection<GridColumn>(() => GridControl?.ViewChanged());
         }
 
-        public GridColumnCollection Columns { get; }
+        public ColumnCollection<GridColumn> Columns { get; }
 
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
 
@@ -442,9 +321,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             return !args.Cancel;
         }
 
-        internal RepositoryItem EditorItem(int rowHandle, GridColumn column)
+        internal RepositoryItem EditorItem(GridColumn column)
         {
-            CustomRowCellEditEventArgs args = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit);
+            CustomRowCellEditEventArgs args = new CustomRowCellEditEventArgs(column.ColumnEdit);
             CustomRowCellEdit?.Invoke(this, args);
             return args.RepositoryItem;
         }
@@ -489,16 +368,10 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>Lets a handler give the repository item a cell is edited with.</summary>
     public class CustomRowCellEditEventArgs : EventArgs
     {
-        public CustomRowCellEditEventArgs(int rowHandle, GridColumn column, RepositoryItem repositoryItem)
+        public CustomRowCellEditEventArgs(RepositoryItem repositoryItem)
         {
-            RowHandle = rowHandle;
-            Column = column;
             RepositoryItem = repositoryItem;
         }
-
-        public int RowHandle { get; }
-
-        public GridColumn Column { get; }
 
         public RepositoryItem RepositoryItem { get; set; }
     }

@@ -15,48 +15,43 @@ namespace PLC.Tests
 
         /// <summary>
         /// Shows a box through MessageBoxAdv.Show on its own STA thread and runs one step per timer
-        /// tick while it is open. A box still open after the last step is closed with No.
+        /// tick while it is open. A box still open after the last step is closed with No, as is a
+        /// box whose step failed.
         /// </summary>
         private static DialogResult ShowAndDrive(MessageBoxAdv.Style style, MessageBoxButtons buttons, string details, params Action<Form>[] steps)
         {
             DialogResult result = DialogResult.None;
             Exception error = null;
-            Thread thread = new Thread(() =>
+            Func<Action<Form>, Func<Form, bool>> onBox = step => form =>
             {
-                Queue<Action<Form>> pending = new Queue<Action<Form>>(steps);
-                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
-                timer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == Caption && f.Visible);
-                    if (box == null)
-                        return;
-                    try
-                    {
-                        if (pending.Count > 0)
-                        {
-                            pending.Dequeue()(box);
-                            return;
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        error = ex;
-                    }
-                    timer.Stop();
-                    box.DialogResult = DialogResult.No;
-                };
-                timer.Start();
+                if (form.Text != Caption)
+                    return false;
                 try
                 {
-                    MessageBoxAdv.MessageBoxStyle = style;
-                    result = MessageBoxAdv.Show(null, "Message text", Caption, buttons, MessageBoxIcon.Question,
-                        MessageBoxDefaultButton.Button2, 0, false, null, details);
+                    step(form);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                    form.DialogResult = DialogResult.No;
+                }
+                return true;
+            };
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    using (new ModalDriver(steps.Concat(new Action<Form>[] { box => box.DialogResult = DialogResult.No }).Select(onBox).ToArray()))
+                    {
+                        MessageBoxAdv.MessageBoxStyle = style;
+                        result = MessageBoxAdv.Show(null, "Message text", Caption, buttons, MessageBoxIcon.Question,
+                            MessageBoxDefaultButton.Button2, 0, false, null, details);
+                    }
                 }
                 catch (Exception ex)
                 {
                     error = ex;
                 }
-                timer.Dispose();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
@@ -64,20 +59,6 @@ namespace PLC.Tests
             if (error != null)
                 throw new Exception("while the box was shown", error);
             return result;
-        }
-
-        private static T Find<T>(Control parent, Func<T, bool> match) where T : Control
-        {
-            foreach (Control c in parent.Controls)
-            {
-                T found = c as T;
-                if (found != null && match(found))
-                    return found;
-                found = Find(c, match);
-                if (found != null)
-                    return found;
-            }
-            return null;
         }
 
         [Theory]
@@ -92,8 +73,8 @@ namespace PLC.Tests
                 box =>
                 {
                     defaultResult = ((IButtonControl)box.AcceptButton).DialogResult;
-                    MessageBoxAdvDetailsContainer pane = Find<MessageBoxAdvDetailsContainer>(box, c => true);
-                    Button details = Find<Button>(box, b => b.Name == "m_default");
+                    MessageBoxAdvDetailsContainer pane = Ui.All(box).OfType<MessageBoxAdvDetailsContainer>().FirstOrDefault();
+                    Button details = Ui.All(box).OfType<Button>().FirstOrDefault(b => b.Name == "m_default");
                     paneShown.Add(pane.IsVisible);
                     details.PerformClick();
                     paneShown.Add(pane.IsVisible);
@@ -101,7 +82,7 @@ namespace PLC.Tests
                     details.PerformClick();
                     paneShown.Add(pane.IsVisible);
                 },
-                box => Find<Button>(box, b => b.Name == "m_yes").PerformClick());
+                box => Ui.All(box).OfType<Button>().FirstOrDefault(b => b.Name == "m_yes").PerformClick());
 
             Assert.Equal(DialogResult.No, defaultResult);
             Assert.Equal(new[] { false, true, false }, paneShown);
