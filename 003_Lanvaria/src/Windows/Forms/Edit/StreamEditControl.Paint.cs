@@ -151,10 +151,6 @@ namespace Lanvaria.Windows.Forms.Edit
                         g.DrawString(lexem.MTText, formats[FormatType.Text].Font, Brushes.Black, slot.X + 2, slot.Y, s_typographic);
                     }
                 }
-                foreach (DynamicFormat f in formats[DEF_LAYER_NAME_UNDERLINE].Formats)
-                {
-                    DrawWave(g, line, origin, f);
-                }
             }
             if (DragDropRectangle != RectangleF.Empty)
             {
@@ -240,30 +236,6 @@ namespace Lanvaria.Windows.Forms.Edit
         }
 
         private FormatManager formats() => m_parser.Formats;
-
-        private void DrawWave(Graphics g, RenderedLine line, Point origin, DynamicFormat f)
-        {
-            int lineStart = line.Segments[0].Off;
-            RenderedLine.Segment last = line.Segments[line.Segments.Count - 1];
-            int lineEnd = last.Off + last.Len;
-            if (f.Start.Offset > lineEnd || f.End.Offset < lineStart)
-            {
-                return;
-            }
-            int colA = f.Start.Offset >= lineStart ? m_parser.OffsetToVirtual(f.Start.Offset).X : 1;
-            int colB = f.End.Offset <= lineEnd ? m_parser.OffsetToVirtual(f.End.Offset).X : line.LineLength + 1;
-            float xA = origin.X + m_parser.VirtualToGraphical(new Point(colA, line.LineIndex)).X;
-            float xB = origin.X + m_parser.VirtualToGraphical(new Point(colB, line.LineIndex)).X;
-            float y = origin.Y + line.Y + line.Height - 2;
-            using (Pen pen = new Pen(f.Format.BorderColor == Color.Empty ? Color.Red : f.Format.BorderColor))
-            {
-                for (float x = xA; x < xB; x += 4)
-                {
-                    g.DrawLine(pen, x, y, Math.Min(x + 2, xB), y - 2);
-                    g.DrawLine(pen, Math.Min(x + 2, xB), y - 2, Math.Min(x + 4, xB), y);
-                }
-            }
-        }
 
         private void DrawIndentGuides(Graphics g, RenderedLine line, Point origin, float y, float tabWidth)
         {

@@ -38,8 +38,6 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Formatting
         public BorderWeight BorderWeight { get; set; }
         public HatchStyle HatchStyle { get; set; }
         public bool UseHatchFill { get; set; }
-        /// <summary>Draws a wavy line under the range.</summary>
-        public bool WaveLine { get; set; }
     }
 
     /// <summary>A format over a range of text; the range follows edits.</summary>
