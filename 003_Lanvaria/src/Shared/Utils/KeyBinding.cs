@@ -55,8 +55,6 @@ namespace Lanvaria.Shared.Utils.KeyBinding.Implementation
 
         public event ProcessCommandsEventHandler UnprocessedKey;
 
-        public IDictionary<Keys, string> Bindings => m_bindings;
-
         /// <summary>Takes the container's commands and its default bindings.</summary>
         public void InitializeClassDefaults(IKeyBinderContainer container)
         {
@@ -71,8 +69,6 @@ namespace Lanvaria.Shared.Utils.KeyBinding.Implementation
         }
 
         public void Bind(Keys keys, string command) => m_bindings[keys] = command;
-
-        public void Unbind(Keys keys) => m_bindings.Remove(keys);
 
         /// <summary>Runs the bound command; false (and UnprocessedKey) when the key has no binding.</summary>
         public bool ProcessKey(Keys keyData)

@@ -213,8 +213,6 @@ namespace Lanvaria.Windows.Forms.Edit
         #region Context menu
         public event ContextMenuFillEventHandler MenuFill;
 
-        public Implementation.Controller.ContextMenuStrip ContextMenuProvider { get; private set; }
-
         private void OnMouseUpForMenu(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right && m_parser != null)
@@ -227,7 +225,6 @@ namespace Lanvaria.Windows.Forms.Edit
         public Implementation.Controller.ContextMenuStrip ShowContextMenu(Point location)
         {
             Implementation.Controller.ContextMenuStrip menu = BuildContextMenu();
-            ContextMenuProvider = menu;
             isShowing = true;
             menu.Closed += (s, e) => isShowing = false;
             if (IsHandleCreated)

@@ -52,22 +52,10 @@ namespace Lanvaria.Windows.Forms.Edit.Dialogs
             set => m_find.Text = value ?? string.Empty;
         }
 
-        public string ReplaceText
-        {
-            get => m_replace.Text;
-            set => m_replace.Text = value ?? string.Empty;
-        }
-
         public bool MatchCase
         {
             get => m_matchCase.Checked;
             set => m_matchCase.Checked = value;
-        }
-
-        public bool SearchUp
-        {
-            get => m_searchUp.Checked;
-            set => m_searchUp.Checked = value;
         }
 
         /// <summary>Shows the find or the replace layout with a text to find.</summary>

@@ -24,7 +24,6 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.ToolTipping
         public EditControlStyle Style { get; set; }
         public Color BorderColor { get; set; } = Color.FromArgb(212, 212, 212);
         public Font TipFont { get; set; } = SystemFonts.DefaultFont;
-        public string TipText => m_text;
 
         protected override bool ShowWithoutActivation => true;
 

@@ -88,11 +88,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Controller
         public IContextChoiceItemCollection Items { get; } = new ContextChoiceItemCollection();
         public bool AutoCompleteStringShown => false;
         public string PrefixText { get; private set; } = string.Empty;
-        /// <summary>The items shown after filtering.</summary>
-        public IList<IContextChoiceItem> ShownItems => m_shown;
         public int SelectedIndex { get; private set; } = -1;
-        /// <summary>Column where the replaced word starts.</summary>
-        public int OpenColumn => m_openColumn;
 
         public IContextChoiceItem SelectedItem => SelectedIndex >= 0 && SelectedIndex < m_shown.Count ? m_shown[SelectedIndex] : null;
 

@@ -205,9 +205,6 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
 
         public int Position => Math.Min(Offset, Stream.Length) - Stream.GetLineStart(Line) + 1;
 
-        /// <summary>Stream position of the point: 2 + 2 * offset.</summary>
-        public int StreamPosition => BaseStream.PreambleLength + 2 * Offset;
-
         public void Detach() => Stream.Untrack(this);
 
         public override string ToString() => $"({Line},{Position})";

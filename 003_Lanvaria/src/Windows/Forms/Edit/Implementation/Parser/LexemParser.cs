@@ -176,7 +176,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
         {
             m_regions.Clear();
             m_collapsedMarks.RemoveAll(p => !p.IsValid);
-            Stack<(ConfigLexem config, int offset, int endOffset, int line)> open = new Stack<(ConfigLexem, int, int, int)>();
+            Stack<(ConfigLexem config, int offset, int line)> open = new Stack<(ConfigLexem, int, int)>();
             for (int line = 1; line <= tokens.Count; line++)
             {
                 int lineStart = m_stream.GetLineStart(line);
@@ -190,11 +190,11 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
                     string word = text.Substring(t.Start, t.Length);
                     if (t.Config.IsEqualToBegin(word))
                     {
-                        open.Push((t.Config, lineStart + t.Start, lineStart + t.Start + t.Length, line));
+                        open.Push((t.Config, lineStart + t.Start, line));
                     }
                     else if (t.Config.IsEqualToEnd(word) && open.Any(o => o.config == t.Config))
                     {
-                        (ConfigLexem config, int offset, int endOffset, int line) begin;
+                        (ConfigLexem config, int offset, int line) begin;
                         do
                         {
                             begin = open.Pop();
@@ -202,7 +202,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
                         while (begin.config != t.Config);
                         if (begin.line < line)
                         {
-                            Collapser c = new Collapser(this, begin.offset, begin.endOffset, lineStart + t.Start + t.Length, m_stream.GetLineEnd(begin.line), t.Config);
+                            Collapser c = new Collapser(this, begin.offset, lineStart + t.Start + t.Length, m_stream.GetLineEnd(begin.line), t.Config);
                             c.collapsed = m_collapsedMarks.Any(p => p.Offset == begin.offset);
                             m_regions.Add(c);
                         }
@@ -699,15 +699,6 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
                 m_undo.Add(e);
             }
             return first;
-        }
-
-        /// <summary>Drops the queue entries from index on without undoing them.</summary>
-        public void TruncateUndo(int index)
-        {
-            if (index < m_undo.Count)
-            {
-                m_undo.RemoveRange(index, m_undo.Count - index);
-            }
         }
 
         /// <summary>Forgets the last undone group (an undo that is not to be redone).</summary>

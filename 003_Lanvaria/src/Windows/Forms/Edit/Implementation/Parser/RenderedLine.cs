@@ -43,11 +43,10 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
     {
         private readonly LexemParser m_parser;
 
-        internal Collapser(LexemParser parser, int beginOffset, int beginEndOffset, int endOffset, int hideStart, ConfigLexem config)
+        internal Collapser(LexemParser parser, int beginOffset, int endOffset, int hideStart, ConfigLexem config)
         {
             m_parser = parser;
             BeginOffset = beginOffset;
-            BeginEndOffset = beginEndOffset;
             EndOffset = endOffset;
             HideStart = hideStart;
             Config = config;
@@ -56,7 +55,6 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
         }
 
         internal int BeginOffset { get; }
-        internal int BeginEndOffset { get; }
         internal int EndOffset { get; }
         /// <summary>Where the hidden text starts: the end of the begin line.</summary>
         internal int HideStart { get; }
