@@ -75,7 +75,6 @@ namespace Lanvaria.Windows.Forms.Edit
                 if (!line.Measured)
                 {
                     m_parser.MeasureLine(line);
-                    m_bUpdateScrollInfo |= line.Width + 40 > VirtualSize.Width;
                 }
                 if (HighlightCurrentLine && i == CurrentLine && m_selection.IsEmpty())
                 {
