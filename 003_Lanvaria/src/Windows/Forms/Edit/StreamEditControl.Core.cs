@@ -559,12 +559,7 @@ namespace Lanvaria.Windows.Forms.Edit
 
         public void MoveToLineStart()
         {
-            string text = CurrentLineText;
-            int indent = 0;
-            while (indent < text.Length && (text[indent] == ' ' || text[indent] == '\t'))
-            {
-                indent++;
-            }
+            int indent = IndentLength(CurrentLineText);
             int target = CurrentColumn == indent + 1 ? 1 : indent + 1;
             CurrentColumn = target;
         }
@@ -576,6 +571,17 @@ namespace Lanvaria.Windows.Forms.Edit
             {
                 CurrentColumn = line.LineLength + 1;
             }
+        }
+
+        /// <summary>Number of spaces and tabs at the start of a text.</summary>
+        protected static int IndentLength(string text)
+        {
+            int n = 0;
+            while (n < text.Length && (text[n] == ' ' || text[n] == '\t'))
+            {
+                n++;
+            }
+            return n;
         }
 
         protected IRenderedLexem GetLexemUnderCursor()

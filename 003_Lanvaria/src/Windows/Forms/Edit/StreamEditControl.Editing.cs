@@ -64,12 +64,7 @@ namespace Lanvaria.Windows.Forms.Edit
                     if (AutoIndentMode == AutoIndentMode.NORMAL)
                     {
                         string line = CurrentLineText;
-                        int n = 0;
-                        while (n < line.Length && n < CurrentColumn - 1 && (line[n] == ' ' || line[n] == '\t'))
-                        {
-                            n++;
-                        }
-                        text += line.Substring(0, n);
+                        text += line.Substring(0, Math.Min(IndentLength(line), CurrentColumn - 1));
                     }
                 }
                 else if (!InsertMode)
@@ -609,11 +604,7 @@ namespace Lanvaria.Windows.Forms.Edit
             string spaces = new string(' ', SpacesInTab);
             EditLines(t =>
             {
-                int n = 0;
-                while (n < t.Length && (t[n] == ' ' || t[n] == '\t'))
-                {
-                    n++;
-                }
+                int n = IndentLength(t);
                 string lead = t.Substring(0, n).Replace("\t", spaces);
                 return new string('\t', lead.Length / SpacesInTab) + new string(' ', lead.Length % SpacesInTab) + t.Substring(n);
             });
@@ -661,11 +652,7 @@ namespace Lanvaria.Windows.Forms.Edit
         {
             CommentLines(top, bottom, t =>
             {
-                int n = 0;
-                while (n < t.Length && (t[n] == ' ' || t[n] == '\t'))
-                {
-                    n++;
-                }
+                int n = IndentLength(t);
                 return t.Substring(n).StartsWith("//") ? t.Substring(0, n) + t.Substring(n + 2) : t;
             });
         }
