@@ -596,30 +596,28 @@ namespace Lanvaria.Windows.Forms.Edit
             InvalidateAll();
         }
 
-        private int SpacesInTab => m_parser?.Formats.SpacesInTab ?? 4;
-
         /// <summary>Turns leading spaces of the selected lines into tabs.</summary>
         public void TabifySelection()
         {
-            string spaces = new string(' ', SpacesInTab);
+            string spaces = new string(' ', TabSize);
             EditLines(t =>
             {
                 int n = IndentLength(t);
                 string lead = t.Substring(0, n).Replace("\t", spaces);
-                return new string('\t', lead.Length / SpacesInTab) + new string(' ', lead.Length % SpacesInTab) + t.Substring(n);
+                return new string('\t', lead.Length / TabSize) + new string(' ', lead.Length % TabSize) + t.Substring(n);
             });
         }
 
         /// <summary>Turns the tabs of the selected lines into spaces.</summary>
         public void UntabifySelection()
         {
-            EditLines(t => t.Replace("\t", new string(' ', SpacesInTab)));
+            EditLines(t => t.Replace("\t", new string(' ', TabSize)));
         }
 
         /// <summary>Indents the selected lines by one tab.</summary>
         public void AddTabsToSelection(bool useTab)
         {
-            string indent = useTab && m_bUseTabs ? "\t" : new string(' ', SpacesInTab);
+            string indent = useTab && m_bUseTabs ? "\t" : new string(' ', TabSize);
             EditLines(t => indent + t);
         }
 
@@ -633,7 +631,7 @@ namespace Lanvaria.Windows.Forms.Edit
                     return t.Substring(1);
                 }
                 int n = 0;
-                while (n < t.Length && n < SpacesInTab && t[n] == ' ')
+                while (n < t.Length && n < TabSize && t[n] == ' ')
                 {
                     n++;
                 }

@@ -470,7 +470,7 @@ namespace Lanvaria.Windows.Forms.Edit
                 float h = font.GetHeight(e.Graphics);
                 while (m_printLine <= total && y + h <= bottom)
                 {
-                    string text = m_parser.BaseStream.GetLineText(m_printLine).Replace("\t", new string(' ', SpacesInTab));
+                    string text = m_parser.BaseStream.GetLineText(m_printLine).Replace("\t", new string(' ', TabSize));
                     e.Graphics.DrawString(text, font, Brushes.Black, bounds.X, y);
                     y += h;
                     m_printLine++;
