@@ -459,7 +459,6 @@ namespace Lanvaria.Windows.Forms.Edit
                     m_parser.Formats.ZoomFactor = z;
                     m_parser.Invalidate();
                     RecalculateSpaces(m_parser.TotalLines);
-                    m_CursorManager.Update();
                 }
                 UpdateScrollInfo();
                 InvalidateAll();

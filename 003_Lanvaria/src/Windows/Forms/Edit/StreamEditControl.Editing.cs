@@ -253,7 +253,6 @@ namespace Lanvaria.Windows.Forms.Edit
                 return;
             }
             RecalculateSpaces(m_parser.TotalLines);
-            m_CursorManager.Update();
             UpdateScrollInfo();
         }
 
