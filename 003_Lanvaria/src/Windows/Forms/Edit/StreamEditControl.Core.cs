@@ -714,13 +714,7 @@ namespace Lanvaria.Windows.Forms.Edit
         }
 
         /// <summary>Repaints a band given in document Y (the X range is ignored).</summary>
-        public void InvalidateAll(Rectangle rect)
-        {
-            if (m_updateLock == 0)
-            {
-                Invalidate();
-            }
-        }
+        public void InvalidateAll(Rectangle rect) => InvalidateAll();
 
         protected bool IsRedrawingRequiredBackground() => true;
 

@@ -464,7 +464,6 @@ namespace Lanvaria.Windows.Forms.Edit
             float y = bounds.Y + header;
             float bottom = bounds.Bottom - footer;
             int total = m_parser.BaseStream.LineCount;
-            IConfigLanguage language = m_parser.Language;
             using (Font font = new Font(m_parser.Formats[FormatType.Text].Font.FontFamily, 9f))
             {
                 float h = font.GetHeight(e.Graphics);

@@ -222,7 +222,7 @@ namespace Lanvaria.Windows.Forms.Edit
             float xB = m_parser.VirtualToGraphical(new Point(colB, line.LineIndex)).X;
             if (bottom.Offset > lineEnd)
             {
-                xB += farRight ? formats().SpaceWidth : 0;
+                xB += farRight ? m_formatManager.SpaceWidth : 0;
             }
             if (xB <= xA)
             {
@@ -233,8 +233,6 @@ namespace Lanvaria.Windows.Forms.Edit
                 g.FillRectangle(b, origin.X + xA, origin.Y + line.Y, xB - xA, line.Height);
             }
         }
-
-        private FormatManager formats() => m_parser.Formats;
 
         private void DrawIndentGuides(Graphics g, RenderedLine line, Point origin, float y, float tabWidth)
         {
