@@ -36,34 +36,12 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Language
             {
                 int start = i;
                 char c = text[i];
-                if (state == StateBlockComment)
+                bool opens = state == StateNormal && c == '(' && i + 1 < n && text[i + 1] == '*';
+                if (state == StateBlockComment || opens)
                 {
-                    int end = text.IndexOf("*)", i, System.StringComparison.Ordinal);
-                    if (end < 0)
-                    {
-                        i = n;
-                    }
-                    else
-                    {
-                        i = end + 2;
-                        state = StateNormal;
-                    }
-                    Add(tokens, start, i, FormatType.Comment, null);
-                    continue;
-                }
-                if (c == '(' && i + 1 < n && text[i + 1] == '*')
-                {
-                    state = StateBlockComment;
-                    int end = text.IndexOf("*)", i + 2, System.StringComparison.Ordinal);
-                    if (end >= 0)
-                    {
-                        i = end + 2;
-                        state = StateNormal;
-                    }
-                    else
-                    {
-                        i = n;
-                    }
+                    int end = text.IndexOf("*)", opens ? i + 2 : i, System.StringComparison.Ordinal);
+                    state = end < 0 ? StateBlockComment : StateNormal;
+                    i = end < 0 ? n : end + 2;
                     Add(tokens, start, i, FormatType.Comment, null);
                     continue;
                 }
