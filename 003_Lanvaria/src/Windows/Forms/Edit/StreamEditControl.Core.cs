@@ -419,10 +419,8 @@ namespace Lanvaria.Windows.Forms.Edit
         }
 
         public bool ContextChoiceOn => m_controllerContextChoice != null && m_controllerContextChoice.IsVisible;
-        public bool IsContextChoiceVisible => ContextChoiceOn;
         public bool ContextPromptOn => m_contextPrompt != null && m_contextPrompt.IsVisible;
         public IContextChoiceController ContextChoiceController => m_controllerContextChoice;
-        public bool UndoRedoIng => undoOrRedo != string.Empty;
         public bool IsSelecting { get; set; }
         public Cursor SelectLineCursor => Cursors.Arrow;
         public Form ContextMenuOptionsForm { get; set; }
