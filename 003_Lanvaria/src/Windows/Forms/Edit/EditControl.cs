@@ -57,7 +57,6 @@ namespace Lanvaria.Windows.Forms.Edit
             edtCode.ZoomFactorChanged += (s, e) => ZoomFactorChanged?.Invoke(this, e);
             edtCode.UpdateContextToolTip += (s, e) => UpdateContextToolTip?.Invoke(this, e);
             edtCode.MenuFill += p => MenuFill?.Invoke(p);
-            edtCode.CursorPositionChanged += (s, e) => CursorPositionChanged?.Invoke(this, e);
             edtCode.ContextChoiceBeforeOpen += (s, e) => ContextChoiceBeforeOpen?.Invoke(this, e);
             edtCode.ContextChoiceOpen += c => ContextChoiceOpen?.Invoke(c);
             edtCode.ContextChoiceUpdate += c => ContextChoiceUpdate?.Invoke(c);
@@ -250,8 +249,6 @@ namespace Lanvaria.Windows.Forms.Edit
         }
 
         public void GoTo(int line, int column = 1) => edtCode.GoTo(line, column);
-
-        public event EventHandler CursorPositionChanged;
         #endregion
 
         #region Undo and commands
@@ -274,8 +271,6 @@ namespace Lanvaria.Windows.Forms.Edit
         public bool CanCopy => edtCode.CanCopy;
         public bool CanPaste => edtCode.CanPaste;
         public void FindDialog() => edtCode.FindDialog();
-        public void ReplaceDialog() => edtCode.ReplaceDialog();
-        public FindNextResult FindNext(string text, bool matchCase, bool wholeWord, bool searchUp) => edtCode.FindNext(text, matchCase, wholeWord, searchUp);
         #endregion
 
         #region Zoom
@@ -286,7 +281,6 @@ namespace Lanvaria.Windows.Forms.Edit
         public IContextChoiceController ContextChoiceController => edtCode.ContextChoiceController;
         public void CloseContextChoice() => edtCode.CloseContextChoice();
         public void CloseContextPrompt() => edtCode.CloseContextPrompt();
-        public bool ShowContextChoice() => edtCode.ShowContextChoice();
 
         public event CancelEventHandler ContextChoiceBeforeOpen;
         public event ContextChoiceEventHandler ContextChoiceOpen;

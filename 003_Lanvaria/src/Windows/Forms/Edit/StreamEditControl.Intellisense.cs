@@ -37,9 +37,6 @@ namespace Lanvaria.Windows.Forms.Edit
         internal void RaiseContextChoiceItemSelected(IContextChoiceController c, ContextChoiceItemSelectedEventArgs e) => ContextChoiceItemSelected?.Invoke(c, e);
         internal void RaiseContextChoiceSelectedTextInsert(IContextChoiceController c, ContextChoiceTextInsertEventArgs e) => ContextChoiceSelectedTextInsert?.Invoke(c, e);
 
-        /// <summary>Opens the autocomplete list at the caret.</summary>
-        public bool ShowContextChoice() => m_controllerContextChoice.Open();
-
         public void CloseContextChoice() => m_controllerContextChoice.Close(DialogResult.Cancel);
 
         public void CloseContextPrompt() => m_contextPrompt.Close();
