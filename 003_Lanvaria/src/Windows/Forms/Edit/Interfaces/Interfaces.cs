@@ -115,7 +115,6 @@ namespace Lanvaria.Windows.Forms.Edit.Interfaces
         void AddContextMenuItem(string text, EventHandler handler);
         void AddContextMenuSeparator();
         void SetContextMenuItemEnabled(string itemText, bool enabled);
-        void RemoveContextMenuItem(string itemText);
     }
 
     /// <summary>A back colour, fore colour and border drawn over a range.</summary>

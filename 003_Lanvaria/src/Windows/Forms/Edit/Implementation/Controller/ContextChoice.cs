@@ -442,14 +442,5 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Controller
                 item.Enabled = enabled;
             }
         }
-
-        public void RemoveContextMenuItem(string itemText)
-        {
-            ToolStripItem item = FindItem(itemText);
-            if (item != null)
-            {
-                Items.Remove(item);
-            }
-        }
     }
 }
