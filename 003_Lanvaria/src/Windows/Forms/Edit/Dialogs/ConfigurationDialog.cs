@@ -19,7 +19,7 @@ namespace Lanvaria.Windows.Forms.Edit.Dialogs
         private readonly Button m_color = new Button { Text = "Fore color...", Width = 110 };
         private readonly Label m_preview = new Label { Text = "Preview 123", AutoSize = false, Size = new Size(200, 40), BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleCenter };
         private bool m_loading;
-        private readonly System.Collections.Generic.List<(ConfigLanguage language, FormatType type, FormatInfo copy, bool existed)> m_saved = new System.Collections.Generic.List<(ConfigLanguage, FormatType, FormatInfo, bool)>();
+        private readonly System.Collections.Generic.List<(ConfigLanguage language, FormatType type, FormatInfo copy)> m_saved = new System.Collections.Generic.List<(ConfigLanguage, FormatType, FormatInfo)>();
 
         public ConfigurationDialog(Config configurator, IConfigLanguage activeLang)
         {
@@ -53,7 +53,7 @@ namespace Lanvaria.Windows.Forms.Edit.Dialogs
                 foreach (FormatType type in Enum.GetValues(typeof(FormatType)))
                 {
                     bool existed = language.Formats.TryGetValue(type, out FormatInfo f);
-                    m_saved.Add((language, type, existed ? new FormatInfo { Type = type, FontName = f.FontName, FontSize = f.FontSize, FontStyle = f.FontStyle, ForeColor = f.ForeColor, BackColor = f.BackColor } : null, existed));
+                    m_saved.Add((language, type, existed ? new FormatInfo { Type = type, FontName = f.FontName, FontSize = f.FontSize, FontStyle = f.FontStyle, ForeColor = f.ForeColor, BackColor = f.BackColor } : null));
                 }
             }
             foreach (FormatType type in Enum.GetValues(typeof(FormatType)))
@@ -150,9 +150,9 @@ namespace Lanvaria.Windows.Forms.Edit.Dialogs
             base.OnClosed(e);
             if (DialogResult != DialogResult.OK)
             {
-                foreach ((ConfigLanguage language, FormatType type, FormatInfo copy, bool existed) in m_saved)
+                foreach ((ConfigLanguage language, FormatType type, FormatInfo copy) in m_saved)
                 {
-                    if (existed)
+                    if (copy != null)
                     {
                         language.Formats[type] = copy;
                     }
