@@ -618,9 +618,9 @@ namespace Lanvaria.Windows.Forms.Edit
         protected RenderedLine InternalGetLine(int line, bool measure)
         {
             RenderedLine rl = m_parser.GetLine(Math.Max(1, Math.Min(line, m_parser.TotalLines))) as RenderedLine;
-            if (measure && rl != null && !rl.Measured)
+            if (measure && rl != null)
             {
-                m_parser.MeasureLine(rl);
+                m_parser.EnsureMeasured(rl);
             }
             return rl;
         }

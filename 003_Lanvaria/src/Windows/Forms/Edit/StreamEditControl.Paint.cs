@@ -72,10 +72,7 @@ namespace Lanvaria.Windows.Forms.Edit
                 {
                     break;
                 }
-                if (!line.Measured)
-                {
-                    m_parser.MeasureLine(line);
-                }
+                m_parser.EnsureMeasured(line);
                 if (HighlightCurrentLine && i == CurrentLine && m_selection.IsEmpty())
                 {
                     using (SolidBrush b = new SolidBrush(CurrentLineHighlightColor))

@@ -420,7 +420,8 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
             line.Measured = true;
         }
 
-        private void EnsureMeasured(RenderedLine line)
+        /// <summary>Measures the line unless it is measured already.</summary>
+        public void EnsureMeasured(RenderedLine line)
         {
             if (!line.Measured)
             {
