@@ -429,6 +429,17 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
             }
         }
 
+        /// <summary>X where the measured line's text ends (before a monitor value drawn after it).</summary>
+        private static float TextEnd(RenderedLine line)
+        {
+            if (line.LineLexems.Count == 0)
+            {
+                return 0;
+            }
+            RenderedLexem last = (RenderedLexem)line.LineLexems[line.LineLexems.Count - 1];
+            return last.XOffset + last.Width;
+        }
+
         /// <summary>Rectangle of the character at a virtual (column, line), in document pixels without the margins.</summary>
         public RectangleF VirtualToGraphical(Point position)
         {
@@ -452,13 +463,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
                     return new RectangleF(x, line.Y, w, line.Height);
                 }
             }
-            float end = line.Width;
-            if (line.LineLexems.Count > 0)
-            {
-                RenderedLexem last = (RenderedLexem)line.LineLexems[line.LineLexems.Count - 1];
-                end = last.XOffset + last.Width;
-            }
-            return new RectangleF(end + (position.X - line.LineLength - 1) * space, line.Y, space, line.Height);
+            return new RectangleF(TextEnd(line) + (position.X - line.LineLength - 1) * space, line.Y, space, line.Height);
         }
 
         /// <summary>Virtual (column, line) of the character under a document pixel point.</summary>
@@ -493,8 +498,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
             int column = line.LineLength + 1;
             if (virtualSpace)
             {
-                float end = line.LineLexems.Count > 0 ? ((RenderedLexem)line.LineLexems[line.LineLexems.Count - 1]).XOffset + ((RenderedLexem)line.LineLexems[line.LineLexems.Count - 1]).Width : 0;
-                column += Math.Max(0, (int)((point.X - end) / Formats.SpaceWidth));
+                column += Math.Max(0, (int)((point.X - TextEnd(line)) / Formats.SpaceWidth));
             }
             return new Point(column, line.LineIndex);
         }
