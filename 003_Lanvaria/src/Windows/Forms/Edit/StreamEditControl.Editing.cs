@@ -486,12 +486,18 @@ namespace Lanvaria.Windows.Forms.Edit
             }
             CoordinatePoint start = GetNearestParsePointLeft(startLine, Math.Max(1, startColumn));
             CoordinatePoint end = GetNearestParsePointRight(endLine, Math.Max(1, endColumn));
+            SelectToCaret(start, end);
+        }
+
+        /// <summary>Puts the caret at one point and selects from the anchor to it.</summary>
+        private void SelectToCaret(CoordinatePoint anchor, CoordinatePoint caret)
+        {
             StopSelection();
             LockSelection();
-            CurrentPosition = new Point(end.VirtualColumn, end.VirtualLine);
+            CurrentPosition = new Point(caret.VirtualColumn, caret.VirtualLine);
             UnlockSelection();
-            SetSelectionStart(start);
-            SetSelectionEnd(end);
+            SetSelectionStart(anchor);
+            SetSelectionEnd(caret);
         }
 
         public void SelectAll()
@@ -1091,20 +1097,13 @@ namespace Lanvaria.Windows.Forms.Edit
             m_parser.EnsureVisibility(result.StartPoint, result.EndPoint);
             CoordinatePoint start = m_parser.GetCoordinatePoint(result.StartPoint);
             CoordinatePoint end = m_parser.GetCoordinatePoint(result.EndPoint);
-            StopSelection();
-            LockSelection();
-            CoordinatePoint caret = searchUp ? start : end;
-            CurrentPosition = new Point(caret.VirtualColumn, caret.VirtualLine);
-            UnlockSelection();
             if (searchUp)
             {
-                SetSelectionStart(end);
-                SetSelectionEnd(start);
+                SelectToCaret(end, start);
             }
             else
             {
-                SetSelectionStart(start);
-                SetSelectionEnd(end);
+                SelectToCaret(start, end);
             }
             IDynamicFormatsLayer layer = m_formatManager[DEF_LAYER_NAME_SEARCH];
             layer.Clear();
