@@ -419,10 +419,8 @@ namespace Lanvaria.Windows.Forms.Edit
         }
 
         public bool ContextChoiceOn => m_controllerContextChoice != null && m_controllerContextChoice.IsVisible;
-        public bool IsContextChoiceVisible => ContextChoiceOn;
         public bool ContextPromptOn => m_contextPrompt != null && m_contextPrompt.IsVisible;
         public IContextChoiceController ContextChoiceController => m_controllerContextChoice;
-        public bool UndoRedoIng => undoOrRedo != string.Empty;
         public bool IsSelecting { get; set; }
         public Cursor SelectLineCursor => Cursors.Arrow;
         public Form ContextMenuOptionsForm { get; set; }
@@ -459,7 +457,6 @@ namespace Lanvaria.Windows.Forms.Edit
                     m_parser.Formats.ZoomFactor = z;
                     m_parser.Invalidate();
                     RecalculateSpaces(m_parser.TotalLines);
-                    m_CursorManager.Update();
                 }
                 UpdateScrollInfo();
                 InvalidateAll();
@@ -559,12 +556,7 @@ namespace Lanvaria.Windows.Forms.Edit
 
         public void MoveToLineStart()
         {
-            string text = CurrentLineText;
-            int indent = 0;
-            while (indent < text.Length && (text[indent] == ' ' || text[indent] == '\t'))
-            {
-                indent++;
-            }
+            int indent = IndentLength(CurrentLineText);
             int target = CurrentColumn == indent + 1 ? 1 : indent + 1;
             CurrentColumn = target;
         }
@@ -576,6 +568,17 @@ namespace Lanvaria.Windows.Forms.Edit
             {
                 CurrentColumn = line.LineLength + 1;
             }
+        }
+
+        /// <summary>Number of spaces and tabs at the start of a text.</summary>
+        protected static int IndentLength(string text)
+        {
+            int n = 0;
+            while (n < text.Length && (text[n] == ' ' || text[n] == '\t'))
+            {
+                n++;
+            }
+            return n;
         }
 
         protected IRenderedLexem GetLexemUnderCursor()
@@ -615,9 +618,9 @@ namespace Lanvaria.Windows.Forms.Edit
         protected RenderedLine InternalGetLine(int line, bool measure)
         {
             RenderedLine rl = m_parser.GetLine(Math.Max(1, Math.Min(line, m_parser.TotalLines))) as RenderedLine;
-            if (measure && rl != null && !rl.Measured)
+            if (measure && rl != null)
             {
-                m_parser.MeasureLine(rl);
+                m_parser.EnsureMeasured(rl);
             }
             return rl;
         }
@@ -709,13 +712,7 @@ namespace Lanvaria.Windows.Forms.Edit
         }
 
         /// <summary>Repaints a band given in document Y (the X range is ignored).</summary>
-        public void InvalidateAll(Rectangle rect)
-        {
-            if (m_updateLock == 0)
-            {
-                Invalidate();
-            }
-        }
+        public void InvalidateAll(Rectangle rect) => InvalidateAll();
 
         protected bool IsRedrawingRequiredBackground() => true;
 

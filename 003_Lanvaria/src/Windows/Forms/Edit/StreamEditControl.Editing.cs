@@ -64,12 +64,7 @@ namespace Lanvaria.Windows.Forms.Edit
                     if (AutoIndentMode == AutoIndentMode.NORMAL)
                     {
                         string line = CurrentLineText;
-                        int n = 0;
-                        while (n < line.Length && n < CurrentColumn - 1 && (line[n] == ' ' || line[n] == '\t'))
-                        {
-                            n++;
-                        }
-                        text += line.Substring(0, n);
+                        text += line.Substring(0, Math.Min(IndentLength(line), CurrentColumn - 1));
                     }
                 }
                 else if (!InsertMode)
@@ -258,7 +253,6 @@ namespace Lanvaria.Windows.Forms.Edit
                 return;
             }
             RecalculateSpaces(m_parser.TotalLines);
-            m_CursorManager.Update();
             UpdateScrollInfo();
         }
 
@@ -492,12 +486,18 @@ namespace Lanvaria.Windows.Forms.Edit
             }
             CoordinatePoint start = GetNearestParsePointLeft(startLine, Math.Max(1, startColumn));
             CoordinatePoint end = GetNearestParsePointRight(endLine, Math.Max(1, endColumn));
+            SelectToCaret(start, end);
+        }
+
+        /// <summary>Puts the caret at one point and selects from the anchor to it.</summary>
+        private void SelectToCaret(CoordinatePoint anchor, CoordinatePoint caret)
+        {
             StopSelection();
             LockSelection();
-            CurrentPosition = new Point(end.VirtualColumn, end.VirtualLine);
+            CurrentPosition = new Point(caret.VirtualColumn, caret.VirtualLine);
             UnlockSelection();
-            SetSelectionStart(start);
-            SetSelectionEnd(end);
+            SetSelectionStart(anchor);
+            SetSelectionEnd(caret);
         }
 
         public void SelectAll()
@@ -601,34 +601,28 @@ namespace Lanvaria.Windows.Forms.Edit
             InvalidateAll();
         }
 
-        private int SpacesInTab => m_parser?.Formats.SpacesInTab ?? 4;
-
         /// <summary>Turns leading spaces of the selected lines into tabs.</summary>
         public void TabifySelection()
         {
-            string spaces = new string(' ', SpacesInTab);
+            string spaces = new string(' ', TabSize);
             EditLines(t =>
             {
-                int n = 0;
-                while (n < t.Length && (t[n] == ' ' || t[n] == '\t'))
-                {
-                    n++;
-                }
+                int n = IndentLength(t);
                 string lead = t.Substring(0, n).Replace("\t", spaces);
-                return new string('\t', lead.Length / SpacesInTab) + new string(' ', lead.Length % SpacesInTab) + t.Substring(n);
+                return new string('\t', lead.Length / TabSize) + new string(' ', lead.Length % TabSize) + t.Substring(n);
             });
         }
 
         /// <summary>Turns the tabs of the selected lines into spaces.</summary>
         public void UntabifySelection()
         {
-            EditLines(t => t.Replace("\t", new string(' ', SpacesInTab)));
+            EditLines(t => t.Replace("\t", new string(' ', TabSize)));
         }
 
         /// <summary>Indents the selected lines by one tab.</summary>
         public void AddTabsToSelection(bool useTab)
         {
-            string indent = useTab && m_bUseTabs ? "\t" : new string(' ', SpacesInTab);
+            string indent = useTab && m_bUseTabs ? "\t" : new string(' ', TabSize);
             EditLines(t => indent + t);
         }
 
@@ -642,7 +636,7 @@ namespace Lanvaria.Windows.Forms.Edit
                     return t.Substring(1);
                 }
                 int n = 0;
-                while (n < t.Length && n < SpacesInTab && t[n] == ' ')
+                while (n < t.Length && n < TabSize && t[n] == ' ')
                 {
                     n++;
                 }
@@ -661,11 +655,7 @@ namespace Lanvaria.Windows.Forms.Edit
         {
             CommentLines(top, bottom, t =>
             {
-                int n = 0;
-                while (n < t.Length && (t[n] == ' ' || t[n] == '\t'))
-                {
-                    n++;
-                }
+                int n = IndentLength(t);
                 return t.Substring(n).StartsWith("//") ? t.Substring(0, n) + t.Substring(n + 2) : t;
             });
         }
@@ -1107,33 +1097,18 @@ namespace Lanvaria.Windows.Forms.Edit
             m_parser.EnsureVisibility(result.StartPoint, result.EndPoint);
             CoordinatePoint start = m_parser.GetCoordinatePoint(result.StartPoint);
             CoordinatePoint end = m_parser.GetCoordinatePoint(result.EndPoint);
-            StopSelection();
-            LockSelection();
-            CoordinatePoint caret = searchUp ? start : end;
-            CurrentPosition = new Point(caret.VirtualColumn, caret.VirtualLine);
-            UnlockSelection();
             if (searchUp)
             {
-                SetSelectionStart(end);
-                SetSelectionEnd(start);
+                SelectToCaret(end, start);
             }
             else
             {
-                SetSelectionStart(start);
-                SetSelectionEnd(end);
+                SelectToCaret(start, end);
             }
             IDynamicFormatsLayer layer = m_formatManager[DEF_LAYER_NAME_SEARCH];
             layer.Clear();
             layer.Add(start, end, RegisterBackColorFormat(Color.FromArgb(255, 200, 80), Color.Empty, Color.Empty, HatchStyle.Horizontal, false));
             UpdateScrollInfo();
-            InvalidateAll();
-        }
-
-        /// <summary>Adds a wavy underline from start to end ((column, line) points).</summary>
-        public void SetUnderline(Point start, Point end, Color color)
-        {
-            CoordinatePoint a = GetNearestParsePointLeft(start.Y, start.X), b = GetNearestParsePointRight(end.Y, end.X);
-            m_formatManager[DEF_LAYER_NAME_UNDERLINE].Add(a, b, new SnippetFormat { BorderColor = color, WaveLine = true });
             InvalidateAll();
         }
 

@@ -37,9 +37,6 @@ namespace Lanvaria.Windows.Forms.Edit
         internal void RaiseContextChoiceItemSelected(IContextChoiceController c, ContextChoiceItemSelectedEventArgs e) => ContextChoiceItemSelected?.Invoke(c, e);
         internal void RaiseContextChoiceSelectedTextInsert(IContextChoiceController c, ContextChoiceTextInsertEventArgs e) => ContextChoiceSelectedTextInsert?.Invoke(c, e);
 
-        /// <summary>Opens the autocomplete list at the caret.</summary>
-        public bool ShowContextChoice() => m_controllerContextChoice.Open();
-
         public void CloseContextChoice() => m_controllerContextChoice.Close(DialogResult.Cancel);
 
         public void CloseContextPrompt() => m_contextPrompt.Close();
@@ -213,8 +210,6 @@ namespace Lanvaria.Windows.Forms.Edit
         #region Context menu
         public event ContextMenuFillEventHandler MenuFill;
 
-        public Implementation.Controller.ContextMenuStrip ContextMenuProvider { get; private set; }
-
         private void OnMouseUpForMenu(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right && m_parser != null)
@@ -227,7 +222,6 @@ namespace Lanvaria.Windows.Forms.Edit
         public Implementation.Controller.ContextMenuStrip ShowContextMenu(Point location)
         {
             Implementation.Controller.ContextMenuStrip menu = BuildContextMenu();
-            ContextMenuProvider = menu;
             isShowing = true;
             menu.Closed += (s, e) => isShowing = false;
             if (IsHandleCreated)
@@ -467,13 +461,12 @@ namespace Lanvaria.Windows.Forms.Edit
             float y = bounds.Y + header;
             float bottom = bounds.Bottom - footer;
             int total = m_parser.BaseStream.LineCount;
-            IConfigLanguage language = m_parser.Language;
             using (Font font = new Font(m_parser.Formats[FormatType.Text].Font.FontFamily, 9f))
             {
                 float h = font.GetHeight(e.Graphics);
                 while (m_printLine <= total && y + h <= bottom)
                 {
-                    string text = m_parser.BaseStream.GetLineText(m_printLine).Replace("\t", new string(' ', SpacesInTab));
+                    string text = m_parser.BaseStream.GetLineText(m_printLine).Replace("\t", new string(' ', TabSize));
                     e.Graphics.DrawString(text, font, Brushes.Black, bounds.X, y);
                     y += h;
                     m_printLine++;

@@ -72,11 +72,7 @@ namespace Lanvaria.Windows.Forms.Edit
                 {
                     break;
                 }
-                if (!line.Measured)
-                {
-                    m_parser.MeasureLine(line);
-                    m_bUpdateScrollInfo |= line.Width + 40 > VirtualSize.Width;
-                }
+                m_parser.EnsureMeasured(line);
                 if (HighlightCurrentLine && i == CurrentLine && m_selection.IsEmpty())
                 {
                     using (SolidBrush b = new SolidBrush(CurrentLineHighlightColor))
@@ -151,10 +147,6 @@ namespace Lanvaria.Windows.Forms.Edit
                         g.DrawString(lexem.MTText, formats[FormatType.Text].Font, Brushes.Black, slot.X + 2, slot.Y, s_typographic);
                     }
                 }
-                foreach (DynamicFormat f in formats[DEF_LAYER_NAME_UNDERLINE].Formats)
-                {
-                    DrawWave(g, line, origin, f);
-                }
             }
             if (DragDropRectangle != RectangleF.Empty)
             {
@@ -227,7 +219,7 @@ namespace Lanvaria.Windows.Forms.Edit
             float xB = m_parser.VirtualToGraphical(new Point(colB, line.LineIndex)).X;
             if (bottom.Offset > lineEnd)
             {
-                xB += farRight ? formats().SpaceWidth : 0;
+                xB += farRight ? m_formatManager.SpaceWidth : 0;
             }
             if (xB <= xA)
             {
@@ -236,32 +228,6 @@ namespace Lanvaria.Windows.Forms.Edit
             using (SolidBrush b = new SolidBrush(color))
             {
                 g.FillRectangle(b, origin.X + xA, origin.Y + line.Y, xB - xA, line.Height);
-            }
-        }
-
-        private FormatManager formats() => m_parser.Formats;
-
-        private void DrawWave(Graphics g, RenderedLine line, Point origin, DynamicFormat f)
-        {
-            int lineStart = line.Segments[0].Off;
-            RenderedLine.Segment last = line.Segments[line.Segments.Count - 1];
-            int lineEnd = last.Off + last.Len;
-            if (f.Start.Offset > lineEnd || f.End.Offset < lineStart)
-            {
-                return;
-            }
-            int colA = f.Start.Offset >= lineStart ? m_parser.OffsetToVirtual(f.Start.Offset).X : 1;
-            int colB = f.End.Offset <= lineEnd ? m_parser.OffsetToVirtual(f.End.Offset).X : line.LineLength + 1;
-            float xA = origin.X + m_parser.VirtualToGraphical(new Point(colA, line.LineIndex)).X;
-            float xB = origin.X + m_parser.VirtualToGraphical(new Point(colB, line.LineIndex)).X;
-            float y = origin.Y + line.Y + line.Height - 2;
-            using (Pen pen = new Pen(f.Format.BorderColor == Color.Empty ? Color.Red : f.Format.BorderColor))
-            {
-                for (float x = xA; x < xB; x += 4)
-                {
-                    g.DrawLine(pen, x, y, Math.Min(x + 2, xB), y - 2);
-                    g.DrawLine(pen, Math.Min(x + 2, xB), y - 2, Math.Min(x + 4, xB), y);
-                }
             }
         }
 

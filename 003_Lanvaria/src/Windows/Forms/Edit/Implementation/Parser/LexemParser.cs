@@ -176,7 +176,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
         {
             m_regions.Clear();
             m_collapsedMarks.RemoveAll(p => !p.IsValid);
-            Stack<(ConfigLexem config, int offset, int endOffset, int line)> open = new Stack<(ConfigLexem, int, int, int)>();
+            Stack<(ConfigLexem config, int offset, int line)> open = new Stack<(ConfigLexem, int, int)>();
             for (int line = 1; line <= tokens.Count; line++)
             {
                 int lineStart = m_stream.GetLineStart(line);
@@ -190,11 +190,11 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
                     string word = text.Substring(t.Start, t.Length);
                     if (t.Config.IsEqualToBegin(word))
                     {
-                        open.Push((t.Config, lineStart + t.Start, lineStart + t.Start + t.Length, line));
+                        open.Push((t.Config, lineStart + t.Start, line));
                     }
                     else if (t.Config.IsEqualToEnd(word) && open.Any(o => o.config == t.Config))
                     {
-                        (ConfigLexem config, int offset, int endOffset, int line) begin;
+                        (ConfigLexem config, int offset, int line) begin;
                         do
                         {
                             begin = open.Pop();
@@ -202,7 +202,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
                         while (begin.config != t.Config);
                         if (begin.line < line)
                         {
-                            Collapser c = new Collapser(this, begin.offset, begin.endOffset, lineStart + t.Start + t.Length, m_stream.GetLineEnd(begin.line), t.Config);
+                            Collapser c = new Collapser(this, begin.offset, lineStart + t.Start + t.Length, m_stream.GetLineEnd(begin.line), t.Config);
                             c.collapsed = m_collapsedMarks.Any(p => p.Offset == begin.offset);
                             m_regions.Add(c);
                         }
@@ -420,12 +420,24 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
             line.Measured = true;
         }
 
-        private void EnsureMeasured(RenderedLine line)
+        /// <summary>Measures the line unless it is measured already.</summary>
+        public void EnsureMeasured(RenderedLine line)
         {
             if (!line.Measured)
             {
                 MeasureLine(line);
             }
+        }
+
+        /// <summary>X where the measured line's text ends (before a monitor value drawn after it).</summary>
+        private static float TextEnd(RenderedLine line)
+        {
+            if (line.LineLexems.Count == 0)
+            {
+                return 0;
+            }
+            RenderedLexem last = (RenderedLexem)line.LineLexems[line.LineLexems.Count - 1];
+            return last.XOffset + last.Width;
         }
 
         /// <summary>Rectangle of the character at a virtual (column, line), in document pixels without the margins.</summary>
@@ -451,13 +463,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
                     return new RectangleF(x, line.Y, w, line.Height);
                 }
             }
-            float end = line.Width;
-            if (line.LineLexems.Count > 0)
-            {
-                RenderedLexem last = (RenderedLexem)line.LineLexems[line.LineLexems.Count - 1];
-                end = last.XOffset + last.Width;
-            }
-            return new RectangleF(end + (position.X - line.LineLength - 1) * space, line.Y, space, line.Height);
+            return new RectangleF(TextEnd(line) + (position.X - line.LineLength - 1) * space, line.Y, space, line.Height);
         }
 
         /// <summary>Virtual (column, line) of the character under a document pixel point.</summary>
@@ -492,8 +498,7 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
             int column = line.LineLength + 1;
             if (virtualSpace)
             {
-                float end = line.LineLexems.Count > 0 ? ((RenderedLexem)line.LineLexems[line.LineLexems.Count - 1]).XOffset + ((RenderedLexem)line.LineLexems[line.LineLexems.Count - 1]).Width : 0;
-                column += Math.Max(0, (int)((point.X - end) / Formats.SpaceWidth));
+                column += Math.Max(0, (int)((point.X - TextEnd(line)) / Formats.SpaceWidth));
             }
             return new Point(column, line.LineIndex);
         }
@@ -699,15 +704,6 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
                 m_undo.Add(e);
             }
             return first;
-        }
-
-        /// <summary>Drops the queue entries from index on without undoing them.</summary>
-        public void TruncateUndo(int index)
-        {
-            if (index < m_undo.Count)
-            {
-                m_undo.RemoveRange(index, m_undo.Count - index);
-            }
         }
 
         /// <summary>Forgets the last undone group (an undo that is not to be redone).</summary>
