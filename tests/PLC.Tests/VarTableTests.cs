@@ -23,19 +23,28 @@ namespace PLC.Tests
             return VarManager.GetPou(pou).Vars.Select(v => v.Name).ToList();
         }
 
+        /// <summary>A shown form holding the table page of a POU of the example project, as the vartable view opens it.</summary>
+        private static Form Show(string pou, out StVarTableDeclarePage page, out DataGridView grid)
+        {
+            ExampleProject.Load();
+            page = new StVarTableDeclarePage();
+            page.Init(pou, IntPtr.Zero, ExampleProject.PouTypes[pou]);
+            TabControlAdv tabs = new TabControlAdv { Dock = DockStyle.Fill };
+            tabs.TabPages.Add(page);
+            Form form = new Form();
+            form.Controls.Add(tabs);
+            form.Show();
+            grid = (DataGridView)Control.FromHandle(page.GetStTableHandle());
+            return form;
+        }
+
         [Fact]
         public void TableToolbarInsertsMovesAndDeletesALineOfThePou()
         {
-            ExampleProject.Load();
-            StVarTableDeclarePage page = new StVarTableDeclarePage();
-            page.Init("MAIN", IntPtr.Zero, ExampleProject.PouTypes["MAIN"]);
-            TabControlAdv tabs = new TabControlAdv { Dock = DockStyle.Fill };
-            tabs.TabPages.Add(page);
-            using (Form form = new Form())
+            StVarTableDeclarePage page;
+            DataGridView grid;
+            using (Show("MAIN", out page, out grid))
             {
-                form.Controls.Add(tabs);
-                form.Show();
-                DataGridView grid = (DataGridView)Control.FromHandle(page.GetStTableHandle());
                 grid.CurrentCell = grid.Rows[1].Cells[1];
 
                 Call(page, "AddRow");
@@ -53,6 +62,24 @@ namespace PLC.Tests
                 Call(page, "Timer_Tick");
                 Assert.False(page.ToolStrip.Bar.Items[1].Enabled);
                 Assert.True(page.ToolStrip.Bar.Items[2].Enabled);
+            }
+        }
+
+        [Fact]
+        public void TableOfAStructListsAndWritesItsMembers()
+        {
+            StVarTableDeclarePage page;
+            DataGridView grid;
+            using (Show("ST_Axis", out page, out grid))
+            {
+                Assert.Equal(new[] { "Enable", "Position", "Speed", "Status" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                Call(page, "AddRow");
+                Call(page, "DownRow");
+                grid.CurrentCell = grid.Rows[3].Cells[1];
+                Call(page, "DeleteRow");
+                Assert.Equal(new[] { "Enable", "Position", "Var", "Status" }, VarManager.FindType("ST_Axis").Vars.Select(v => v.Name));
+                Assert.DoesNotContain("VAR", VarManager.GetDeclaration("ST_Axis"));
             }
         }
 

@@ -304,7 +304,7 @@ namespace PlcIde
             try
             {
                 Rows.Clear();
-                List<VarLine> lines = VarTableData.Load(PouName);
+                List<VarLine> lines = VarTableData.Load(PouName, _pouType);
                 _loaded = lines != null;
                 if (lines != null)
                 {
@@ -328,7 +328,7 @@ namespace PlcIde
             _storing = true;
             try
             {
-                VarTableData.Store(PouName, Lines);
+                VarTableData.Store(PouName, _pouType, Lines);
             }
             finally
             {
