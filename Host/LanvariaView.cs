@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms;
 using Lanvaria.Windows.Forms.Edit;
+using Lanvaria.Windows.Forms.Edit.Dialogs;
 using Lanvaria.Windows.Forms.Tools;
 using Lanvaria.Windows.Forms.Tools.XPMenus;
 using Lanvaria.WinForms.Controls;
@@ -12,7 +13,8 @@ namespace PlcHost
 {
     /// <summary>
     /// The library's example: a window with one page per Lanvaria control. The code editor page
-    /// shows an EditControl with the ST language of config.xml on Examples/example.st; the GroupBar
+    /// shows an EditControl with the ST language of config.xml on Examples/example.st and opens its
+    /// configuration dialog; the GroupBar
     /// page shows a GroupBar of three groups; the message-box page shows each box through
     /// MessageBoxAdv.Show; the progress page holds a ProgressBarAdv, a TextBoxExt and an SfForm; the
     /// last page holds the other controls.
@@ -41,12 +43,26 @@ namespace PlcHost
             return form;
         }
 
-        /// <summary>The editor page: an EditControl with the ST language on the example file.</summary>
+        /// <summary>
+        /// The editor page: an EditControl with the ST language on the example file, and a button that opens
+        /// the editor's configuration dialog on its configuration and language; OK shows the change in the editor.
+        /// </summary>
         public static TabPage CreateEditorPage()
         {
             TabPage page = new TabPage("EditControl") { Name = "editorPage" };
             EditControl editor = CreateEditor();
+            Button configure = new Button { Name = "configure", Text = "Configuration...", Dock = DockStyle.Top };
+            configure.Click += delegate
+            {
+#pragma warning disable 618 // the dialog under its first name, which only warns
+                using (frmConfigDialog dialog = new frmConfigDialog(editor.Configurator, editor.Language))
+#pragma warning restore 618
+                {
+                    dialog.ShowDialog(page.FindForm());
+                }
+            };
             page.Controls.Add(editor);
+            page.Controls.Add(configure);
             return page;
         }
 

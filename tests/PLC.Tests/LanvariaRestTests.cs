@@ -1,12 +1,17 @@
 using System.Collections;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
+using System.Drawing;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms;
+using Lanvaria.Windows.Forms.Edit;
+using Lanvaria.Windows.Forms.Edit.Dialogs;
+using Lanvaria.Windows.Forms.Edit.Enums;
 using Lanvaria.Windows.Forms.Tools;
+using PlcHost;
 using Xunit;
 
 namespace PLC.Tests
@@ -28,6 +33,28 @@ namespace PLC.Tests
                 Assert.Equal(extended, provider.CanExtend(control));
                 provider.SetBannerText(control, "hint");
                 Assert.Equal(extended ? "hint" : "", provider.GetBannerText(control));
+            }
+        }
+
+        [Fact]
+        public void EditorPage_ConfigurationDialogChangeShowsInTheEditor()
+        {
+            using (Form view = LanvariaView.CreateForm())
+            {
+                view.Show();
+                EditControl editor = (EditControl)view.Controls.Find("editor", true)[0];
+                using (new ModalDriver(form =>
+                {
+                    if (!(form is ConfigurationDialog dialog))
+                        return false;
+                    dialog.SetForeColor(Color.Red);
+                    dialog.AcceptButton.PerformClick();
+                    return true;
+                }))
+                {
+                    ((Button)view.Controls.Find("configure", true)[0]).PerformClick();
+                }
+                Assert.Equal(Color.Red, editor.Parser.Formats[FormatType.Text].ForeColor);
             }
         }
 
