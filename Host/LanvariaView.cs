@@ -54,9 +54,7 @@ namespace PlcHost
             Button configure = new Button { Name = "configure", Text = "Configuration...", Dock = DockStyle.Top };
             configure.Click += delegate
             {
-#pragma warning disable 618 // the dialog under its first name, which only warns
                 using (frmConfigDialog dialog = new frmConfigDialog(editor.Configurator, editor.Language))
-#pragma warning restore 618
                 {
                     dialog.ShowDialog(page.FindForm());
                 }
