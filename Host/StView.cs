@@ -76,6 +76,9 @@ namespace PlcHost
         {
             Editor.FrameWnd = Handle;
             Editor.PouType = ExampleProject.PouTypes[Pou];
+            // the global list and the data types (structure, union) have no implementation
+            if (Editor.PouType == 34 || Editor.PouType == 10 || Editor.PouType == 11)
+                Editor.ShowImplementPanel(false);
             Editor.ParentViewTitle = Pou;
             Editor.ParentViewNameAlias = Pou;
             Editor.ParentViewName = Pou;

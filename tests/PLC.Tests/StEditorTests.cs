@@ -27,7 +27,17 @@ namespace PLC.Tests
             Languange.SwitchLanguange(AppDomain.CurrentDomain.BaseDirectory + "/Language/LANVARIA/English.xml");
         }
 
-        private static StView Open(bool monitor = false)
+        internal static StView Open(bool monitor = false)
+        {
+            StView view = Show("MAIN", monitor);
+            Ui.Wait(() => Impl(view).Text.StartsWith("IF Start"));
+            // the project's names reach the highlighting from a worker task
+            Ui.Wait(() => Format(Decl(view), 3, 11) == FormatType.STRUCT, 15000);
+            return view;
+        }
+
+        /// <summary>Shows the st view on a POU of the example project, freshly loaded.</summary>
+        internal static StView Show(string pou, bool monitor)
         {
             // The editors post to the UI thread's forms context. Mono's delivers through one control made on the
             // thread that first needed it, maybe an earlier test's; this thread gets it, as the program's UI thread has.
@@ -39,17 +49,14 @@ namespace PLC.Tests
                 marshal.SetValue(null, here);
             }
             ExampleProject.Load();
-            StView view = new StView("MAIN", monitor);
+            StView view = new StView(pou, monitor);
             view.Show();
-            Ui.Wait(() => Impl(view).Text.StartsWith("IF Start"));
-            // the project's names reach the highlighting from a worker task
-            Ui.Wait(() => Format(Decl(view), 3, 11) == FormatType.STRUCT, 15000);
             return view;
         }
 
-        private static StEditor Impl(StView view) => Ui.All(view.Editor).OfType<StEditor>().First(e => !(e.Parent is StVarCodeDeclarePage));
+        internal static StEditor Impl(StView view) => Ui.All(view.Editor).OfType<StEditor>().First(e => !(e.Parent is StVarCodeDeclarePage));
 
-        private static StEditor Decl(StView view) => Ui.All(view.Editor).OfType<StEditor>().First(e => e.Parent is StVarCodeDeclarePage);
+        internal static StEditor Decl(StView view) => Ui.All(view.Editor).OfType<StEditor>().First(e => e.Parent is StVarCodeDeclarePage);
 
         private static FormatType? Format(StEditor editor, int line, int column) => editor.GetLine(line)?.FindLexemByColumn(column)?.Format;
 
