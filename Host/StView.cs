@@ -16,7 +16,8 @@ namespace PlcHost
     /// the editor asks of the IDE (jumps, modify a value, table or text view) is written to standard output
     /// and the status line. With "monitor" the IDE is online: the editor monitors, and below the implementation
     /// the IDE's watch list (the variables added to the monitor) is shown in a monitor tree whose prepared
-    /// values "Write values" writes to the PLC.
+    /// values "Write values" writes to the PLC; the tree is given the current values again after a write and
+    /// whenever a watched value changes on the PLC.
     /// Usage: PlcHost.exe st [POU] [monitor]
     /// </summary>
     public class StView : Form
@@ -30,7 +31,7 @@ namespace PlcHost
         private readonly bool _online;
         private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel();
         private readonly Timer _caret = new Timer { Interval = 200 };
-        private int _watched = -1;
+        private string _shown;
 
         public StView(string pou, bool monitor)
         {
@@ -108,16 +109,25 @@ namespace PlcHost
             Console.WriteLine(request);
         }
 
-        /// <summary>The caret in the title; in monitor mode also the watch list, given to the monitor tree when it grew.</summary>
+        /// <summary>The caret in the title; in monitor mode also the watch list, given again to the monitor tree when it changed.</summary>
         private void UpdateTitle()
         {
             int row = Editor.STEditorRowIndex();
             int col = Editor.STEditorColIndex();
             Text = Pou + (_online ? " (online)" : string.Empty) + (row > 0 ? "   Ln " + row + ", Col " + col : string.Empty);
-            if (Monitor != null && MonitorForm.Variables.Count != _watched)
+            if (Monitor != null)
+                ShowWatched(false);
+        }
+
+        /// <summary>Gives the monitor tree the watch list with the current values: always, or when a variable or value changed.</summary>
+        private void ShowWatched(bool always)
+        {
+            List<ManagedVariableInfo> watched = Watched();
+            string shown = string.Join("\n", watched.Select(v => v.Name + " = " + v.InitValue));
+            if (always || shown != _shown)
             {
-                _watched = MonitorForm.Variables.Count;
-                Monitor.InitData(Watched());
+                _shown = shown;
+                Monitor.InitData(watched);
             }
         }
 
@@ -142,10 +152,11 @@ namespace PlcHost
             return list;
         }
 
-        /// <summary>The IDE's write command: each prepared value of the monitor tree goes to the PLC.</summary>
+        /// <summary>The IDE's write command: each prepared value of the monitor tree goes to the PLC, and the tree shows the values then held.</summary>
         public async void WriteValues()
         {
             await WriteValues(Monitor.MonitorTree.Nodes);
+            ShowWatched(true);
         }
 
         private async System.Threading.Tasks.Task WriteValues(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)

@@ -272,6 +272,11 @@ namespace PlcBridge
             if (!StTypes.IsArray(type, out _, out _, out _) && VarManager.FindType(type) == null)
                 return -1;
             List<ManagedVariableInfo> members = Members(type, name);
+            // online each member carries the PLC's current value, as a variable read by its full name does
+            if (SimulatedPlc.Online)
+                foreach (ManagedVariableInfo member in members)
+                    readVariablesValue(member.Name.EndsWith("]") ? name + member.Name.Substring(member.Name.LastIndexOf('[')) : name + "." + member.Name,
+                        member.DataType, ref member.InitValue, member.JinZhi, member.RefFlag);
             varList.AddRange(members);
             return members.Count;
         }

@@ -26,5 +26,39 @@ namespace PLC.Tests
                     Assert.Equal(!shown, view.Editor.Controls.OfType<SplitContainer>().Single().Panel2Collapsed);
                 }
         }
+
+        [Fact]
+        public void WatchListShowsAWrittenValueAndTheMembersCurrentValues()
+        {
+            using (StView view = StEditorTests.Open(true))
+            {
+                try
+                {
+                    SimulatedPlc.SetValue("MAIN.Buffer[2]", "7");
+                    StEditor impl = StEditorTests.Impl(view);
+                    foreach (Point at in new[] { new Point(3, 3), new Point(3, 6) })
+                    {
+                        impl.CurrentPosition = at;
+                        impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Add to Monitor").PerformClick();
+                    }
+                    StMonitor monitor = view.Monitor;
+                    TreeListNode Node(string name) => monitor.MonitorTree.Nodes.SingleOrDefault(n => (string)n.GetValue(monitor.varCol) == name);
+                    Ui.Wait(() => Node("MAIN.Buffer") != null);
+
+                    Node("MAIN.Step").SetValue(monitor.readyCol, "17");
+                    view.WriteValues();
+                    Ui.Wait(() => (string)Node("MAIN.Step")?.GetValue(monitor.monitorCol) == "17");
+                    Assert.Equal("17", Node("MAIN.Step").GetValue(monitor.monitorCol));
+
+                    typeof(TreeListNode).GetProperty("Expanded", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Node("MAIN.Buffer"), true);
+                    Assert.Equal("7", Node("MAIN.Buffer").Nodes.Single(n => (string)n.GetValue(monitor.varCol) == "Buffer[2]").GetValue(monitor.monitorCol));
+                }
+                finally
+                {
+                    view.Editor.MonitorMode(false);
+                    SimulatedPlc.GoOnline(false);
+                }
+            }
+        }
     }
 }
