@@ -17,7 +17,8 @@ namespace PlcHost
     /// and the status line. With "monitor" the IDE is online: the editor monitors, and below the implementation
     /// the IDE's watch list (the variables added to the monitor) is shown in a monitor tree whose prepared
     /// values "Write values" writes to the PLC; the tree is given the current values again after a write and
-    /// whenever a watched value changes on the PLC.
+    /// whenever a watched value changes on the PLC. Around the editor the IDE's windows that call into it: the Edit
+    /// menu.
     /// Usage: PlcHost.exe st [POU] [monitor]
     /// </summary>
     public class StView : Form
@@ -54,6 +55,20 @@ namespace PlcHost
             StatusStrip statusStrip = new StatusStrip();
             statusStrip.Items.Add(_status);
             Controls.Add(statusStrip);
+            ToolStripMenuItem edit = new ToolStripMenuItem("Edit");
+            AddCommand(edit, "Undo", Editor.Undo, Editor.CanUndo);
+            AddCommand(edit, "Redo", Editor.Redo, Editor.CanRedo);
+            AddCommand(edit, "Cut", Editor.Cut, Editor.CanCut);
+            AddCommand(edit, "Copy", Editor.Copy, Editor.CanCopy);
+            AddCommand(edit, "Paste", Editor.Paste, Editor.CanPaste);
+            edit.DropDownOpening += delegate
+            {
+                foreach (ToolStripItem item in edit.DropDownItems)
+                    item.Enabled = ((Func<bool>)item.Tag)();
+            };
+            MainMenuStrip = new MenuStrip();
+            MainMenuStrip.Items.Add(edit);
+            Controls.Add(MainMenuStrip);
             Shown += delegate { Open(); };
             _caret.Tick += delegate { UpdateTitle(); };
         }
@@ -107,6 +122,17 @@ namespace PlcHost
             Requests.Add(request);
             _status.Text = request;
             Console.WriteLine(request);
+        }
+
+        /// <summary>An Edit menu command, enabled by what the editor (or on the table page, the table) allows when the menu opens.</summary>
+        private void AddCommand(ToolStripMenuItem menu, string text, Action command, Func<bool> can)
+        {
+            menu.DropDownItems.Add(text, null, delegate
+            {
+                bool table = !Editor.HasFoucsControl();
+                command();
+                Report(text + (table ? (Editor.IsVarTableModify() ? " in the table: declarations modified" : " in the table") : string.Empty));
+            }).Tag = can;
         }
 
         /// <summary>The caret in the title; in monitor mode also the watch list, given again to the monitor tree when it changed.</summary>

@@ -16,6 +16,44 @@ namespace PLC.Tests
     [Collection("PlcIde")]
     public class StViewTests
     {
+        /// <summary>Opens the Edit menu (which enables each command by the editor's Can...) and clicks a command.</summary>
+        private static void Edit(StView view, string command)
+        {
+            ToolStripMenuItem edit = (ToolStripMenuItem)view.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Edit");
+            edit.ShowDropDown();
+            edit.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == command).PerformClick();
+            edit.HideDropDown();
+        }
+
+        [Fact]
+        public void EditMenuCutsAndUndoesInTheEditorAndCopiesCutsAndPastesTableRows()
+        {
+            using (StView view = StEditorTests.Open())
+            {
+                StEditor impl = StEditorTests.Impl(view);
+                impl.Focus();
+                Ui.Wait(() => view.Editor.HasFoucsControl());
+                impl.SetSelection(1, 12, 10, 12);
+                Edit(view, "Cut");
+                Assert.Equal("[0] := StatusWord;", impl.GetLineText(12));
+                Edit(view, "Undo");
+                Assert.Equal("Registers[0] := StatusWord;", impl.GetLineText(12));
+
+                view.Editor.FocusedDeclarTable = true;
+                DataGridView table = (DataGridView)Control.FromHandle(view.Editor.TableHwnd);
+                table.CurrentCell = table.Rows[1].Cells["Name"];
+                table.Focus();
+                Ui.Wait(() => !view.Editor.HasFoucsControl());
+                Edit(view, "Copy");
+                Edit(view, "Paste");
+                Assert.Equal(("0", "sequence step"), (VarManager.FindVar("MAIN", "Step1")?.Init, VarManager.FindVar("MAIN", "Step1")?.Comment));
+                Edit(view, "Cut");
+                Assert.Null(VarManager.FindVar("MAIN", "Step1"));
+                Assert.NotNull(VarManager.FindVar("MAIN", "Step"));
+                Assert.Equal("Cut in the table: declarations modified", view.Requests.Last());
+            }
+        }
+
         [Fact]
         public void TheGlobalListAndTypesShowNoImplementation()
         {
