@@ -18,7 +18,7 @@ namespace PlcHost
     /// the IDE's watch list (the variables added to the monitor) is shown in a monitor tree whose prepared
     /// values "Write values" writes to the PLC; the tree is given the current values again after a write and
     /// whenever a watched value changes on the PLC. Around the editor the IDE's windows that call into it: the Edit
-    /// menu.
+    /// menu and the find bar with its results (a double click goes to a found place).
     /// Usage: PlcHost.exe st [POU] [monitor]
     /// </summary>
     public class StView : Form
@@ -33,13 +33,23 @@ namespace PlcHost
         private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel();
         private readonly Timer _caret = new Timer { Interval = 200 };
         private string _shown;
+        private readonly TextBox _find = new TextBox { Width = 120 };
+        private readonly TextBox _replace = new TextBox { Width = 120 };
+        private readonly CheckBox _matchCase = new CheckBox { Text = "Match case", AutoSize = true };
+        private readonly CheckBox _wholeWord = new CheckBox { Text = "Whole word", AutoSize = true };
+        private readonly CheckBox _up = new CheckBox { Text = "Up", AutoSize = true };
+        private readonly CheckBox _declaration = new CheckBox { Text = "Declaration", AutoSize = true };
+        private readonly ListBox _results = new ListBox { Dock = DockStyle.Bottom, Height = 80, IntegralHeight = false, FormattingEnabled = true };
 
         public StView(string pou, bool monitor)
         {
             Pou = pou;
             _online = monitor;
-            ClientSize = new Size(900, 640);
+            ClientSize = new Size(1100, 700);
             Controls.Add(Editor);
+            Controls.Add(_results);
+            _results.Format += (sender, e) => e.Value = Describe((SRResult)e.ListItem);
+            _results.DoubleClick += delegate { GoTo(_results.SelectedItem as SRResult); };
             if (monitor)
             {
                 // below the implementation, inside the editor, where the monitor registers the members it expands
@@ -55,6 +65,16 @@ namespace PlcHost
             StatusStrip statusStrip = new StatusStrip();
             statusStrip.Items.Add(_status);
             Controls.Add(statusStrip);
+            FlowLayoutPanel find = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+            find.Controls.AddRange(new Control[] { new Label { Text = "Find", AutoSize = true }, _find, new Label { Text = "Replace with", AutoSize = true }, _replace,
+                _matchCase, _wholeWord, _up, _declaration });
+            foreach (var command in new (string, bool, bool)[] { ("Find next", false, false), ("Replace", true, false), ("Replace all", true, true), ("Find all", false, true) })
+            {
+                Button button = new Button { Text = command.Item1, AutoSize = true };
+                button.Click += delegate { Search(command.Item2, command.Item3); };
+                find.Controls.Add(button);
+            }
+            Controls.Add(find);
             ToolStripMenuItem edit = new ToolStripMenuItem("Edit");
             AddCommand(edit, "Undo", Editor.Undo, Editor.CanUndo);
             AddCommand(edit, "Redo", Editor.Redo, Editor.CanRedo);
@@ -133,6 +153,46 @@ namespace PlcHost
                 command();
                 Report(text + (table ? (Editor.IsVarTableModify() ? " in the table: declarations modified" : " in the table") : string.Empty));
             }).Tag = can;
+        }
+
+        /// <summary>
+        /// The IDE's find and replace: the next place from the caret (replacing from the start of the selection),
+        /// or all places; the search starts in the declaration or the implementation, as chosen.
+        /// </summary>
+        private void Search(bool replace, bool all)
+        {
+            int line = -1, col = -1;
+            bool declaration = _declaration.Checked;
+            // the caret counts only in the part the search starts in
+            if (all || Editor.GetCurPos(ref line, ref col, !replace) < 0 || Editor.GetActiveView() != (declaration ? 1 : 2))
+                line = col = -1;
+            List<SRResult> results = new List<SRResult>();
+            int result = Editor.ReplaceSTText(_find.Text, replace ? _replace.Text : null, declaration, line, col, replace, _matchCase.Checked, _wholeWord.Checked, _up.Checked, all, results);
+            if (all)
+                _results.Items.Clear();
+            foreach (SRResult found in results)
+            {
+                if (all)
+                    _results.Items.Add(found);
+                Report(Describe(found));
+            }
+            if (results.Count == 0)
+                Report(result == -1 ? "Nothing to find" + (replace ? " or to replace with" : string.Empty) : "Not found: " + _find.Text);
+        }
+
+        private static string Describe(SRResult found)
+        {
+            return found.PouName + (found.Area == 1 ? " declaration" : " implementation") + " Ln " + found.LineNumber + ", Col " + found.ColNumber + ": " + found.MatchText +
+                (string.IsNullOrEmpty(found.ReplaceText) ? string.Empty : " -> " + found.ReplaceText);
+        }
+
+        /// <summary>The results window: a found place is shown in the editor.</summary>
+        private void GoTo(SRResult found)
+        {
+            if (found == null)
+                return;
+            Editor.JumpLocate(found.Area == 1, false, found.LineNumber, found.ColNumber, found.MatchText.Length);
+            Report("Go to " + Describe(found));
         }
 
         /// <summary>The caret in the title; in monitor mode also the watch list, given again to the monitor tree when it changed.</summary>

@@ -25,6 +25,8 @@ namespace PLC.Tests
             edit.HideDropDown();
         }
 
+        private static void Click(StView view, string button) => Ui.All(view).OfType<Button>().Single(b => b.Text == button).PerformClick();
+
         [Fact]
         public void EditMenuCutsAndUndoesInTheEditorAndCopiesCutsAndPastesTableRows()
         {
@@ -51,6 +53,34 @@ namespace PLC.Tests
                 Assert.Null(VarManager.FindVar("MAIN", "Step1"));
                 Assert.NotNull(VarManager.FindVar("MAIN", "Step"));
                 Assert.Equal("Cut in the table: declarations modified", view.Requests.Last());
+            }
+        }
+
+        [Fact]
+        public void FindNextReplaceFindAllAndGoToAFoundPlace()
+        {
+            using (StView view = StEditorTests.Open())
+            {
+                Ui.Field<TextBox>(view, "_find").Text = "Step";
+                Click(view, "Find next");
+                Click(view, "Find next");
+                Assert.Equal("MAIN implementation Ln 3, Col 10: Step", view.Requests.Last());
+                Ui.Field<TextBox>(view, "_replace").Text = "Stage";
+                Click(view, "Replace");
+                Assert.Equal("\tStep := Stage + 1;", StEditorTests.Impl(view).GetLineText(3));
+
+                Ui.Field<CheckBox>(view, "_declaration").Checked = true;
+                Click(view, "Find all");
+                ListBox results = Ui.Field<ListBox>(view, "_results");
+                Assert.Equal(new[] { "MAIN declaration Ln 4, Col 2: Step", "MAIN declaration Ln 4, Col 31: step", "MAIN implementation Ln 3, Col 2: Step", "MAIN implementation Ln 6, Col 15: Step" },
+                    results.Items.Cast<object>().Select(results.GetItemText));
+                results.SelectedIndex = 3;
+                Ui.Call(results, typeof(Control), "OnDoubleClick", EventArgs.Empty);
+                Assert.Equal(new Point(15, 6), StEditorTests.Impl(view).CurrentPosition);
+
+                Ui.Field<TextBox>(view, "_find").Text = "Stepp";
+                Click(view, "Find next");
+                Assert.Equal("Not found: Stepp", view.Requests.Last());
             }
         }
 
