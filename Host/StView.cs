@@ -18,7 +18,8 @@ namespace PlcHost
     /// the IDE's watch list (the variables added to the monitor) is shown in a monitor tree whose prepared
     /// values "Write values" writes to the PLC; the tree is given the current values again after a write and
     /// whenever a watched value changes on the PLC. Around the editor the IDE's windows that call into it: the Edit
-    /// menu and the find bar with its results (a double click goes to a found place).
+    /// menu, the find bar with its results (a double click goes to a found place) and the variable list, whose
+    /// names are dragged into the implementation.
     /// Usage: PlcHost.exe st [POU] [monitor]
     /// </summary>
     public class StView : Form
@@ -40,6 +41,8 @@ namespace PlcHost
         private readonly CheckBox _up = new CheckBox { Text = "Up", AutoSize = true };
         private readonly CheckBox _declaration = new CheckBox { Text = "Declaration", AutoSize = true };
         private readonly ListBox _results = new ListBox { Dock = DockStyle.Bottom, Height = 80, IntegralHeight = false, FormattingEnabled = true };
+        private readonly ListBox _variables = new ListBox { Dock = DockStyle.Right, Width = 150, IntegralHeight = false };
+        private bool _dragging;
 
         public StView(string pou, bool monitor)
         {
@@ -47,9 +50,12 @@ namespace PlcHost
             _online = monitor;
             ClientSize = new Size(1100, 700);
             Controls.Add(Editor);
+            Controls.Add(_variables);
             Controls.Add(_results);
             _results.Format += (sender, e) => e.Value = Describe((SRResult)e.ListItem);
             _results.DoubleClick += delegate { GoTo(_results.SelectedItem as SRResult); };
+            _variables.MouseMove += (sender, e) => Drag(e, false);
+            _variables.MouseUp += (sender, e) => Drag(e, true);
             if (monitor)
             {
                 // below the implementation, inside the editor, where the monitor registers the members it expands
@@ -128,6 +134,14 @@ namespace PlcHost
             string code;
             Editor.TextCode = ExampleProject.Implementations.TryGetValue(Pou, out code) ? code : string.Empty;
             Editor.FocusedDeclarTable = false;
+            // the IDE's variable list: the POU's variables, then (but for the global list itself) the global ones by their full names
+            List<ManagedVariableInfo> variables = new List<ManagedVariableInfo>();
+            ManageWrapper.getVarListByType(string.Empty, Pou, variables);
+            _variables.Items.AddRange(variables.Select(v => (object)v.Name).ToArray());
+            variables.Clear();
+            if (Editor.PouType != 34)
+                ManageWrapper.getVarListByType(string.Empty, VarManager.GlobalPou, variables);
+            _variables.Items.AddRange(variables.Select(v => (object)(VarManager.GlobalPou + "." + v.Name)).ToArray());
             if (_online)
             {
                 Monitor.SendToBack();
@@ -193,6 +207,34 @@ namespace PlcHost
                 return;
             Editor.JumpLocate(found.Area == 1, false, found.LineNumber, found.ColNumber, found.MatchText.Length);
             Report("Go to " + Describe(found));
+        }
+
+        /// <summary>
+        /// The variable list as a drag source: once the mouse leaves the list with the button held, the editor
+        /// shows where a drop would go; on release the name is inserted there if it is a place in the implementation.
+        /// </summary>
+        private void Drag(MouseEventArgs e, bool drop)
+        {
+            string name = _variables.SelectedItem as string;
+            Point at = Cursor.Position;
+            if (!drop && e.Button == MouseButtons.Left && name != null && !_variables.ClientRectangle.Contains(e.Location))
+            {
+                _dragging = true;
+                Editor.SetCursorPosOfDrag(at.X, at.Y);
+            }
+            else if (drop && _dragging)
+            {
+                _dragging = false;
+                if (Editor.isValidInsertDragPos(at.X, at.Y))
+                {
+                    Editor.InsertTextToImplementCurPos(name);
+                    Report("Dropped " + name);
+                }
+                else
+                {
+                    Report("No drop here: " + name);
+                }
+            }
         }
 
         /// <summary>The caret in the title; in monitor mode also the watch list, given again to the monitor tree when it changed.</summary>

@@ -85,6 +85,33 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void AVariableDraggedFromTheListIsDroppedInTheImplementationOnly()
+        {
+            using (StView view = StEditorTests.Open())
+            {
+                ListBox variables = Ui.Field<ListBox>(view, "_variables");
+                void Drag(string name, Control over, Point at)
+                {
+                    Cursor.Position = over.PointToScreen(at);
+                    Ui.Wait(() => over.RectangleToScreen(over.ClientRectangle).Contains(Cursor.Position), 500);
+                    variables.SelectedItem = name;
+                    Point p = variables.PointToClient(Cursor.Position);
+                    Ui.Call(variables, typeof(Control), "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, p.X, p.Y, 0));
+                    Ui.Call(variables, typeof(Control), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+                }
+                StEditor impl = StEditorTests.Impl(view);
+                Drag("GVL.Counter", impl.edtCode, new Point(impl.edtCode.TextDrawOffset + 1, (int)((RenderedLine)impl.GetLine(11)).Y + 3));
+                Assert.Equal("GVL.CounterDone := Motor1.Running;", impl.GetLineText(11));
+                Assert.Equal("Dropped GVL.Counter", view.Requests.Last());
+
+                string declarations = view.Editor.VarCode;
+                Drag("Step", StEditorTests.Decl(view), new Point(40, 10));
+                Assert.Equal("No drop here: Step", view.Requests.Last());
+                Assert.Equal(declarations, view.Editor.VarCode);
+            }
+        }
+
+        [Fact]
         public void TheGlobalListAndTypesShowNoImplementation()
         {
             foreach (var (pou, shown) in new[] { ("GVL", false), ("ST_Axis", false), ("FB_Motor", true) })
