@@ -16,7 +16,10 @@ namespace PlcHost
     /// the editor asks of the IDE (jumps, modify a value, table or text view) is written to standard output
     /// and the status line. With "monitor" the IDE is online: the editor monitors, and below the implementation
     /// the IDE's watch list (the variables added to the monitor) is shown in a monitor tree whose prepared
-    /// values "Write values" writes to the PLC.
+    /// values "Write values" writes to the PLC; the tree is given the current values again after a write and
+    /// whenever a watched value changes on the PLC. Around the editor the IDE's windows that call into it: the Edit
+    /// menu, the find bar with its results (a double click goes to a found place) and the variable list, whose
+    /// names are dragged into the implementation.
     /// Usage: PlcHost.exe st [POU] [monitor]
     /// </summary>
     public class StView : Form
@@ -30,14 +33,29 @@ namespace PlcHost
         private readonly bool _online;
         private readonly ToolStripStatusLabel _status = new ToolStripStatusLabel();
         private readonly Timer _caret = new Timer { Interval = 200 };
-        private int _watched = -1;
+        private string _shown;
+        private readonly TextBox _find = new TextBox { Width = 120 };
+        private readonly TextBox _replace = new TextBox { Width = 120 };
+        private readonly CheckBox _matchCase = new CheckBox { Text = "Match case", AutoSize = true };
+        private readonly CheckBox _wholeWord = new CheckBox { Text = "Whole word", AutoSize = true };
+        private readonly CheckBox _up = new CheckBox { Text = "Up", AutoSize = true };
+        private readonly CheckBox _declaration = new CheckBox { Text = "Declaration", AutoSize = true };
+        private readonly ListBox _results = new ListBox { Dock = DockStyle.Bottom, Height = 80, IntegralHeight = false, FormattingEnabled = true };
+        private readonly ListBox _variables = new ListBox { Dock = DockStyle.Right, Width = 150, IntegralHeight = false };
+        private bool _dragging;
 
         public StView(string pou, bool monitor)
         {
             Pou = pou;
             _online = monitor;
-            ClientSize = new Size(900, 640);
+            ClientSize = new Size(1100, 700);
             Controls.Add(Editor);
+            Controls.Add(_variables);
+            Controls.Add(_results);
+            _results.Format += (sender, e) => e.Value = Describe((SRResult)e.ListItem);
+            _results.DoubleClick += delegate { GoTo(_results.SelectedItem as SRResult); };
+            _variables.MouseMove += (sender, e) => Drag(e, false);
+            _variables.MouseUp += (sender, e) => Drag(e, true);
             if (monitor)
             {
                 // below the implementation, inside the editor, where the monitor registers the members it expands
@@ -53,6 +71,30 @@ namespace PlcHost
             StatusStrip statusStrip = new StatusStrip();
             statusStrip.Items.Add(_status);
             Controls.Add(statusStrip);
+            FlowLayoutPanel find = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+            find.Controls.AddRange(new Control[] { new Label { Text = "Find", AutoSize = true }, _find, new Label { Text = "Replace with", AutoSize = true }, _replace,
+                _matchCase, _wholeWord, _up, _declaration });
+            foreach (var command in new (string, bool, bool)[] { ("Find next", false, false), ("Replace", true, false), ("Replace all", true, true), ("Find all", false, true) })
+            {
+                Button button = new Button { Text = command.Item1, AutoSize = true };
+                button.Click += delegate { Search(command.Item2, command.Item3); };
+                find.Controls.Add(button);
+            }
+            Controls.Add(find);
+            ToolStripMenuItem edit = new ToolStripMenuItem("Edit");
+            AddCommand(edit, "Undo", Editor.Undo, Editor.CanUndo);
+            AddCommand(edit, "Redo", Editor.Redo, Editor.CanRedo);
+            AddCommand(edit, "Cut", Editor.Cut, Editor.CanCut);
+            AddCommand(edit, "Copy", Editor.Copy, Editor.CanCopy);
+            AddCommand(edit, "Paste", Editor.Paste, Editor.CanPaste);
+            edit.DropDownOpening += delegate
+            {
+                foreach (ToolStripItem item in edit.DropDownItems)
+                    item.Enabled = ((Func<bool>)item.Tag)();
+            };
+            MainMenuStrip = new MenuStrip();
+            MainMenuStrip.Items.Add(edit);
+            Controls.Add(MainMenuStrip);
             Shown += delegate { Open(); };
             _caret.Tick += delegate { UpdateTitle(); };
         }
@@ -76,6 +118,9 @@ namespace PlcHost
         {
             Editor.FrameWnd = Handle;
             Editor.PouType = ExampleProject.PouTypes[Pou];
+            // the global list and the data types (structure, union) have no implementation
+            if (Editor.PouType == 34 || Editor.PouType == 10 || Editor.PouType == 11)
+                Editor.ShowImplementPanel(false);
             Editor.ParentViewTitle = Pou;
             Editor.ParentViewNameAlias = Pou;
             Editor.ParentViewName = Pou;
@@ -89,6 +134,14 @@ namespace PlcHost
             string code;
             Editor.TextCode = ExampleProject.Implementations.TryGetValue(Pou, out code) ? code : string.Empty;
             Editor.FocusedDeclarTable = false;
+            // the IDE's variable list: the POU's variables, then (but for the global list itself) the global ones by their full names
+            List<ManagedVariableInfo> variables = new List<ManagedVariableInfo>();
+            ManageWrapper.getVarListByType(string.Empty, Pou, variables);
+            _variables.Items.AddRange(variables.Select(v => (object)v.Name).ToArray());
+            variables.Clear();
+            if (Editor.PouType != 34)
+                ManageWrapper.getVarListByType(string.Empty, VarManager.GlobalPou, variables);
+            _variables.Items.AddRange(variables.Select(v => (object)(VarManager.GlobalPou + "." + v.Name)).ToArray());
             if (_online)
             {
                 Monitor.SendToBack();
@@ -105,16 +158,104 @@ namespace PlcHost
             Console.WriteLine(request);
         }
 
-        /// <summary>The caret in the title; in monitor mode also the watch list, given to the monitor tree when it grew.</summary>
+        /// <summary>An Edit menu command, enabled by what the editor (or on the table page, the table) allows when the menu opens.</summary>
+        private void AddCommand(ToolStripMenuItem menu, string text, Action command, Func<bool> can)
+        {
+            menu.DropDownItems.Add(text, null, delegate
+            {
+                bool table = !Editor.HasFoucsControl();
+                command();
+                Report(text + (table ? (Editor.IsVarTableModify() ? " in the table: declarations modified" : " in the table") : string.Empty));
+            }).Tag = can;
+        }
+
+        /// <summary>
+        /// The IDE's find and replace: the next place from the caret (replacing from the start of the selection),
+        /// or all places; the search starts in the declaration or the implementation, as chosen.
+        /// </summary>
+        private void Search(bool replace, bool all)
+        {
+            int line = -1, col = -1;
+            bool declaration = _declaration.Checked;
+            // the caret counts only in the part the search starts in
+            if (all || Editor.GetCurPos(ref line, ref col, !replace) < 0 || Editor.GetActiveView() != (declaration ? 1 : 2))
+                line = col = -1;
+            List<SRResult> results = new List<SRResult>();
+            int result = Editor.ReplaceSTText(_find.Text, replace ? _replace.Text : null, declaration, line, col, replace, _matchCase.Checked, _wholeWord.Checked, _up.Checked, all, results);
+            if (all)
+                _results.Items.Clear();
+            foreach (SRResult found in results)
+            {
+                if (all)
+                    _results.Items.Add(found);
+                Report(Describe(found));
+            }
+            if (results.Count == 0)
+                Report(result == -1 ? "Nothing to find" + (replace ? " or to replace with" : string.Empty) : "Not found: " + _find.Text);
+        }
+
+        private static string Describe(SRResult found)
+        {
+            return found.PouName + (found.Area == 1 ? " declaration" : " implementation") + " Ln " + found.LineNumber + ", Col " + found.ColNumber + ": " + found.MatchText +
+                (string.IsNullOrEmpty(found.ReplaceText) ? string.Empty : " -> " + found.ReplaceText);
+        }
+
+        /// <summary>The results window: a found place is shown in the editor.</summary>
+        private void GoTo(SRResult found)
+        {
+            if (found == null)
+                return;
+            Editor.JumpLocate(found.Area == 1, false, found.LineNumber, found.ColNumber, found.MatchText.Length);
+            Report("Go to " + Describe(found));
+        }
+
+        /// <summary>
+        /// The variable list as a drag source: once the mouse leaves the list with the button held, the editor
+        /// shows where a drop would go; on release the name is inserted there if it is a place in the implementation.
+        /// </summary>
+        private void Drag(MouseEventArgs e, bool drop)
+        {
+            string name = _variables.SelectedItem as string;
+            Point at = Cursor.Position;
+            if (!drop && e.Button == MouseButtons.Left && name != null && !_variables.ClientRectangle.Contains(e.Location))
+            {
+                _dragging = true;
+                Editor.SetCursorPosOfDrag(at.X, at.Y);
+            }
+            else if (drop && _dragging)
+            {
+                _dragging = false;
+                if (Editor.isValidInsertDragPos(at.X, at.Y))
+                {
+                    Editor.InsertTextToImplementCurPos(name);
+                    Report("Dropped " + name);
+                }
+                else
+                {
+                    Report("No drop here: " + name);
+                }
+            }
+        }
+
+        /// <summary>The caret in the title; in monitor mode also the watch list, given again to the monitor tree when it changed.</summary>
         private void UpdateTitle()
         {
             int row = Editor.STEditorRowIndex();
             int col = Editor.STEditorColIndex();
             Text = Pou + (_online ? " (online)" : string.Empty) + (row > 0 ? "   Ln " + row + ", Col " + col : string.Empty);
-            if (Monitor != null && MonitorForm.Variables.Count != _watched)
+            if (Monitor != null)
+                ShowWatched(false);
+        }
+
+        /// <summary>Gives the monitor tree the watch list with the current values: always, or when a variable or value changed.</summary>
+        private void ShowWatched(bool always)
+        {
+            List<ManagedVariableInfo> watched = Watched();
+            string shown = string.Join("\n", watched.Select(v => v.Name + " = " + v.InitValue));
+            if (always || shown != _shown)
             {
-                _watched = MonitorForm.Variables.Count;
-                Monitor.InitData(Watched());
+                _shown = shown;
+                Monitor.InitData(watched);
             }
         }
 
@@ -139,10 +280,11 @@ namespace PlcHost
             return list;
         }
 
-        /// <summary>The IDE's write command: each prepared value of the monitor tree goes to the PLC.</summary>
+        /// <summary>The IDE's write command: each prepared value of the monitor tree goes to the PLC, and the tree shows the values then held.</summary>
         public async void WriteValues()
         {
             await WriteValues(Monitor.MonitorTree.Nodes);
+            ShowWatched(true);
         }
 
         private async System.Threading.Tasks.Task WriteValues(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)
