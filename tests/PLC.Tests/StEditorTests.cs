@@ -203,6 +203,28 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void AnErrorJumpUnderlinesItsLineInRedUntilRemoveLineSegment()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                RenderedLine line = (RenderedLine)impl.GetLine(6);
+                Func<int> red = () =>
+                {
+                    using (Bitmap bitmap = new Bitmap(impl.edtCode.Width, impl.edtCode.Height))
+                    {
+                        impl.edtCode.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                        return Enumerable.Range(0, bitmap.Width).Count(x => Enumerable.Range((int)line.Y, (int)line.Height).Any(y => bitmap.GetPixel(x, y).ToArgb() == Color.Red.ToArgb()));
+                    }
+                };
+                view.Editor.JumpLocate(false, true, 6, 5);
+                Assert.True(red() > 50);
+                view.Editor.RemoveLineSegment();
+                Assert.Equal(0, red());
+            }
+        }
+
+        [Fact]
         public void DropIsAcceptedInTheImplementationAndInsertsThere()
         {
             using (StView view = Open())

@@ -366,6 +366,10 @@ namespace PLCWinForm.STEditor
 
         public void SetLineSignal(int nHightType = 0, int nStyleMode = 0)
         {
+            // The caret's line is underlined (an error in red) and recorded for RemoveLineSinal.
+            LineSegment line = new LineSegment(new Point(1, CurrentLine), new Point(GetLineText(CurrentLine).Length + 1, CurrentLine));
+            SetUnderline(line.StartPoint, line.EndPoint, nHightType == 1 ? Color.Red : Color.Blue);
+            _lineSegments.Add(line);
         }
 
         public void RemoveLineSinal(Point startPoint, Point endPoint)

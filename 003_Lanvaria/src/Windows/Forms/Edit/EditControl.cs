@@ -218,6 +218,8 @@ namespace Lanvaria.Windows.Forms.Edit
 
         public Point PointToVirtualPosition(Point clientPoint) => edtCode.PointToVirtualPosition(clientPoint);
 
+        public void SetUnderline(Point start, Point end, Color color) => edtCode.SetUnderline(start, end, color);
+
         public void RemoveUnderline(Point start, Point end) => edtCode.RemoveUnderline(start, end);
         #endregion
 

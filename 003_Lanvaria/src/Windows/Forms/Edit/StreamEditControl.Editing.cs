@@ -1112,6 +1112,14 @@ namespace Lanvaria.Windows.Forms.Edit
             InvalidateAll();
         }
 
+        /// <summary>Adds a wavy underline from start to end ((column, line) points).</summary>
+        public void SetUnderline(Point start, Point end, Color color)
+        {
+            CoordinatePoint a = GetNearestParsePointLeft(start.Y, start.X), b = GetNearestParsePointRight(end.Y, end.X);
+            m_formatManager[DEF_LAYER_NAME_UNDERLINE].Add(a, b, new SnippetFormat { BorderColor = color });
+            InvalidateAll();
+        }
+
         /// <summary>Removes the wavy underlines within start..end ((column, line) points).</summary>
         public void RemoveUnderline(Point start, Point end)
         {

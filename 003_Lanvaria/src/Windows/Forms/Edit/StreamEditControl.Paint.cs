@@ -147,6 +147,10 @@ namespace Lanvaria.Windows.Forms.Edit
                         g.DrawString(lexem.MTText, formats[FormatType.Text].Font, Brushes.Black, slot.X + 2, slot.Y, s_typographic);
                     }
                 }
+                foreach (DynamicFormat f in formats[DEF_LAYER_NAME_UNDERLINE].Formats)
+                {
+                    FillRange(g, line, origin, f.Start, f.End, f.Format.BorderColor, false, true);
+                }
             }
             if (DragDropRectangle != RectangleF.Empty)
             {
@@ -193,8 +197,8 @@ namespace Lanvaria.Windows.Forms.Edit
             }
         }
 
-        /// <summary>Fills the part of a range that lies on a line.</summary>
-        private void FillRange(Graphics g, RenderedLine line, Point origin, CoordinatePoint top, CoordinatePoint bottom, Color color, bool farRight)
+        /// <summary>Fills the part of a range that lies on a line, or draws a wavy line under it.</summary>
+        private void FillRange(Graphics g, RenderedLine line, Point origin, CoordinatePoint top, CoordinatePoint bottom, Color color, bool farRight, bool wave = false)
         {
             if (top is null || bottom is null)
             {
@@ -223,6 +227,18 @@ namespace Lanvaria.Windows.Forms.Edit
             }
             if (xB <= xA)
             {
+                return;
+            }
+            if (wave)
+            {
+                float y = origin.Y + line.Y + line.Height - 2, right = origin.X + xB;
+                using (Pen pen = new Pen(color))
+                {
+                    for (float x = origin.X + xA; x < right; x += 4)
+                    {
+                        g.DrawLines(pen, new[] { new PointF(x, y), new PointF(Math.Min(x + 2, right), y - 2), new PointF(Math.Min(x + 4, right), y) });
+                    }
+                }
                 return;
             }
             using (SolidBrush b = new SolidBrush(color))
