@@ -18,8 +18,8 @@ namespace PlcHost
     /// the IDE's watch list (the variables added to the monitor) is shown in a monitor tree whose prepared
     /// values "Write values" writes to the PLC; the tree is given the current values again after a write and
     /// whenever a watched value changes on the PLC. Around the editor the IDE's windows that call into it: the Edit
-    /// menu, the find bar with its results (a double click goes to a found place) and the variable list, whose
-    /// names are dragged into the implementation.
+    /// menu, the find bar with its results (a double click goes to a found place), the message window's jump to an
+    /// error's line (and column) and the variable list, whose names are dragged into the implementation.
     /// Usage: PlcHost.exe st [POU] [monitor]
     /// </summary>
     public class StView : Form
@@ -42,6 +42,7 @@ namespace PlcHost
         private readonly CheckBox _declaration = new CheckBox { Text = "Declaration", AutoSize = true };
         private readonly ListBox _results = new ListBox { Dock = DockStyle.Bottom, Height = 80, IntegralHeight = false, FormattingEnabled = true };
         private readonly ListBox _variables = new ListBox { Dock = DockStyle.Right, Width = 150, IntegralHeight = false };
+        private readonly TextBox _line = new TextBox { Width = 60 };
         private bool _dragging;
 
         public StView(string pou, bool monitor)
@@ -80,6 +81,14 @@ namespace PlcHost
                 button.Click += delegate { Search(command.Item2, command.Item3); };
                 find.Controls.Add(button);
             }
+            // the message window: an error's line and column (1 unless given) in the declaration or the implementation
+            Button error = new Button { Text = "Go to error", AutoSize = true };
+            error.Click += delegate
+            {
+                int[] at = (_line.Text + ",1").Split(',').Select(s => int.TryParse(s, out int n) ? n : 0).ToArray();
+                GoTo(new SRResult(at[0], at[1], 0, _declaration.Checked ? 1 : 2, Pou, "error", string.Empty), true);
+            };
+            find.Controls.AddRange(new Control[] { new Label { Text = "Line, column", AutoSize = true }, _line, error });
             Controls.Add(find);
             ToolStripMenuItem edit = new ToolStripMenuItem("Edit");
             AddCommand(edit, "Undo", Editor.Undo, Editor.CanUndo);
@@ -200,13 +209,17 @@ namespace PlcHost
                 (string.IsNullOrEmpty(found.ReplaceText) ? string.Empty : " -> " + found.ReplaceText);
         }
 
-        /// <summary>The results window: a found place is shown in the editor.</summary>
-        private void GoTo(SRResult found)
+        /// <summary>
+        /// The results window (a found place) and the message window (an error): the place is shown in the editor,
+        /// whose jump marks its line; the mark of the jump before is taken away first.
+        /// </summary>
+        private void GoTo(SRResult found, bool error = false)
         {
             if (found == null)
                 return;
-            Editor.JumpLocate(found.Area == 1, false, found.LineNumber, found.ColNumber, found.MatchText.Length);
-            Report("Go to " + Describe(found));
+            Editor.RemoveLineSegment();
+            Editor.JumpLocate(found.Area == 1, error, found.LineNumber, found.ColNumber, found.MatchText.Length);
+            Report("Go to " + Describe(found) + (Editor.STEditorRowIndex() > 0 ? ", now at Ln " + Editor.STEditorRowIndex() + ", Col " + Editor.STEditorColIndex() : string.Empty));
         }
 
         /// <summary>

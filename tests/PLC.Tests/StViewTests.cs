@@ -85,6 +85,23 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void GoToErrorMarksItsLineUntilTheNextJump()
+        {
+            using (StView view = StEditorTests.Open())
+            {
+                StEditor impl = StEditorTests.Impl(view);
+                Ui.Field<TextBox>(view, "_line").Text = "6, 5";
+                Click(view, "Go to error");
+                Assert.Equal(new Point(5, 6), impl.CurrentPosition);
+                Assert.Equal(6, impl.LineSegments.Single().StartPoint.Y);
+                // a line past the end goes to the last line, and the mark goes with it
+                Ui.Field<TextBox>(view, "_line").Text = "99";
+                Click(view, "Go to error");
+                Assert.Equal(impl.PhysicalLineCount, impl.LineSegments.Single().StartPoint.Y);
+            }
+        }
+
+        [Fact]
         public void AVariableDraggedFromTheListIsDroppedInTheImplementationOnly()
         {
             using (StView view = StEditorTests.Open())
