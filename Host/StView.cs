@@ -250,12 +250,18 @@ namespace PlcHost
             }
         }
 
-        /// <summary>The caret in the title; in monitor mode also the watch list, given again to the monitor tree when it changed.</summary>
+        /// <summary>The caret in the title, and the jump's mark gone after an edit; in monitor mode also the watch list, given again to the monitor tree when it changed.</summary>
         private void UpdateTitle()
         {
             int row = Editor.STEditorRowIndex();
             int col = Editor.STEditorColIndex();
             Text = Pou + (_online ? " (online)" : string.Empty) + (row > 0 ? "   Ln " + row + ", Col " + col : string.Empty);
+            // an edit takes the mark of the last jump away, as the next jump does
+            if (Editor.EditTextChanged)
+            {
+                Editor.EditTextChanged = false;
+                Editor.RemoveLineSegment();
+            }
             if (Monitor != null)
                 ShowWatched(false);
         }

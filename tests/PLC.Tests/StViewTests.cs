@@ -85,7 +85,7 @@ namespace PLC.Tests
         }
 
         [Fact]
-        public void GoToErrorMarksItsLineUntilTheNextJump()
+        public void GoToErrorMarksItsLineUntilTheNextJumpOrEdit()
         {
             using (StView view = StEditorTests.Open())
             {
@@ -98,6 +98,10 @@ namespace PLC.Tests
                 Ui.Field<TextBox>(view, "_line").Text = "99";
                 Click(view, "Go to error");
                 Assert.Equal(impl.PhysicalLineCount, impl.LineSegments.Single().StartPoint.Y);
+                // an edit takes it away
+                Ui.Type(impl.edtCode, "X");
+                Ui.Wait(() => impl.LineSegments.Count == 0);
+                Assert.Empty(impl.LineSegments);
             }
         }
 
