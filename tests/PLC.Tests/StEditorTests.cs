@@ -94,6 +94,26 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void TypingAfterAKeywordTemplateLandsAtItsMark()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                impl.CurrentPosition = new Point(1, 13);
+                Ui.Type(impl.edtCode, "FO");
+                Ui.Key(impl.edtCode, Keys.Enter);
+                Ui.Type(impl.edtCode, "k");
+                Assert.Equal("FOR k := 0 TO 10 DO", impl.GetLineText(13));
+                StEditor decl = Decl(view);
+                decl.CurrentPosition = new Point(1, 13);
+                Ui.Type(decl.edtCode, "VAR_TE");
+                Ui.Key(decl.edtCode, Keys.Enter);
+                Ui.Type(decl.edtCode, "x");
+                Assert.Equal(new[] { "VAR_TEMP", "\tx", "END_VAR" }, new[] { 13, 14, 15 }.Select(decl.GetLineText));
+            }
+        }
+
+        [Fact]
         public void HoverShowsTheTypeAndCommentOfAVariable()
         {
             using (StView view = Open())

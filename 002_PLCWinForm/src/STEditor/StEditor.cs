@@ -1717,8 +1717,8 @@ namespace PLCWinForm.STEditor
         }
 
         /// <summary>
-        /// Selects the word just before the cursor, but only while a cursor change is pending. It
-        /// returns -2 when the word would start before column 1.
+        /// Selects the word just before the cursor, from its start, but only while a cursor change
+        /// is pending. It returns -2 when no word (only blanks or the line start) comes before it.
         /// </summary>
         private int SetSelecttionText()
         {
@@ -1726,11 +1726,11 @@ namespace PLCWinForm.STEditor
                 return -1;
             var ICurrentLine = GetLine(CurrentLine);
             var renderedLexemBack = ICurrentLine.FindLexemByColumn(CurrentColumn - 1);
-            if (CurrentColumn - renderedLexemBack.Length  < 1)
+            if (renderedLexemBack == null || string.IsNullOrWhiteSpace(renderedLexemBack.Text))
             {
                 return -2;
             }
-            SetSelection(CurrentColumn - renderedLexemBack.Length, CurrentLine, CurrentColumn, CurrentLine);
+            SetSelection(renderedLexemBack.Column, CurrentLine, CurrentColumn, CurrentLine);
             return 0;
         }
 
