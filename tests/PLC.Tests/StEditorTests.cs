@@ -306,6 +306,17 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void EachBlockEndingWithEndVarFolds()
+        {
+            using (StView view = Open())
+            {
+                StEditor decl = Decl(view);
+                decl.CollapseAll();
+                Assert.Equal(new[] { "PROGRAM MAIN", "VAR...", "VAR_TEMP...", "" }, decl.Lines);
+            }
+        }
+
+        [Fact]
         public void MonitorShowsValuesAfterVariablesAndFollowsThePlc()
         {
             using (StView view = Open(true))

@@ -192,17 +192,18 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.Parser
                     {
                         open.Push((t.Config, lineStart + t.Start, line));
                     }
-                    else if (t.Config.IsEqualToEnd(word) && open.Any(o => o.config == t.Config))
+                    else if (t.Config.IsEqualToEnd(word) && open.Any(o => o.config.IsEqualToEnd(word)))
                     {
+                        // Several blocks may end with the same word (END_VAR): it closes the innermost of them.
                         (ConfigLexem config, int offset, int line) begin;
                         do
                         {
                             begin = open.Pop();
                         }
-                        while (begin.config != t.Config);
+                        while (!begin.config.IsEqualToEnd(word));
                         if (begin.line < line)
                         {
-                            Collapser c = new Collapser(this, begin.offset, lineStart + t.Start + t.Length, m_stream.GetLineEnd(begin.line), t.Config);
+                            Collapser c = new Collapser(this, begin.offset, lineStart + t.Start + t.Length, m_stream.GetLineEnd(begin.line), begin.config);
                             c.collapsed = m_collapsedMarks.Any(p => p.Offset == begin.offset);
                             m_regions.Add(c);
                         }
