@@ -351,6 +351,30 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void WriteValueInTheMenuTakesTheVariableAtTheCaretOrTheSelection()
+        {
+            using (StView view = Open(true))
+            {
+                try
+                {
+                    StEditor impl = Impl(view);
+                    Ui.Wait(() => Lexem(impl, 2, "Speed").MTText == "100");
+                    impl.CurrentPosition = new Point(3, 3);
+                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
+                    Assert.Equal("Force value: MAIN.Step : INT", view.Requests.Last());
+                    impl.SetSelection(34, 2, 45, 2);
+                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
+                    Assert.Equal("Force value: Axis1.Speed : INT", view.Requests.Last());
+                }
+                finally
+                {
+                    view.Editor.MonitorMode(false);
+                    SimulatedPlc.GoOnline(false);
+                }
+            }
+        }
+
+        [Fact]
         public void MonitorTreeRefusesAnOutOfRangeIntAndWritesAValidOne()
         {
             using (StView view = Open(true))

@@ -1532,9 +1532,14 @@ namespace PLCWinForm.STEditor
             STEditorControl? _parentControl = _parentForm as STEditorControl;
             if (_parentControl != null)
             {
-                string sVarName = string.Empty;
-                string sDataType = string.Empty;
-                _parentControl.ModifyVarValue(sVarName, sDataType, true);
+                // The monitored variable at the caret, or just before it (the end of a selection), as a click on its value finds it.
+                var line = GetLine(CurrentLine);
+                IRenderedLexem? lexem = line?.FindLexemByColumn(CurrentColumn) as IRenderedLexem;
+                if (string.IsNullOrEmpty(lexem?.DataType) && CurrentColumn > 1)
+                {
+                    lexem = line?.FindLexemByColumn(CurrentColumn - 1) as IRenderedLexem;
+                }
+                _parentControl.ModifyVarValue(lexem?.VarShowName, lexem?.DataType, true);
             }
         }
 
