@@ -142,9 +142,10 @@ namespace PlcBridge
             return names.Count;
         }
 
-        /// <summary>The variable under a 0-based column of a line (the tooltip), with its members; below 0 when none.</summary>
+        /// <summary>The variable under a 1-based column of a line (the tooltip), with its members; below 0 when none.</summary>
         public static int getVarInfoOfOffset(string pouName, string text, string line, string lexem, int lineNo, int col, ref ManagedVariableInfo varInfo)
         {
+            col--; // the editor's columns are 1-based, the line's character indexes 0-based
             string path = StCode.PathAt(line ?? string.Empty, col, lexem);
             ResolvedVar r = path.Length == 0 ? null : VarManager.Resolve(pouName, path);
             if (r == null)
@@ -181,10 +182,10 @@ namespace PlcBridge
             return -1;
         }
 
-        /// <summary>The access path of the variable under a 0-based column of a line; below 0 when none.</summary>
+        /// <summary>The access path of the variable under a 1-based column of a line; below 0 when none.</summary>
         public static int getSTVarNameOfPos(string pouName, string line, string lexem, int col, ref string varName)
         {
-            string path = StCode.PathAt(line ?? string.Empty, col, lexem);
+            string path = StCode.PathAt(line ?? string.Empty, col - 1, lexem);
             if (path.Length == 0 || VarManager.Resolve(pouName, path) == null)
                 return -1;
             varName = path;

@@ -113,19 +113,39 @@ namespace PLC.Tests
             }
         }
 
+        /// <summary>The tooltip the editor gives for a point dx pixels into a lexem of a line.</summary>
+        private static string Hover(StEditor impl, int line, string text, int dx)
+        {
+            UpdateTooltipEventArgs args = new UpdateTooltipEventArgs(impl.edtCode.TextDrawOffset + (int)Lexem(impl, line, text).XOffset + dx, (int)((RenderedLine)impl.GetLine(line)).Y + 3);
+            var raise = (MulticastDelegate)typeof(StreamEditControl).GetField("UpdateContextToolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(impl.edtCode);
+            raise.DynamicInvoke(impl.edtCode, args);
+            return args.Text;
+        }
+
         [Fact]
         public void HoverShowsTheTypeAndCommentOfAVariable()
         {
             using (StView view = Open())
             {
+                string text = Hover(Impl(view), 3, "Step", 3);
+                Assert.StartsWith("VAR Step : INT", text);
+                Assert.Contains("sequence step", text);
+            }
+        }
+
+        [Fact]
+        public void AOneLetterNameOrALastLetterIsFoundAtTheCaretAndUnderThePointer()
+        {
+            using (StView view = Open())
+            {
                 StEditor impl = Impl(view);
-                RenderedLine line = (RenderedLine)impl.GetLine(3);
-                RenderedLexem step = Lexem(impl, 3, "Step");
-                UpdateTooltipEventArgs args = new UpdateTooltipEventArgs(impl.edtCode.TextDrawOffset + (int)step.XOffset + 3, (int)line.Y + 3);
-                var raise = (MulticastDelegate)typeof(StreamEditControl).GetField("UpdateContextToolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(impl.edtCode);
-                raise.DynamicInvoke(impl.edtCode, args);
-                Assert.StartsWith("VAR Step : INT", args.Text);
-                Assert.Contains("sequence step", args.Text);
+                Assert.StartsWith("VAR_TEMP i : INT", Hover(impl, 5, "i", 2));
+                foreach (Point caret in new[] { new Point(5, 5), new Point(5, 3) })
+                {
+                    impl.CurrentPosition = caret;
+                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Go to Definition").PerformClick();
+                }
+                Assert.Equal(new[] { "Jump to variable: i", "Jump to variable: Step" }, view.Requests.Skip(view.Requests.Count - 2));
             }
         }
 
