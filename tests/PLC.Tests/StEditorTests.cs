@@ -434,6 +434,32 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void MonitorTreeTakesANegativeReal()
+        {
+            using (StView view = Open(true))
+            {
+                try
+                {
+                    view.Editor.AddVarToMonitorForm("Temperature", string.Empty, 1, false);
+                    Func<DevExpress.XtraTreeList.Nodes.TreeListNode> node = () => view.Monitor.MonitorTree.Nodes.SingleOrDefault(n => (string)n.GetValue(view.Monitor.varCol) == "MAIN.Temperature");
+                    Ui.Wait(() => node() != null);
+                    using (ModalDriver ui = new ModalDriver())
+                    {
+                        var negative = new DevExpress.XtraTreeList.CellValueChangedEventArgs(view.Monitor.readyCol, node(), "-5.5", "1");
+                        Ui.Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, negative);
+                        Assert.Equal("-5.5", negative.Value);
+                        Assert.Empty(ui.Messages);
+                    }
+                }
+                finally
+                {
+                    view.Editor.MonitorMode(false);
+                    SimulatedPlc.GoOnline(false);
+                }
+            }
+        }
+
+        [Fact]
         public void EnterAfterAnUndeclaredNameDeclaresItWithTheChosenType()
         {
             using (StView view = Open())

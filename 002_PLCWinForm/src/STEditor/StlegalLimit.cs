@@ -267,23 +267,14 @@ namespace PLCWinForm.STEditor
             {
                 if (sDataType == "LREAL")
                 {
-                    // For a negative value sMin holds the largest magnitude and sMax the smallest,
-                    // and both are positive, so the comparison checks the value against these
-                    // positive bounds as written.
-                    if (sValue[0] == '-')
-                    {
-                        sMin = "1.797693134862315E+308";
-                        sMax = "2.225073858507202E-308";
-                    }
-                    else
-                    {
-                        sMin = "2.225073858507202E-308";
-                        sMax = "1.797693134862315E+308";
-                    }
+                    // The bounds are magnitudes: a negative value is checked against -sMax to -sMin
+                    // through its absolute value.
+                    sMin = "2.225073858507202E-308";
+                    sMax = "1.797693134862315E+308";
 
                     // Parsing uses the invariant culture, so a comma decimal separator is never
                     // accepted.
-                    double dData = double.Parse(sValue, System.Globalization.CultureInfo.InvariantCulture);
+                    double dData = Math.Abs(double.Parse(sValue, System.Globalization.CultureInfo.InvariantCulture));
                     if (double.IsInfinity(dData) || double.IsNaN(dData) ||
                         dData < double.Parse(sMin, System.Globalization.CultureInfo.InvariantCulture) ||
                         dData > double.Parse(sMax, System.Globalization.CultureInfo.InvariantCulture))
@@ -293,18 +284,10 @@ namespace PLCWinForm.STEditor
                 }
                 else if (sDataType == "REAL")
                 {
-                    if (sValue[0] == '-')
-                    {
-                        sMin = "3.402823E+38";
-                        sMax = "1.175495E-38";
-                    }
-                    else
-                    {
-                        sMin = "1.175495E-38";
-                        sMax = "3.402823E+38";
-                    }
+                    sMin = "1.175495E-38";
+                    sMax = "3.402823E+38";
 
-                    float fData = float.Parse(sValue, System.Globalization.CultureInfo.InvariantCulture);
+                    float fData = Math.Abs(float.Parse(sValue, System.Globalization.CultureInfo.InvariantCulture));
                     if (float.IsInfinity(fData) || float.IsNaN(fData) ||
                         fData < float.Parse(sMin, System.Globalization.CultureInfo.InvariantCulture) ||
                         fData > float.Parse(sMax, System.Globalization.CultureInfo.InvariantCulture))
