@@ -146,6 +146,22 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void AClickTakesTheKeysBackFromTheClosedFindBox()
+        {
+            EditControl editor = Open("abc", out Form form);
+            using (form)
+            {
+                editor.Focus();
+                editor.FindDialog();
+                Ui.Wait(() => !editor.edtCode.Focused);
+                editor.edtCode.FindReplaceDialog.Close();
+                Ui.Call(editor.edtCode, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 5, 0));
+                Ui.Wait(() => editor.edtCode.Focused, 1000);
+                Assert.True(editor.edtCode.Focused);
+            }
+        }
+
+        [Fact]
         public void ReadOnlyRefusesInput()
         {
             EditControl editor = Open("abc", out Form form);

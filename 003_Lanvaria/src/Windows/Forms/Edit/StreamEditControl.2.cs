@@ -490,6 +490,8 @@ namespace Lanvaria.Windows.Forms.Edit
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            // A click gives the editor the keys, also after its find or replace window had them.
+            Focus();
             if (e.Button == MouseButtons.Left)
             {
                 m_mouseDownPoint = new Point(e.X, e.Y);
