@@ -101,18 +101,58 @@ namespace PLC.Tests
         }
 
         [Fact]
-        public void HoverShowsTheTypeAndCommentOfAVariable()
+        public void TypingAfterAKeywordTemplateLandsAtItsMark()
         {
             using (StView view = Open())
             {
                 StEditor impl = Impl(view);
-                RenderedLine line = (RenderedLine)impl.GetLine(3);
-                RenderedLexem step = Lexem(impl, 3, "Step");
-                UpdateTooltipEventArgs args = new UpdateTooltipEventArgs(impl.edtCode.TextDrawOffset + (int)step.XOffset + 3, (int)line.Y + 3);
-                var raise = (MulticastDelegate)typeof(StreamEditControl).GetField("UpdateContextToolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(impl.edtCode);
-                raise.DynamicInvoke(impl.edtCode, args);
-                Assert.StartsWith("VAR Step : INT", args.Text);
-                Assert.Contains("sequence step", args.Text);
+                impl.CurrentPosition = new Point(1, 13);
+                Ui.Type(impl.edtCode, "FO");
+                Ui.Key(impl.edtCode, Keys.Enter);
+                Ui.Type(impl.edtCode, "k");
+                Assert.Equal("FOR k := 0 TO 10 DO", impl.GetLineText(13));
+                StEditor decl = Decl(view);
+                decl.CurrentPosition = new Point(1, 13);
+                Ui.Type(decl.edtCode, "VAR_TE");
+                Ui.Key(decl.edtCode, Keys.Enter);
+                Ui.Type(decl.edtCode, "x");
+                Assert.Equal(new[] { "VAR_TEMP", "\tx", "END_VAR" }, new[] { 13, 14, 15 }.Select(decl.GetLineText));
+            }
+        }
+
+        /// <summary>The tooltip the editor gives for a point dx pixels into a lexem of a line.</summary>
+        private static string Hover(StEditor impl, int line, string text, int dx)
+        {
+            UpdateTooltipEventArgs args = new UpdateTooltipEventArgs(impl.edtCode.TextDrawOffset + (int)Lexem(impl, line, text).XOffset + dx, (int)((RenderedLine)impl.GetLine(line)).Y + 3);
+            var raise = (MulticastDelegate)typeof(StreamEditControl).GetField("UpdateContextToolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(impl.edtCode);
+            raise.DynamicInvoke(impl.edtCode, args);
+            return args.Text;
+        }
+
+        [Fact]
+        public void HoverShowsTheTypeAndCommentOfAVariable()
+        {
+            using (StView view = Open())
+            {
+                string text = Hover(Impl(view), 3, "Step", 3);
+                Assert.StartsWith("VAR Step : INT", text);
+                Assert.Contains("sequence step", text);
+            }
+        }
+
+        [Fact]
+        public void AOneLetterNameOrALastLetterIsFoundAtTheCaretAndUnderThePointer()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view);
+                Assert.StartsWith("VAR_TEMP i : INT", Hover(impl, 5, "i", 2));
+                foreach (Point caret in new[] { new Point(5, 5), new Point(5, 3) })
+                {
+                    impl.CurrentPosition = caret;
+                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Go to Definition").PerformClick();
+                }
+                Assert.Equal(new[] { "Jump to variable: i", "Jump to variable: Step" }, view.Requests.Skip(view.Requests.Count - 2));
             }
         }
 
@@ -293,6 +333,17 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void EachBlockEndingWithEndVarFolds()
+        {
+            using (StView view = Open())
+            {
+                StEditor decl = Decl(view);
+                decl.CollapseAll();
+                Assert.Equal(new[] { "PROGRAM MAIN", "VAR...", "VAR_TEMP...", "" }, decl.Lines);
+            }
+        }
+
+        [Fact]
         public void MonitorShowsValuesAfterVariablesAndFollowsThePlc()
         {
             using (StView view = Open(true))
@@ -317,6 +368,30 @@ namespace PLC.Tests
                     Ui.Call(impl.edtCode, typeof(Control), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1,
                         impl.edtCode.TextDrawOffset + (int)(step.XOffset + step.Width + 5), (int)line.Y + 3, 0));
                     Assert.Equal("Write value: MAIN.Step : INT", view.Requests.Last());
+                }
+                finally
+                {
+                    view.Editor.MonitorMode(false);
+                    SimulatedPlc.GoOnline(false);
+                }
+            }
+        }
+
+        [Fact]
+        public void WriteValueInTheMenuTakesTheVariableAtTheCaretOrTheSelection()
+        {
+            using (StView view = Open(true))
+            {
+                try
+                {
+                    StEditor impl = Impl(view);
+                    Ui.Wait(() => Lexem(impl, 2, "Speed").MTText == "100");
+                    impl.CurrentPosition = new Point(3, 3);
+                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
+                    Assert.Equal("Force value: MAIN.Step : INT", view.Requests.Last());
+                    impl.SetSelection(34, 2, 45, 2);
+                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
+                    Assert.Equal("Force value: Axis1.Speed : INT", view.Requests.Last());
                 }
                 finally
                 {
@@ -356,6 +431,32 @@ namespace PLC.Tests
                     view.WriteValues();
                     Ui.Wait(() => SimulatedPlc.GetValue("MAIN.Step") == "42");
                     Assert.Equal("42", SimulatedPlc.GetValue("MAIN.Step"));
+                }
+                finally
+                {
+                    view.Editor.MonitorMode(false);
+                    SimulatedPlc.GoOnline(false);
+                }
+            }
+        }
+
+        [Fact]
+        public void MonitorTreeTakesANegativeReal()
+        {
+            using (StView view = Open(true))
+            {
+                try
+                {
+                    view.Editor.AddVarToMonitorForm("Temperature", string.Empty, 1, false);
+                    Func<DevExpress.XtraTreeList.Nodes.TreeListNode> node = () => view.Monitor.MonitorTree.Nodes.SingleOrDefault(n => (string)n.GetValue(view.Monitor.varCol) == "MAIN.Temperature");
+                    Ui.Wait(() => node() != null);
+                    using (ModalDriver ui = new ModalDriver())
+                    {
+                        var negative = new DevExpress.XtraTreeList.CellValueChangedEventArgs(view.Monitor.readyCol, node(), "-5.5", "1");
+                        Ui.Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, negative);
+                        Assert.Equal("-5.5", negative.Value);
+                        Assert.Empty(ui.Messages);
+                    }
                 }
                 finally
                 {
