@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +9,7 @@ using CsP6_EthernetStructDefine;
 using PLCWinForm.Base;
 using PLCWinForm.EtherNet_LX6.EhternetOperCfg;
 using PlcHost;
+using PlcIde;
 using Xunit;
 
 namespace PLC.Tests
@@ -117,6 +119,40 @@ namespace PLC.Tests
                 }
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
                 Assert.True(form.Visible);
+            }
+        }
+
+        /// <summary>
+        /// A click on the "…" of a variable cell opens the input help, and the variable picked
+        /// there goes into the cell.
+        /// </summary>
+        [Fact]
+        public void CellButtonOpensTheInputHelp()
+        {
+            using (var form = new EthernetOperCfgForm())
+            {
+                form.LoadFormData(File.ReadAllText(LinkFile));
+                form.Show();
+                Ui.Wait(() => false, 300);
+                var grid = Grid(form);
+                Rectangle bounds = grid.GetCellDisplayRectangle(grid.Columns["completionMarkColumn"].Index, 1, false);
+                var click = new MouseEventArgs(MouseButtons.Left, 1, bounds.Right - 8, bounds.Top + bounds.Height / 2, 0);
+                IdeDialogs.Answer = dialog =>
+                {
+                    ((VarPickerDialog)dialog).SelectedName = "GVL.Stop";
+                    return DialogResult.OK;
+                };
+                try
+                {
+                    // A mouse click as the window gets it: down, up, then click.
+                    foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                        Ui.Call(grid, typeof(DataGridView), step, click);
+                }
+                finally
+                {
+                    IdeDialogs.Answer = null;
+                }
+                Assert.Equal("GVL.Stop", grid.Rows[1].Cells["completionMarkColumn"].Value);
             }
         }
 

@@ -2934,7 +2934,7 @@ namespace PLCWinForm.EtherNet_LX6.EhternetOperCfg
             {
                 // 绘制单元格
                 graphics.FillRectangle(Brushes.White, cellBounds);
-                // The bounds from the last paint are kept because OnMouseDown needs them to find
+                // The bounds from the last paint are kept because OnMouseClick needs them to find
                 // the button. For a 130-pixel cell, text gets 97 pixels and the button outline
                 // starts at +97 and is 27 wide (130/4 - 5).
                 this._cellBounds = cellBounds;
@@ -2951,21 +2951,18 @@ namespace PLCWinForm.EtherNet_LX6.EhternetOperCfg
                 TextRenderer.DrawText(graphics, buttonText, cellStyle.Font, dotsRect, Color.Black, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
             }
 
-            protected override void OnMouseDown(DataGridViewCellMouseEventArgs e)
+            protected override void OnMouseClick(DataGridViewCellMouseEventArgs e)
             {
-                // While this cell is already being edited, clicks go to the text box and no button
-                // event is raised.
-                base.OnMouseDown(e);
-
-                // 如果已经处于输入状态，则什么都不做
-                if (this.DataGridView.CurrentCell == this && this.DataGridView.IsCurrentCellInEditMode)
-                    return;
+                // The click comes after the grid's CellClick, where the form subscribes, and is
+                // raised whether or not the grid began editing the cell on this click. While the
+                // cell is edited, clicks on its text go to the text box.
+                base.OnMouseClick(e);
 
                 // 检查是否点击了按钮区域
-                Point clickPoint = this.DataGridView.PointToClient(Cursor.Position);
-                // The hit area is the full right quarter, slightly wider than the drawn outline.
-                // The cursor position is read at handling time and mapped to grid coordinates.
-                Rectangle buttonRect = new Rectangle(this._cellBounds.X + this._cellBounds.Width * 3 / 4, this._cellBounds.Y, this._cellBounds.Width / 4, this._cellBounds.Height);
+                Point clickPoint = e.Location;
+                // The hit area is the full right quarter, slightly wider than the drawn outline,
+                // in the cell's own coordinates as the click gives them.
+                Rectangle buttonRect = new Rectangle(this._cellBounds.Width * 3 / 4, 0, this._cellBounds.Width / 4, this._cellBounds.Height);
 
                 if (buttonRect.Contains(clickPoint))
                 {
