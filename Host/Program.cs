@@ -33,18 +33,27 @@ namespace PlcHost
             int at = rest.IndexOf("--lang");
             if (at >= 0 && at + 1 < rest.Count)
             {
-                lang = (LanguageName)Enum.Parse(typeof(LanguageName), rest[at + 1], true);
+                if (!Enum.TryParse(rest[at + 1], true, out lang))
+                {
+                    return Usage();
+                }
                 rest.RemoveRange(at, 2);
             }
             Languange.LoadLanguang((int)lang);
             Application.EnableVisualStyles();
             if (rest.Count == 0 || !Views.TryGetValue(rest[0], out var view))
             {
-                Console.Error.WriteLine("Usage: PlcHost.exe VIEW [ARGS...] [--lang English|Chinese|ChineseTRD]");
-                Console.Error.WriteLine("Views: " + string.Join(", ", Views.Keys));
-                return 2;
+                return Usage();
             }
             return view(rest.GetRange(1, rest.Count - 1).ToArray());
+        }
+
+        /// <summary>Prints the usage lines; the exit code of a call the start does not know.</summary>
+        private static int Usage()
+        {
+            Console.Error.WriteLine("Usage: PlcHost.exe VIEW [ARGS...] [--lang English|Chinese|ChineseTRD]");
+            Console.Error.WriteLine("Views: " + string.Join(", ", Views.Keys));
+            return 2;
         }
     }
 }

@@ -78,6 +78,23 @@ namespace PLC.Tests
             Assert.Equal(1u, EthernetLinks.All.Single().Id);
         }
 
+        [Fact]
+        public void UnknownLanguagePrintsTheUsage()
+        {
+            var error = Console.Error;
+            var writer = new StringWriter();
+            Console.SetError(writer);
+            try
+            {
+                Assert.Equal(2, Program.Main(new[] { "ethernet", "--lang", "Klingon" }));
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+            Assert.StartsWith("Usage: PlcHost.exe VIEW", writer.ToString());
+        }
+
         /// <summary>
         /// Each bad value keeps the dialog open with its message. The other links of the project
         /// are in the IDE's link store.
