@@ -9,15 +9,16 @@ using PLCWinForm.EtherNet_LX6.EhternetOperCfg;
 namespace PlcHost
 {
     /// <summary>
-    /// View "ethernet-oper": the operation table of a Modbus-TCP master link on the example project,
-    /// for the link XML file given as argument or an empty master link. After OK the table's XML
-    /// goes to standard output.
+    /// View "ethernet-oper": the operation table of a Modbus-TCP master link on the example project
+    /// and its links, for the link XML file given as argument or an empty master link. After OK
+    /// the table's XML goes to standard output.
     /// </summary>
     public static class EthernetOperView
     {
         public static int Run(string[] args)
         {
             ExampleProject.Load();
+            EthernetView.LoadLinks();
             string xml = args.Length > 0 ? File.ReadAllText(args[0]) : EmptyMasterLink();
             using (var form = new EthernetOperCfgForm())
             {

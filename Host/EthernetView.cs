@@ -9,15 +9,19 @@ using PlcIde;
 namespace PlcHost
 {
     /// <summary>
-    /// View "ethernet": the Modbus-TCP link dialog on the example project, as a new link or on the
-    /// link XML file given as argument. After OK the link's XML goes to standard output and the link
+    /// View "ethernet": the Modbus-TCP link dialog on the example project, its links in the IDE's
+    /// link store, as a new link or on the link XML file given as argument. After OK the link's XML goes to standard output and the link
     /// is saved in the project's link store.
     /// </summary>
     public static class EthernetView
     {
+        /// <summary>The example project's links, each as the link dialog writes one.</summary>
+        public const string LinksFile = "Examples/ethernet-links.xml";
+
         public static int Run(string[] args)
         {
             ExampleProject.Load();
+            LoadLinks();
             using (var form = new EthernetCfgForm())
             {
                 if (args.Length > 0)
@@ -40,6 +44,21 @@ namespace PlcHost
                 SaveLink(result);
                 Console.WriteLine(result);
                 return 0;
+            }
+        }
+
+        /// <summary>
+        /// Puts the example project's links into the IDE's link store, as the IDE holds a project's
+        /// links before the link dialog opens.
+        /// </summary>
+        public static void LoadLinks()
+        {
+            EthernetLinks.Clear();
+            var doc = new XmlDocument();
+            doc.Load(LinksFile);
+            foreach (XmlElement link in doc.DocumentElement.GetElementsByTagName("EthernetLink"))
+            {
+                SaveLink(link.OuterXml);
             }
         }
 

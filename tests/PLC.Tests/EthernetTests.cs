@@ -38,34 +38,17 @@ namespace PLC.Tests
         [Fact]
         public void EthernetViewSavesTheEditedLinkAsXml()
         {
-            string output;
-            int ret;
-            var console = Console.Out;
-            var writer = new StringWriter();
-            Console.SetOut(writer);
-            try
+            var (ret, link, messages) = RunView(new[] { "Examples/ethernet-link.xml" }, form =>
             {
-                using (var ui = new ModalDriver(form =>
-                {
-                    if (!(form is EthernetCfgForm))
-                        return false;
-                    Ui.Field<TextBox>(form, "_edtTimeOut").Text = "800";
-                    Ui.Field<Button>(form, "_butOK").PerformClick();
-                    return true;
-                }))
-                {
-                    ret = EthernetView.Run(new[] { "Examples/ethernet-link.xml" });
-                    Assert.Empty(ui.Messages);
-                }
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            output = writer.ToString();
+                if (!(form is EthernetCfgForm))
+                    return false;
+                Ui.Field<TextBox>(form, "_edtTimeOut").Text = "800";
+                Ui.Field<Button>(form, "_butOK").PerformClick();
+                return true;
+            });
 
+            Assert.Empty(messages);
             Assert.Equal(0, ret);
-            Ethernet_LINK_T link = Read(output.Substring(output.IndexOf("<EthernetLink", StringComparison.Ordinal)));
             Assert.Equal(800u, link.Timeout);
             Assert.Equal(1u, link.Id);
             Assert.Equal(PTOTOCOL_TYPE.MODBUSTCP_MASTER, link.Protocol);
@@ -74,8 +57,29 @@ namespace PLC.Tests
             Assert.True(link.EnCtrl);
             Assert.Equal("GVL.Start", link.CtrlVar);
             Assert.Equal("MB_TCP_MST_0", link.VarName);
-            // The saved link is the project's link 1, edited in place.
-            Assert.Equal(1u, EthernetLinks.All.Single().Id);
+            // The saved link is the project's link 1, edited in place beside the example project's others.
+            Assert.Equal(new uint[] { 1, 2, 3 }, EthernetLinks.All.Select(l => l.Id));
+        }
+
+        /// <summary>
+        /// A new link is offered an IP and a name that the example project's links leave free.
+        /// </summary>
+        [Fact]
+        public void NewLinkTakesWhatTheExampleProjectsLinksLeaveFree()
+        {
+            var (ret, link, messages) = RunView(new string[0], form =>
+            {
+                if (!(form is EthernetCfgForm))
+                    return false;
+                Ui.Field<Button>(form, "_butOK").PerformClick();
+                return true;
+            });
+
+            Assert.Empty(messages);
+            Assert.Equal(0, ret);
+            // The example links MB_TCP_MST_0 and MB_TCP_MST_1 use 192.168.1.10 and 192.168.1.1.
+            Assert.Equal(("192.168.1.2", "MB_TCP_MST_2"), (link.Ip, link.VarName));
+            Assert.Equal(4, EthernetLinks.All.Count);
         }
 
         [Fact]
@@ -203,6 +207,33 @@ namespace PLC.Tests
             {
                 Assert.Null(back.EthernetOperCfg.DicOpet);
             }
+        }
+
+        /// <summary>
+        /// The Host's view with its dialog driven by the steps: its exit code, the link it printed
+        /// and the messages shown.
+        /// </summary>
+        private static (int, Ethernet_LINK_T, List<string>) RunView(string[] args, params Func<Form, bool>[] steps)
+        {
+            int ret;
+            List<string> messages;
+            var console = Console.Out;
+            var writer = new StringWriter();
+            Console.SetOut(writer);
+            try
+            {
+                using (var ui = new ModalDriver(steps))
+                {
+                    ret = EthernetView.Run(args);
+                    messages = ui.Messages;
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            string output = writer.ToString();
+            return (ret, Read(output.Substring(output.IndexOf("<EthernetLink", StringComparison.Ordinal))), messages);
         }
 
         private static Ethernet_LINK_T Read(string xml)
