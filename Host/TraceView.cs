@@ -86,6 +86,7 @@ namespace PlcHost
             {
                 _single = !_single;
                 Trace.SwitchChannel(_single);
+                Trace.ChangeSize(_panel.ClientSize.Height, _panel.ClientSize.Width);
             });
             trace.DropDownItems.Add(new ToolStripSeparator());
             trace.DropDownItems.Add("Save recording...", null, delegate

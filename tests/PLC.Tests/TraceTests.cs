@@ -38,7 +38,7 @@ namespace PLC.Tests
             {
                 view.Stop0();
                 view.Stop();
-                view.Dispose();
+                ((Control)view.FindForm() ?? view).Dispose();
             }
             foreach (var w in _written)
                 SimulatedPlc.SetValue(w.Key, w.Value);
@@ -158,6 +158,31 @@ namespace PLC.Tests
             Assert.Equal(TimeSpan.FromSeconds(100).Ticks, Ui.Field<double>(view, "_dShowLength"), 3);
         }
 
+        [Fact]
+        public void TraceView_BackToOnePanel_ThePlotFillsThePanelAgain()
+        {
+            TraceView view = OpenView();
+            Command(view, "One panel / panel per channel");
+            Command(view, "One panel / panel per channel");
+            Assert.Equal(Ui.Field<Panel>(view, "_panel").ClientSize.Height, Ui.Field<ScottPlot.FormsPlot>(view.Trace, "formsPlot1").Height);
+        }
+
+        /// <summary>The Host's trace window on the example configuration, its trace started.</summary>
+        private TraceView OpenView()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            TraceView view = new TraceView(null);
+            _views.Add(view.Trace);
+            Track(Ui.Field<string>(view.Trace, "_sGuid"));
+            view.Show();
+            return view;
+        }
+
+        private static void Command(TraceView view, string name)
+        {
+            ((ToolStripMenuItem)view.MainMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == name).PerformClick();
+        }
+
         private XtraUserControl1 Open(string config)
         {
             _guid = NewGuid();
@@ -172,7 +197,12 @@ namespace PLC.Tests
 
         private string NewGuid()
         {
-            string guid = Guid.NewGuid().ToString();
+            return Track(Guid.NewGuid().ToString());
+        }
+
+        /// <summary>The view's store for the guid is deleted after the test.</summary>
+        private string Track(string guid)
+        {
             _files.Add(Path.GetTempPath() + "\\lanvariaTemp\\" + guid + ".sqlite");
             return guid;
         }
