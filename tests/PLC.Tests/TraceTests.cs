@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -167,6 +168,18 @@ namespace PLC.Tests
             Assert.Equal(Ui.Field<Panel>(view, "_panel").ClientSize.Height, Ui.Field<ScottPlot.FormsPlot>(view.Trace, "formsPlot1").Height);
         }
 
+        [Fact]
+        public void TraceView_Clear_RedrawsThePlot()
+        {
+            TraceView view = OpenView();
+            ScottPlot.FormsPlot plot = Ui.Field<ScottPlot.FormsPlot>(view.Trace, "formsPlot1");
+            Ui.Wait(() => false, 800);
+            Command(view, "Clear");
+            byte[] shown = Snapshot(plot);
+            plot.Refresh();
+            Assert.True(shown.SequenceEqual(Snapshot(plot)), "the plot shows what it held before Clear");
+        }
+
         /// <summary>The Host's trace window on the example configuration, its trace started.</summary>
         private TraceView OpenView()
         {
@@ -181,6 +194,17 @@ namespace PLC.Tests
         private static void Command(TraceView view, string name)
         {
             ((ToolStripMenuItem)view.MainMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == name).PerformClick();
+        }
+
+        private static byte[] Snapshot(Control control)
+        {
+            using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
+                return stream.ToArray();
+            }
         }
 
         private XtraUserControl1 Open(string config)

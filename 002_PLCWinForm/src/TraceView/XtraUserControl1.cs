@@ -731,6 +731,7 @@ namespace PLCWinForm.TraceView
             for (int i = 0; i < this._listFormPlots.Count; i++)
             {
                 this._listFormPlots[i].Plot.SetAxisLimits(xMin: TimeSpan.FromSeconds(0).Ticks, xMax: TimeSpan.FromSeconds(10).Ticks);
+                this._listFormPlots[i].Refresh();
             }
             _dShowLength = TimeSpan.FromSeconds(10).Ticks;
         }
