@@ -61,13 +61,20 @@ namespace PlcHost
             return 0;
         }
 
-        /// <summary>Loads a recording (the trace store saved with Save recording): its configuration, then its samples.</summary>
+        /// <summary>
+        /// Loads a recording (the trace store saved with Save recording): its configuration, then its samples.
+        /// A file that is not a recording leaves the configuration the view had, and says so.
+        /// </summary>
         public int Open(string recording)
         {
             Trace.Stop();
+            string config = string.Empty;
+            Trace.SaveDataToData(ref config);
             int ret = Trace.LoadDataFromXml(recording);
             if (ret < 0)
             {
+                Trace.ReShowChart(config);
+                MessageBox.Show(this, Path.GetFileName(recording) + " is not a trace recording.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return ret;
             }
             Trace.ChangeView();

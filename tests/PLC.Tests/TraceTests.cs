@@ -169,6 +169,23 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void TraceView_OpeningANonRecording_SaysSo_AndKeepsTheConfiguration()
+        {
+            TraceView view = OpenView();
+            Ui.Wait(() => false, 500);
+            using (var ui = new ModalDriver())
+            {
+                Assert.Equal(-1, view.Open(Path.GetFullPath(TraceView.ExampleFile)));
+                Assert.Equal(new[] { "trace.xml is not a trace recording." }, ui.Messages);
+            }
+            string xml = TempFile(".xml");
+            Assert.Equal(0, view.Trace.SaveDataToXml(xml));
+            XmlDocument doc = new XmlDocument();
+            doc.Load(xml);
+            Assert.Equal(3, doc.GetElementsByTagName("Variables").Count);
+        }
+
+        [Fact]
         public void TraceView_Clear_RedrawsThePlot()
         {
             TraceView view = OpenView();
