@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using PlcIde;
 using PLCWinForm.TraceView;
 
@@ -95,10 +99,17 @@ namespace PlcHost
                 Trace.SwitchChannel(_single);
                 Trace.ChangeSize(_panel.ClientSize.Height, _panel.ClientSize.Width);
             });
+            trace.DropDownItems.Add("Statistics", null, delegate
+            {
+                if (Recorded())
+                {
+                    ShowStatistics();
+                }
+            });
             trace.DropDownItems.Add(new ToolStripSeparator());
             trace.DropDownItems.Add("Save recording...", null, delegate
             {
-                string file = AskFile(new SaveFileDialog(), "Trace recording (*.db)|*.db");
+                string file = Recorded() ? AskFile(new SaveFileDialog(), "Trace recording (*.db)|*.db") : null;
                 if (file != null)
                 {
                     File.Delete(file);
@@ -130,6 +141,47 @@ namespace PlcHost
                 }
             });
             _menu.Items.Add(trace);
+        }
+
+        /// <summary>False, with a message, while nothing is recorded (the IDE's check before saving).</summary>
+        private bool Recorded()
+        {
+            if (Trace.IsEmptyData())
+            {
+                MessageBox.Show(this, "Nothing is recorded.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Shows what GetyStaticsInfo computes: the sample interval's minimum, maximum and standard deviation,
+        /// then count, minimum, average, sum and maximum of the time stamps and of each channel. Times in ms.
+        /// </summary>
+        private void ShowStatistics()
+        {
+            const double TicksPerMs = 10000;
+            List<double> figures = new List<double>();
+            Trace.GetyStaticsInfo(ref figures);
+            string config = string.Empty;
+            Trace.SaveDataToData(ref config);
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(config);
+            List<string> rows = new List<string> { "Time (ms)" };
+            rows.AddRange(doc.GetElementsByTagName("VariableName").Cast<XmlNode>().Select(n => n.InnerText));
+
+            StringBuilder text = new StringBuilder();
+            text.AppendLine(string.Format("Sample interval (ms): minimum {0}, maximum {1}, standard deviation {2}",
+                figures[0] / TicksPerMs, figures[1] / TicksPerMs, figures[2] / TicksPerMs));
+            // Five figures a row after the first three: count, minimum, average, sum, maximum.
+            for (int i = 0; i < rows.Count && 3 + 5 * i + 4 < figures.Count; i++)
+            {
+                int at = 3 + 5 * i;
+                double unit = i == 0 ? TicksPerMs : 1;
+                text.AppendLine(string.Format("{0}: count {1}, minimum {2}, average {3}, sum {4}, maximum {5}", rows[i], figures[at],
+                    figures[at + 1] / unit, figures[at + 2] / unit, figures[at + 3] / unit, figures[at + 4] / unit));
+            }
+            MessageBox.Show(this, text.ToString(), "Statistics");
         }
 
         private string AskFile(FileDialog dialog, string filter)

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -195,6 +196,33 @@ namespace PLC.Tests
             byte[] shown = Snapshot(plot);
             plot.Refresh();
             Assert.True(shown.SequenceEqual(Snapshot(plot)), "the plot shows what it held before Clear");
+        }
+
+        /// <summary>
+        /// Statistics gives count, minimum, average, sum and maximum for the time stamps and each channel;
+        /// Save recording is refused once Clear has emptied the view.
+        /// </summary>
+        [Fact]
+        public void TraceView_Statistics_PerChannel_AndNothingToSaveAfterClear()
+        {
+            TraceView view = OpenView();
+            Ui.Wait(() => false, 800);
+            Command(view, "Stop");
+            // A file dialog, should one open, is cancelled.
+            using (var ui = new ModalDriver(form => form != view && (form.DialogResult = DialogResult.Cancel) != DialogResult.None))
+            {
+                Command(view, "Statistics");
+                Command(view, "Clear");
+                Command(view, "Save recording...");
+
+                Assert.Equal(2, ui.Messages.Count);
+                string[] lines = ui.Messages[0].Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(new[] { "Sample interval (ms)", "Time (ms)", "Pulse", "Triangle", "Sine" }, lines.Select(l => l.Substring(0, l.IndexOf(':'))));
+                // One count for the time stamps and every channel: the samples recorded.
+                string count = lines.Skip(1).Select(l => Regex.Match(l, @"count (\d+),").Groups[1].Value).Distinct().Single();
+                Assert.True(int.Parse(count) > 10, "samples: " + count);
+                Assert.Equal("Nothing is recorded.", ui.Messages[1]);
+            }
         }
 
         /// <summary>The Host's trace window on the example configuration, its trace started.</summary>
