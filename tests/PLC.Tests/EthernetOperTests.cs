@@ -124,7 +124,8 @@ namespace PLC.Tests
 
         /// <summary>
         /// A click on the "…" of a variable cell opens the input help, and the variable picked
-        /// there goes into the cell.
+        /// there goes into the cell: on a cell clicked first, and on the current cell, whose
+        /// edit the grid begins with the click.
         /// </summary>
         [Fact]
         public void CellButtonOpensTheInputHelp()
@@ -135,8 +136,6 @@ namespace PLC.Tests
                 form.Show();
                 Ui.Wait(() => false, 300);
                 var grid = Grid(form);
-                Rectangle bounds = grid.GetCellDisplayRectangle(grid.Columns["completionMarkColumn"].Index, 1, false);
-                var click = new MouseEventArgs(MouseButtons.Left, 1, bounds.Right - 8, bounds.Top + bounds.Height / 2, 0);
                 IdeDialogs.Answer = dialog =>
                 {
                     ((VarPickerDialog)dialog).SelectedName = "GVL.Stop";
@@ -144,16 +143,26 @@ namespace PLC.Tests
                 };
                 try
                 {
-                    // A mouse click as the window gets it: down, up, then click.
-                    foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
-                        Ui.Call(grid, typeof(DataGridView), step, click);
+                    ClickCell(grid, 1, "completionMarkColumn", true);
+                    ClickCell(grid, 0, "triggerConditionColunm", false);
+                    ClickCell(grid, 0, "triggerConditionColunm", true);
                 }
                 finally
                 {
                     IdeDialogs.Answer = null;
                 }
                 Assert.Equal("GVL.Stop", grid.Rows[1].Cells["completionMarkColumn"].Value);
+                Assert.Equal("GVL.Stop", grid.Rows[0].Cells["triggerConditionColunm"].Value);
             }
+        }
+
+        /// <summary>A mouse click as the window gets it (down, up, then click) on a cell's text or its button.</summary>
+        private static void ClickCell(DataGridView grid, int row, string column, bool onButton)
+        {
+            Rectangle bounds = grid.GetCellDisplayRectangle(grid.Columns[column].Index, row, false);
+            var click = new MouseEventArgs(MouseButtons.Left, 1, onButton ? bounds.Right - 8 : bounds.Left + 8, bounds.Top + bounds.Height / 2, 0);
+            foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                Ui.Call(grid, typeof(DataGridView), step, click);
         }
 
         private static DataGridView Grid(Form form)

@@ -2966,6 +2966,9 @@ namespace PLCWinForm.EtherNet_LX6.EhternetOperCfg
 
                 if (buttonRect.Contains(clickPoint))
                 {
+                    // An edit the grid began with this click ends first, so its text box does not
+                    // write the old text over the name picked through the button.
+                    this.DataGridView.EndEdit();
                     TableButtonClicked?.Invoke(this, EventArgs.Empty);
                 }
             }
