@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +9,7 @@ using CsP6_EthernetStructDefine;
 using PLCWinForm.Base;
 using PLCWinForm.EtherNet_LX6.EhternetOperCfg;
 using PlcHost;
+using PlcIde;
 using Xunit;
 
 namespace PLC.Tests
@@ -118,6 +120,49 @@ namespace PLC.Tests
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
                 Assert.True(form.Visible);
             }
+        }
+
+        /// <summary>
+        /// A click on the "…" of a variable cell opens the input help, and the variable picked
+        /// there goes into the cell: on a cell clicked first, and on the current cell, whose
+        /// edit the grid begins with the click.
+        /// </summary>
+        [Fact]
+        public void CellButtonOpensTheInputHelp()
+        {
+            using (var form = new EthernetOperCfgForm())
+            {
+                form.LoadFormData(File.ReadAllText(LinkFile));
+                form.Show();
+                Ui.Wait(() => false, 300);
+                var grid = Grid(form);
+                IdeDialogs.Answer = dialog =>
+                {
+                    ((VarPickerDialog)dialog).SelectedName = "GVL.Stop";
+                    return DialogResult.OK;
+                };
+                try
+                {
+                    ClickCell(grid, 1, "completionMarkColumn", true);
+                    ClickCell(grid, 0, "triggerConditionColunm", false);
+                    ClickCell(grid, 0, "triggerConditionColunm", true);
+                }
+                finally
+                {
+                    IdeDialogs.Answer = null;
+                }
+                Assert.Equal("GVL.Stop", grid.Rows[1].Cells["completionMarkColumn"].Value);
+                Assert.Equal("GVL.Stop", grid.Rows[0].Cells["triggerConditionColunm"].Value);
+            }
+        }
+
+        /// <summary>A mouse click as the window gets it (down, up, then click) on a cell's text or its button.</summary>
+        private static void ClickCell(DataGridView grid, int row, string column, bool onButton)
+        {
+            Rectangle bounds = grid.GetCellDisplayRectangle(grid.Columns[column].Index, row, false);
+            var click = new MouseEventArgs(MouseButtons.Left, 1, onButton ? bounds.Right - 8 : bounds.Left + 8, bounds.Top + bounds.Height / 2, 0);
+            foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                Ui.Call(grid, typeof(DataGridView), step, click);
         }
 
         private static DataGridView Grid(Form form)

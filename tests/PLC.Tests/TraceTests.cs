@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -38,7 +40,7 @@ namespace PLC.Tests
             {
                 view.Stop0();
                 view.Stop();
-                view.Dispose();
+                ((Control)view.FindForm() ?? view).Dispose();
             }
             foreach (var w in _written)
                 SimulatedPlc.SetValue(w.Key, w.Value);
@@ -158,6 +160,98 @@ namespace PLC.Tests
             Assert.Equal(TimeSpan.FromSeconds(100).Ticks, Ui.Field<double>(view, "_dShowLength"), 3);
         }
 
+        [Fact]
+        public void TraceView_BackToOnePanel_ThePlotFillsThePanelAgain()
+        {
+            TraceView view = OpenView();
+            Command(view, "One panel / panel per channel");
+            Command(view, "One panel / panel per channel");
+            Assert.Equal(Ui.Field<Panel>(view, "_panel").ClientSize.Height, Ui.Field<ScottPlot.FormsPlot>(view.Trace, "formsPlot1").Height);
+        }
+
+        [Fact]
+        public void TraceView_OpeningANonRecording_SaysSo_AndKeepsTheConfiguration()
+        {
+            TraceView view = OpenView();
+            Ui.Wait(() => false, 500);
+            using (var ui = new ModalDriver())
+            {
+                Assert.Equal(-1, view.Open(Path.GetFullPath(TraceView.ExampleFile)));
+                Assert.Equal(new[] { "trace.xml is not a trace recording." }, ui.Messages);
+            }
+            string xml = TempFile(".xml");
+            Assert.Equal(0, view.Trace.SaveDataToXml(xml));
+            XmlDocument doc = new XmlDocument();
+            doc.Load(xml);
+            Assert.Equal(3, doc.GetElementsByTagName("Variables").Count);
+        }
+
+        [Fact]
+        public void TraceView_Clear_RedrawsThePlot()
+        {
+            TraceView view = OpenView();
+            ScottPlot.FormsPlot plot = Ui.Field<ScottPlot.FormsPlot>(view.Trace, "formsPlot1");
+            Ui.Wait(() => false, 800);
+            Command(view, "Clear");
+            byte[] shown = Snapshot(plot);
+            plot.Refresh();
+            Assert.True(shown.SequenceEqual(Snapshot(plot)), "the plot shows what it held before Clear");
+        }
+
+        /// <summary>
+        /// Statistics gives count, minimum, average, sum and maximum for the time stamps and each channel;
+        /// Save recording is refused once Clear has emptied the view.
+        /// </summary>
+        [Fact]
+        public void TraceView_Statistics_PerChannel_AndNothingToSaveAfterClear()
+        {
+            TraceView view = OpenView();
+            Ui.Wait(() => false, 800);
+            Command(view, "Stop");
+            // A file dialog, should one open, is cancelled.
+            using (var ui = new ModalDriver(form => form != view && (form.DialogResult = DialogResult.Cancel) != DialogResult.None))
+            {
+                Command(view, "Statistics");
+                Command(view, "Clear");
+                Command(view, "Save recording...");
+
+                Assert.Equal(2, ui.Messages.Count);
+                string[] lines = ui.Messages[0].Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(new[] { "Sample interval (ms)", "Time (ms)", "Pulse", "Triangle", "Sine" }, lines.Select(l => l.Substring(0, l.IndexOf(':'))));
+                // One count for the time stamps and every channel: the samples recorded.
+                string count = lines.Skip(1).Select(l => Regex.Match(l, @"count (\d+),").Groups[1].Value).Distinct().Single();
+                Assert.True(int.Parse(count) > 10, "samples: " + count);
+                Assert.Equal("Nothing is recorded.", ui.Messages[1]);
+            }
+        }
+
+        /// <summary>The Host's trace window on the example configuration, its trace started.</summary>
+        private TraceView OpenView()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            TraceView view = new TraceView(null);
+            _views.Add(view.Trace);
+            Track(Ui.Field<string>(view.Trace, "_sGuid"));
+            view.Show();
+            return view;
+        }
+
+        private static void Command(TraceView view, string name)
+        {
+            ((ToolStripMenuItem)view.MainMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == name).PerformClick();
+        }
+
+        private static byte[] Snapshot(Control control)
+        {
+            using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
+                return stream.ToArray();
+            }
+        }
+
         private XtraUserControl1 Open(string config)
         {
             _guid = NewGuid();
@@ -172,7 +266,12 @@ namespace PLC.Tests
 
         private string NewGuid()
         {
-            string guid = Guid.NewGuid().ToString();
+            return Track(Guid.NewGuid().ToString());
+        }
+
+        /// <summary>The view's store for the guid is deleted after the test.</summary>
+        private string Track(string guid)
+        {
             _files.Add(Path.GetTempPath() + "\\lanvariaTemp\\" + guid + ".sqlite");
             return guid;
         }
