@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -221,6 +222,9 @@ namespace PLC.Tests
                 // One count for the time stamps and every channel: the samples recorded.
                 string count = lines.Skip(1).Select(l => Regex.Match(l, @"count (\d+),").Groups[1].Value).Distinct().Single();
                 Assert.True(int.Parse(count) > 10, "samples: " + count);
+                // One sample per 10 ms PLC cycle: the intervals spread far less than one interval
+                double deviation = double.Parse(Regex.Match(lines[0], @"standard deviation ([\d.E+-]+)").Groups[1].Value, CultureInfo.InvariantCulture);
+                Assert.InRange(deviation, 0, 10);
                 Assert.Equal("Nothing is recorded.", ui.Messages[1]);
             }
         }

@@ -1264,7 +1264,9 @@ namespace PLCWinForm.TraceView
             for (int i = 0; i < this._nextPointIndex; i++)
             {
                 fSum = fSum + (this._times[i] - dead);
+                dead = this._times[i];
             }
+            dead = 0;
             double fAverage = 0;
             if (_nextPointIndex != 0)
             {
@@ -1283,7 +1285,7 @@ namespace PLCWinForm.TraceView
                 {
                     fMin = Math.Min(fMin, fV);
                 }
-                fSquareSum = Math.Pow((fV - fAverage), 2);
+                fSquareSum = fSquareSum + Math.Pow((fV - fAverage), 2);
             }
             double fStandard = 0;
             if (_nextPointIndex != 0)
