@@ -441,7 +441,7 @@ namespace PLC.Tests
         }
 
         [Fact]
-        public void MonitorTreeTakesANegativeReal()
+        public void MonitorTreeTakesANegativeRealAndRefusesOneOutOfRange()
         {
             using (StView view = Open(true))
             {
@@ -456,6 +456,10 @@ namespace PLC.Tests
                         Ui.Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, negative);
                         Assert.Equal("-5.5", negative.Value);
                         Assert.Empty(ui.Messages);
+                        // past the type's range, as the parse overflows: refused with the range message
+                        var tooLarge = new DevExpress.XtraTreeList.CellValueChangedEventArgs(view.Monitor.readyCol, node(), "-1e39", "1");
+                        Ui.Call(view.Monitor, typeof(StMonitor), "MonitorTree_CellValueChanged", view.Monitor.MonitorTree, tooLarge);
+                        Assert.Single(ui.Messages);
                     }
                 }
                 finally

@@ -300,7 +300,7 @@ namespace PLCWinForm.STEditor
                     return -4;
                 }
             }
-            catch (ArgumentOutOfRangeException)
+            catch (Exception e) when (e is ArgumentOutOfRangeException || e is OverflowException)
             {
                 // The message prints both bounds with ± so it reads the same for either sign.
                 sMsgError = $"请输入±{sMin}~±{sMax}之间的浮点数";
