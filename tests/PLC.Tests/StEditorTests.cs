@@ -141,6 +141,23 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void ATooltipOverTheOtherPartLeavesTheKeysWhereTheyWere()
+        {
+            using (StView view = Open())
+            {
+                StEditor impl = Impl(view), decl = Decl(view);
+                impl.edtCode.Focus();
+                Ui.Wait(() => impl.edtCode.Focused);
+                Cursor.Position = decl.edtCode.PointToScreen(new Point(decl.edtCode.TextDrawOffset + (int)Lexem(decl, 4, "Step").XOffset + 3, (int)((RenderedLine)decl.GetLine(4)).Y + 3));
+                Ui.Wait(() => decl.edtCode.RectangleToScreen(decl.edtCode.ClientRectangle).Contains(Cursor.Position), 500);
+                Ui.Call(decl.edtCode, typeof(StreamEditControl), "OnHoverTimer", decl.edtCode, EventArgs.Empty);
+                Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.GetType().Name == "ToolTipWindow" && f.Visible);
+                Ui.Wait(() => false, 300);
+                Assert.True(impl.edtCode.Focused);
+            }
+        }
+
+        [Fact]
         public void AOneLetterNameOrALastLetterIsFoundAtTheCaretAndUnderThePointer()
         {
             using (StView view = Open())

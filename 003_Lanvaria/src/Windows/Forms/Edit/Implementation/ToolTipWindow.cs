@@ -35,8 +35,14 @@ namespace Lanvaria.Windows.Forms.Edit.Implementation.ToolTipping
             Bounds = new Rectangle(screenLocation, new Size(size.Width + 12, size.Height + 10));
             if (!Visible)
             {
+                // Showing may take the focus: it goes back to the control that had it, else to the owner.
+                Control focused = owner?.FindForm()?.ActiveControl;
+                while (focused is ContainerControl inner && inner.ActiveControl != null)
+                {
+                    focused = inner.ActiveControl;
+                }
                 Show();
-                owner?.Focus();
+                (focused ?? owner)?.Focus();
             }
             Invalidate();
         }
