@@ -120,10 +120,15 @@ namespace PLC.Tests
             }
         }
 
+        /// <summary>The point dx pixels into a lexem of a line, in the editing surface.</summary>
+        private static Point At(StEditor editor, int line, string text, int dx) =>
+            new Point(editor.edtCode.TextDrawOffset + (int)Lexem(editor, line, text).XOffset + dx, (int)((RenderedLine)editor.GetLine(line)).Y + 3);
+
         /// <summary>The tooltip the editor gives for a point dx pixels into a lexem of a line.</summary>
         private static string Hover(StEditor impl, int line, string text, int dx)
         {
-            UpdateTooltipEventArgs args = new UpdateTooltipEventArgs(impl.edtCode.TextDrawOffset + (int)Lexem(impl, line, text).XOffset + dx, (int)((RenderedLine)impl.GetLine(line)).Y + 3);
+            Point at = At(impl, line, text, dx);
+            UpdateTooltipEventArgs args = new UpdateTooltipEventArgs(at.X, at.Y);
             var raise = (MulticastDelegate)typeof(StreamEditControl).GetField("UpdateContextToolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(impl.edtCode);
             raise.DynamicInvoke(impl.edtCode, args);
             return args.Text;
@@ -148,7 +153,7 @@ namespace PLC.Tests
                 StEditor impl = Impl(view), decl = Decl(view);
                 impl.edtCode.Focus();
                 Ui.Wait(() => impl.edtCode.Focused);
-                Cursor.Position = decl.edtCode.PointToScreen(new Point(decl.edtCode.TextDrawOffset + (int)Lexem(decl, 4, "Step").XOffset + 3, (int)((RenderedLine)decl.GetLine(4)).Y + 3));
+                Cursor.Position = decl.edtCode.PointToScreen(At(decl, 4, "Step", 3));
                 Ui.Wait(() => decl.edtCode.RectangleToScreen(decl.edtCode.ClientRectangle).Contains(Cursor.Position), 500);
                 Ui.Call(decl.edtCode, typeof(StreamEditControl), "OnHoverTimer", decl.edtCode, EventArgs.Empty);
                 Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.GetType().Name == "ToolTipWindow" && f.Visible);
