@@ -31,9 +31,9 @@ namespace PlcHost
             var rest = new List<string>(args);
             LanguageName lang = LanguageName.English;
             int at = rest.IndexOf("--lang");
-            if (at >= 0 && at + 1 < rest.Count)
+            if (at >= 0)
             {
-                if (!Enum.TryParse(rest[at + 1], true, out lang))
+                if (at + 1 == rest.Count || !Enum.TryParse(rest[at + 1], true, out lang))
                 {
                     return Usage();
                 }

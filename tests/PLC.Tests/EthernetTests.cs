@@ -82,15 +82,17 @@ namespace PLC.Tests
             Assert.Equal(4, EthernetLinks.All.Count);
         }
 
-        [Fact]
-        public void UnknownLanguagePrintsTheUsage()
+        [Theory]
+        [InlineData("ethernet", "--lang", "Klingon")]
+        [InlineData("ethernet", "--lang")]
+        public void UnknownLanguagePrintsTheUsage(params string[] args)
         {
             var error = Console.Error;
             var writer = new StringWriter();
             Console.SetError(writer);
             try
             {
-                Assert.Equal(2, Program.Main(new[] { "ethernet", "--lang", "Klingon" }));
+                Assert.Equal(2, Program.Main(args));
             }
             finally
             {
