@@ -25,6 +25,7 @@ namespace PlcHost
         private readonly Panel _panel = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
         private readonly MenuStrip _menu = new MenuStrip();
         private bool _single = true;
+        private bool _running;
 
         /// <summary>Sets the trace up as the IDE does: the configuration to the PLC and to the view, then the title and guid.</summary>
         public TraceView(string recording)
@@ -56,6 +57,7 @@ namespace PlcHost
             if (recording == null)
             {
                 Trace.Start();
+                _running = true;
             }
         }
 
@@ -71,7 +73,7 @@ namespace PlcHost
         /// </summary>
         public int Open(string recording)
         {
-            Trace.Stop();
+            StopRunning();
             string config = string.Empty;
             Trace.SaveDataToData(ref config);
             int ret = Trace.LoadDataFromXml(recording);
@@ -89,9 +91,9 @@ namespace PlcHost
         private void AddCommands()
         {
             ToolStripMenuItem trace = new ToolStripMenuItem("Trace");
-            trace.DropDownItems.Add("Start", null, delegate { Trace.Start(); });
-            trace.DropDownItems.Add("Stop", null, delegate { Trace.Stop(); });
-            trace.DropDownItems.Add("Clear", null, delegate { Trace.ClearData(); });
+            trace.DropDownItems.Add("Start", null, delegate { Trace.Start(); _running = true; });
+            trace.DropDownItems.Add("Stop", null, delegate { StopRunning(); });
+            trace.DropDownItems.Add("Clear", null, delegate { Trace.ClearData(); _running = false; });
             trace.DropDownItems.Add("Follow newest", null, delegate { Trace.AutoScroll(); });
             trace.DropDownItems.Add("One panel / panel per channel", null, delegate
             {
@@ -141,6 +143,19 @@ namespace PlcHost
                 }
             });
             _menu.Items.Add(trace);
+        }
+
+        /// <summary>
+        /// Stops the trace if it runs. A stopped trace's Stop would read what the PLC recorded since (the heartbeat
+        /// keeps it recording) into the store, but not into the plot.
+        /// </summary>
+        private void StopRunning()
+        {
+            if (_running)
+            {
+                Trace.Stop();
+                _running = false;
+            }
         }
 
         /// <summary>False, with a message, while nothing is recorded (the IDE's check before saving).</summary>
