@@ -13,7 +13,8 @@ namespace PlcIde
     /// InitChart) under the trace's title (the one the view gets in SetGuid) and the session's guid. While the
     /// session's heartbeats keep coming, the PLC samples the variables every cycle: the value it holds for each
     /// (SimulatedPlc: written by the online calls, else the initial value), or its own changing signal for a variable
-    /// the project does not declare. getTraceData takes the rows recorded since the last call.
+    /// the project does not declare. getTraceData takes the rows recorded since the last call. When the heartbeats
+    /// come again after they ended, the trace starts again from time 0.
     /// Row format: row[0] = time in µs since the trace started (x10 gives TimeSpan ticks), row[j] = the raw 64-bit word
     /// of variable j-1 by its data type code: 0 BOOL (0/1), 4 unsigned, 12 REAL (float bits in the low 32 bits),
     /// 13 LREAL (double bits), any other code a signed integer.
@@ -25,8 +26,8 @@ namespace PlcIde
         /// <summary>The PLC's sampling cycle in µs.</summary>
         public const long CycleMicroseconds = 10000;
 
-        /// <summary>The heartbeat is lost (and recording pauses) after this many µs without one.</summary>
-        public const long HeartbeatTimeoutMicroseconds = 3000000;
+        /// <summary>The heartbeat (one each 100 ms) has ended after this many µs without one, and recording stops.</summary>
+        public const long HeartbeatTimeoutMicroseconds = 1000000;
 
         /// <summary>At most this many rows wait for the IDE; older ones are dropped.</summary>
         public const int MaxPendingRows = 100000;
@@ -79,11 +80,23 @@ namespace PlcIde
             }
         }
 
-        /// <summary>Keeps the session with this guid recording.</summary>
+        /// <summary>Keeps the session with this guid recording; after the heartbeat ended it records from time 0.</summary>
         public static void HeartBeat(string guid)
         {
             lock (Sync)
             {
+                long beat;
+                if (!Heartbeats.TryGetValue(guid ?? string.Empty, out beat) || Now - beat > HeartbeatTimeoutMicroseconds)
+                {
+                    foreach (Session s in Sessions.Values)
+                    {
+                        if (s.Guid == guid)
+                        {
+                            s.Start = s.LastSample = s.RecordTime = -1;
+                            s.LastTriggerValue = double.NaN;
+                        }
+                    }
+                }
                 Heartbeats[guid ?? string.Empty] = Now;
             }
         }
@@ -116,8 +129,7 @@ namespace PlcIde
                 long cycle = now - now % CycleMicroseconds;
                 if (!alive)
                 {
-                    // Without the IDE the PLC records nothing; it goes on with the cycle after the pause.
-                    s.LastSample = Math.Max(s.LastSample, cycle);
+                    // Without the IDE the PLC records nothing.
                     recordTime = s.RecordTime;
                     return 0;
                 }

@@ -229,6 +229,44 @@ namespace PLC.Tests
             }
         }
 
+        /// <summary>
+        /// Once stopped, a second Stop or an Open (here a refused one) stores nothing the PLC recorded since; after
+        /// Clear has ended the heartbeat, a new Start records from time 0, so no interval spans the old time base.
+        /// </summary>
+        [Fact]
+        public void TraceView_StoppedStoresNothingMore_AndAfterClearStartsFromZero()
+        {
+            TraceView view = OpenView();
+            Ui.Wait(() => false, 600);
+            Command(view, "Stop");
+            string before = Statistics(view)[1];
+            Ui.Wait(() => false, 300);
+            using (new ModalDriver())
+            {
+                Command(view, "Stop");
+                view.Open(Path.GetFullPath(TraceView.ExampleFile));
+            }
+            Assert.Equal(before, Statistics(view)[1]);
+
+            Command(view, "Clear");
+            Ui.Wait(() => false, 1200);
+            Command(view, "Start");
+            Ui.Wait(() => false, 600);
+            Command(view, "Stop");
+            double maximum = double.Parse(Regex.Match(Statistics(view)[0], @"maximum ([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
+            Assert.InRange(maximum, 10, 100);
+        }
+
+        /// <summary>The lines the Statistics command shows.</summary>
+        private static string[] Statistics(TraceView view)
+        {
+            using (var ui = new ModalDriver())
+            {
+                Command(view, "Statistics");
+                return ui.Messages.Single().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            }
+        }
+
         /// <summary>The Host's trace window on the example configuration, its trace started.</summary>
         private TraceView OpenView()
         {
