@@ -44,6 +44,7 @@ namespace PlcHost
         private readonly ListBox _variables = new ListBox { Dock = DockStyle.Right, Width = 150, IntegralHeight = false };
         private readonly TextBox _line = new TextBox { Width = 60 };
         private bool _dragging;
+        private string _pressed;
 
         public StView(string pou, bool monitor)
         {
@@ -55,6 +56,8 @@ namespace PlcHost
             Controls.Add(_results);
             _results.Format += (sender, e) => e.Value = Describe((SRResult)e.ListItem);
             _results.DoubleClick += delegate { GoTo(_results.SelectedItem as SRResult); };
+            // the name pressed: under Mono the list's selection follows the pointer while the button is held
+            _variables.MouseDown += (sender, e) => _pressed = _variables.Items.Cast<object>().ElementAtOrDefault(_variables.IndexFromPoint(e.Location)) as string;
             _variables.MouseMove += (sender, e) => Drag(e, false);
             _variables.MouseUp += (sender, e) => Drag(e, true);
             if (monitor)
@@ -224,11 +227,11 @@ namespace PlcHost
 
         /// <summary>
         /// The variable list as a drag source: once the mouse leaves the list with the button held, the editor
-        /// shows where a drop would go; on release the name is inserted there if it is a place in the implementation.
+        /// shows where a drop would go; on release the name pressed is inserted there if it is a place in the implementation.
         /// </summary>
         private void Drag(MouseEventArgs e, bool drop)
         {
-            string name = _variables.SelectedItem as string;
+            string name = _pressed;
             Point at = Cursor.Position;
             if (!drop && e.Button == MouseButtons.Left && name != null && !_variables.ClientRectangle.Contains(e.Location))
             {

@@ -106,7 +106,7 @@ namespace PLC.Tests
         }
 
         [Fact]
-        public void AVariableDraggedFromTheListIsDroppedInTheImplementationOnly()
+        public void TheVariablePressedInTheListIsDroppedInTheImplementationOnly()
         {
             using (StView view = StEditorTests.Open())
             {
@@ -115,8 +115,11 @@ namespace PLC.Tests
                 {
                     Cursor.Position = over.PointToScreen(at);
                     Ui.Wait(() => over.RectangleToScreen(over.ClientRectangle).Contains(Cursor.Position), 500);
-                    variables.SelectedItem = name;
-                    Point p = variables.PointToClient(Cursor.Position);
+                    Point p = variables.GetItemRectangle(variables.Items.IndexOf(name)).Location;
+                    Ui.Call(variables, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, p.X + 2, p.Y + 2, 0));
+                    // under Mono the selection follows the pointer while the button is held
+                    variables.SelectedIndex = variables.Items.Count - 1;
+                    p = variables.PointToClient(Cursor.Position);
                     Ui.Call(variables, typeof(Control), "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, p.X, p.Y, 0));
                     Ui.Call(variables, typeof(Control), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
                 }
