@@ -127,6 +127,9 @@ namespace PLC.Tests
                 Drag("GVL.Counter", impl.edtCode, new Point(impl.edtCode.TextDrawOffset + 1, (int)((RenderedLine)impl.GetLine(11)).Y + 3));
                 Assert.Equal("GVL.CounterDone := Motor1.Running;", impl.GetLineText(11));
                 Assert.Equal("Dropped GVL.Counter", view.Requests.Last());
+                // below the last line: at the end of the code
+                Drag("Temperature", impl.edtCode, new Point(impl.edtCode.TextDrawOffset + 40, impl.edtCode.ClientSize.Height - 30));
+                Assert.Equal("Temperature", impl.GetLineText(impl.PhysicalLineCount));
 
                 string declarations = view.Editor.VarCode;
                 Drag("Step", StEditorTests.Decl(view), new Point(40, 10));

@@ -1445,13 +1445,18 @@ namespace PLCWinForm.STEditor
         }
 
         /// <summary>
-        /// Moves the cursor to a pixel point only when it falls on an existing line and differs
-        /// from the current position, avoiding redundant updates.
+        /// Moves the cursor to a pixel point when it differs from the current position, avoiding
+        /// redundant updates; a point below the last line moves it to the end of the code.
         /// </summary>
         public void SetCursorPos(Point pt)
         {
             Point ptVirtual = PointToVirtualPosition(pt);
-            if (ptVirtual.Y <= 0 || ptVirtual.Y > Parser.TotalLines || CurrentPosition == ptVirtual)
+            if (ptVirtual == Point.Empty)
+            {
+                CurrentPosition = new Point(int.MaxValue, int.MaxValue);
+                return;
+            }
+            if (ptVirtual.Y > Parser.TotalLines || CurrentPosition == ptVirtual)
             {
                 return;
             }
