@@ -166,7 +166,8 @@ namespace PlcHost
         private void Report(string request)
         {
             Requests.Add(request);
-            _status.Text = request;
+            // the status line shows the first line of a report of several
+            _status.Text = request.Split('\r', '\n')[0];
             Console.WriteLine(request);
         }
 

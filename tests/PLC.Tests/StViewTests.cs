@@ -139,6 +139,19 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void TheStatusLineShowsTheFirstLineOfAReportOfSeveral()
+        {
+            using (StView view = StEditorTests.Open())
+            {
+                StEditor impl = StEditorTests.Impl(view);
+                impl.SelectAll();
+                impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Go to Definition").PerformClick();
+                Assert.EndsWith("Registers[0] := StatusWord;", view.Requests.Last().TrimEnd());
+                Assert.Equal("Jump to variable: IF Start AND NOT Stop AND NOT %IX0.0 THEN", Ui.Field<ToolStripStatusLabel>(view, "_status").Text);
+            }
+        }
+
+        [Fact]
         public void TheGlobalListAndTypesShowNoImplementation()
         {
             foreach (var (pou, shown) in new[] { ("GVL", false), ("ST_Axis", false), ("FB_Motor", true) })
