@@ -106,7 +106,7 @@ namespace PLC.Tests
         }
 
         [Fact]
-        public void AVariableDraggedFromTheListIsDroppedInTheImplementationOnly()
+        public void TheVariablePressedInTheListIsDroppedInTheImplementationOnly()
         {
             using (StView view = StEditorTests.Open())
             {
@@ -115,8 +115,11 @@ namespace PLC.Tests
                 {
                     Cursor.Position = over.PointToScreen(at);
                     Ui.Wait(() => over.RectangleToScreen(over.ClientRectangle).Contains(Cursor.Position), 500);
-                    variables.SelectedItem = name;
-                    Point p = variables.PointToClient(Cursor.Position);
+                    Point p = variables.GetItemRectangle(variables.Items.IndexOf(name)).Location;
+                    Ui.Call(variables, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, p.X + 2, p.Y + 2, 0));
+                    // under Mono the selection follows the pointer while the button is held
+                    variables.SelectedIndex = variables.Items.Count - 1;
+                    p = variables.PointToClient(Cursor.Position);
                     Ui.Call(variables, typeof(Control), "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, p.X, p.Y, 0));
                     Ui.Call(variables, typeof(Control), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
                 }
@@ -124,11 +127,27 @@ namespace PLC.Tests
                 Drag("GVL.Counter", impl.edtCode, new Point(impl.edtCode.TextDrawOffset + 1, (int)((RenderedLine)impl.GetLine(11)).Y + 3));
                 Assert.Equal("GVL.CounterDone := Motor1.Running;", impl.GetLineText(11));
                 Assert.Equal("Dropped GVL.Counter", view.Requests.Last());
+                // below the last line: at the end of the code
+                Drag("Temperature", impl.edtCode, new Point(impl.edtCode.TextDrawOffset + 40, impl.edtCode.ClientSize.Height - 30));
+                Assert.Equal("Temperature", impl.GetLineText(impl.PhysicalLineCount));
 
                 string declarations = view.Editor.VarCode;
                 Drag("Step", StEditorTests.Decl(view), new Point(40, 10));
                 Assert.Equal("No drop here: Step", view.Requests.Last());
                 Assert.Equal(declarations, view.Editor.VarCode);
+            }
+        }
+
+        [Fact]
+        public void TheStatusLineShowsTheFirstLineOfAReportOfSeveral()
+        {
+            using (StView view = StEditorTests.Open())
+            {
+                StEditor impl = StEditorTests.Impl(view);
+                impl.SelectAll();
+                impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Go to Definition").PerformClick();
+                Assert.EndsWith("Registers[0] := StatusWord;", view.Requests.Last().TrimEnd());
+                Assert.Equal("Jump to variable: IF Start AND NOT Stop AND NOT %IX0.0 THEN", Ui.Field<ToolStripStatusLabel>(view, "_status").Text);
             }
         }
 
