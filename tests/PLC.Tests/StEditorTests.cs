@@ -366,6 +366,20 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void AClickOnTheGlyphOfADeclarationBlockFoldsIt()
+        {
+            using (StView view = Open())
+            {
+                StEditor decl = Decl(view);
+                // PROGRAM MAIN has no block; once VAR is folded, VAR_TEMP is the third line shown
+                foreach (int line in new[] { 1, 2, 3 })
+                    Ui.Call(decl.edtCode, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1,
+                        decl.edtCode.CollapsingAreaOffset + 6, (int)((RenderedLine)decl.GetLine(line)).Y + 3, 0));
+                Assert.Equal(new[] { "PROGRAM MAIN", "VAR...", "VAR_TEMP...", "" }, decl.Lines);
+            }
+        }
+
+        [Fact]
         public void MonitorShowsValuesAfterVariablesAndFollowsThePlc()
         {
             using (StView view = Open(true))

@@ -879,18 +879,6 @@ namespace Lanvaria.Windows.Forms.Edit
         #region 判断是否要折叠
         private bool NeedCollapse(RenderedLine rLine)
         {
-            int num = 0;
-            foreach (IRenderedLexem lexem in rLine.LineLexems)
-            {
-                ILine line = this.GetLine(1);
-                // A click is ignored on a one-line line whose region-start lexem ends exactly at
-                // the line end.
-                if ((((rLine.LineEndPoint.Line == rLine.LineStartPoint.Line) && (this.GetLexemCollapsingType(lexem) == LexemCollapsingType.RegionStart)) && ((this.GetLexemCollapsingType(lexem) == LexemCollapsingType.RegionStart) && ((((lexem.Length + num) + 1) == rLine.LineEndPoint.Position)))))
-                {
-                    return false;
-                }
-                num += lexem.Length;
-            }
             return true;
         }
         #endregion
