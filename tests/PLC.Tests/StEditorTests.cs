@@ -422,11 +422,16 @@ namespace PLC.Tests
                 {
                     StEditor impl = Impl(view);
                     Ui.Wait(() => Lexem(impl, 2, "Speed").MTText == "100");
+                    Action write = () => impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
                     impl.CurrentPosition = new Point(3, 3);
-                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
+                    write();
+                    Assert.Equal("Force value: MAIN.Step : INT", view.Requests.Last());
+                    // the FB instance Motor1 shows no value: nothing to write
+                    impl.CurrentPosition = new Point(3, 2);
+                    write();
                     Assert.Equal("Force value: MAIN.Step : INT", view.Requests.Last());
                     impl.SetSelection(34, 2, 45, 2);
-                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
+                    write();
                     Assert.Equal("Force value: Axis1.Speed : INT", view.Requests.Last());
                 }
                 finally

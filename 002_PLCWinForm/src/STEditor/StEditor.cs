@@ -1532,14 +1532,18 @@ namespace PLCWinForm.STEditor
             STEditorControl? _parentControl = _parentForm as STEditorControl;
             if (_parentControl != null)
             {
-                // The monitored variable at the caret, or just before it (the end of a selection), as a click on its value finds it.
+                // The monitored variable at the caret, or just before it (the end of a selection), as a click on its value
+                // finds it: only one that shows a value (an FB instance, array or structure has no value area).
                 var line = GetLine(CurrentLine);
                 IRenderedLexem? lexem = line?.FindLexemByColumn(CurrentColumn) as IRenderedLexem;
                 if (string.IsNullOrEmpty(lexem?.DataType) && CurrentColumn > 1)
                 {
                     lexem = line?.FindLexemByColumn(CurrentColumn - 1) as IRenderedLexem;
                 }
-                _parentControl.ModifyVarValue(lexem?.VarShowName, lexem?.DataType, true);
+                if (lexem?.MTWidth > 0)
+                {
+                    _parentControl.ModifyVarValue(lexem.VarShowName, lexem.DataType, true);
+                }
             }
         }
 
