@@ -366,6 +366,20 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void AClickOnTheGlyphOfADeclarationBlockFoldsIt()
+        {
+            using (StView view = Open())
+            {
+                StEditor decl = Decl(view);
+                // PROGRAM MAIN has no block; once VAR is folded, VAR_TEMP is the third line shown
+                foreach (int line in new[] { 1, 2, 3 })
+                    Ui.Call(decl.edtCode, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1,
+                        decl.edtCode.CollapsingAreaOffset + 6, (int)((RenderedLine)decl.GetLine(line)).Y + 3, 0));
+                Assert.Equal(new[] { "PROGRAM MAIN", "VAR...", "VAR_TEMP...", "" }, decl.Lines);
+            }
+        }
+
+        [Fact]
         public void MonitorShowsValuesAfterVariablesAndFollowsThePlc()
         {
             using (StView view = Open(true))
@@ -408,11 +422,16 @@ namespace PLC.Tests
                 {
                     StEditor impl = Impl(view);
                     Ui.Wait(() => Lexem(impl, 2, "Speed").MTText == "100");
+                    Action write = () => impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
                     impl.CurrentPosition = new Point(3, 3);
-                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
+                    write();
+                    Assert.Equal("Force value: MAIN.Step : INT", view.Requests.Last());
+                    // the FB instance Motor1 shows no value: nothing to write
+                    impl.CurrentPosition = new Point(3, 2);
+                    write();
                     Assert.Equal("Force value: MAIN.Step : INT", view.Requests.Last());
                     impl.SetSelection(34, 2, 45, 2);
-                    impl.edtCode.BuildContextMenu().Items.Cast<ToolStripItem>().Single(i => i.Text == "Write Value").PerformClick();
+                    write();
                     Assert.Equal("Force value: Axis1.Speed : INT", view.Requests.Last());
                 }
                 finally
