@@ -282,8 +282,8 @@ namespace PLCWinForm.STEditor
                 (_parentForm as STEditorControl).NeedReFresh = true;
             }).ConfigureAwait(true);
 
-            // Language.Lexems was changed off the UI thread, so cached lexing must be dropped on
-            // the UI thread before the next repaint.
+            // Language.Lexems is replaced through the captured context, so cached lexing must be
+            // dropped on the UI thread before the next repaint.
             context?.Post(state => 
             {
                 Language.ResetCaches();
@@ -329,8 +329,7 @@ namespace PLCWinForm.STEditor
             }
             // The lexems are rebuilt from _listInitLexems, so ProcessViewLexems and
             // LoadInnerHightLight must have run first. InitializeAsync runs them in that order.
-            Language.Lexems.Clear();
-            Language.Lexems.AddRange(_listInitLexems);
+            var newLexems = new ArrayList(_listInitLexems);
             string strText = string.Empty;
             foreach (var item in listCompeleteInfo)
             {
@@ -351,10 +350,19 @@ namespace PLCWinForm.STEditor
                 }
                 if (null != configLexem)
                 {
-                    Language.Lexems.Add(configLexem);
+                    newLexems.Add(configLexem);
                 }
             }
             _listCompeleteInfo = listCompeleteInfo;
+            SendOrPostCallback applyLexems = state =>
+            {
+                Language.Lexems.Clear();
+                Language.Lexems.AddRange(newLexems);
+            };
+            if (context != null && SynchronizationContext.Current != context)
+                context.Post(applyLexems, null);
+            else
+                applyLexems(null);
             bNeedFresh = true;
             return 0;
         }
@@ -1643,7 +1651,10 @@ namespace PLCWinForm.STEditor
                 // Member-access completion is not offered in the _bPosition view, so the list
                 // stays empty after the clear above.
                 if (_bHasPoint)
+                {
+                    _bHasPoint = false;
                     return;
+                }
                 if (_parentViewName != null)
                     PlcBridge.ManageWrapper.getAutoCompleteInfo(_parentViewName, true, string.Empty, listCompelteInfo);
                 foreach (var item in StLexer.ListKeyword)
@@ -1966,7 +1977,7 @@ namespace PLCWinForm.STEditor
             int tabOffset = 0;
             int pos = 0;
             var lines = strAuto.Split('\n');
-            if(CurrentColumn != 1 && lines.Length != 0)
+            if(CurrentColumn != 1 && lines.Length > 1)
             {
                 var s = GetLineText(CurrentLine).Substring(0, CurrentColumn - 1 - renderedLexemBack.Length);
                 // Every non-tab character becomes a space, so tabs are kept and later lines line
@@ -1990,10 +2001,11 @@ namespace PLCWinForm.STEditor
                     // the first line containing '^' because the lines are scanned in order.
                     pos = strAuto.IndexOf('^');
                     tabOffset = str.IndexOf('^');
-                    // The cursor offset is measured from the start of the typed word, so the
-                    // word's length is subtracted. For example, '^' at index 6 with 3 typed
-                    // characters moves the cursor 3 columns right.
-                    newOffsetPos += tabOffset - renderedLexemBack.Length;
+                    // On the first line the cursor offset is measured from the start of the typed
+                    // word, so the word's length is subtracted. For example, '^' at index 6 with 3
+                    // typed characters moves the cursor 3 columns right. On later lines the index
+                    // already includes the indent, so it gives the column directly.
+                    newOffsetPos += offsetPos == 0 ? tabOffset - renderedLexemBack.Length : tabOffset + 1 - CurrentColumn;
                     strAuto = strAuto.Remove(pos, 1);
 
                     _currentPoint.X += newOffsetPos;
