@@ -60,6 +60,7 @@ namespace PLCWinForm.STEditor
         {
             _updateBtnTimer = new Timer { Interval = 100 };
             _updateBtnTimer.Tick += Timer_Tick;
+            Disposed += (s, e) => _updateBtnTimer.Dispose();
             _updateBtnTimer.Start();
         }
 
