@@ -17,6 +17,8 @@ namespace Lanvaria.Collections
         {
         }
 
+        private int suspendCount;
+
         public event CollectionChangeEventHandler CollectionChanged;
 
         protected virtual void OnCollectionChanging()
@@ -25,10 +27,18 @@ namespace Lanvaria.Collections
 
         protected virtual void OnCollectionChanged(CollectionChangeEventArgs args)
         {
-            if (CollectionChanged != null)
+            if (CollectionChanged != null && suspendCount == 0)
             {
                 CollectionChanged(this, args);
             }
+        }
+
+        /// <summary>
+        /// Starts a batch of changes; listeners hear nothing until the matching ResumeEvents.
+        /// </summary>
+        public void SuspendEvents()
+        {
+            suspendCount++;
         }
 
         /// <summary>
@@ -37,6 +47,8 @@ namespace Lanvaria.Collections
         /// </summary>
         public void ResumeEvents(bool raiseRefresh)
         {
+            if (suspendCount > 0)
+                suspendCount--;
             if (raiseRefresh)
             {
                 OnCollectionChanged(new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null));

@@ -129,6 +129,7 @@ namespace Lanvaria.Collections
             // Stops OnCollectionChanged from recording the overwrites below as derived additions
             // or removals.
             bApplyingDesignTimeChanges = true;
+            SuspendEvents();
             i = 0;
             foreach (object n in newItemList)
             {
