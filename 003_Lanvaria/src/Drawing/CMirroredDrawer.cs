@@ -314,7 +314,7 @@ namespace Lanvaria.Drawing
 			m_oldMatrix = m_gfxTarget.Transform;
 
 			m_gfxHandle = m_gfxTarget.GetHdc();
-			Single	eM11 = 0.0f,eDx = 0.0f;
+			Single	eM11 = 1.0f,eDx = 0.0f;
 
 			try
 			{
