@@ -1,6 +1,7 @@
 namespace Lanvaria.WinForms.Controls.Styles
 {
     using System.Drawing;
+    using System.Windows.Forms;
     using System.Windows.Forms.VisualStyles;
     using Lanvaria.WinForms.Controls.Design;
     using Lanvaria.Styles;
@@ -120,13 +121,13 @@ namespace Lanvaria.WinForms.Controls.Styles
 
         /// <summary>
         /// The vertical alignments use the VisualStyles VerticalAlignment enum, while the
-        /// horizontal ones use HorizontalAlign. The two axes take values from different enum types.
+        /// horizontal ones use HorizontalAlignment. The two axes take values from different enum types.
         /// </summary>
         public static readonly StyleInfoProperty IconVerticalAlignmentProperty =
                     GetStaticData().CreateStyleInfoProperty(typeof(VerticalAlignment), "IconVerticalAlignment");
 
         public static readonly StyleInfoProperty IconHorizontalAlignmentProperty =
-                    GetStaticData().CreateStyleInfoProperty(typeof(HorizontalAlign), "IconHorizontalAlignment");
+                    GetStaticData().CreateStyleInfoProperty(typeof(HorizontalAlignment), "IconHorizontalAlignment");
 
         public static readonly StyleInfoProperty IconBackColorProperty =
             GetStaticData().CreateStyleInfoProperty(typeof(Color), "IconBackColor");
@@ -135,7 +136,7 @@ namespace Lanvaria.WinForms.Controls.Styles
                     GetStaticData().CreateStyleInfoProperty(typeof(VerticalAlignment), "TextVerticalAlignment");
 
         public static readonly StyleInfoProperty TextHorizontalAlignmentProperty =
-                    GetStaticData().CreateStyleInfoProperty(typeof(HorizontalAlign), "TextHorizontalAlignment");
+                    GetStaticData().CreateStyleInfoProperty(typeof(HorizontalAlignment), "TextHorizontalAlignment");
 
         public static readonly StyleInfoProperty AllowRichTextProperty =
             GetStaticData().CreateStyleInfoProperty(typeof(bool), "AllowRichText");
@@ -184,7 +185,7 @@ namespace Lanvaria.WinForms.Controls.Styles
             GetStaticData().CreateStyleInfoProperty(typeof(Image), "CaptionImage");
 
         public static readonly StyleInfoProperty CaptionImageLocationProperty =
-            GetStaticData().CreateStyleInfoProperty(typeof(Image), "CaptionImageLocation");
+            GetStaticData().CreateStyleInfoProperty(typeof(Point), "CaptionImageLocation");
 
         public static readonly StyleInfoProperty CloseButtonSizeProperty =
             GetStaticData().CreateStyleInfoProperty(typeof(Size), "CloseButtonSize");
@@ -199,7 +200,7 @@ namespace Lanvaria.WinForms.Controls.Styles
             GetStaticData().CreateStyleInfoProperty(typeof(Size), "MinimizeButtonSize");
 
         public static readonly StyleInfoProperty PaddingProperty =
-            GetStaticData().CreateStyleInfoProperty(typeof(Size), "Padding");
+            GetStaticData().CreateStyleInfoProperty(typeof(Padding), "Padding");
 
         #endregion
 
