@@ -914,58 +914,67 @@ namespace Lanvaria.WinForms.Controls
         void DrawRichText(Graphics graphics, string rtfText, Rectangle textRect)
         {
             RichTextBoxExt richText = new RichTextBoxExt();
-            richText.WordWrap = false;
-            richText.Font = sfForm.Style.TitleBar.Font;
-            richText.ForeColor = sfForm.Style.TitleBar.ForeColor;
-            richText.RightToLeft = sfForm.RightToLeft;
-
-            // While the HDC is held the Graphics object is locked, so no Graphics drawing calls
-            // may be made before ReleaseHdc.
-            IntPtr hdc = graphics.GetHdc();
-            if (richText.Rtf != rtfText)
-                richText.Rtf = rtfText;
-
-            switch (sfForm.Style.TitleBar.TextHorizontalAlignment)
+            IntPtr hdc = IntPtr.Zero;
+            try
             {
-                case HorizontalAlignment.Left:
-                    richText.SelectionAlignment = HorizontalAlignment.Left;
-                    break;
-                case HorizontalAlignment.Right:
-                    richText.SelectionAlignment = HorizontalAlignment.Right;
-                    break;
-                case HorizontalAlignment.Center:
-                    richText.SelectionAlignment = HorizontalAlignment.Center;
-                    break;
+                richText.WordWrap = false;
+                richText.Font = sfForm.Style.TitleBar.Font;
+                richText.ForeColor = sfForm.Style.TitleBar.ForeColor;
+                richText.RightToLeft = sfForm.RightToLeft;
 
-                default:
-                    break;
+                // While the HDC is held the Graphics object is locked, so no Graphics drawing calls
+                // may be made before ReleaseHdc.
+                hdc = graphics.GetHdc();
+                if (richText.Rtf != rtfText)
+                    richText.Rtf = rtfText;
 
+                switch (sfForm.Style.TitleBar.TextHorizontalAlignment)
+                {
+                    case HorizontalAlignment.Left:
+                        richText.SelectionAlignment = HorizontalAlignment.Left;
+                        break;
+                    case HorizontalAlignment.Right:
+                        richText.SelectionAlignment = HorizontalAlignment.Right;
+                        break;
+                    case HorizontalAlignment.Center:
+                        richText.SelectionAlignment = HorizontalAlignment.Center;
+                        break;
+
+                    default:
+                        break;
+
+                }
+
+                var rect = new RECT();
+                NativeMethods.GetWindowRect(sfForm.Handle, ref rect);
+                var borderThickness = sfForm.ContainsFocus ? sfForm.Style.Border.Width : sfForm.Style.InactiveBorder.Width;
+                var captionHeight = sfForm.GetCaptionBarHeight();
+
+                // textRect here is the parameter holding the calculated text rectangle, not the field.
+                textRect.X += 2;
+
+                switch (sfForm.Style.TitleBar.TextVerticalAlignment)
+                {
+                    case VisualStyles.VerticalAlignment.Center:
+                        // Centring assumes an 18-pixel line, and half the border is added with integer
+                        // division. Example: caption 30 and border 1 give 0 + 6 = 6. Top alignment
+                        // keeps Y.
+                        textRect.Y = (int)borderThickness / 2 + ((captionHeight - 18) / 2);
+                        break;
+                    case VisualStyles.VerticalAlignment.Bottom:
+                        textRect.Y = (int)borderThickness / 2 + captionHeight - richText.Font.Height;
+                        break;
+                    default:
+                        break;
+                }
+                richText.DrawRichText(hdc, Rectangle.Ceiling(textRect));
             }
-
-            var rect = new RECT();
-            NativeMethods.GetWindowRect(sfForm.Handle, ref rect);
-            var borderThickness = sfForm.ContainsFocus ? sfForm.Style.Border.Width : sfForm.Style.InactiveBorder.Width;
-            var captionHeight = sfForm.GetCaptionBarHeight();
-
-            // textRect here is the parameter holding the calculated text rectangle, not the field.
-            textRect.X += 2;
-
-            switch (sfForm.Style.TitleBar.TextVerticalAlignment)
+            finally
             {
-                case VisualStyles.VerticalAlignment.Center:
-                    // Centring assumes an 18-pixel line, and half the border is added with integer
-                    // division. Example: caption 30 and border 1 give 0 + 6 = 6. Top alignment
-                    // keeps Y.
-                    textRect.Y = (int)borderThickness / 2 + ((captionHeight - 18) / 2);
-                    break;
-                case VisualStyles.VerticalAlignment.Bottom:
-                    textRect.Y = (int)borderThickness / 2 + captionHeight - richText.Font.Height;
-                    break;
-                default:
-                    break;
+                if (hdc != IntPtr.Zero)
+                    graphics.ReleaseHdc();
+                richText.Dispose();
             }
-            richText.DrawRichText(hdc, Rectangle.Ceiling(textRect));
-            graphics.ReleaseHdc();
         }
 
         #endregion
