@@ -312,7 +312,7 @@ namespace Lanvaria.Windows.Forms
 		public static readonly StyleInfoProperty FontProperty = GetStaticData().CreateStyleInfoProperty(typeof(Font), "Font");
 		public static readonly StyleInfoProperty BackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "BackColor");
 		public static readonly StyleInfoProperty BorderColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "BorderColor");
-		public static readonly StyleInfoProperty BorderThicknessProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "BorderThickness");
+		public static readonly StyleInfoProperty BorderThicknessProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "BorderThickness");
 		public static readonly StyleInfoProperty ForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "ForeColor");
 		internal static readonly StyleInfoProperty IconForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "IconForeColor");
 		public static readonly StyleInfoProperty UpArrowImageProperty = GetStaticData().CreateStyleInfoProperty(typeof(System.Drawing.Bitmap), "UpArrowImage");
