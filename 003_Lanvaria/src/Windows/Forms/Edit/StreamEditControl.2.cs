@@ -870,7 +870,7 @@ namespace Lanvaria.Windows.Forms.Edit
             {
                 lexemByColumn = line.FindLexemByColumn(numbers);
                 if (lexemByColumn == null)
-                    break;
+                    return;
                 if (lexemByColumn.Text.Equals("."))
                 {
                 }
@@ -947,11 +947,10 @@ namespace Lanvaria.Windows.Forms.Edit
                 pt.X += TextDrawOffset;
                 Point CurrentPosition = PointToVirtualPosition(pt);
                 CurrentLine = CurrentPosition.Y;
-                //获取当前鼠标选择行的行号
-                IParsePoint lineStartPoint = ((GetLine(CurrentPosition.Y) as RenderedLine).LineStartPoint);
-
                 if (CurrentPosition != Point.Empty)
                 {
+                    //获取当前鼠标选择行的行号
+                    IParsePoint lineStartPoint = ((GetLine(CurrentPosition.Y) as RenderedLine).LineStartPoint);
                     if (IndicatorMarginClick != null)
                         IndicatorMarginClick.Invoke(this, new IndicatorClickEventArgs(lineStartPoint.Line, Bookmarks.GetCustomBookmark(lineStartPoint.Line)));
                 }
