@@ -161,12 +161,15 @@ namespace Lanvaria.Windows.Forms.Edit {
                             return;
                     }
 
-                    // Line information is refreshed before ProcessCollapsing, which receives only
-                    // m_listNotCollapsed.
+                    // Line information is refreshed before ProcessCollapsing, which collapses
+                    // m_listNotCollapsed when it has entries and otherwise expands m_listCollapsed.
                     m_parser.UpdateLineInformation();
 
                     // collapse markers
-                    ProcessCollapsing(m_listNotCollapsed, true);
+                    if(bIsAnyNotCollapsed)
+                        ProcessCollapsing(m_listNotCollapsed, true);
+                    else if(bIsAnyCollapsed)
+                        ProcessCollapsing(m_listCollapsed, false);
                 }
             }
         }
@@ -314,7 +317,8 @@ namespace Lanvaria.Windows.Forms.Edit {
             // combination forces Copy. This block runs last and overrides the effect chosen above.
             if(drgevent.KeyState == 8 + 1 && (drgevent.Effect & DragDropEffects.Copy) == DragDropEffects.Copy)
                 drgevent.Effect = DragDropEffects.Copy;
-            else if(((drgevent.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move) && !bIsBelongAnyRectangle)
+            else if(((drgevent.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move) && !bIsBelongAnyRectangle
+                    && pointBelongToTextArea && (m_bDraggingSelectedText || CheckForSupportedData(drgevent.Data)))
                 drgevent.Effect = DragDropEffects.Move;
             else if(bIsBelongAnyRectangle)
                 drgevent.Effect = DragDropEffects.None;
@@ -693,8 +697,10 @@ namespace Lanvaria.Windows.Forms.Edit {
         /// Method to call Unindent command
         /// </summary>
         private void MenuHandlerUnindentSelection(object sender, EventArgs e) {
+            bool bTransferFocusOnTab = m_bTransferFocusOnTab;
             m_bTransferFocusOnTab = false;
             RemoveTabsFromSelection();
+            m_bTransferFocusOnTab = bTransferFocusOnTab;
             isShowing = false;
         }
 
