@@ -338,10 +338,9 @@ namespace Lanvaria.Windows.Forms.Edit
             }
             #endregion
             #region 将进行编码转换的代码取出
-            // && binds tighter than ||, so this block runs whenever the wrapper encoding is not
-            // UTF-16. It also runs when the text holds non-ASCII characters that do not survive a
-            // round trip through the current encoding.
-            if ((Encoding.UTF8.GetByteCount(str) > str.Length) && (m_wrapper.Encoding.GetString(m_wrapper.Encoding.GetBytes(str)) != str) || (m_wrapper.Encoding != Encoding.Unicode))
+            // This block runs only when the wrapper encoding is not UTF-16 and the text holds
+            // non-ASCII characters that do not survive a round trip through the current encoding.
+            if ((Encoding.UTF8.GetByteCount(str) > str.Length) && (m_wrapper.Encoding.GetString(m_wrapper.Encoding.GetBytes(str)) != str) && (m_wrapper.Encoding != Encoding.Unicode))
             {
                 readOnly_layer = m_formatManager[DEF_LAYER_NAME_READONLY];
                 // The encoding switches to UTF-16 only when the insertion point is outside a
