@@ -198,12 +198,12 @@ namespace Lanvaria.Windows.Forms
             return this.Store.HasValue(GroupBarStyleInfoStore.ItemStyleProperty);
         }
 
-        private bool ShouldSerializeStackedViewGroupBarStyle()
+        private bool ShouldSerializeStackedViewStyle()
         {
             return this.Store.HasValue(GroupBarStyleInfoStore.StackedViewStyleProperty);
         }
 
-        private bool ShouldSerializeCollapsedViewGroupBarStyle()
+        private bool ShouldSerializeCollapsedViewStyle()
         {
             return this.Store.HasValue(GroupBarStyleInfoStore.CollapsedViewStyleProperty);
         }
