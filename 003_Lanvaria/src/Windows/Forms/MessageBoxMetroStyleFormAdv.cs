@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
+using System.Linq;
 using System.Media;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -674,6 +675,7 @@ namespace Lanvaria.Windows.Forms
 
             if (icon != null)
             {
+                icon = (Icon)icon.Clone();
                 this.m_image.Size = icon.Size;
                 this.m_image.Image = icon.ToBitmap();
                 this.m_image.Visible = true;
@@ -712,7 +714,7 @@ namespace Lanvaria.Windows.Forms
             }
             if (MessageBoxAdv.ButtonFont != null)
             {
-                foreach (ButtonAdv btn in this.m_buttonsPanel.Controls)
+                foreach (ButtonAdv btn in this.m_buttonsPanel.Controls.OfType<ButtonAdv>())
                 {
                     foreach (string str in buttons)
                     {
@@ -752,7 +754,7 @@ namespace Lanvaria.Windows.Forms
             }
             if (MessageBoxAdv.ButtonFont != null)
             {
-                foreach (ButtonAdv btn in this.m_buttonsPanel.Controls)
+                foreach (ButtonAdv btn in this.m_buttonsPanel.Controls.OfType<ButtonAdv>())
                 {
                     // The spacer button is flagged as an option button and keeps its own font.
                     if(!btn.MessageBoxAdvOptionButton)
@@ -1704,7 +1706,7 @@ namespace Lanvaria.Windows.Forms
                     // heightBeforeExpand stores the form height while the details area is still
                     // open, so the next expand restores it. heightBeforeCollapse stores the height
                     // before SetMessageBoxHeight grows the form, so a collapse returns to it. Both
-                    // are recorded only when ButtonFont is null.
+                    // are recorded the same way when ButtonFont is set.
                     this.heightBeforeExpand = Height;
                     this.ValidateMessageBoxSize();
                 }
@@ -1732,6 +1734,7 @@ namespace Lanvaria.Windows.Forms
                 // ApplyFontSettings.
                 this.panel1.Height = this.m_details.Height + 11;
                 this.m_details.Image = MessageBoxAdv.GetButtonImage("Expand.png");
+                this.heightBeforeExpand = Height;
                 this.ValidateMessageBoxSize();
             }
             else
@@ -1740,6 +1743,7 @@ namespace Lanvaria.Windows.Forms
                 this.panel1.Height = this.m_details.Height + 11 + this.messageBoxAdvDetailsContainer1.Height;
                 this.m_details.Image = MessageBoxAdv.GetButtonImage("Collapse.png");
                 this.ValidateMessageBoxSize();
+                this.heightBeforeCollapse = Height;
             }
             // In right-to-left layout, the details text is filled in again if the box is empty
             // when shown.
