@@ -880,7 +880,7 @@ namespace Lanvaria.Windows.Forms
             {
                 if (MessageBoxAdv.detailsText == string.Empty)
                 {
-                    m_buttonsPanel.Padding = new Padding(ClientSize.Width - GetButtonsWidth(), 0, 10, 0);
+                    m_buttonsPanel.Padding = new Padding(CustomBtnCollection != null && CustomBtnCollection.Count > 0 ? ClientSize.Width - GetCustomButtonsWidth() : ClientSize.Width - GetButtonsWidth(), 0, 10, 0);
                 }
                 else if (MessageBoxAdv.detailsText != string.Empty)
                 {
@@ -1664,6 +1664,7 @@ namespace Lanvaria.Windows.Forms
                     // as in ApplyFontSettings.
                     panel1.Height = m_details.Height + 11;
                     m_details.Image = MessageBoxAdv.GetButtonImage("Expand.png");
+                    heightBeforeExpand = this.Height;
                     ValidateMessageBoxSize();
                 }
                 else
@@ -1672,6 +1673,7 @@ namespace Lanvaria.Windows.Forms
                     panel1.Height = m_details.Height + 11 + messageBoxAdvDetailsContainer1.Height;
                     m_details.Image = MessageBoxAdv.GetButtonImage("Collapse.png");
                     ValidateMessageBoxSize();
+                    heightBeforeCollapse = this.Height;
                 }
             }
             // In right-to-left layouts the details box is refilled from detailsText if it is empty
