@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Linq;
 using Lanvaria.Runtime.InteropServices;
 using System.ComponentModel;
 using Lanvaria.Windows.Forms.Localization;
@@ -727,6 +728,7 @@ namespace Lanvaria.Windows.Forms
 
             if( icon != null )
             {
+                icon = (Icon)icon.Clone();
                 m_image.Size = icon.Size;
                 // The bitmap is a separate image, so the picture box does not depend on the icon
                 // after this.
@@ -989,7 +991,7 @@ namespace Lanvaria.Windows.Forms
             {
                 // Only custom buttons get the font; standard and option buttons keep theirs.
                 // btnHeight ends as the height of the last matching button.
-                foreach (ButtonAdv control in m_buttonsPanel.Controls)
+                foreach (ButtonAdv control in m_buttonsPanel.Controls.OfType<ButtonAdv>())
                 {
                     foreach (string button in buttons)
                     {
@@ -1021,7 +1023,7 @@ namespace Lanvaria.Windows.Forms
                 this.messageBoxAdvDetailsContainer1.RichTextBox.Font = MessageBoxAdv.DetailsFont;
             if (MessageBoxAdv.ButtonFont != null)
             {
-                foreach (ButtonAdv control in m_buttonsPanel.Controls)
+                foreach (ButtonAdv control in m_buttonsPanel.Controls.OfType<ButtonAdv>())
                 {
                     // m_spaceBtn is an option button and keeps its font, so its fixed width is not
                     // changed by the font.
@@ -1830,6 +1832,7 @@ namespace Lanvaria.Windows.Forms
                     this.messageBoxAdvDetailsContainer1.ToggleVisibility(false);
                     this.panel1.Height = this.m_details.Height + 11;
                     m_details.Image = MessageBoxAdv.GetButtonImage("Expand.png");
+                    heightBeforeExpand = this.Height;
                     ValidateMessageBoxSize();
                 }
                 else
@@ -1840,6 +1843,7 @@ namespace Lanvaria.Windows.Forms
                     this.panel1.Height = this.m_details.Height + 11 + this.messageBoxAdvDetailsContainer1.Height;
                     m_details.Image = MessageBoxAdv.GetButtonImage("Collapse.png");
                     ValidateMessageBoxSize();
+                    heightBeforeCollapse = this.Height;
                 }
             }
             if (this.messageBoxAdvDetailsContainer1.IsVisible && this.RightToLeft == RightToLeft.Yes)
