@@ -14,7 +14,7 @@ namespace Lanvaria.Windows.Forms
 	{
 		public static readonly StyleInfoProperty HeaderBackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "HeaderBackColor");
 		public static readonly StyleInfoProperty HeaderForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "HeaderForeColor");
-		public static readonly StyleInfoProperty HeaderFontProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "HeaderFont");
+		public static readonly StyleInfoProperty HeaderFontProperty = GetStaticData().CreateStyleInfoProperty(typeof(Font), "HeaderFont");
 		public static readonly StyleInfoProperty SplitterBackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "SplitterBackColor");
 		public static readonly StyleInfoProperty SplitterForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "SplitterForeColor");
 		public static readonly StyleInfoProperty CollapsedItemsPanelBackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "CollapsedItemsPanelBackColor");
