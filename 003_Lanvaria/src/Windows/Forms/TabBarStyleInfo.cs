@@ -231,7 +231,7 @@ namespace Lanvaria.Windows.Forms
         private bool ShouldSerializePressedTabBackColor() => this.Store.HasValue(TabBarStyleInfoStore.PressedTabBackColorProperty);
         private bool ShouldSerializeBorderColor() => this.Store.HasValue(TabBarStyleInfoStore.BorderColorProperty);
         private bool ShouldSerializeBottomLineColor() => this.Store.HasValue(TabBarStyleInfoStore.BottomLineColorProperty);
-        private bool ShouldSerializeSeperatorLineColor() => this.Store.HasValue(TabBarStyleInfoStore.SeparatorLineColorProperty);
+        private bool ShouldSerializeSeparatorLineColor() => this.Store.HasValue(TabBarStyleInfoStore.SeparatorLineColorProperty);
         private bool ShouldSerializeTabForeColor() => this.Store.HasValue(TabBarStyleInfoStore.TabForeColorProperty);
         private bool ShouldSerializeHoverTabForeColor() => this.Store.HasValue(TabBarStyleInfoStore.HoverTabForeColorProperty);
         private bool ShouldSerializePressedTabForeColor() => this.Store.HasValue(TabBarStyleInfoStore.PressedTabForeColorProperty);
