@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using System.Drawing;
 using System.Runtime.Serialization;
 using Lanvaria.Styles;
 
@@ -48,30 +49,30 @@ namespace Lanvaria.Windows.Forms.Tools
         /// <summary>
         /// Each name string matches the EditableListVisualStyle property that reads this field.
         /// </summary>
-        public static readonly StyleInfoProperty BorderColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "BorderColor");
+        public static readonly StyleInfoProperty BorderColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "BorderColor");
 
-        public static readonly StyleInfoProperty BackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "BackColor");
+        public static readonly StyleInfoProperty BackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "BackColor");
 
-        public static readonly StyleInfoProperty ButtonBackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "ButtonBackColor");
+        public static readonly StyleInfoProperty ButtonBackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "ButtonBackColor");
 
-        public static readonly StyleInfoProperty NormalButtonForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "NormalButtonForeColor");
+        public static readonly StyleInfoProperty NormalButtonForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "NormalButtonForeColor");
 
         /// <summary>
         /// List item style.
         /// </summary>
         public static readonly StyleInfoProperty ListItemStyleProperty = GetStaticData().CreateStyleInfoProperty(typeof(ListItemStyleInfo), "ListItemStyle");
 
-        public static readonly StyleInfoProperty DisabledBackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "DisabledBackColor");
+        public static readonly StyleInfoProperty DisabledBackColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "DisabledBackColor");
 
-        public static readonly StyleInfoProperty ButtonBorderColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "ButtonBorderColor");
+        public static readonly StyleInfoProperty ButtonBorderColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "ButtonBorderColor");
 
         public static readonly StyleInfoProperty ButtonBorderThicknessProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "ButtonBorderThickness");
 
         public static readonly StyleInfoProperty PressedButtonBorderThicknessProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "PressedButtonBorderThickness");
 
-        public static readonly StyleInfoProperty SelectedButtonForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "SelectedButtonForeColor");
+        public static readonly StyleInfoProperty SelectedButtonForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "SelectedButtonForeColor");
 
-        public static readonly StyleInfoProperty HoverButtonForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(int), "HoverButtonForeColor");
+        public static readonly StyleInfoProperty HoverButtonForeColorProperty = GetStaticData().CreateStyleInfoProperty(typeof(Color), "HoverButtonForeColor");
     }
 
     /// <summary>
