@@ -412,8 +412,8 @@ namespace Lanvaria.Windows.Forms.Tools
                 if (this.Office2010Theme != Office2010Theme.Black)
                 {
 #pragma warning disable SYSLIB0011 // Type or member is obsolete
-                    m_collapseImage = new Bitmap(typeof(GroupBar).Assembly.GetManifestResourceStream(s_resPath + ".CollapseButton.png"));
-                    m_expandImage = new Bitmap(typeof(GroupBar).Assembly.GetManifestResourceStream(s_resPath + ".ExpandButton.png"));
+                    m_collapseImage = new Bitmap(typeof(GroupBar).Assembly.GetManifestResourceStream(s_resPath + ".CollapseButton2010.png"));
+                    m_expandImage = new Bitmap(typeof(GroupBar).Assembly.GetManifestResourceStream(s_resPath + ".ExpandButton2010.png"));
 #pragma warning restore SYSLIB0011 // Type or member is obsolete
 
                 }
