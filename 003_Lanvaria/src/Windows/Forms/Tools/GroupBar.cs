@@ -378,7 +378,7 @@ namespace Lanvaria.Windows.Forms.Tools
 
                 if (dpi > 96)
                 {
-                    point = new Point(point.X + (int)DpiAware.LogicalToDeviceUnits((iChevronFontSize / 2)) + 2, rect.Top + (int)DpiAware.LogicalToDeviceUnits(iChevronFontSize));
+                    point = new Point(rect.Left + (int)DpiAware.LogicalToDeviceUnits((iChevronFontSize / 2)) + 2, rect.Top + (int)DpiAware.LogicalToDeviceUnits(iChevronFontSize));
                     gph.DrawString(IconFontHelper.GetFontAsString(IconFontHelper.IconFont.Chevron), ChevronFont,
                         brush, new PointF((float)point.X, (float)point.Y));
                 }
