@@ -115,10 +115,11 @@ namespace Lanvaria.Windows.Forms.Tools
                 if (this.nItemYSpacing == value)
                     return;
 
-				// This path reads and invalidates the owner without a null check, so the item must
-				// belong to a GroupView before it is given a different spacing.
-				this.nItemYSpacing = ( this.GroupView.ItemYSpacing == value ? this.GroupView.ItemYSpacing : value);
-                this.GroupView.Invalidate();
+				// The owner is read and invalidated only when the item already belongs to a
+				// GroupView.
+				this.nItemYSpacing = ( this.GroupView != null && this.GroupView.ItemYSpacing == value ? this.GroupView.ItemYSpacing : value);
+                if (this.GroupView != null)
+                    this.GroupView.Invalidate();
             }
         }
 
