@@ -80,6 +80,7 @@ namespace Lanvaria.Windows.Forms.Tools
 							ProgressBarAdv.tc.DrawThemeBackground(graphics, (int)ProgressBarAdv.PartsState.PBBS_Normal, 1, newRect);
 							graphics.Dispose();
 							g.DrawImageUnscaled(flippedImage, tempRect);
+							flippedImage.Dispose();
 						}
 						else
 							ProgressBarAdv.tc.DrawThemeBackground(g, (int)ProgressBarAdv.PartsState.PBBS_Normal, 1, ProgressBarAdv.GetClientRectangle());
