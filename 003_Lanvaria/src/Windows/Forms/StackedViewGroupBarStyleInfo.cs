@@ -242,12 +242,12 @@ namespace Lanvaria.Windows.Forms
 			return base.Store.HasValue(StackedViewGroupBarStyleInfoStore.CollapsedItemStyleProperty);
 		}
 
-		private bool ShouldSerializeCollapsedButtonStyle()
+		private bool ShouldSerializeCollapseButtonStyle()
 		{
 			return base.Store.HasValue(StackedViewGroupBarStyleInfoStore.CollapseButtonStyleProperty);
 		}
 
-		private bool ShouldSerializeGroupBarOptionButtonStyle()
+		private bool ShouldSerializeOptionButtonStyle()
 		{
 			return base.Store.HasValue(StackedViewGroupBarStyleInfoStore.OptionButtonStyleProperty);
 		}
