@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -87,6 +88,43 @@ namespace PLC.Tests
             Assert.Equal(DialogResult.No, defaultResult);
             Assert.Equal(new[] { false, true, false }, paneShown);
             Assert.Equal(DialogResult.Yes, result);
+        }
+
+        [Theory]
+        [InlineData(MessageBoxAdv.Style.Metro)]
+        [InlineData(MessageBoxAdv.Style.Office2013)]
+        [InlineData(MessageBoxAdv.Style.Office2016)]
+        public void ResizableBoxWithButtonFontTogglesDetailsBetweenTwoHeights(MessageBoxAdv.Style style)
+        {
+            // With a ButtonFont the button panel holds a plain spacer control beside the buttons,
+            // and Details takes its own branch, which must record both heights as the other does.
+            // The first expand adds 100 px; later toggles go back to the recorded heights.
+            List<int> heights = new List<int>();
+            bool canResize = MessageBoxAdv.CanResize;
+            Font buttonFont = MessageBoxAdv.ButtonFont;
+            MessageBoxAdv.CanResize = true;
+            MessageBoxAdv.ButtonFont = new Font(FontFamily.GenericSansSerif, 10);
+            try
+            {
+                ShowAndDrive(style, MessageBoxButtons.YesNo, "Details text",
+                    box =>
+                    {
+                        Button details = Ui.All(box).OfType<Button>().FirstOrDefault(b => b.Name == "m_default");
+                        heights.Add(box.Height);
+                        for (int i = 0; i < 3; i++)
+                        {
+                            details.PerformClick();
+                            heights.Add(box.Height);
+                        }
+                    });
+            }
+            finally
+            {
+                MessageBoxAdv.ButtonFont = buttonFont;
+                MessageBoxAdv.CanResize = canResize;
+            }
+
+            Assert.Equal(new[] { heights[0], heights[0] + 100, heights[0], heights[0] + 100 }, heights);
         }
 
         [Theory]
