@@ -101,6 +101,23 @@ namespace PLC.Tests
         }
 
         [Fact]
+        public void ADotInTheDeclarationLeavesCompletionWorkingOnTheNextLine()
+        {
+            using (StView view = Open())
+            {
+                StEditor decl = Decl(view);
+                decl.CurrentPosition = new Point(1, 13);
+                Ui.Type(decl.edtCode, "x.");
+                Ui.Key(decl.edtCode, Keys.Escape);
+                Ui.Key(decl.edtCode, Keys.Enter);
+                Ui.Type(decl.edtCode, "VAR_TE");
+                IContextChoiceController choice = decl.ContextChoiceController;
+                Assert.True(choice.IsVisible);
+                Assert.Equal("VAR_TEMP", choice.SelectedItem.Text);
+            }
+        }
+
+        [Fact]
         public void TypingAfterAKeywordTemplateLandsAtItsMark()
         {
             using (StView view = Open())
