@@ -1,9 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
+using System.Text;
 using System.Windows.Forms;
 using Lanvaria.Windows.Forms.Edit;
 using Lanvaria.Windows.Forms.Edit.Enums;
+using Lanvaria.Windows.Forms.Edit.Implementation.IO;
 using Lanvaria.Windows.Forms.Edit.Implementation.Parser;
 using Lanvaria.Windows.Forms.Edit.Interfaces;
 using PlcHost;
@@ -158,6 +161,64 @@ namespace PLC.Tests
                 Ui.Call(editor.edtCode, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 5, 0));
                 Ui.Wait(() => editor.edtCode.Focused, 1000);
                 Assert.True(editor.edtCode.Focused);
+            }
+        }
+
+        [Fact]
+        public void AMarginClickReportsItsLineAndNoneBelowTheLast()
+        {
+            EditControl editor = Open("a := 1;\r\nb := 2;", out Form form);
+            using (form)
+            {
+                List<int> clicked = new List<int>();
+                editor.IndicatorMarginClick += (s, e) => clicked.Add(e.Line);
+                RenderedLine line = (RenderedLine)editor.GetLine(2);
+                foreach (int y in new[] { (int)(line.Y + line.Height / 2), 300 })
+                {
+                    MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 5, y, 0);
+                    Cursor.Position = editor.edtCode.PointToScreen(click.Location);
+                    Ui.Call(editor.edtCode, typeof(Control), "OnMouseDown", click);
+                    Ui.Call(editor.edtCode, typeof(Control), "OnMouseUp", click);
+                    Ui.Call(editor.edtCode, typeof(Control), "OnClick", EventArgs.Empty);
+                }
+                Assert.Equal(new[] { 2 }, clicked);
+            }
+        }
+
+        [Fact]
+        public void DecreaseIndentKeepsTabMovingTheFocus()
+        {
+            EditControl editor = Open("\ta := 1;\r\n\tb := 2;", out Form form);
+            using (form)
+            {
+                editor.edtCode.TransferFocusOnTab = true;
+                editor.SelectAll();
+                var menu = editor.edtCode.ShowContextMenu(new Point(100, 5));
+                menu.FindItem("Decrease Indent").PerformClick();
+                menu.Close();
+                Assert.Equal("a := 1;\r\nb := 2;", editor.Text);
+                editor.CurrentPosition = new Point(1, 1);
+                Ui.Type(editor.edtCode, "\t");
+                Assert.Equal("a := 1;\r\nb := 2;", editor.Text);
+            }
+        }
+
+        [Fact]
+        public void TypingSwitchesToUtf16OnlyForTextTheEncodingCannotHold()
+        {
+            EditControl editor = Open(string.Empty, out Form form);
+            using (form)
+            {
+                BaseStream stream = editor.edtCode.Parser.BaseStream;
+                stream.Encoding = Encoding.UTF8;
+                Ui.Type(editor.edtCode, "a := 1;");
+                Assert.Equal(Encoding.UTF8, stream.Encoding);
+                stream.Encoding = Encoding.ASCII;
+                Ui.Type(editor.edtCode, " b");
+                Assert.Equal(Encoding.ASCII, stream.Encoding);
+                Ui.Type(editor.edtCode, "\u00e4");
+                Assert.Equal(Encoding.Unicode, stream.Encoding);
+                Assert.Equal("a := 1; b\u00e4", editor.Text);
             }
         }
 
