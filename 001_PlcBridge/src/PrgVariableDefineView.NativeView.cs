@@ -22,7 +22,7 @@ namespace PlcBridge
         }
 
         /// <summary>Destroys the native view and frame.</summary>
-        private void ctm()
+        private void DestroyNativeView()
         {
             if (this.m_pMFCView != null)
             {

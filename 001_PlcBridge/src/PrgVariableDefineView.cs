@@ -179,9 +179,9 @@ namespace PlcBridge
             {
                 try
                 {
-                    // The finally block always runs base.Dispose(true), even if ctm throws. The
+                    // The finally block always runs base.Dispose(true), even if DestroyNativeView throws. The
                     // return keeps base.Dispose(false) from also running on this path.
-                    this.ctm();
+                    this.DestroyNativeView();
                     return;
                 }
                 finally
