@@ -119,13 +119,13 @@ namespace Lanvaria.Windows.Forms.Edit
             {
                 throw new ArgumentOutOfRangeException("iLine", ExceptionTextLocalizer.DEF_EXCEPTION_UNNAMED_73);
             }
-            CoordinatePoint point = line.GetStartPoint();
-            CoordinatePoint point2 = m_parser.GetCoordinatePoint(line.LineEndPoint, false, true);
+            CoordinatePoint start = line.GetStartPoint();
+            CoordinatePoint end = m_parser.GetCoordinatePoint(line.LineEndPoint, false, true);
             // Fill formats come first, and the over-layer formats are appended after them.
-            ArrayList list = (ArrayList)m_formatManager[DEF_LAYER_NAME_LINEBACKCOLOR_DYNAMIC][point, point2];
+            ArrayList list = (ArrayList)m_formatManager[DEF_LAYER_NAME_LINEBACKCOLOR_DYNAMIC][start, end];
             IDynamicFormatsLayer layer = m_formatManager[DEF_LAYER_NAME_LINEBACKCOLOR_OVER];
 
-            list.AddRange(layer[point, point2]);
+            list.AddRange(layer[start, end]);
 
             if (list == null)
             {
@@ -370,13 +370,13 @@ namespace Lanvaria.Windows.Forms.Edit
                 start = m_parser.GetCoordinatePoint(iLine, iColumn);
             }
             // A null start means the column lies past the end of the line, so the text is padded
-            // with spaces from the line end. For example, with line length 5 and iColumn 9, num is
+            // with spaces from the line end. For example, with line length 5 and iColumn 9, endColumn is
             // 6 and three spaces are prepended at column 6.
             if (start == null)
             {
-                int num = m_parser.GetLine(iLine).LineLength + 1;
-                start = m_parser.GetCoordinatePoint(iLine, num);
-                str = new string(' ', iColumn - num) + str;
+                int endColumn = m_parser.GetLine(iLine).LineLength + 1;
+                start = m_parser.GetCoordinatePoint(iLine, endColumn);
+                str = new string(' ', iColumn - endColumn) + str;
                 if (start == null)
                 {
                     throw new Exception(ExceptionTextLocalizer.DEF_EXCEPTION_UNNAMED_81);
@@ -386,20 +386,20 @@ namespace Lanvaria.Windows.Forms.Edit
             // are recomputed after, because expansion moves virtual positions.
             start.UpdatePhysicalCoordinates();
             Point position = this.CurrentPosition;
-            bool flag = false;
+            bool overCollapsed = false;
             // If expansion fails, the cursor is put back, and the insert is dropped when it sits
             // on a collapsed region.
             if (!this.ExpandCurrentLine())
             {
                 this.CurrentPosition = position;
-                flag = this.CursorOverCollapsedRegion();
+                overCollapsed = this.CursorOverCollapsedRegion();
             }
-            if (flag)
+            if (overCollapsed)
             {
                 return;
             }
             start.UpdateVirtualCoordinates();
-            IDynamicFormatsLayer layer2 = this.m_formatManager[this.DEF_LAYER_NAME_READONLY];
+            IDynamicFormatsLayer readOnlyLayer = this.m_formatManager[this.DEF_LAYER_NAME_READONLY];
             // When the flag is clear, it is set only if inserting before a read-only newline is
             // allowed and the column is 1. Once set, it stays set only while each insert continues
             // exactly where the previous insert ended. Its negation is passed to the read-only
@@ -412,7 +412,7 @@ namespace Lanvaria.Windows.Forms.Edit
             {
                 this.m_bInsertingBeforeReadonlyNewLine = (this.m_lastOperation.Insert && (this.CurrentLine == this.m_lastOperation.EndLine)) && (this.CurrentColumn == this.m_lastOperation.EndColumn);
             }
-            if (layer2.PointInLayer(start, !this.m_bInsertingBeforeReadonlyNewLine, false))
+            if (readOnlyLayer.PointInLayer(start, !this.m_bInsertingBeforeReadonlyNewLine, false))
             {
                 return;
             }
@@ -423,75 +423,75 @@ namespace Lanvaria.Windows.Forms.Edit
             // and the caller allows it.
             if ((("\t" == str) && this.m_bUseTabStops) && bUseTabStops)
             {
-                int num4;
-                bool flag2 = false;
-                int num2 = 0;
+                int stopIndex;
+                bool stopFound = false;
+                int subLineOffset = 0;
                 #region 相应 制表符 插入
                 RenderedLine line = (RenderedLine)this.m_parser.GetLine(iLine);
-                int num3 = iColumn;
+                int visualColumn = iColumn;
                 RenderedLexem lexem = (RenderedLexem)line.FindLexemByColumn(iColumn);
                 // With no lexem at iColumn the column is past the text, so the last sub-line is
                 // used.
                 int subLine = (lexem == null) ? (line.SubLineHeight.Length - 1) : lexem.SubLine;
                 int index = 0;
-                int num5 = line.LineLexems.Count;
-                // num2 sums the lexem lengths on earlier sub-lines, so tab stops are measured from
-                // the start of the wrapped sub-line. num3 widens each tab before iColumn on the
+                int lexemCount = line.LineLexems.Count;
+                // subLineOffset sums the lexem lengths on earlier sub-lines, so tab stops are measured from
+                // the start of the wrapped sub-line. visualColumn widens each tab before iColumn on the
                 // same sub-line to SpacesInTab cells. For example, with SpacesInTab 4 and one tab
-                // before column 5, num3 = 5 + 3 = 8.
-                while (index < num5)
+                // before column 5, visualColumn = 5 + 3 = 8.
+                while (index < lexemCount)
                 {
-                    RenderedLexem lexem2 = (RenderedLexem)line.LineLexems[index];
-                    if (lexem2.Column > iColumn)
+                    RenderedLexem lineLexem = (RenderedLexem)line.LineLexems[index];
+                    if (lineLexem.Column > iColumn)
                     {
                         break;
                     }
-                    if (subLine != lexem2.SubLine)
+                    if (subLine != lineLexem.SubLine)
                     {
-                        num2 += lexem2.Length;
+                        subLineOffset += lineLexem.Length;
                     }
                     else
                     {
-                        int num7 = 0;
-                        while ((num7 < lexem2.Text.Length) && ((lexem2.Column + num7) < iColumn))
+                        int charIndex = 0;
+                        while ((charIndex < lineLexem.Text.Length) && ((lineLexem.Column + charIndex) < iColumn))
                         {
-                            if ('\t' == lexem2.Text[num7])
+                            if ('\t' == lineLexem.Text[charIndex])
                             {
-                                num3 += formats.SpacesInTab - 1;
+                                visualColumn += formats.SpacesInTab - 1;
                             }
-                            num7++;
+                            charIndex++;
                         }
                     }
                     index++;
                 }
                 #endregion
                 //按照制表位放置换行符
-                num4 = 0;
-                int num9 = this.m_arrTabStops.Length;
+                stopIndex = 0;
+                int stopCount = this.m_arrTabStops.Length;
                 // Picks the first stop, in array order, that lies beyond the visual column.
-                while (num4 < num9)
+                while (stopIndex < stopCount)
                 {
-                    if (this.m_arrTabStops[num4] + num2 > num3)
+                    if (this.m_arrTabStops[stopIndex] + subLineOffset > visualColumn)
                     {
-                        flag2 = true;
+                        stopFound = true;
                         break;
                     }
-                    num4++;
+                    stopIndex++;
                 }
-                if (flag2)
+                if (stopFound)
                 {
-                    // Example: stop 12, num2 0, num3 8 gives 4 cells, which is one tab when
+                    // Example: stop 12, subLineOffset 0, visualColumn 8 gives 4 cells, which is one tab when
                     // SpacesInTab is 4. Six cells would give "\t" plus two spaces. If no stop lies
                     // beyond the column, str stays a single tab.
-                    int num8 = (this.m_arrTabStops[num4] + num2) - num3;
+                    int cells = (this.m_arrTabStops[stopIndex] + subLineOffset) - visualColumn;
                     int spacesInTab = formats.SpacesInTab;
-                    if (spacesInTab <= num8)
+                    if (spacesInTab <= cells)
                     {
-                        str = new string('\t', num8 / spacesInTab) + new string(' ', num8 % spacesInTab);
+                        str = new string('\t', cells / spacesInTab) + new string(' ', cells % spacesInTab);
                     }
                     else
                     {
-                        str = new string(' ', num8);
+                        str = new string(' ', cells);
                     }
                 }
             }
@@ -505,14 +505,14 @@ namespace Lanvaria.Windows.Forms.Edit
             #endregion
             // The sub-line count is captured before inserting so that a change in wrapping can be
             // detected afterwards.
-            RenderedLine line4 = update ? (this.m_parser.GetLine(iLine) as RenderedLine) : null;
-            int subLinesCount = update ? line4.SubLinesCount : 0;
+            RenderedLine lineBefore = update ? (this.m_parser.GetLine(iLine) as RenderedLine) : null;
+            int subLinesCount = update ? lineBefore.SubLinesCount : 0;
             int undoQueueLength = this.m_parser.UndoQueueLength;
             this.m_bModified = true;
             this.m_parser.InsertText(str, start);
             // This is where the cursor goes and what is recorded as the operation end. After an
             // indent click it is taken from the requested point p.
-            CoordinatePoint point2 = !this.FromIndentClick ? this.m_parser.GetCoordinatePoint(start.PhysicalPoint, true) : this.m_parser.GetCoordinatePoint(p.PhysicalPoint, true);
+            CoordinatePoint end = !this.FromIndentClick ? this.m_parser.GetCoordinatePoint(start.PhysicalPoint, true) : this.m_parser.GetCoordinatePoint(p.PhysicalPoint, true);
             // A new undo group starts only when this insert added undo entries and does not
             // continue the last insert. The last operation may have been a delete, exactly one of
             // the two texts may be a single space, the start may differ from the last end, or the
@@ -524,27 +524,27 @@ namespace Lanvaria.Windows.Forms.Edit
             }
             if (update)
             {
-                RenderedLine line5 = this.m_parser.GetLine(iLine) as RenderedLine;
-                RenderedLine line6 = (iLine != point2.VirtualLine) ? ((RenderedLine)this.m_parser.GetLine(point2.VirtualLine)) : line5;
-                this.m_parser.MeasureLine(line6);
+                RenderedLine firstLine = this.m_parser.GetLine(iLine) as RenderedLine;
+                RenderedLine lastLine = (iLine != end.VirtualLine) ? ((RenderedLine)this.m_parser.GetLine(end.VirtualLine)) : firstLine;
+                this.m_parser.MeasureLine(lastLine);
                 // When wrapping changed, the whole control repaints. Otherwise only the band from
                 // the first to the last touched line is repainted, with a few pixels of margin.
-                if (line5.SubLinesCount != subLinesCount)
+                if (firstLine.SubLinesCount != subLinesCount)
                 {
                     this.InvalidateAll();
                 }
                 else
                 {
-                    this.InvalidateAll(new Rectangle(0, (int)(line5.Y - 5.0), 0x7fffffff, (int)Math.Ceiling((double)(((line6.Height + line6.Y) - line5.Y) + 10.0 + 1.0))));
+                    this.InvalidateAll(new Rectangle(0, (int)(firstLine.Y - 5.0), 0x7fffffff, (int)Math.Ceiling((double)(((lastLine.Height + lastLine.Y) - firstLine.Y) + 10.0 + 1.0))));
                 }
-                this.CurrentPosition = new Point(point2.VirtualColumn, point2.VirtualLine);
+                this.CurrentPosition = new Point(end.VirtualColumn, end.VirtualLine);
             }
             this.m_lastOperation.Insert = true;
             this.m_lastOperation.InsertText = str;
             this.m_lastOperation.StartColumn = start.VirtualColumn;
             this.m_lastOperation.StartLine = start.VirtualLine;
-            this.m_lastOperation.EndColumn = point2.VirtualColumn;
-            this.m_lastOperation.EndLine = point2.VirtualLine;
+            this.m_lastOperation.EndColumn = end.VirtualColumn;
+            this.m_lastOperation.EndLine = end.VirtualLine;
             // FileModified follows whether the undo queue is non-empty.
             if (this is FileEditControl && this.m_parser.UndoQueueLength != 0)
             {
@@ -592,37 +592,37 @@ namespace Lanvaria.Windows.Forms.Edit
             {
                 return;
             }
-            CoordinatePoint point3 = this.GetNearestParsePointLeft(iLineStart, iColumnStart);
-            CoordinatePoint point4 = this.GetNearestParsePointLeft(iLineEnd, iColumnEnd);
+            CoordinatePoint snappedStart = this.GetNearestParsePointLeft(iLineStart, iColumnStart);
+            CoordinatePoint snappedEnd = this.GetNearestParsePointLeft(iLineEnd, iColumnEnd);
             // With no selection, a selection mode other than None and no block selection, the end
             // snaps right instead of left.
             if ((this.m_selection.IsEmpty() && (this.SelectionMode != SelectionModes.None)) && !this.EnableBlockSelection)
             {
-                point4 = this.GetNearestParsePointRight(iLineEnd, iColumnEnd);
+                snappedEnd = this.GetNearestParsePointRight(iLineEnd, iColumnEnd);
             }
             if (this.FromIndentClick)
             {
-                point3 = this.m_parser.GetCoordinatePoint(iLineStart, 1);
-                point4 = this.m_parser.GetCoordinatePoint(iLineEnd, iColumnEnd);
+                snappedStart = this.m_parser.GetCoordinatePoint(iLineStart, 1);
+                snappedEnd = this.m_parser.GetCoordinatePoint(iLineEnd, iColumnEnd);
             }
             // Nothing happens unless the snapped start lies strictly before the end.
-            if (!(point3 < point4))
+            if (!(snappedStart < snappedEnd))
             {
                 return;
             }
             this.m_bModified = true;
-            string text = m_parser.BaseStream.GetTextInRange(point3.PhysicalPoint, point4.PhysicalPoint, true);
+            string text = m_parser.BaseStream.GetTextInRange(snappedStart.PhysicalPoint, snappedEnd.PhysicalPoint, true);
             // With selection mode None and text pending in selectionToInsert, deleting exactly a
             // CRLF is skipped.
             if ((SelectionMode == SelectionModes.None) && (selectionToInsert.Count != 0) && text == "\r\n")
             {
                 return;
             }
-            this.m_parser.DeleteText(point3, point4);
+            this.m_parser.DeleteText(snappedStart, snappedEnd);
             // A new undo group starts unless the previous operation was a delete and one end of
             // this range sits where that delete started. That lets repeated Backspace (end equals
             // last start) or Delete (start equals last start) undo as one step.
-            if (this.m_bGroupUndo && (this.m_lastOperation.Insert || (((point3.VirtualLine != this.m_lastOperation.StartLine) || (point3.VirtualColumn != this.m_lastOperation.StartColumn)) && ((point4.VirtualLine != this.m_lastOperation.StartLine) || (point4.VirtualColumn != this.m_lastOperation.StartColumn)))))
+            if (this.m_bGroupUndo && (this.m_lastOperation.Insert || (((snappedStart.VirtualLine != this.m_lastOperation.StartLine) || (snappedStart.VirtualColumn != this.m_lastOperation.StartColumn)) && ((snappedEnd.VirtualLine != this.m_lastOperation.StartLine) || (snappedEnd.VirtualColumn != this.m_lastOperation.StartColumn)))))
             {
                 this.m_UndoMarkers.Push(this.m_parser.UndoQueueLength - 1);
             }
@@ -630,26 +630,26 @@ namespace Lanvaria.Windows.Forms.Edit
             {
                 // A multi-line delete repaints from the start line to the bottom. A single-line
                 // delete repaints the line only if it carries border formats.
-                if (point3.VirtualLine != point4.VirtualLine)
+                if (snappedStart.VirtualLine != snappedEnd.VirtualLine)
                 {
-                    this.InvalidateAll(new Rectangle(0, (int)((RenderedLine)this.m_parser.GetLine(point3.VirtualLine)).Y, 0x7fffffff, 0x7fffffff));
+                    this.InvalidateAll(new Rectangle(0, (int)((RenderedLine)this.m_parser.GetLine(snappedStart.VirtualLine)).Y, 0x7fffffff, 0x7fffffff));
                 }
                 else
                 {
-                    RenderedLine line = (RenderedLine)this.m_parser.GetLine(point3.VirtualLine);
+                    RenderedLine line = (RenderedLine)this.m_parser.GetLine(snappedStart.VirtualLine);
                     if (this.m_formatManager[this.DEF_LAYER_NAME_BORDER_DYNAMIC][this.m_parser.GetCoordinatePoint(line.LineStartPoint), this.m_parser.GetCoordinatePoint(line.LineEndPoint)].Count >= 1)
                     {
                         this.InvalidateAll(new Rectangle(0, ((int)line.Y) - 5, 0x7fffffff, ((int)line.Height) + 10));
                     }
                 }
-                this.CurrentPosition = new Point(point3.VirtualColumn, point3.VirtualLine);
+                this.CurrentPosition = new Point(snappedStart.VirtualColumn, snappedStart.VirtualLine);
             }
             this.m_lastOperation.Insert = false;
             this.m_lastOperation.InsertText = string.Empty;
-            this.m_lastOperation.StartColumn = point3.VirtualColumn;
-            this.m_lastOperation.StartLine = point3.VirtualLine;
-            this.m_lastOperation.EndColumn = point4.VirtualColumn;
-            this.m_lastOperation.EndLine = point4.VirtualLine;
+            this.m_lastOperation.StartColumn = snappedStart.VirtualColumn;
+            this.m_lastOperation.StartLine = snappedStart.VirtualLine;
+            this.m_lastOperation.EndColumn = snappedEnd.VirtualColumn;
+            this.m_lastOperation.EndLine = snappedEnd.VirtualLine;
             #region 更改状态变化
             this.RaiseUpdateChangedStateEvent();
             #endregion
@@ -762,12 +762,12 @@ namespace Lanvaria.Windows.Forms.Edit
                 throw new ArgumentNullException("line");
             }
             // Lines are 1-based, and after the last line this returns null.
-            int num = line.LineIndex + 1;
-            if (num > m_parser.TotalLines)
+            int nextIndex = line.LineIndex + 1;
+            if (nextIndex > m_parser.TotalLines)
             {
                 return null;
             }
-            return (m_parser.GetLine(num) as RenderedLine);
+            return (m_parser.GetLine(nextIndex) as RenderedLine);
         }
         #endregion
 
@@ -838,28 +838,28 @@ namespace Lanvaria.Windows.Forms.Edit
             #region 光标获取点设置选择
             // Block selection allows virtual space only while Alt is held, and selection mode None
             // always allows it.
-            Point point2 = !this.EnableBlockSelection ? this.m_CursorManager.PositionConverter.GraphicalToVirtual(logical, this.VirtualSpaceMode) : this.m_CursorManager.PositionConverter.GraphicalToVirtual(logical, this.altkey);
+            Point position = !this.EnableBlockSelection ? this.m_CursorManager.PositionConverter.GraphicalToVirtual(logical, this.VirtualSpaceMode) : this.m_CursorManager.PositionConverter.GraphicalToVirtual(logical, this.altkey);
             if (this.SelectionMode == SelectionModes.None)
             {
-                point2 = this.m_CursorManager.PositionConverter.GraphicalToVirtual(logical, true);
+                position = this.m_CursorManager.PositionConverter.GraphicalToVirtual(logical, true);
             }
-            RectangleF ef = this.m_CursorManager.PositionConverter.VirtualToGraphical(point2);
+            RectangleF charRect = this.m_CursorManager.PositionConverter.VirtualToGraphical(position);
             // A click on the right half of a character puts the caret after it. At 7 pt or smaller
             // the increment is undone.
-            if ((((double)logical.X) >= (ef.X + (ef.Width / 2.0))) && (((double)logical.X) <= ef.Right))
+            if ((((double)logical.X) >= (charRect.X + (charRect.Width / 2.0))) && (((double)logical.X) <= charRect.Right))
             {
-                int num3 = point2.X + 1;
-                point2.X = num3;
+                int num3 = position.X + 1;
+                position.X = num3;
                 if (this.Parser.Formats[FormatType.Text].Font.Size <= 7.0)
                 {
-                    int num4 = point2.X - 1;
-                    point2.X = num4;
+                    int num4 = position.X - 1;
+                    position.X = num4;
                 }
             }
             // The position is set only when it changes.
-            if ((point2.X != this.CurrentColumn) || (point2.Y != this.CurrentLine))
+            if ((position.X != this.CurrentColumn) || (position.Y != this.CurrentLine))
             {
-                this.CurrentPosition = point2;
+                this.CurrentPosition = position;
             }
             #endregion
         }
@@ -892,7 +892,7 @@ namespace Lanvaria.Windows.Forms.Edit
         {
             string lexemText = string.Empty;
             ILexem lexem = null;
-            bool flag = true;
+            bool needClick = true;
 
             // Finds the first lexem whose text is not blank.
             if (line != null && line.LineLexems != null)
@@ -917,7 +917,7 @@ namespace Lanvaria.Windows.Forms.Edit
             {
                 if (lexem.Collapser.Collapsed)
                 {
-                    flag = true;
+                    needClick = true;
                 }
                 else
                 {
@@ -933,16 +933,16 @@ namespace Lanvaria.Windows.Forms.Edit
                     }
                     if (lexem.Config != null && lexemText.Trim().Contains(lexem.Config.BeginBlock) && lexemText.Trim().Contains(lexem.Config.EndBlock) && lexem.Config.EndBlock != "")
                     {
-                        flag = EnableInlineCollapsing;
+                        needClick = EnableInlineCollapsing;
                     }
                 }
             }
             else
             {
-                flag = false;
+                needClick = false;
             }
             #endregion
-            return flag;
+            return needClick;
         }
         #endregion
 
@@ -978,8 +978,8 @@ namespace Lanvaria.Windows.Forms.Edit
             }
             m_listCollapsed.Clear();
             m_listNotCollapsed.Clear();
-            RenderedLine line2 = line as RenderedLine;
-            if (!NeedCollapse(line2))
+            RenderedLine renderedLine = line as RenderedLine;
+            if (!NeedCollapse(renderedLine))
             {
                 return;
             }
@@ -992,14 +992,14 @@ namespace Lanvaria.Windows.Forms.Edit
                 return;
             }
 
-            FillLineCollapsers(line2, m_listCollapsed, m_listNotCollapsed);
+            FillLineCollapsers(renderedLine, m_listCollapsed, m_listNotCollapsed);
 
             bool lineCollapsers = m_listCollapsed.Count > 0;
 
             #region  根据判断字符给 multiEndBlock赋值
             // multiEndBlock becomes false when a lexem is exactly "Then " or "then ", with the
             // trailing space. A line with no lexems leaves it unchanged.
-            foreach (ILexem s in line2.LineLexems)
+            foreach (ILexem s in renderedLine.LineLexems)
             {
                 if (s.Text == "Then " || s.Text == "then ")
                 {
@@ -1012,9 +1012,9 @@ namespace Lanvaria.Windows.Forms.Edit
 
             // A line with collapsed regions expands them, and otherwise its open regions collapse.
             ProcessCollapsing(!lineCollapsers ? m_listNotCollapsed : m_listCollapsed, !lineCollapsers);
-            if (line2 != null)
+            if (renderedLine != null)
             {
-                this.CurrentLine = line2.LineIndex;
+                this.CurrentLine = renderedLine.LineIndex;
                 this.MoveToLineStart();
             }
             this.Refresh();
