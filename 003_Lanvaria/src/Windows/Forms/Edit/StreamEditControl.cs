@@ -848,12 +848,10 @@ namespace Lanvaria.Windows.Forms.Edit
             // the increment is undone.
             if ((((double)logical.X) >= (charRect.X + (charRect.Width / 2.0))) && (((double)logical.X) <= charRect.Right))
             {
-                int num3 = position.X + 1;
-                position.X = num3;
+                position.X++;
                 if (this.Parser.Formats[FormatType.Text].Font.Size <= 7.0)
                 {
-                    int num4 = position.X - 1;
-                    position.X = num4;
+                    position.X--;
                 }
             }
             // The position is set only when it changes.
