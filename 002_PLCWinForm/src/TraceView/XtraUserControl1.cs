@@ -554,16 +554,16 @@ namespace PLCWinForm.TraceView
             }
             List<SimpleDataPoint> data = new List<SimpleDataPoint>();
             object syncObj = this._syncData;
-            bool lockTaken2 = false;
+            bool lockTaken = false;
             try
             {
-                System.Threading.Monitor.Enter(syncObj, ref lockTaken2);
+                System.Threading.Monitor.Enter(syncObj, ref lockTaken);
                 data.AddRange(this._bufferData);
                 this._bufferData.Clear();
             }
             finally
             {
-                if (lockTaken2)
+                if (lockTaken)
                     System.Threading.Monitor.Exit(syncObj);
             }
             //存数据库
@@ -573,10 +573,10 @@ namespace PLCWinForm.TraceView
                 {
                     int nSize = _info.ListSeries.Count;
                     syncObj = _syncDb;
-                    lockTaken2 = false;
+                    lockTaken = false;
                     try
                     {
-                        System.Threading.Monitor.Enter(syncObj, ref lockTaken2);
+                        System.Threading.Monitor.Enter(syncObj, ref lockTaken);
                         string dbPath = System.IO.Path.GetTempPath() + "\\lanvariaTemp\\" + _sGuid + ".sqlite";
                         string connectionString = $"Data Source={dbPath};Version=3;";
 
@@ -628,7 +628,7 @@ namespace PLCWinForm.TraceView
                     }
                     finally
                     {
-                        if (lockTaken2)
+                        if (lockTaken)
                             System.Threading.Monitor.Exit(syncObj);
                     }
                 }
@@ -1130,14 +1130,14 @@ namespace PLCWinForm.TraceView
                             System.Data.SQLite.SQLiteDataReader reader = queryCommand.ExecuteReader();
                             while (reader.Read())
                             {
-                                var e1 = new SERIRES_INFO_PLC();
-                                e1.Name = reader.GetString(1);
-                                e1.RealName = reader.GetString(2);
-                                e1.DataType = reader.GetInt32(3);
-                                e1.DrawColor = reader.GetInt32(4);
-                                e1.Show = reader.GetInt32(5) == 0 ? false : true;
-                                Console.WriteLine("show:" + e1.Show.ToString() + " reader:" + reader.GetInt32(5).ToString());
-                                info.ListSeries.Add(e1);
+                                var series = new SERIRES_INFO_PLC();
+                                series.Name = reader.GetString(1);
+                                series.RealName = reader.GetString(2);
+                                series.DataType = reader.GetInt32(3);
+                                series.DrawColor = reader.GetInt32(4);
+                                series.Show = reader.GetInt32(5) == 0 ? false : true;
+                                Console.WriteLine("show:" + series.Show.ToString() + " reader:" + reader.GetInt32(5).ToString());
+                                info.ListSeries.Add(series);
                             }
                             Console.WriteLine("reader close");
                         }
@@ -1763,34 +1763,34 @@ namespace PLCWinForm.TraceView
                 }
 
                 {
-                    List<SimpleDataPoint> data2 = new List<SimpleDataPoint>();
+                    List<SimpleDataPoint> moved = new List<SimpleDataPoint>();
                     object syncObj = this._syncData;
-                    bool lockTaken2 = false;
+                    bool lockTaken = false;
                     try
                     {
-                        System.Threading.Monitor.Enter(syncObj, ref lockTaken2);
-                        data2.AddRange(this._bufferData);
+                        System.Threading.Monitor.Enter(syncObj, ref lockTaken);
+                        moved.AddRange(this._bufferData);
                         this._bufferData.Clear();
                     }
                     finally
                     {
-                        if (lockTaken2)
+                        if (lockTaken)
                             System.Threading.Monitor.Exit(syncObj);
                     }
-                    data.AddRange(data2);
+                    data.AddRange(moved);
                     
                 }
-                DateTime time1 = DateTime.Now;
+                DateTime startTime = DateTime.Now;
 
                 if (this._sGuid != string.Empty)
                 {
                     try
                     {
                         object syncObj = _syncDb;
-                        bool lockTaken2 = false;
+                        bool lockTaken = false;
                         try
                         {
-                            System.Threading.Monitor.Enter(syncObj, ref lockTaken2);
+                            System.Threading.Monitor.Enter(syncObj, ref lockTaken);
                             string dbPath = System.IO.Path.GetTempPath() + "\\lanvariaTemp\\" + _sGuid + ".sqlite";
                             string connectionString = $"Data Source={dbPath};Version=3;";
 
@@ -1847,7 +1847,7 @@ namespace PLCWinForm.TraceView
                         }
                         finally
                         {
-                            if (lockTaken2)
+                            if (lockTaken)
                                 System.Threading.Monitor.Exit(syncObj);
                         }
                     }
@@ -1859,8 +1859,8 @@ namespace PLCWinForm.TraceView
                         Console.WriteLine(e.Message);
                         continue;
                     }
-                    DateTime time2 = DateTime.Now;
-                    var time = time2.Subtract(time1);
+                    DateTime endTime = DateTime.Now;
+                    var elapsed = endTime.Subtract(startTime);
                     data.Clear();
                     if (!_generatingEnabled)
                     {
@@ -2003,23 +2003,23 @@ namespace PLCWinForm.TraceView
                         // database writer, and _buffer under _sync for the UI timer. Both entries
                         // hold the same listValue list, which is not changed after this point.
                         object syncObj = _syncData;
-                        bool lockTaken2 = false;
+                        bool lockTaken = false;
                         try
                         {
-                            System.Threading.Monitor.Enter(syncObj, ref lockTaken2);
+                            System.Threading.Monitor.Enter(syncObj, ref lockTaken);
                             this._bufferData.Add(new SimpleDataPoint(listValueTest[i][0], listValue));
                         }
                         finally
                         {
-                            if (lockTaken2)
+                            if (lockTaken)
                                 System.Threading.Monitor.Exit(syncObj);
                         }
                         {
                             syncObj = _sync;
-                            lockTaken2 = false;
+                            lockTaken = false;
                             try
                             {
-                                System.Threading.Monitor.Enter(syncObj, ref lockTaken2);
+                                System.Threading.Monitor.Enter(syncObj, ref lockTaken);
                                 // This keeps the display queue near plot capacity while the UI is
                                 // not draining it. The oldest pending sample is dropped here, but
                                 // its copy in _bufferData still reaches the database.
@@ -2033,7 +2033,7 @@ namespace PLCWinForm.TraceView
                             }
                             finally
                             {
-                                if (lockTaken2)
+                                if (lockTaken)
                                     System.Threading.Monitor.Exit(syncObj);
                             }
                         }
@@ -2281,9 +2281,9 @@ namespace PLCWinForm.TraceView
             {
                 if (this._listSignalPlot[i].IsVisible)
                 {
-                    var (pointX1, pointY1, index1) = this._listSignalPlot[i].GetPointNearestX(mouseX);
+                    var (pointX, pointY, index) = this._listSignalPlot[i].GetPointNearestX(mouseX);
 
-                    if (yMax.CompareTo(pointY1) == 0 && this._info.ListSeries.Count > i)
+                    if (yMax.CompareTo(pointY) == 0 && this._info.ListSeries.Count > i)
                     {
                         if (sName != string.Empty)
                         {
@@ -2352,9 +2352,9 @@ namespace PLCWinForm.TraceView
                 string sName = string.Empty;
                 //找出包含点
                 {
-                    var (pointX1, pointY1, index1) = this._listSignalPlotMulti[0].GetPointNearestX(mouseX);
+                    var (pointX, pointY, index) = this._listSignalPlotMulti[0].GetPointNearestX(mouseX);
 
-                    if (yMax.CompareTo(pointY1) == 0 && _info.ListSeries.Count > 1)
+                    if (yMax.CompareTo(pointY) == 0 && _info.ListSeries.Count > 1)
                     {
                         sName += this._info.ListSeries[1].Name;
                     }
@@ -2589,13 +2589,13 @@ namespace PLCWinForm.TraceView
             {
                 lock (_syncDb)
                 {
-                    DateTime time = DateTime.Now;
+                    DateTime startTime = DateTime.Now;
                     using (System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection(connectionString))
                     {
                         conn.Open();
-                        using (System.Data.SQLite.SQLiteCommand command2 = new System.Data.SQLite.SQLiteCommand("PRAGMA synchronous = OFF;", conn))
+                        using (System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand("PRAGMA synchronous = OFF;", conn))
                         {
-                            command2.ExecuteNonQuery();
+                            command.ExecuteNonQuery();
                         }
                         var trans = conn.BeginTransaction();
                         //从数据库读数据
@@ -2656,8 +2656,8 @@ namespace PLCWinForm.TraceView
                         conn.Close();
                     }
                     int nSize = listX.Count;
-                    DateTime time2 = DateTime.Now;
-                    var time3 = time2.Subtract(time);
+                    DateTime readTime = DateTime.Now;
+                    var readElapsed = readTime.Subtract(startTime);
 
                     if (listX.Count > 0)
                     {
@@ -2696,8 +2696,8 @@ namespace PLCWinForm.TraceView
                             this._listSignalPlotMulti[i].MaxRenderIndex = nIndex;
                         }
                     }
-                    DateTime time4 = DateTime.Now;
-                    var time5 = time4.Subtract(time2);
+                    DateTime endTime = DateTime.Now;
+                    var copyElapsed = endTime.Subtract(readTime);
                 }
             }
             catch
@@ -2769,13 +2769,13 @@ namespace PLCWinForm.TraceView
             {
                 lock (_syncDb)
                 {
-                    DateTime time = DateTime.Now;
+                    DateTime startTime = DateTime.Now;
                     using (System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection(connectionString))
                     {
                         conn.Open();
-                        using (System.Data.SQLite.SQLiteCommand command2 = new System.Data.SQLite.SQLiteCommand("PRAGMA synchronous = OFF;", conn))
+                        using (System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand("PRAGMA synchronous = OFF;", conn))
                         {
-                            command2.ExecuteNonQuery();
+                            command.ExecuteNonQuery();
                         }
                         var trans = conn.BeginTransaction();
                         //从数据库读数据
@@ -2833,8 +2833,8 @@ namespace PLCWinForm.TraceView
                         conn.Close();
                     }
                     int nSize = listX.Count;
-                    DateTime time2 = DateTime.Now;
-                    var time3 = time2.Subtract(time);
+                    DateTime readTime = DateTime.Now;
+                    var readElapsed = readTime.Subtract(startTime);
 
                     if (listX.Count > 0)
                     {
@@ -2869,8 +2869,8 @@ namespace PLCWinForm.TraceView
                             this._listSignalPlotMulti[i].MaxRenderIndex = nIndex;
                         }
                     }
-                    DateTime time4 = DateTime.Now;
-                    var time5 = time4.Subtract(time2);
+                    DateTime endTime = DateTime.Now;
+                    var copyElapsed = endTime.Subtract(readTime);
                 }
             }
             catch
