@@ -1186,18 +1186,18 @@ namespace PLCWinForm.STEditor
                 int col = preColNumber <= 0 ? 0 : preColNumber - 1;
                 while (line >= 0 && line < lines.Count())
                 {
-                    var text2 = lines[line];
+                    var lineText = lines[line];
 
 
-                    if (col >= 0 && col <= text2.Length)
+                    if (col >= 0 && col <= lineText.Length)
                     {
                         // Searching up looks only before the previous column, and searching down
                         // looks only from it onward, so the next search never returns the same
                         // match again.
-                        text2 = searchUp ? text2.Substring(0, col) : text2.Substring(col, text2.Length - col);
+                        lineText = searchUp ? lineText.Substring(0, col) : lineText.Substring(col, lineText.Length - col);
                     }
 
-                    var match = regex.Match(text2);
+                    var match = regex.Match(lineText);
                     if (match.Success)
                     {
                         // A downward match index is relative to the cut substring, so the cut
