@@ -131,9 +131,9 @@ namespace Lanvaria.Collections
             bApplyingDesignTimeChanges = true;
             SuspendEvents();
             i = 0;
-            foreach (object n in newItemList)
+            foreach (object item in newItemList)
             {
-                this[i] = n;
+                this[i] = item;
                 i++;
             }
             if (i < Count)
