@@ -433,8 +433,7 @@ namespace Lanvaria.Windows.Forms.Tools
 								{
 									// When vertical, the text's y and height are compared with the
 									// fill length instead of x and width.
-									bool flag1 = ((ProgressBarAdv.Vertical() ? ProgressBarAdv.ProgressRectangle.Width < (y + size.Height) : ProgressBarAdv.ProgressRectangle.Width < (x + size.Width)));
-									if (flag1)
+									if (ProgressBarAdv.Vertical() ? ProgressBarAdv.ProgressRectangle.Width < (y + size.Height) : ProgressBarAdv.ProgressRectangle.Width < (x + size.Width))
 									{
 										Brush bl = new SolidBrush(m_ProgressBar.ProgressBarRenderer.ProgressBarAdvFontColor);
 										if (ProgressBarAdv.TextShadow)
@@ -454,8 +453,7 @@ namespace Lanvaria.Windows.Forms.Tools
 								{
 									// The unfilled colour is used until the fill passes the text's
 									// start position.
-									bool flag1 = !(ProgressBarAdv.Vertical() ? ProgressBarAdv.ProgressRectangle.Width > y : ProgressBarAdv.ProgressRectangle.Width > x);
-									if (flag1)
+									if (!(ProgressBarAdv.Vertical() ? ProgressBarAdv.ProgressRectangle.Width > y : ProgressBarAdv.ProgressRectangle.Width > x))
 									{
 										Brush bl = new SolidBrush(m_ProgressBar.ProgressBarRenderer.ProgressBarAdvFontColor);
 										if (ProgressBarAdv.TextShadow)
