@@ -919,7 +919,7 @@ namespace PLCWinForm.STEditor
 
                 // The character index is turned into line and position through the parser stream,
                 // which is addressed as nInsertIndex * 2 + 2; index 10 gives 22.
-                var paserPoint = ((LexemParser)_varCodeDeclareArea.CodePage.Parser).BaseStream.GetParsePoint(nInsertIndex * 2 + 2);
+                var paserPoint = _varCodeDeclareArea.CodePage.Parser.BaseStream.GetParsePoint(nInsertIndex * 2 + 2);
                 // ReadOnly is lifted only for the insert and then restored, so auto-declaration
                 // also works while the page is locked.
                 var bStatus = _varCodeDeclareArea.CodePage.ReadOnly;
@@ -1378,7 +1378,7 @@ namespace PLCWinForm.STEditor
                 Int32 nMaxWidth = _varEditorArea.edtCode.TextDrawOffset - Math.Abs(_varEditorArea.edtCode.AutoScrollPosition.X);
                 Int32 nYPosVarName = -Math.Abs(_varEditorArea.edtCode.AutoScrollPosition.Y);
 
-                RenderedLine line = _varEditorArea.edtCode.GetLineByY(nYoffset) as RenderedLine;
+                RenderedLine line = _varEditorArea.edtCode.GetLineByY(nYoffset);
                 while (line != null && line.Y < rcView.Bottom)
                 {
                     foreach (ILexem lexem in line.LineLexems)
@@ -1429,8 +1429,8 @@ namespace PLCWinForm.STEditor
                 rcView.Offset(nXoffset, nYoffset);
 
                 Int32 nLineNumber = 1;
-                RenderedLine temp = _varEditorArea.edtCode.GetLineByY(0) as RenderedLine; // 默认0从第一行开始找
-                RenderedLine line = _varEditorArea.edtCode.GetLineByY(nYoffset) as RenderedLine; ///////找到当前显示的第一行
+                RenderedLine temp = _varEditorArea.edtCode.GetLineByY(0); // 默认0从第一行开始找
+                RenderedLine line = _varEditorArea.edtCode.GetLineByY(nYoffset); ///////找到当前显示的第一行
                 while (temp != null && line != null && temp.LineIndex < line.LineIndex)
                 {
                     foreach (ILexem lexem in temp.LineLexems)
@@ -1984,7 +1984,7 @@ namespace PLCWinForm.STEditor
         {
             if (_varEditorArea != null)
             {
-                RenderedLine line = _varEditorArea.edtCode.GetLineByY(0) as RenderedLine; // 默认0从第一行开始找
+                RenderedLine line = _varEditorArea.edtCode.GetLineByY(0); // 默认0从第一行开始找
                 while (line != null)
                 {
                     foreach (ILexem lexem in line.LineLexems)

@@ -1270,7 +1270,7 @@ namespace PLCWinForm.STEditor
                         for (int j = 0; j < matchs.Count; j++)
                         {
                             int col = matchs[j].Index + offset;
-                            str = str.Substring(0, (int)col) + replaceText + str.Substring((int)(col + matchs[j].Value.Length));
+                            str = str.Substring(0, col) + replaceText + str.Substring(col + matchs[j].Value.Length);
                             replaceResults.Add(new SRResult(i + 1, col + 1, 0, declar ? 1 : 2, pouName, matchs[j].Value, replaceText));
                             // Matches were found on the original line, so later indexes move by
                             // the length difference after each replacement. For example, "a"
@@ -1364,7 +1364,7 @@ namespace PLCWinForm.STEditor
                     {
                         int nCol = !searchUp && col >= 0 ? match.Index + 1 + col : match.Index + 1;
                         results.Add(new SRResult(line + 1, nCol, 0, declar ? 1 : 2, pouName, match.Value, replaceText));
-                        lines[line] = lines[line].Substring(0, (int)nCol - 1) + replaceText + lines[line].Substring((int)(nCol - 1 + match.Value.Length));
+                        lines[line] = lines[line].Substring(0, nCol - 1) + replaceText + lines[line].Substring(nCol - 1 + match.Value.Length);
                         Text = String.Join("\n", lines);
 
                         FindResult findResult = new FindResult();
