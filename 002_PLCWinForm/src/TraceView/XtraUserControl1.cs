@@ -392,7 +392,7 @@ namespace PLCWinForm.TraceView
             double dRange = dMax - dMin;
 
             string temp = string.Empty;
-            if (seconds >= (int)1)
+            if (seconds >= 1)
             {
                 stDisplay = stDisplay + timeSpan.Seconds.ToString() + "s";
             }
