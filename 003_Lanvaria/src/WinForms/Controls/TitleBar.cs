@@ -851,7 +851,7 @@ namespace Lanvaria.WinForms.Controls
                 rect.X = 8;
                 rect.Width -= 5;
                 if (sfForm.ShowIcon && sfForm.ControlBox)
-                    rect.Width = (int)(rect.Width - (sfForm.IconSize.Width - 10));
+                    rect.Width = rect.Width - (sfForm.IconSize.Width - 10);
             }
             else
             {

@@ -418,7 +418,7 @@ namespace Lanvaria.Windows.Forms.Edit
             }
             #region 从这里开始编辑文本
             this.LockSelection();
-            FormatManager formats = this.m_parser.Formats as FormatManager;
+            FormatManager formats = this.m_parser.Formats;
             // Tab-stop widening applies only when exactly one tab is inserted, tab stops are on
             // and the caller allows it.
             if ((("\t" == str) && this.m_bUseTabStops) && bUseTabStops)
