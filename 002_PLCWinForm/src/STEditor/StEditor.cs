@@ -160,7 +160,7 @@ namespace PLCWinForm.STEditor
             }
             else
             {
-                if (_pouType == 1)
+                if (_pouType == (int)PouTypeFrame.PLC_FRAME_PROGRAM)
                 {
                     for (var i = 2; i <= 7; i++)
                     {
@@ -172,7 +172,7 @@ namespace PLCWinForm.STEditor
                     }
                 }
 
-                if (_pouType == 8)
+                if (_pouType == (int)PouTypeFrame.PLC_FRAME_FB)
                 {
                     for (var i = 6; i <= 23; i++)
                     {
@@ -184,7 +184,7 @@ namespace PLCWinForm.STEditor
                     }
                 }
 
-                if (_pouType == 9)
+                if (_pouType == (int)PouTypeFrame.PLC_FRAME_FC)
                 {
                     for (var i = 5; i <= 23; i++)
                     {
@@ -196,7 +196,7 @@ namespace PLCWinForm.STEditor
                     }
                 }
 
-                if (_pouType == 10)
+                if (_pouType == (int)PouTypeFrame.PLC_FRAME_CUSTOM_ST)
                 {
                     for (var i = 1; i < 6; i++)
                     {
@@ -217,7 +217,7 @@ namespace PLCWinForm.STEditor
                     }
                 }
 
-                if (_pouType == 11)
+                if (_pouType == (int)PouTypeFrame.PLC_FRAME_CUSTOM_UN)
                 {
                     for (var i = 1; i < 7; i++)
                     {
