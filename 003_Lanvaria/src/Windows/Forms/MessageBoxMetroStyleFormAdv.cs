@@ -816,7 +816,7 @@ namespace Lanvaria.Windows.Forms
 
             if (this.IsImageShown)
             {
-                width -= 10 + this.m_image.Width;
+                width -= c_nHorzPad + this.m_image.Width;
             }
 
             float k = width / (float)txtSize.Height;
@@ -961,7 +961,7 @@ namespace Lanvaria.Windows.Forms
 
             if (this.IsImageShown)
             {
-                width -= 10 + this.m_image.Width;
+                width -= c_nHorzPad + this.m_image.Width;
             }
 
             float k = width / (float)txtSize.Height;
@@ -1146,13 +1146,13 @@ namespace Lanvaria.Windows.Forms
         private Size GetClientSize(Size textSize)
         {
             Size clSize = new Size();
-            clSize.Width = 10 + textSize.Width + 10;
+            clSize.Width = c_nHorzPad + textSize.Width + c_nHorzPad;
 
             if (this.IsImageShown)
             {
-                clSize.Width += 10 + this.m_image.Width + 10;
+                clSize.Width += c_nHorzPad + this.m_image.Width + c_nHorzPad;
             }
-            clSize.Height = details != null && details!=string.Empty ? 10 + textSize.Height + 5 + panel1.Height + 10 : 10 + textSize.Height + 5 + panel1.Height + 10;
+            clSize.Height = details != null && details!=string.Empty ? c_nVertPad + textSize.Height + 5 + panel1.Height + c_nVertPad : c_nVertPad + textSize.Height + 5 + panel1.Height + c_nVertPad;
 
             return clSize;
         }
@@ -1165,7 +1165,7 @@ namespace Lanvaria.Windows.Forms
         {
             // Same as GetButtonsWidth, including the Details and spacer visibility side effect,
             // but summed over the custom buttons.
-            int btnsWidth = 10;
+            int btnsWidth = c_nHorzPad;
             if (details != null)
             {
                 this.m_details.Visible = true;
@@ -1196,7 +1196,7 @@ namespace Lanvaria.Windows.Forms
             // the Details and spacer buttons to match details, and paints the spacer in the
             // background colour so it reads as blank space. This is where the Details button is
             // made visible. Example: two 75 px buttons with 10 px margins give 10 + 85 + 85 = 180.
-            int btnsWidth = 10;
+            int btnsWidth = c_nHorzPad;
             if (details != null)
             {
                 this.m_details.Visible = true;

@@ -777,7 +777,7 @@ namespace Lanvaria.Windows.Forms
                 preferredTextSize.Width = TextRenderer.MeasureText(this.Text, this.CaptionFont).Width + 25;
             }
             // Calc golden ratio for client size without obligatory part taken by buttons.
-            int width = maxBounds.Width - borderSize.Width - 2 * 10;
+            int width = maxBounds.Width - borderSize.Width - 2 * c_nHorzPad;
             if (IsImageShown)
                 width -= 2 * 5 + m_image.Width;
             // The ratio is the width available on screen over a single text line's height. The
@@ -890,7 +890,7 @@ namespace Lanvaria.Windows.Forms
                 preferredTextSize.Width = TextRenderer.MeasureText(this.Text, this.CaptionFont).Width + 25;
             }
             // Calc golden ratio for client size without obligatory part taken by buttons.
-            int width = maxBounds.Width - borderSize.Width - 2 * 10;
+            int width = maxBounds.Width - borderSize.Width - 2 * c_nHorzPad;
             if (IsImageShown)
                 width -= 2 * 5 + m_image.Width;
             // The ratio is the width available on screen over a single text line's height. The
@@ -1174,12 +1174,12 @@ namespace Lanvaria.Windows.Forms
             Size requiredClientSize = new Size();
 
             // Add horz paddings
-            requiredClientSize.Width = 10 + textSize.Width + 10;
+            requiredClientSize.Width = c_nHorzPad + textSize.Width + c_nHorzPad;
             if (IsImageShown)
-                requiredClientSize.Width += 10 + m_image.Width + 10;
+                requiredClientSize.Width += c_nHorzPad + m_image.Width + c_nHorzPad;
 
             // Add vert paddings
-            requiredClientSize.Height = details != null && details != string.Empty ? 10 + textSize.Height + 5 + this.panel1.Height + 10 : 10 + textSize.Height + 5 + this.panel1.Height + 10;
+            requiredClientSize.Height = details != null && details != string.Empty ? c_nVertPad + textSize.Height + 5 + this.panel1.Height + c_nVertPad : c_nVertPad + textSize.Height + 5 + this.panel1.Height + c_nVertPad;
 
             return requiredClientSize;
         }
@@ -1190,7 +1190,7 @@ namespace Lanvaria.Windows.Forms
         /// </summary>
         int GetCustomButtonsWidth()
         {
-            int paddwidth = 10 /*padding width*/;
+            int paddwidth = c_nHorzPad;
             if (details != null)
             {
                 this.m_details.Visible = true;
@@ -1218,7 +1218,7 @@ namespace Lanvaria.Windows.Forms
         /// </summary>
         int GetButtonsWidth()
         {
-            int padwidth = 10/*padding width*/;
+            int padwidth = c_nHorzPad;
             if (details != null)
             {
                 this.m_details.Visible = true;
