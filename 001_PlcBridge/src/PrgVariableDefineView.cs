@@ -14,7 +14,7 @@ namespace PlcBridge
 
         public PrgVariableDefineView(string sPouName, void* pDocument, int nPouType)
         {
-            bool flag = false;
+            bool constructed = false;
             try
             {
                 // Both native pointers start null, and every member checks the view before use, so
@@ -24,13 +24,13 @@ namespace PlcBridge
                 this.m_sPouName = sPouName;
                 this.m_pDocument = (CDocument*)pDocument;
                 this.m_nPouType = nPouType;
-                flag = true;
+                constructed = true;
             }
             finally
             {
                 // Runs only when an assignment above threw, so a half-built control still releases
                 // its base resources.
-                if (!flag)
+                if (!constructed)
                     base.Dispose(true);
             }
         }
