@@ -633,12 +633,12 @@ namespace PLCWinForm.EtherNet_LX6.EthernetCfg
 				var textBox = sender as TextBox;
             if (textBox != null)
             {
-                string input3 = textBox.Text;
+                string enteredText = textBox.Text;
                 // Names are limited to 256 characters. The message appears after the text is
                 // already cut.
-                if (input3.Length > 256)
+                if (enteredText.Length > 256)
                 {
-                    textBox.Text = input3.Substring(0, 256); // 截断长度
+                    textBox.Text = enteredText.Substring(0, 256); // 截断长度
                     textBox.SelectionStart = textBox.Text.Length; // 将光标移动到文本末尾
                     MessageBox.Show(Languange.GetString("MSG_36008", "PLCWinForm", "MSG"),
                         "Lanvaria PLC Editor2",
