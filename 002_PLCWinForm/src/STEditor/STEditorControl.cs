@@ -1897,14 +1897,14 @@ namespace PLCWinForm.STEditor
             }
 
             // Returns without setting any full names when this POU's variable list cannot be read.
-            List<ManagedVariableInfo> listVarInfo2 = new List<ManagedVariableInfo>();
-            if (ManageWrapper.getVarListByType(string.Empty, ParentViewName, listVarInfo2) < 0)
+            List<ManagedVariableInfo> pouVarInfo = new List<ManagedVariableInfo>();
+            if (ManageWrapper.getVarListByType(string.Empty, ParentViewName, pouVarInfo) < 0)
             {
                 return;
             }
 
             HashSet<string> varsName = new HashSet<string>();
-            foreach (ManagedVariableInfo varInfo in listVarInfo2)
+            foreach (ManagedVariableInfo varInfo in pouVarInfo)
             {
                 varsName.Add(varInfo.Name);
             }
