@@ -97,8 +97,7 @@ namespace PLCWinForm.STEditor
                 return false;
             }
             var itType = itemType.ToUpperInvariant();
-            var bl = StCheck.ValidTypes.Contains(itType);
-            return bl;
+            return StCheck.ValidTypes.Contains(itType);
         }
 
         private void OnDropNodeExpand(object sender, AfterDropNodeEventArgs e)
