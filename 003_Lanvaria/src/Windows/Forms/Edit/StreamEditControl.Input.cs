@@ -568,13 +568,13 @@ namespace Lanvaria.Windows.Forms.Edit
 
                     if (clickInText | clickInMargin)
                     {
-                        bool bBelongsToSelectedText1 = false;
+                        bool bStillBelongsToSelectedText = false;
 
                         if (!Selection.IsEmpty())
                         {
-                            bBelongsToSelectedText1 = PointBelongsToSelection(ptMouse);
+                            bStillBelongsToSelectedText = PointBelongsToSelection(ptMouse);
                         }
-                        if (!bBelongsToSelectedText1 & clickInText)
+                        if (!bStillBelongsToSelectedText & clickInText)
                         {
                             if (!IsSelecting)
                             {
@@ -621,7 +621,7 @@ namespace Lanvaria.Windows.Forms.Edit
                             }
                             StartSelection();
                         }
-                        else if (e.Button == MouseButtons.Left && bBelongsToSelectedText1)
+                        else if (e.Button == MouseButtons.Left && bStillBelongsToSelectedText)
                         {
                             m_bClickedInSelection = true; // left click in selection -> don't reset selection immediately
                             m_pointClickPosition = new Point(e.X, e.Y);
