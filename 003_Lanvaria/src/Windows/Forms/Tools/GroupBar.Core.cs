@@ -635,14 +635,14 @@ namespace Lanvaria.Windows.Forms.Tools
 
       // When IndexOnVisibleItems is false, the indexes in the event are mapped through
       // GetItemIndex. Otherwise they are positions in activeItemsList.
-      var arg1 = this.IndexOnVisibleItems ?
+      var args = this.IndexOnVisibleItems ?
         new GroupBarItemSelectionChangingEventArgs(newselected, oldselected)
         : new GroupBarItemSelectionChangingEventArgs(this.GetItemIndex(newselected), this.GetItemIndex(oldselected));
       
-      // Handlers can cancel through arg1.Cancel. The selection then stays as it was and
+      // Handlers can cancel through args.Cancel. The selection then stays as it was and
       // GroupBarItemSelected is not raised.
-      this.OnGroupBarItemSelectionChanging(arg1);
-      if (arg1.Cancel)
+      this.OnGroupBarItemSelectionChanging(args);
+      if (args.Cancel)
         return oldselected;
 
       // In collapsed mode the new client is not parented here and its handle is not created.
@@ -810,8 +810,8 @@ namespace Lanvaria.Windows.Forms.Tools
         nClosestVisibleItemBelowSelected = ((nEnd + 1 < nCount) ? rcpos[nEnd + 1].Top : Bounds.Height);
       }
 
-      object objClient1 = null;
-      object oClient2 = null;
+      object newClientBorderStyle = null;
+      object oldClientBorderStyle = null;
 
       // Clients that expose a BorderStyle property are drawn borderless while they slide. The
       // original value is saved here and written back after the loop. Controls without that
@@ -822,7 +822,7 @@ namespace Lanvaria.Windows.Forms.Tools
         PropertyInfo pi = c.GetType().GetProperty("BorderStyle");
         if (pi != null)
         {
-          oClient2  = pi.GetValue(c, new object[]{});
+          oldClientBorderStyle  = pi.GetValue(c, new object[]{});
           c.GetType().GetProperty("BorderStyle").SetValue(c, BorderStyle.None, new object[]{});
           c.Refresh();
         }
@@ -834,7 +834,7 @@ namespace Lanvaria.Windows.Forms.Tools
         PropertyInfo pi = c.GetType().GetProperty("BorderStyle");
         if (pi != null)
         {
-          objClient1 = pi.GetValue(c, new object[]{});
+          newClientBorderStyle = pi.GetValue(c, new object[]{});
           c.GetType().GetProperty("BorderStyle").SetValue(c, BorderStyle.None, new object[]{});
           c.Refresh();
         }
@@ -925,14 +925,14 @@ namespace Lanvaria.Windows.Forms.Tools
         Control c = gOldselected.Client;
         PropertyInfo pi = c.GetType().GetProperty("BorderStyle");
         if (pi != null)
-          pi.SetValue(c, oClient2, new object[]{});
+          pi.SetValue(c, oldClientBorderStyle, new object[]{});
       }
       if ( gNewselected.Client != null)
       {
         Control c = gNewselected.Client;
         PropertyInfo pi = c.GetType().GetProperty("BorderStyle");
         if (pi != null)
-          pi.SetValue(c, objClient1, new object[]{});
+          pi.SetValue(c, newClientBorderStyle, new object[]{});
       }
 
       if (gOldselected.Client != null)
