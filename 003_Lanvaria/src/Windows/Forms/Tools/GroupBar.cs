@@ -224,11 +224,11 @@ namespace Lanvaria.Windows.Forms.Tools
 
             // Called even when ShowChevron is false; in that case the method returns at once.
             OnDrawDropDownButton(gph, rcdropdown, bIsMirrored);
-            Rectangle rc1 = rcdropdown;
+            Rectangle rcButton = rcdropdown;
 
             // We need to calculate the button width depending
             // on whether we want to show the "drop down" button.
-            rc1.Width = GetNavigationButtonWidth();
+            rcButton.Width = GetNavigationButtonWidth();
 
             if (bIsMirrored)
             {
@@ -236,19 +236,19 @@ namespace Lanvaria.Windows.Forms.Tools
                 // When mirrored, the first icon sits furthest right and later ones step left. With
                 // the chevron at X 0 and 20 wide, a button width of 24 and 3 items, the first icon
                 // starts at 0 + 20 + 48 = 68, then 44, then 20.
-                rc1.X += nExtend + (GetNavigationButtonWidth() * (alNavPaneItems.Count - 1));
+                rcButton.X += nExtend + (GetNavigationButtonWidth() * (alNavPaneItems.Count - 1));
             }
             else
             {
                 int rclBound = ShowChevron
-                               ? rc1.X
+                               ? rcButton.X
                                : rcbounds.Right;
 
                 // Without mirroring, icons are right-aligned against the chevron's left edge, or
                 // against rcbounds.Right when the chevron is hidden. With the chevron at X 200, a
                 // button width of 24 and 3 items, the first icon starts at 200 - 72 = 128, then
                 // 152, then 176.
-                rc1.X = rclBound - (GetNavigationButtonWidth() * alNavPaneItems.Count);
+                rcButton.X = rclBound - (GetNavigationButtonWidth() * alNavPaneItems.Count);
             }
 
             // When collapsed, only the drop-down button is drawn and the icon row is left out.
@@ -341,12 +341,12 @@ namespace Lanvaria.Windows.Forms.Tools
                         }
                     }
 
-                    DrawNevigationItemIcon(gph, groupBarItem, rc1);
+                    DrawNevigationItemIcon(gph, groupBarItem, rcButton);
                 }
 
                 // The slot advances for every item, even one with no image, so each item keeps a
                 // fixed position in the row.
-                rc1.X = rc1.X + (bIsMirrored
+                rcButton.X = rcButton.X + (bIsMirrored
                     ? -GetNavigationButtonWidth()
                     : GetNavigationButtonWidth());
             }
