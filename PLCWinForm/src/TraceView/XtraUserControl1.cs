@@ -1058,7 +1058,6 @@ namespace PLCWinForm.TraceView
         {
             try
             {
-                string connectionString2 = sFileName;
                 string dbPath = sFileName;
                 string connectionString = $"Data Source={dbPath};Version=3;";
 
