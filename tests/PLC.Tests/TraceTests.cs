@@ -104,6 +104,32 @@ namespace PLC.Tests
             }
         }
 
+        /// <summary>A stop that comes while the save loop stores a batch leaves none of that batch out of the store.</summary>
+        [Fact]
+        public void StopWhileABatchIsStored_StoresAllOfIt()
+        {
+            XtraUserControl1 view = Open(Config(null, ("Sine", 13)));
+            List<SimpleDataPoint> buffer = Ui.Field<List<SimpleDataPoint>>(view, "_bufferData");
+            const int rows = 20000;
+            lock (Ui.Field<object>(view, "_syncData"))
+            {
+                // Negative times, apart from what the PLC records meanwhile.
+                for (int i = 1; i <= rows; i++)
+                    buffer.Add(new SimpleDataPoint(-i, new List<double> { i }));
+            }
+            view.Start1();
+            Ui.Wait(() => buffer.Count < rows);
+            view.Stop();
+
+            string store = Path.GetTempPath() + "\\lanvariaTemp\\" + _guid + ".sqlite";
+            using (var conn = new System.Data.SQLite.SQLiteConnection("Data Source=" + store + ";Version=3;"))
+            using (var count = new System.Data.SQLite.SQLiteCommand("SELECT COUNT(*) FROM TestTable WHERE Timestamp < 0", conn))
+            {
+                conn.Open();
+                Assert.Equal(rows, Convert.ToInt32(count.ExecuteScalar()));
+            }
+        }
+
         [Theory]
         [InlineData(0, "GVL.Start", "TRUE", 1.0)]
         [InlineData(4, "GVL.Counter", "-1", 18446744073709551615.0)]

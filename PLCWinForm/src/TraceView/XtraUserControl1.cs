@@ -1814,10 +1814,14 @@ namespace PLCWinForm.TraceView
                                     columDescrition = columDescrition + " Level" + ")";
                                     columValues = columValues + " @Level" + ")";
                                     // A stop request ends the batch here. Rows inserted so far are
-                                    // committed, the rest of data is cleared below, and rows still
-                                    // in _bufferData are left for Stop to flush.
+                                    // committed, and the rest of data goes back to the front of
+                                    // _bufferData, so Stop flushes it with the rows still there.
                                     if (!_generatingEnabled)
                                     {
+                                        lock (_syncData)
+                                        {
+                                            this._bufferData.InsertRange(0, data.GetRange(i, data.Count - i));
+                                        }
                                         break;
                                     }
                                     using (System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(columDescrition + columValues, conn))
