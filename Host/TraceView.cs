@@ -115,7 +115,10 @@ namespace PlcHost
                 if (file != null)
                 {
                     File.Delete(file);
-                    Trace.SaveDataToDb(file);
+                    if (Trace.SaveDataToDb(file) != 0)
+                    {
+                        MessageBox.Show(this, Path.GetFileName(file) + " could not be saved.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    }
                 }
             });
             trace.DropDownItems.Add("Open recording...", null, delegate

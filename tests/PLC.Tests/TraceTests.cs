@@ -84,6 +84,8 @@ namespace PLC.Tests
             string recording = TempFile(".db");
             File.Delete(recording);
             Assert.Equal(0, view.SaveDataToDb(recording));
+            // Saved once: the copy does not overwrite, and says so.
+            Assert.Equal(-1, view.SaveDataToDb(recording));
             XtraUserControl1 reopened = new XtraUserControl1();
             _views.Add(reopened);
             reopened.SetGuid("Reopened", NewGuid());

@@ -1019,8 +1019,7 @@ namespace PLCWinForm.TraceView
         }
         /// <summary>
         /// Copies the temp database to sFileName. File.Copy here does not overwrite, so the target
-        /// must not exist. Copy errors are swallowed and 0 is returned; -1 only when the temp file
-        /// is missing.
+        /// must not exist. -1 when the temp file is missing or the copy fails.
         /// </summary>
         public int SaveDataToDb(string sFileName)
         {
@@ -1034,6 +1033,7 @@ namespace PLCWinForm.TraceView
             }
             catch
             {
+                return -1;
             }
             return 0;
         }
