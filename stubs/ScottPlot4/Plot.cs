@@ -160,6 +160,17 @@ namespace ScottPlot
             }
         }
 
+        /// <summary>Holds off drawing, and changes from other threads, until RenderUnlock.</summary>
+        public void RenderLock()
+        {
+            System.Threading.Monitor.Enter(Sync);
+        }
+
+        public void RenderUnlock()
+        {
+            System.Threading.Monitor.Exit(Sync);
+        }
+
         public void Remove(VLine line)
         {
             lock (Sync)

@@ -1893,7 +1893,8 @@ namespace PLCWinForm.TraceView
                 // tempMin is reinterpreted as unsigned in the default unchecked context, so -1
                 // becomes UInt64.MaxValue, which means no record time. Any other value that
                 // differs from the last one adds a vertical line at that time times 10 on every
-                // panel. The lines are kept in _listVlines so ClearData can remove them.
+                // panel. The lines are kept in _listVlines so ClearData can remove them. This may
+                // run on the buffer thread, so each plot is locked against drawing meanwhile.
                 UInt64 nCurTime = (UInt64)tempMin;
                 if (nCurTime != UInt64.MaxValue && _nRecordTime != nCurTime)
                 {
@@ -1902,7 +1903,9 @@ namespace PLCWinForm.TraceView
                     {
                         if (i < this._listFormPlots.Count)
                         {
+                            this._listFormPlots[i].Plot.RenderLock();
                             this._listVlines[i].Add(this._listFormPlots[i].Plot.AddVerticalLine(nCurTime * 10, Color.DarkSeaGreen, 5, ScottPlot.LineStyle.Solid));
+                            this._listFormPlots[i].Plot.RenderUnlock();
                         }
                     }
                 }
