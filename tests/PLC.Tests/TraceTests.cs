@@ -106,6 +106,25 @@ namespace PLC.Tests
             }
         }
 
+        /// <summary>A configuration reloaded with fewer channels than were recorded still exports, with the channels it names.</summary>
+        [Fact]
+        public void ExportAfterReloadingFewerChannels_WritesTheChannelsLeft()
+        {
+            XtraUserControl1 view = Open(Config(null, ("GVL.Counter", 3), ("Sine", 13)));
+            view.Start();
+            Ui.Wait(() => false, 400);
+            view.Stop();
+            view.ReShowChart(Config(null, ("Sine", 13)));
+
+            string xml = TempFile(".xml");
+            Assert.Equal(0, view.SaveDataToXml(xml));
+            XmlDocument doc = new XmlDocument();
+            doc.Load(xml);
+            XmlElement variables = doc.GetElementsByTagName("Variables").Cast<XmlElement>().Single();
+            Assert.Equal("Sine", variables["VariableName"].InnerText);
+            Assert.NotEmpty(Numbers(variables["Values"].InnerText));
+        }
+
         /// <summary>A stop that comes while the save loop stores a batch leaves none of that batch out of the store.</summary>
         [Fact]
         public void StopWhileABatchIsStored_StoresAllOfIt()

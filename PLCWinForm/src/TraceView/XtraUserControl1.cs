@@ -1346,7 +1346,7 @@ namespace PLCWinForm.TraceView
         /// <summary>
         /// listData[0] is every time up to _nextPointIndex, joined by commas. listData[k + 1] holds
         /// series k from index max(0, n - 1000): with n = 1500 that is indexes 500 to 1499. Value
-        /// strings are indexed by _listV position.
+        /// strings are indexed by _listV position, for as many arrays as there are series.
         /// </summary>
         public void GetStatistics(ref List<string> listData)
         {
@@ -1368,7 +1368,7 @@ namespace PLCWinForm.TraceView
                 string sValues = string.Empty;
                 listData.Add(sValues);
             }
-            for (int j = 0; j < this._listV.Count; j++)
+            for (int j = 0; j < this._listV.Count && j < _info.ListSeries.Count; j++)
             {
                 for (int i = _nextPointIndex > 1000 ? _nextPointIndex - 1000 : 0; i < this._nextPointIndex; i++)
                 {
