@@ -528,6 +528,18 @@ namespace PLC.Tests
             }
         }
 
+        /// <summary>The check of a time or date value the monitor is to write: a fraction of a second, and a leap day in any year.</summary>
+        [Theory]
+        [InlineData("TIME_OF_DAY", "TOD#7:5:3.5", 0, "TOD#7:5:3.500")]
+        [InlineData("DATE", "DATE#10000-2-29", 0, "DATE#10000-02-29")]
+        [InlineData("DATE_AND_TIME", "DT#0-2-30-1:2:3", -2, "DT#0-2-30-1:2:3")]
+        public void TimeValueCheck(string type, string value, int result, string stored)
+        {
+            string message = string.Empty;
+            Assert.Equal(result, StCheck.IsValidTimeVal(ref type, ref value, ref message));
+            Assert.Equal(stored, value);
+        }
+
         [Fact]
         public void EnterAfterAnUndeclaredNameDeclaresItWithTheChosenType()
         {

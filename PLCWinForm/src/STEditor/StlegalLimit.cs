@@ -405,14 +405,15 @@ namespace PLCWinForm.STEditor
                             int h = int.Parse(parts[0]);
                             int m = int.Parse(parts[1]);
                             int s = int.Parse(parts[2]);
-                            int ms = int.Parse(parts[3]);
+                            // The digits after the point are a fraction of a second: .5 is 500 ms.
+                            int ms = int.Parse(parts[3].PadRight(3, '0'));
                             if (h < 0 || h > 23 || m < 0 || m > 59 || s < 0 || s > 59 || ms < 0 || ms > 999)
                             {
                                 sMsgError = "TIME_OF_DAY范围在0:0:0.000 ~ 23:59:59.999之间";
                                 return -2;
                             }
                             // D1 keeps the time fields unpadded and milliseconds padded to three,
-                            // e.g. 7:5:3.42 becomes TOD#7:5:3.042.
+                            // e.g. 7:5:3.42 becomes TOD#7:5:3.420.
                             sValue = $"TOD#{h:D1}:{m:D1}:{s:D1}.{ms:D3}";
                             break;
                         }
@@ -586,14 +587,15 @@ namespace PLCWinForm.STEditor
         /// <returns>true合法 false不合法</returns>
         private static bool IsValidDate(int year, int month, int day)
         {
-            // Year 0 is accepted; DateTime.IsLeapYear throws for years outside 1 to 9999.
+            // Year 0 is accepted. The Gregorian leap rule is applied to any year, as DateTime.IsLeapYear
+            // throws for years outside 1 to 9999.
             if (year < 0 || month < 1 || month > 12 || day < 1 || day > 31)
             {
                 return false;
             }
             if (month == 2)
             {
-                if (DateTime.IsLeapYear(year))
+                if (year % 4 == 0 && (year % 100 != 0 || year % 400 == 0))
                 {
                     return day <= 29;
                 }
