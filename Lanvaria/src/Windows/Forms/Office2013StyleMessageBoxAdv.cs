@@ -656,6 +656,7 @@ namespace Lanvaria.Windows.Forms
 
             if (iconSys != null)
             {
+                iconSys = (Icon)iconSys.Clone();
                 m_image.Size = iconSys.Size;
                 m_image.Image = iconSys.ToBitmap();
                 m_image.Visible = true;
