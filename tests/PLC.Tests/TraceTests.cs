@@ -142,8 +142,7 @@ namespace PLC.Tests
             Ui.Wait(() => buffer.Count < rows);
             view.Stop();
 
-            string store = Path.GetTempPath() + "\\lanvariaTemp\\" + _guid + ".sqlite";
-            using (var conn = new System.Data.SQLite.SQLiteConnection("Data Source=" + store + ";Version=3;"))
+            using (var conn = new System.Data.SQLite.SQLiteConnection("Data Source=" + Store(_guid) + ";Version=3;"))
             using (var count = new System.Data.SQLite.SQLiteCommand("SELECT COUNT(*) FROM TestTable WHERE Timestamp < 0", conn))
             {
                 conn.Open();
@@ -361,8 +360,14 @@ namespace PLC.Tests
         /// <summary>The view's store for the guid is deleted after the test.</summary>
         private string Track(string guid)
         {
-            _files.Add(Path.GetTempPath() + "\\lanvariaTemp\\" + guid + ".sqlite");
+            _files.Add(Store(guid));
             return guid;
+        }
+
+        /// <summary>The file in which the view for the guid stores its samples.</summary>
+        private static string Store(string guid)
+        {
+            return Path.GetTempPath() + "\\lanvariaTemp\\" + guid + ".sqlite";
         }
 
         private void Write(string variable, string value)
